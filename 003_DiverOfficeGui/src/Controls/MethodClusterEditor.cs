@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace DiverOffice.Gui.Controls
+ {
+    /// <summary>
+    /// Represents the method editor event handler
+    /// </summary>
+    public delegate void MethodClusterEditorEventHandler(object sender, MethodClusterEditorEventArgs e);
+}

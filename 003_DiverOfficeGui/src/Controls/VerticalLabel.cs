@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace DiverOffice.Gui.Controls
+{
+    partial class VerticalLabel : Label
+    {
+    }
+}

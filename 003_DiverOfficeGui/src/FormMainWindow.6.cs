@@ -1,0 +1,84 @@
+namespace DiverOffice.Gui {
+    using System;
+    using System.Windows.Forms;
+    using System.Reflection;
+    using System.Windows.Forms.DataVisualization.Charting;
+    using System.ComponentModel;
+
+    using Draretor.Utilities;
+
+    using DiverOffice.BL;
+    using DiverOffice.BL.Common;
+    using DiverOffice.Gui.Controls;
+    using DiverOffice.Gui.Forms;
+    using DiverOffice.DbModels;
+    using License = DiverOffice.Gui.Forms.NewLicenseManager;
+
+    using Draretor.CalibrationCertificate;
+    using System.Net.Http;
+    using NLog;
+
+    using Draretor.InterfaceRadio;
+
+    using DiverOffice.Gui.Forms.DatabaseHealthCheck;
+    using DiverOffice.Collection.Gateway;
+
+    public partial class FormMainWindow : Form
+    {
+        private static readonly Logger nLogger = LogManager.GetCurrentClassLogger();
+
+        /// <summary>
+        /// Sort choices for a tree view: by name descending, by name ascending, or by sequence
+        /// number.
+        /// </summary>
+        private enum TreeViewSortOrder
+        {
+            NameDesc,
+            NameAsc,
+            SequenceNo
+        }
+
+        /// <summary>
+        /// Resolved once when the type is first used. GetExecutingAssembly returns the assembly
+        /// that contains this class.
+        /// </summary>
+        private static readonly Assembly _assembly = Assembly.GetExecutingAssembly();
+        /// <summary>
+        /// Static, so this flag is shared by every FormMainWindow instance for the life of the
+        /// process rather than kept per window.
+        /// </summary>
+        private static bool m_welcomeToDiverOfficeFormActive = false;
+        /// <summary>
+        /// Static and null until assigned, so code reading it must allow for no splash screen
+        /// existing.
+        /// </summary>
+        private static FormSplashScreen splash = null;
+
+    }
+
+    /// <summary>
+    /// Custom event args for when the DiverField sequence number of a location has changed.
+    /// </summary>
+    public class DiverFieldSequenceNumberChangedEventArgs : EventArgs
+    {
+        /// <summary>
+        /// Constructor that populate the args.
+        /// </summary>
+        /// <param name="locationId">
+        /// Location id that is updated.
+        /// </param>
+        public DiverFieldSequenceNumberChangedEventArgs(int locationId)
+        {
+            this.LocationId = locationId;
+        }
+
+        /// <summary>
+        /// Location id that is updated.
+        /// </summary>
+        public int LocationId
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace DiverOffice.BL
+{
+    /// <summary>
+    /// -1 marks a method that has not been determined. Values 2 to 5 differ by reference level and
+    /// by how depth is obtained.
+    /// </summary>
+    public enum BarometricCompensationMethod
+    {
+        Unknown = -1,
+        None = 0,
+        WaterColumnAboveDiver = 1,
+        WaterLevelWithRespectToVerticalReferenceDatumBasedOnCableLength = 2,
+        WaterLevelWithRespectToVerticalReferenceDatumBasedOnManualMeasurement = 3,
+        WaterLevelWithRespectToTopOfCasingBasedOnCableLength = 4,
+        WaterLevelWithRespectToTopOfCasingBasedOnManualMeasurement = 5
+    }
+}

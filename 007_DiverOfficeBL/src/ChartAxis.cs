@@ -1,0 +1,11 @@
+namespace DiverOffice.BL
+{
+    /// <summary>
+    /// Which vertical axis of a chart a series uses.
+    /// </summary>
+    public enum ChartAxis
+    {
+        Left = 0,
+        Right = 1
+    }
+}

@@ -1,0 +1,11 @@
+namespace DiverOffice.BL
+{
+    /// <summary>
+    /// Line is 0 and is the enum default.
+    /// </summary>
+    public enum ChartType
+    {
+        Bar = 1,
+        Line = 0
+    }
+}

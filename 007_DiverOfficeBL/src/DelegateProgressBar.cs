@@ -1,0 +1,7 @@
+namespace DiverOffice.BL
+{
+    /// <summary>
+    /// Signature for progress bar updates.
+    /// </summary>
+    public delegate void DelegateProgressBar(EventArgsProgressBar eventArgsProgressBar);
+}

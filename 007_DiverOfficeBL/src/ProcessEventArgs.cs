@@ -1,0 +1,39 @@
+using System;
+
+namespace DiverOffice.BL
+{
+    public class ProcessEventArgs : EventArgs
+    {
+        private int percent;
+        private int samplesTaken;
+
+        public int Percent
+        {
+            get
+            {
+                return percent;
+            }
+            // Every progress update also signals that the program is alive, so long downloads that
+            // report progress keep it marked alive.
+            set
+            {
+                percent = value;
+                // Tell Administration that application is alive!
+                MachineInformation.KeepProgramAlive();
+            }
+        }
+
+        public int SamplesTaken
+        {
+            get { return samplesTaken; }
+            set { samplesTaken = value; }
+        }
+
+        public ProcessEventArgs()
+            : base()
+        {
+            percent = 0;
+            samplesTaken = 0;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace DiverOffice.BL
+{
+    /// <summary>
+    /// Null (5) means no request.
+    /// </summary>
+    public enum RequestType
+    {
+        ConductivityRange = 2,
+        Null = 5,
+        PressureRange = 1,
+        Reference = 3,
+        Temperature = 4,
+        Typeid = 0,
+    }
+}
