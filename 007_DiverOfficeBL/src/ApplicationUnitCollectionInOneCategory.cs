@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Data;
-using UnitConversionDll;
+using Telnetia.Ms.Units.UnitConverter;
 
 namespace DiverOffice.BL
 {

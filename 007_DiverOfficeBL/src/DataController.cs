@@ -8,7 +8,6 @@ using DiverOffice.DB;
 
 using Telnetia.Ms.Units;
 using Telnetia.Ms.Units.UnitConverter;
-using Telnetia.DiverOffice;
 
 
 namespace DiverOffice.BL

@@ -4,9 +4,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using DiverOffice.DB;
-using DiverOffice.Logics;
-using DiverOffice.Properties;
-using DiverOffice.Statics;
 
 namespace DiverOffice.BL
 {

@@ -1,4 +1,3 @@
-using DiverOffice.DL.Reader.Logger;
 
 namespace DiverOffice.BL
 {

@@ -1,5 +1,4 @@
 using System;
-using DiverOffice.Core;
 
 namespace DiverOffice.BL
 {      

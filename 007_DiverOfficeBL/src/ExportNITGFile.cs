@@ -4,7 +4,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Collections;
 using DiverOffice.DB;
-using UnitConverter;
+using Telnetia.Ms.Units.UnitConverter;
 
 namespace DiverOffice.BL
 {

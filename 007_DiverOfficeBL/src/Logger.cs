@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using DiverOffice.DB;
 using System.Collections.Generic;
 using System.Linq;
-using DxtController;
 
 namespace DiverOffice.BL
 {

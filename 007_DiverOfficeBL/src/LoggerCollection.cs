@@ -1,8 +1,6 @@
 using System;
 using System.Data;
 using DiverOffice.DB;
-using CommDB;
-using CommUtils;
 
 namespace DiverOffice.BL
 {

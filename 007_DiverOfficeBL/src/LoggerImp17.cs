@@ -3,7 +3,6 @@ namespace DiverOffice.BL
     using System;
     using System.Text;
 
-    using Utilities;
 
     /// <summary>
     /// Driver for logger type 17, which reports pressure, temperature and conductivity. Offsets

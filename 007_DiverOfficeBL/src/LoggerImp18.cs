@@ -2,7 +2,6 @@ namespace DiverOffice.BL
 {
 	using System;
 
-	using Utilities;
 
 	/// <summary>
 	/// Driver for logger type 18, which reports pressure and temperature only. Several settings are

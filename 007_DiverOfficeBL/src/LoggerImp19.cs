@@ -3,7 +3,6 @@ namespace DiverOffice.BL
 	using System;
 	using System.Text;
 
-	using Utilities;
 
 	/// <summary>
 	/// Driver for logger type 19, which keeps primary and backup header names at 0xB5100 and

@@ -2,7 +2,6 @@ namespace DiverOffice.BL
 {
 	using System;
 
-	using Utilities;
 
 	/// <summary>
 	/// Driver for logger type 20. It shares the G28 layout with types 18 and 19, but its name and

@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using Telnetia.DiverOffice.DB;
+using DiverOffice.DB;
 using System.Data.Odbc;
 using System.Data;
 

@@ -5,7 +5,7 @@ using System.IO;
 using OpenNETCF.Desktop.Communication;
 using System.Windows.Forms;
 using DiverOffice.BL;
-using Telnetia.DiverOffice.DB;
+using DiverOffice.DB;
 using System.Xml.Serialization;
 using System.Xml;
 using System.Data;
