@@ -50,13 +50,13 @@ namespace DiverOffice.BL
       }
       else if(loggerParameter.ParameterType == ParameterType.Temperature)
       {        
-        return Utility.GetNumberOfDigitsForTemperature();        
+        return Utility.NumberOfDigitsForTemperature;        
       }
       else if (loggerParameter.ParameterType == ParameterType.Conductivity)
       {
            return Utility.GetNumberOfDigitsForConductivity(loggerParameter.RangeOnGUIUnit.Value);
       }
-      return Utility.GetNumberOfDigitsForUnknownParameter();        
+      return Utility.NumberOfDigitsForUnknownParameter;        
     }
 
     protected virtual string DataSeparator
@@ -209,7 +209,7 @@ namespace DiverOffice.BL
       if (ApplicationController.ProgramVersion != ApplicationController.DOVersion.DHO ||
         (ApplicationController.ProgramVersion == ApplicationController.DOVersion.DHO
         && (m_exportSettings.ExportUncompensated || (!m_exportSettings.ExportUncompensated
-        && m_exportSettings.EnumExportApprove == EnumExportApprovedData.No))))
+        && m_exportSettings.EnumExportApprove == EnumExportApprovedData.ALL))))
       {
         m_isThisExportAboutApprove = false;
         foreach (LoggerParameter loggerParameter in m_dataSeries.ParameterList)

@@ -26,7 +26,11 @@ namespace DiverOffice.BL
             Network,
             DHO,
             Internal,
-            Plus
+            Plus,
+            // Editions that callers name under ProgramVersion; no setting selects them.
+            First,
+            Basic,
+            FormLogger
         }
 
         private static ApplicationController m_appController;
@@ -364,7 +368,7 @@ namespace DiverOffice.BL
             {
                 programVersion = value;
                 // Kept in step with the express database so that both layers see the same edition.
-                ExpressDatabase.DOVersion = programVersion;
+                ExpressDatabase.DOVersion = Enum.TryParse(programVersion.ToString(), out ExpressDatabase.DO_VERSION dbVersion) ? dbVersion : ExpressDatabase.DO_VERSION.Free;
             }
         }
 

@@ -167,7 +167,7 @@ namespace DiverOffice.BL
             SortedList<DateTime, object> dts = new SortedList<DateTime, object>();
             // Outside DHO, or in DHO when exporting uncompensated or all data, timestamps from
             // every parameter are merged.
-            if (ApplicationController.ProgramVersion != ApplicationController.DOVersion.DHO || (ApplicationController.ProgramVersion == ApplicationController.DOVersion.DHO && (m_exportSettings.ExportUncompensated || (!m_exportSettings.ExportUncompensated && m_exportSettings.EnumExportApprove == EnumExportApprovedData.All))))
+            if (ApplicationController.ProgramVersion != ApplicationController.DOVersion.DHO || (ApplicationController.ProgramVersion == ApplicationController.DOVersion.DHO && (m_exportSettings.ExportUncompensated || (!m_exportSettings.ExportUncompensated && m_exportSettings.EnumExportApprove == EnumExportApprovedData.ALL))))
             {
                 foreach (LoggerParameter loggerParameter in m_dataSeries.ParameterList)
                 {

@@ -137,13 +137,13 @@ namespace DiverOffice.BL
                     m_invalidDataSeriesList.Add(ds, AppStrings.appMsgSerieHasNoManualMeasurement);
                 }
                 else if (!ds.LocationInformation.BaroLocationID.HasValue &&
-                         baroSource == BarometerSource.WITH_BAROMETRIC_MONITORING_POINTS)
+                         baroSource == BarometerSource.BarometricMonitoringPoint)
                 {
                     m_invalidDataSeriesList.Add(ds, AppStrings.appMsgSerieHasNoBaroLocationAssociated);
                 }
                 else
                 {
-                    if (baroSource == BarometerSource.WITH_BAROMETRIC_MONITORING_POINTS)
+                    if (baroSource == BarometerSource.BarometricMonitoringPoint)
                     {
                         // A series whose baro location failed to merge takes over the merge error
                         // message as its own reason.
@@ -220,7 +220,7 @@ namespace DiverOffice.BL
                 errorMessage = AppStrings.appMsgErrTimeSeriesWithoutRecords;
                 return false;
             }
-            if (baroSource == BarometerSource.WITH_BAROMETRIC_MONITORING_POINTS)
+            if (baroSource == BarometerSource.BarometricMonitoringPoint)
             {
                 int baroLocationID = regularDiverDataSerie.LocationInformation.BaroLocationID.Value;
                 #region Error seeking baro common dates
@@ -254,7 +254,7 @@ namespace DiverOffice.BL
             DateTime irDateTimeSeriesEnd = irDiverPressureRecords[irDiverPressureRecords.Count - 1].DateTime;
 
             
-            if (baroSource == BarometerSource.WITH_BAROMETRIC_MONITORING_POINTS)
+            if (baroSource == BarometerSource.BarometricMonitoringPoint)
             {
                 #region cheaks if this series overlaps with baro amd manual measurement
                 // Overlap start: the diver start if it falls inside the baro range, otherwise the
@@ -296,7 +296,7 @@ namespace DiverOffice.BL
             }
             #endregion
             #region defining if this series is partially compensated
-            if (baroSource == BarometerSource.WITH_BAROMETRIC_MONITORING_POINTS)
+            if (baroSource == BarometerSource.BarometricMonitoringPoint)
             {
                 // The series is partial when diver records fall outside the overlap window. Those
                 // records get no compensated value.
@@ -517,7 +517,7 @@ namespace DiverOffice.BL
                                    out StringBuilder logReport)
         {
             // Any barometer source other than monitoring points uses the single constant pressure.
-            if (baroSource == BarometerSource.WITH_BAROMETRIC_MONITORING_POINTS)
+            if (baroSource == BarometerSource.BarometricMonitoringPoint)
             {
                 return DoCompensationUsingBaroMonPoint(dataSeriesIds, compensationMethod, baroSource, out logReport);                
             }

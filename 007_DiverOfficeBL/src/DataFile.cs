@@ -1079,7 +1079,7 @@ namespace DiverOffice.BL
 					ParameterType type	= Logger.GetParameterType(typeID, i);
 					// e-Sense types that have no default mapping choose the rain layout (1) or the
 					// standard layout (0).
-					if(type == ParameterType.NotSupport && Logger.IsESENSEDiver(baseInformation.TypeID))
+					if(type == ParameterType.Unknown && Logger.IsESENSEDiver(baseInformation.TypeID))
 					{
 						if(m_isEsenseRain)
 						{

@@ -215,7 +215,7 @@ namespace DiverOffice.BL
             // Outside DHO, or when exporting uncompensated or all data, every parameter's
             // timestamps are merged; otherwise only compensated pressure records filtered by
             // approval state are used.
-            if (ApplicationController.ProgramVersion != ApplicationController.DOVersion.DHO || ((ApplicationController.ProgramVersion == ApplicationController.DOVersion.DHO) && (m_exportSettings.ExportUncompensated || (!m_exportSettings.ExportUncompensated && m_exportSettings.EnumExportApprove == EnumExportApprovedData.All))))
+            if (ApplicationController.ProgramVersion != ApplicationController.DOVersion.DHO || ((ApplicationController.ProgramVersion == ApplicationController.DOVersion.DHO) && (m_exportSettings.ExportUncompensated || (!m_exportSettings.ExportUncompensated && m_exportSettings.EnumExportApprove == EnumExportApprovedData.ALL))))
             {
                 m_isThisExportAboutApprove = false;
 
@@ -595,7 +595,7 @@ namespace DiverOffice.BL
                 {
                     type = Logger.GetParameterType(m_dataSeries.LoggerBasic.TypeID, nPara - 1);
 
-                    if (type == ParameterType.None && Logger.IsESENSEDiver(m_dataSeries.LoggerBasic.TypeID))
+                    if (type == ParameterType.Unknown && Logger.IsESENSEDiver(m_dataSeries.LoggerBasic.TypeID))
                     {
                         // For e-Sense loggers with no type at this index, the variant is chosen by
                         // whether the first parameter's name contains "rain".

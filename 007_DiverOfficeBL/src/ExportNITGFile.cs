@@ -217,7 +217,7 @@ namespace DiverOffice.BL
 			// records that match the approval state and are not deleted are used.
 			if (ApplicationController.ProgramVersion != ApplicationController.DOVersion.DHO
 				|| (ApplicationController.ProgramVersion == ApplicationController.DOVersion.DHO
-				&& (m_exportSettings.ExportUncompensated || !m_exportSettings.ExportUncompensated && m_exportSettings.EnumExportApprove == EnumExportApprovedData.ApprovedUnApproved)))
+				&& (m_exportSettings.ExportUncompensated || !m_exportSettings.ExportUncompensated && m_exportSettings.EnumExportApprove == EnumExportApprovedData.ALL)))
 			{
 				m_isThisExportAboutApprove = false;
 				foreach (LoggerParameter loggerParameter in m_dataSeries.ParameterList)

@@ -423,6 +423,21 @@ namespace DiverOffice.BL
             }
         }
 
+        // Settings handed to DiverField with the location.
+        public int? DiverFieldLengthUnitID { get; set; }
+
+        public int? DiverFieldSequenceNumber { get; set; }
+
+        public string DiverFieldActionDiver { get; set; } = string.Empty;
+
+        public string DiverFieldSampleRate { get; set; }
+
+        public string DiverFieldInstructions { get; set; } = string.Empty;
+
+        public ValueUnit DiverFieldMaxManualMeasurementAndDiverDifference { get; set; }
+
+        public double? DiverFieldMaxProjectTimeAndDiverTimeDifference { get; set; }
+
         #endregion
     }
 }

@@ -165,6 +165,16 @@ namespace DiverOffice.BL
             set { m_dateTimeLastUpdate = value; }
         }
 
+        /// <summary>
+        /// Status, samples taken and last download are not stored with the settings; the status stays
+        /// Unknown until a caller sets it.
+        /// </summary>
+        public LoggerStatus Status { get; set; } = LoggerStatus.Unknown;
+
+        public int SamplesTaken { get; set; }
+
+        public DateTime DateTimeLastDataDownload { get; set; }
+
 
         #endregion properties
 

@@ -7,6 +7,7 @@ namespace DiverOffice.BL
     {
         FutureStart = 2,
         Started = 0,
-        Stopped = 1
+        Stopped = 1,
+        Unknown = -1
     }
 }

@@ -98,6 +98,18 @@ namespace DiverOffice.BL
             return DTmanualMeasurement;
         }
 
+        /// <summary>
+        /// Converts the measurement_value of each row from its own length unit to the application length unit.
+        /// </summary>
+        public void ConvertValuesToApplicationUnits(DataTable dataTableManualMeasurements)
+        {
+            foreach (DataRow row in dataTableManualMeasurements.Rows)
+            {
+                ApplicationUnit unit = this.applicationUnitController.LengthUnits.GetApplicationUnit(Convert.ToInt32(row["length_unit_id"]));
+                row["measurement_value"] = UnitConvertWrapper.ConvertValueUnitToApplicationUnit(Convert.ToDouble(row["measurement_value"]), unit.ExportName, ParameterType.Length).Value;
+            }
+        }
+
         public ManualMeasurement GetManualMeasurement(int locationID, DateTime dateTime)
         {
             DataTable dataTable = new DataTable();

@@ -284,6 +284,14 @@ namespace DiverOffice.BL
         }
 
         /// <summary>
+        /// A missing value stays missing.
+        /// </summary>
+        public static double? ConvertLength(double? value, string unitFrom, string unitTo)
+        {
+            return value.HasValue ? ConvertLength(value.Value, unitFrom, unitTo) : (double?)null;
+        }
+
+        /// <summary>
         /// 只需傳入來源值、來源單位、目的單位
         /// </summary>
         /// <param name="value"></param>

@@ -24,6 +24,11 @@ namespace DiverOffice.BL
         private const string INTERNAL = "internal";
 		private const string PLUS = "plus";
 
+        // Memory map of the older Divers: 95 (last log offset) + parameters * 84 (data set block) + 17 (last data set offset).
+        public const int LAST_LOG_OFFSET_OLD_DIVERS = 95;
+        public const int DATASET_BLOCK_SIZE_OF_MEASURED_VALUES = 84;
+        public const int OFFSET_DATE_LAST_DATASET = 17;
+
         private const double TICKSFOR1_SECOND = 10000000;
         private const double PRESSURE_DIFFERENCE_BETWEEN_ABSOLUTE_AND_RELATIVE_IN_CMH2_O = 950;
         private const int ALTITUDE_VALUE_IN_CM_CAUSE_PRESSURE_CHANGE_ONE_CMH2_O = 1000;
