@@ -3972,6 +3972,666 @@ namespace DiverOffice.BL {
                 return ResourceManager.GetString("appMsgDiagnosticDataDownloaded", resourceCulture);
             }
         }
+
+        public static string ErrMsgCanNotAccessFolder {
+            get {
+                return ResourceManager.GetString("ErrMsgCanNotAccessFolder", resourceCulture);
+            }
+        }
+
+        public static string appBatteryVoltage {
+            get {
+                return ResourceManager.GetString("appBatteryVoltage", resourceCulture);
+            }
+        }
+
+        public static string appBuildLogFailedToTransfer {
+            get {
+                return ResourceManager.GetString("appBuildLogFailedToTransfer", resourceCulture);
+            }
+        }
+
+        public static string appBuildLogMonitoringPoints {
+            get {
+                return ResourceManager.GetString("appBuildLogMonitoringPoints", resourceCulture);
+            }
+        }
+
+        public static string appBuildLogTransferred {
+            get {
+                return ResourceManager.GetString("appBuildLogTransferred", resourceCulture);
+            }
+        }
+
+        public static string appBuildLogUpdated {
+            get {
+                return ResourceManager.GetString("appBuildLogUpdated", resourceCulture);
+            }
+        }
+
+        public static string appCableLength {
+            get {
+                return ResourceManager.GetString("appCableLength", resourceCulture);
+            }
+        }
+
+        public static string appDateTime {
+            get {
+                return ResourceManager.GetString("appDateTime", resourceCulture);
+            }
+        }
+
+        public static string appDeleting {
+            get {
+                return ResourceManager.GetString("appDeleting", resourceCulture);
+            }
+        }
+
+        public static string appDiverDataDownloadMethodNonCorrupt {
+            get {
+                return ResourceManager.GetString("appDiverDataDownloadMethodNonCorrupt", resourceCulture);
+            }
+        }
+
+        public static string appDiverFieldAction {
+            get {
+                return ResourceManager.GetString("appDiverFieldAction", resourceCulture);
+            }
+        }
+
+        public static string appDiverFieldInstructions {
+            get {
+                return ResourceManager.GetString("appDiverFieldInstructions", resourceCulture);
+            }
+        }
+
+        public static string appDiverFieldInstructionsNumberOfCharacters {
+            get {
+                return ResourceManager.GetString("appDiverFieldInstructionsNumberOfCharacters", resourceCulture);
+            }
+        }
+
+        public static string appDiverFieldRecordInterval {
+            get {
+                return ResourceManager.GetString("appDiverFieldRecordInterval", resourceCulture);
+            }
+        }
+
+        public static string appDiverFieldSequenceNumber {
+            get {
+                return ResourceManager.GetString("appDiverFieldSequenceNumber", resourceCulture);
+            }
+        }
+
+        public static string appDiverHubImportLogTitle {
+            get {
+                return ResourceManager.GetString("appDiverHubImportLogTitle", resourceCulture);
+            }
+        }
+
+        public static string appDiverHubNoProjectsFoundLoginAsDifferentUser {
+            get {
+                return ResourceManager.GetString("appDiverHubNoProjectsFoundLoginAsDifferentUser", resourceCulture);
+            }
+        }
+
+        public static string appDiverHubUploadCompleted {
+            get {
+                return ResourceManager.GetString("appDiverHubUploadCompleted", resourceCulture);
+            }
+        }
+
+        public static string appDiverHubUploadConnecting {
+            get {
+                return ResourceManager.GetString("appDiverHubUploadConnecting", resourceCulture);
+            }
+        }
+
+        public static string appDiverHubUploadFillOutAllFields {
+            get {
+                return ResourceManager.GetString("appDiverHubUploadFillOutAllFields", resourceCulture);
+            }
+        }
+
+        public static string appDiverHubUploadInvalidProjectName {
+            get {
+                return ResourceManager.GetString("appDiverHubUploadInvalidProjectName", resourceCulture);
+            }
+        }
+
+        public static string appDiverHubUploadLogTitle {
+            get {
+                return ResourceManager.GetString("appDiverHubUploadLogTitle", resourceCulture);
+            }
+        }
+
+        public static string appDiverHubUploadLoginFailed {
+            get {
+                return ResourceManager.GetString("appDiverHubUploadLoginFailed", resourceCulture);
+            }
+        }
+
+        public static string appDiverHubUploadProgressStatus {
+            get {
+                return ResourceManager.GetString("appDiverHubUploadProgressStatus", resourceCulture);
+            }
+        }
+
+        public static string appDiverHubUploadUnableToConnect {
+            get {
+                return ResourceManager.GetString("appDiverHubUploadUnableToConnect", resourceCulture);
+            }
+        }
+
+        public static string appDoNotImport {
+            get {
+                return ResourceManager.GetString("appDoNotImport", resourceCulture);
+            }
+        }
+
+        public static string appDownloadDiagnosticData {
+            get {
+                return ResourceManager.GetString("appDownloadDiagnosticData", resourceCulture);
+            }
+        }
+
+        public static string appExportDiagnosticData {
+            get {
+                return ResourceManager.GetString("appExportDiagnosticData", resourceCulture);
+            }
+        }
+
+        public static string appExportDiverSetings {
+            get {
+                return ResourceManager.GetString("appExportDiverSetings", resourceCulture);
+            }
+        }
+
+        public static string appExportManualMeasurementsTitle {
+            get {
+                return ResourceManager.GetString("appExportManualMeasurementsTitle", resourceCulture);
+            }
+        }
+
+        public static string appExportManualMeasurementsToCsvFile {
+            get {
+                return ResourceManager.GetString("appExportManualMeasurementsToCsvFile", resourceCulture);
+            }
+        }
+
+        public static string appExportMonitoringPointsTitle {
+            get {
+                return ResourceManager.GetString("appExportMonitoringPointsTitle", resourceCulture);
+            }
+        }
+
+        public static string appFirmwareVersion {
+            get {
+                return ResourceManager.GetString("appFirmwareVersion", resourceCulture);
+            }
+        }
+
+        public static string appImportLocationDataLogTitle {
+            get {
+                return ResourceManager.GetString("appImportLocationDataLogTitle", resourceCulture);
+            }
+        }
+
+        public static string appImportManualMeasurementsLogTitle {
+            get {
+                return ResourceManager.GetString("appImportManualMeasurementsLogTitle", resourceCulture);
+            }
+        }
+
+        public static string appImportMonitoringPointDataFileTitle {
+            get {
+                return ResourceManager.GetString("appImportMonitoringPointDataFileTitle", resourceCulture);
+            }
+        }
+
+        public static string appLastDataDownload {
+            get {
+                return ResourceManager.GetString("appLastDataDownload", resourceCulture);
+            }
+        }
+
+        public static string appLastUpdate {
+            get {
+                return ResourceManager.GetString("appLastUpdate", resourceCulture);
+            }
+        }
+
+        public static string appMaxDifferenceBetweenDiverAndProjectTime {
+            get {
+                return ResourceManager.GetString("appMaxDifferenceBetweenDiverAndProjectTime", resourceCulture);
+            }
+        }
+
+        public static string appMaxDifferenceBetweenManualMeasurementAndDiver {
+            get {
+                return ResourceManager.GetString("appMaxDifferenceBetweenManualMeasurementAndDiver", resourceCulture);
+            }
+        }
+
+        public static string appMergingTimeSeries {
+            get {
+                return ResourceManager.GetString("appMergingTimeSeries", resourceCulture);
+            }
+        }
+
+        public static string appMonitoringPoint {
+            get {
+                return ResourceManager.GetString("appMonitoringPoint", resourceCulture);
+            }
+        }
+
+        public static string appMsgBackupDataNotAvailableWithSampleMethod {
+            get {
+                return ResourceManager.GetString("appMsgBackupDataNotAvailableWithSampleMethod", resourceCulture);
+            }
+        }
+
+        public static string appMsgCalibrationDataInDiverIsCorrupt {
+            get {
+                return ResourceManager.GetString("appMsgCalibrationDataInDiverIsCorrupt", resourceCulture);
+            }
+        }
+
+        public static string appMsgCalibrationFailed {
+            get {
+                return ResourceManager.GetString("appMsgCalibrationFailed", resourceCulture);
+            }
+        }
+
+        public static string appMsgCalibrationImmerseSolution {
+            get {
+                return ResourceManager.GetString("appMsgCalibrationImmerseSolution", resourceCulture);
+            }
+        }
+
+        public static string appMsgCalibrationTemperatureCelsiusOutOfRange {
+            get {
+                return ResourceManager.GetString("appMsgCalibrationTemperatureCelsiusOutOfRange", resourceCulture);
+            }
+        }
+
+        public static string appMsgCalibrationTemperatureFahrenheitOutOfRange {
+            get {
+                return ResourceManager.GetString("appMsgCalibrationTemperatureFahrenheitOutOfRange", resourceCulture);
+            }
+        }
+
+        public static string appMsgCommunicationErrorCableDefect {
+            get {
+                return ResourceManager.GetString("appMsgCommunicationErrorCableDefect", resourceCulture);
+            }
+        }
+
+        public static string appMsgCommunicationErrorCommunicationDeviceDisconnected {
+            get {
+                return ResourceManager.GetString("appMsgCommunicationErrorCommunicationDeviceDisconnected", resourceCulture);
+            }
+        }
+
+        public static string appMsgCommunicationErrorDiverNotConnected {
+            get {
+                return ResourceManager.GetString("appMsgCommunicationErrorDiverNotConnected", resourceCulture);
+            }
+        }
+
+        public static string appMsgDiverHeaderDataIsCorrupted {
+            get {
+                return ResourceManager.GetString("appMsgDiverHeaderDataIsCorrupted", resourceCulture);
+            }
+        }
+
+        public static string appMsgDiverHubProjectDataCannotBeRetrieved {
+            get {
+                return ResourceManager.GetString("appMsgDiverHubProjectDataCannotBeRetrieved", resourceCulture);
+            }
+        }
+
+        public static string appMsgDiverNotSupportedInThisVersion {
+            get {
+                return ResourceManager.GetString("appMsgDiverNotSupportedInThisVersion", resourceCulture);
+            }
+        }
+
+        public static string appMsgDiverNotUnlocked {
+            get {
+                return ResourceManager.GetString("appMsgDiverNotUnlocked", resourceCulture);
+            }
+        }
+
+        public static string appMsgDownloadProgress {
+            get {
+                return ResourceManager.GetString("appMsgDownloadProgress", resourceCulture);
+            }
+        }
+
+        public static string appMsgDxtFilterCreated {
+            get {
+                return ResourceManager.GetString("appMsgDxtFilterCreated", resourceCulture);
+            }
+        }
+
+        public static string appMsgDxtFilterExists {
+            get {
+                return ResourceManager.GetString("appMsgDxtFilterExists", resourceCulture);
+            }
+        }
+
+        public static string appMsgDxtFilterUpdated {
+            get {
+                return ResourceManager.GetString("appMsgDxtFilterUpdated", resourceCulture);
+            }
+        }
+
+        public static string appMsgErrorDownloadingFile {
+            get {
+                return ResourceManager.GetString("appMsgErrorDownloadingFile", resourceCulture);
+            }
+        }
+
+        public static string appMsgImportingData {
+            get {
+                return ResourceManager.GetString("appMsgImportingData", resourceCulture);
+            }
+        }
+
+        public static string appMsgInvalidDxtMacAddress {
+            get {
+                return ResourceManager.GetString("appMsgInvalidDxtMacAddress", resourceCulture);
+            }
+        }
+
+        public static string appMsgLatestVersionDownloadedInstallNow {
+            get {
+                return ResourceManager.GetString("appMsgLatestVersionDownloadedInstallNow", resourceCulture);
+            }
+        }
+
+        public static string appMsgMaxMinAreEqual {
+            get {
+                return ResourceManager.GetString("appMsgMaxMinAreEqual", resourceCulture);
+            }
+        }
+
+        public static string appMsgNoFirmwareInfo {
+            get {
+                return ResourceManager.GetString("appMsgNoFirmwareInfo", resourceCulture);
+            }
+        }
+
+        public static string appMsgOperationCancelled {
+            get {
+                return ResourceManager.GetString("appMsgOperationCancelled", resourceCulture);
+            }
+        }
+
+        public static string appMsgSaveDiagnosticDataNow {
+            get {
+                return ResourceManager.GetString("appMsgSaveDiagnosticDataNow", resourceCulture);
+            }
+        }
+
+        public static string appMsgSelectedTimeSeriesUnsuitableForUploadToDiverHub {
+            get {
+                return ResourceManager.GetString("appMsgSelectedTimeSeriesUnsuitableForUploadToDiverHub", resourceCulture);
+            }
+        }
+
+        public static string appMsgSequenceNumberWasNotSaved {
+            get {
+                return ResourceManager.GetString("appMsgSequenceNumberWasNotSaved", resourceCulture);
+            }
+        }
+
+        public static string appOpenFirmwareFile {
+            get {
+                return ResourceManager.GetString("appOpenFirmwareFile", resourceCulture);
+            }
+        }
+
+        public static string appOpenFirmwareFileFilter {
+            get {
+                return ResourceManager.GetString("appOpenFirmwareFileFilter", resourceCulture);
+            }
+        }
+
+        public static string appPdfFileFilter {
+            get {
+                return ResourceManager.GetString("appPdfFileFilter", resourceCulture);
+            }
+        }
+
+        public static string appPreparingMerge {
+            get {
+                return ResourceManager.GetString("appPreparingMerge", resourceCulture);
+            }
+        }
+
+        public static string appRelativeHumidity {
+            get {
+                return ResourceManager.GetString("appRelativeHumidity", resourceCulture);
+            }
+        }
+
+        public static string appSamplesTaken {
+            get {
+                return ResourceManager.GetString("appSamplesTaken", resourceCulture);
+            }
+        }
+
+        public static string appStatus {
+            get {
+                return ResourceManager.GetString("appStatus", resourceCulture);
+            }
+        }
+
+        public static string appTemperatureDegC {
+            get {
+                return ResourceManager.GetString("appTemperatureDegC", resourceCulture);
+            }
+        }
+
+        public static string appTitleImportMonitoringPoints {
+            get {
+                return ResourceManager.GetString("appTitleImportMonitoringPoints", resourceCulture);
+            }
+        }
+
+        public static string appTitleSaveCertificate {
+            get {
+                return ResourceManager.GetString("appTitleSaveCertificate", resourceCulture);
+            }
+        }
+
+        public static string appTopOfCasing {
+            get {
+                return ResourceManager.GetString("appTopOfCasing", resourceCulture);
+            }
+        }
+
+        public static string appTreeNodeDiverFieldSettings {
+            get {
+                return ResourceManager.GetString("appTreeNodeDiverFieldSettings", resourceCulture);
+            }
+        }
+
+        public static string appUnknown {
+            get {
+                return ResourceManager.GetString("appUnknown", resourceCulture);
+            }
+        }
+
+        public static string appUploadingData {
+            get {
+                return ResourceManager.GetString("appUploadingData", resourceCulture);
+            }
+        }
+
+        public static string appValue {
+            get {
+                return ResourceManager.GetString("appValue", resourceCulture);
+            }
+        }
+
+        public static string appWarningSupportSpecialCharacters {
+            get {
+                return ResourceManager.GetString("appWarningSupportSpecialCharacters", resourceCulture);
+            }
+        }
+
+        public static string msgAllTimeSeriesMustBeMerged {
+            get {
+                return ResourceManager.GetString("msgAllTimeSeriesMustBeMerged", resourceCulture);
+            }
+        }
+
+        public static string msgCannotCreateCertificate {
+            get {
+                return ResourceManager.GetString("msgCannotCreateCertificate", resourceCulture);
+            }
+        }
+
+        public static string msgDGDiagnosticCompletedSuccessfullyOpenLogFile {
+            get {
+                return ResourceManager.GetString("msgDGDiagnosticCompletedSuccessfullyOpenLogFile", resourceCulture);
+            }
+        }
+
+        public static string msgDGDiagnosticCompletedWithWarningsOpenLogFile {
+            get {
+                return ResourceManager.GetString("msgDGDiagnosticCompletedWithWarningsOpenLogFile", resourceCulture);
+            }
+        }
+
+        public static string msgDiverDataCouldNotBeWrittenToFile {
+            get {
+                return ResourceManager.GetString("msgDiverDataCouldNotBeWrittenToFile", resourceCulture);
+            }
+        }
+
+        public static string msgDiverHubProjectDoesNotExistInDiverOffice {
+            get {
+                return ResourceManager.GetString("msgDiverHubProjectDoesNotExistInDiverOffice", resourceCulture);
+            }
+        }
+
+        public static string msgDiverHubProjectIdDoesNotMatchDiverOfficeProjectId {
+            get {
+                return ResourceManager.GetString("msgDiverHubProjectIdDoesNotMatchDiverOfficeProjectId", resourceCulture);
+            }
+        }
+
+        public static string msgDiverHubProjectIsNotCurrentProjectInDiverOffice {
+            get {
+                return ResourceManager.GetString("msgDiverHubProjectIsNotCurrentProjectInDiverOffice", resourceCulture);
+            }
+        }
+
+        public static string msgElapsedTime {
+            get {
+                return ResourceManager.GetString("msgElapsedTime", resourceCulture);
+            }
+        }
+
+        public static string msgExportSuccessful_OpenFolderToViewFiles {
+            get {
+                return ResourceManager.GetString("msgExportSuccessful_OpenFolderToViewFiles", resourceCulture);
+            }
+        }
+
+        public static string msgFirmwareDataDownloadFailedNoFirmwareUpdate {
+            get {
+                return ResourceManager.GetString("msgFirmwareDataDownloadFailedNoFirmwareUpdate", resourceCulture);
+            }
+        }
+
+        public static string msgFirmwareFileIsInvalid {
+            get {
+                return ResourceManager.GetString("msgFirmwareFileIsInvalid", resourceCulture);
+            }
+        }
+
+        public static string msgFirmwareSameVersion {
+            get {
+                return ResourceManager.GetString("msgFirmwareSameVersion", resourceCulture);
+            }
+        }
+
+        public static string msgFirmwareUpdateAvailableDownloadDataAndUpdate {
+            get {
+                return ResourceManager.GetString("msgFirmwareUpdateAvailableDownloadDataAndUpdate", resourceCulture);
+            }
+        }
+
+        public static string msgFirmwareUpdateAvailableUpdate {
+            get {
+                return ResourceManager.GetString("msgFirmwareUpdateAvailableUpdate", resourceCulture);
+            }
+        }
+
+        public static string msgFirmwareUpdateConfirmation {
+            get {
+                return ResourceManager.GetString("msgFirmwareUpdateConfirmation", resourceCulture);
+            }
+        }
+
+        public static string msgFirmwareUpdated {
+            get {
+                return ResourceManager.GetString("msgFirmwareUpdated", resourceCulture);
+            }
+        }
+
+        public static string msgFirmwareUploadError {
+            get {
+                return ResourceManager.GetString("msgFirmwareUploadError", resourceCulture);
+            }
+        }
+
+        public static string msgFirmwareUploading {
+            get {
+                return ResourceManager.GetString("msgFirmwareUploading", resourceCulture);
+            }
+        }
+
+        public static string msgMergingTimeSeriesCancelledCannotSetToAutomatic {
+            get {
+                return ResourceManager.GetString("msgMergingTimeSeriesCancelledCannotSetToAutomatic", resourceCulture);
+            }
+        }
+
+        public static string msgNotRequiredPermissionsReadWrite {
+            get {
+                return ResourceManager.GetString("msgNotRequiredPermissionsReadWrite", resourceCulture);
+            }
+        }
+
+        public static string msgProjectCreate {
+            get {
+                return ResourceManager.GetString("msgProjectCreate", resourceCulture);
+            }
+        }
+
+        public static string msgProjectFromDiverHubDoesNotContainAnyMonitoringPoint {
+            get {
+                return ResourceManager.GetString("msgProjectFromDiverHubDoesNotContainAnyMonitoringPoint", resourceCulture);
+            }
+        }
+
+        public static string msgRemoveCompensatedDataAfterMerge2 {
+            get {
+                return ResourceManager.GetString("msgRemoveCompensatedDataAfterMerge2", resourceCulture);
+            }
+        }
+
+        public static string msgStartDiverAfterFirmwareUpdate {
+            get {
+                return ResourceManager.GetString("msgStartDiverAfterFirmwareUpdate", resourceCulture);
+            }
+        }
     }
 }
 #pragma warning restore 1591
