@@ -1,0 +1,96 @@
+// Stand-in for SQL Server Compact's SqlCeDataReader: wraps a SQLite reader and reports the
+// integers SQLite gives as Int64 (INTEGER keys, COUNT) as Int32, as SQL CE's INT does.
+using System.Collections;
+using System.Data;
+using System.Data.Common;
+using Mono.Data.Sqlite;
+
+namespace System.Data.SqlServerCe
+{
+    public class SqlCeDataReader : DbDataReader
+    {
+        private readonly SqliteCommand command;
+        private readonly SqliteDataReader inner;
+
+        internal SqlCeDataReader(SqliteCommand command, SqliteDataReader inner)
+        {
+            this.command = command;
+            this.inner = inner;
+        }
+
+        /// <summary>True for a column SQLite reads as Int64 that SQL CE declares INT.</summary>
+        private bool IsInt(int i)
+        {
+            return inner.GetFieldType(i) == typeof(long) && !"BIGINT".Equals(inner.GetDataTypeName(i), StringComparison.OrdinalIgnoreCase);
+        }
+
+        public override bool Read()
+        {
+            try { return inner.Read(); }
+            catch (SqliteException e) { throw new SqlCeException(e); }
+        }
+
+        public override bool NextResult()
+        {
+            try { return inner.NextResult(); }
+            catch (SqliteException e) { throw new SqlCeException(e); }
+        }
+
+        public override void Close()
+        {
+            inner.Close();
+            command.Dispose();
+        }
+
+        public override DataTable GetSchemaTable()
+        {
+            DataTable schema = inner.GetSchemaTable();
+            foreach (DataRow row in schema.Rows)
+                if (IsInt((int)row[SchemaTableColumn.ColumnOrdinal]))
+                    row[SchemaTableColumn.DataType] = typeof(int);
+            return schema;
+        }
+
+        public override Type GetFieldType(int ordinal) { return IsInt(ordinal) ? typeof(int) : inner.GetFieldType(ordinal); }
+
+        public override object GetValue(int ordinal)
+        {
+            object value = inner.GetValue(ordinal);
+            return value is long && IsInt(ordinal) ? (object)checked((int)(long)value) : value;
+        }
+
+        public override int GetValues(object[] values)
+        {
+            int n = Math.Min(values.Length, FieldCount);
+            for (int i = 0; i < n; i++) values[i] = GetValue(i);
+            return n;
+        }
+
+        public override object this[int ordinal] { get { return GetValue(ordinal); } }
+        public override object this[string name] { get { return GetValue(GetOrdinal(name)); } }
+        public override int Depth { get { return inner.Depth; } }
+        public override int FieldCount { get { return inner.FieldCount; } }
+        public override bool HasRows { get { return inner.HasRows; } }
+        public override bool IsClosed { get { return inner.IsClosed; } }
+        public override int RecordsAffected { get { return inner.RecordsAffected; } }
+        public override bool GetBoolean(int ordinal) { return inner.GetBoolean(ordinal); }
+        public override byte GetByte(int ordinal) { return inner.GetByte(ordinal); }
+        public override long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) { return inner.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length); }
+        public override char GetChar(int ordinal) { return inner.GetChar(ordinal); }
+        public override long GetChars(int ordinal, long dataOffset, char[] buffer, int bufferOffset, int length) { return inner.GetChars(ordinal, dataOffset, buffer, bufferOffset, length); }
+        public override string GetDataTypeName(int ordinal) { return inner.GetDataTypeName(ordinal); }
+        public override DateTime GetDateTime(int ordinal) { return inner.GetDateTime(ordinal); }
+        public override decimal GetDecimal(int ordinal) { return inner.GetDecimal(ordinal); }
+        public override double GetDouble(int ordinal) { return inner.GetDouble(ordinal); }
+        public override IEnumerator GetEnumerator() { return new DbEnumerator(this); }
+        public override float GetFloat(int ordinal) { return inner.GetFloat(ordinal); }
+        public override Guid GetGuid(int ordinal) { return inner.GetGuid(ordinal); }
+        public override short GetInt16(int ordinal) { return inner.GetInt16(ordinal); }
+        public override int GetInt32(int ordinal) { return inner.GetInt32(ordinal); }
+        public override long GetInt64(int ordinal) { return inner.GetInt64(ordinal); }
+        public override string GetName(int ordinal) { return inner.GetName(ordinal); }
+        public override int GetOrdinal(string name) { return inner.GetOrdinal(name); }
+        public override string GetString(int ordinal) { return inner.GetString(ordinal); }
+        public override bool IsDBNull(int ordinal) { return inner.IsDBNull(ordinal); }
+    }
+}
