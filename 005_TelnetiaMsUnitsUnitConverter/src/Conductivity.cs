@@ -132,7 +132,7 @@ namespace Telnetia.Ms.Units.UnitConverter
         public static bool IsValidUnit(string sUnitName)
         {
             // A null name never matches, so it is invalid.
-            if (GetConductivityeNumUnitName(sUnitName) == UnitMatrix.Conductivity.UnitName.Unknown)
+            if (GetConductivityeNumUnitName(sUnitName) == UnitMatrix.Conductivity.UnitName.NULL)
             {
                 return false;
             }
@@ -150,19 +150,19 @@ namespace Telnetia.Ms.Units.UnitConverter
         {
             if (string.Compare(sUnitName, mScm, true) == 0)
             {
-                return UnitMatrix.Conductivity.UnitName.mScm;
+                return UnitMatrix.Conductivity.UnitName.MilliSiemens_Centimeter;
             }
             else if (string.Compare(sUnitName, "uS/cm", true) == 0)
             {
-                return UnitMatrix.Conductivity.UnitName.uScm;
+                return UnitMatrix.Conductivity.UnitName.MicroSiemens_Centimeter;
             }
             else if (string.Compare(sUnitName, "S/m", true) == 0)
             {
-                return UnitMatrix.Conductivity.UnitName.Sm;
+                return UnitMatrix.Conductivity.UnitName.Sienmens_Meter;
             }
             else
             {
-                return UnitMatrix.Conductivity.UnitName.Unknown;
+                return UnitMatrix.Conductivity.UnitName.NULL;
             }
         }
     }

@@ -124,7 +124,7 @@ namespace Telnetia.Ms.Units.UnitConverter
         public static bool IsValidUnit(string sUnitName)
         {
             // A null name never matches, so it is invalid.
-            if (GetFlowmaneNumUnitName(sUnitName) == UnitMatrix.Flowman.UnitName.Unknown)
+            if (GetFlowmaneNumUnitName(sUnitName) == UnitMatrix.Flowman.UnitName.NULL)
             {
                 return false;
             }
@@ -144,55 +144,55 @@ namespace Telnetia.Ms.Units.UnitConverter
             // m3 is written without a caret, unlike the rate names below.
             if (string.Compare(sUnitName, "m3", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.CubicMeter;
+                return UnitMatrix.Flowman.UnitName.Meter3;
             }
             else if (string.Compare(sUnitName, "m^3/d", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.CubicMeterOfDay;
+                return UnitMatrix.Flowman.UnitName.Meter3_Day;
             }
             else if (string.Compare(sUnitName, "ft^3/d", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.CubicFeetOfDay;
+                return UnitMatrix.Flowman.UnitName.Feet3_Day;
             }
             else if (string.Compare(sUnitName, "ft^3/s", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.CubicFeetOfSecond;
+                return UnitMatrix.Flowman.UnitName.Feet3_Second;
             }
             else if (string.Compare(sUnitName, "m^3/s", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.CubicMeterOfSecond;
+                return UnitMatrix.Flowman.UnitName.Meter3_Second;
             }
             else if (string.Compare(sUnitName, "L/day", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.LitterPerDay;
+                return UnitMatrix.Flowman.UnitName.Liter_Day;
             }
             else if (string.Compare(sUnitName, "L/min", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.LitterPerMinute;
+                return UnitMatrix.Flowman.UnitName.Liter_Minute;
             }
             else if (string.Compare(sUnitName, "L/s", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.CubicFeetOfSecond;
+                return UnitMatrix.Flowman.UnitName.Feet3_Second;
             }
             else if (string.Compare(sUnitName, "m^3/min", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.CubicMeterOfMinute;
+                return UnitMatrix.Flowman.UnitName.Meter3_Minute;
             }
             else if (string.Compare(sUnitName, "ft^3/min", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.CubicFeetOfMinute;
+                return UnitMatrix.Flowman.UnitName.Feet3_Minute;
             }
             else if (string.Compare(sUnitName, "GPM", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.GallonPerMinute;
+                return UnitMatrix.Flowman.UnitName.Gallon_Minute;
             }
             else if (string.Compare(sUnitName, "GPD", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.GallonPerDay;
+                return UnitMatrix.Flowman.UnitName.Gallon_Day;
             }
             else
             {
-                return UnitMatrix.Flowman.UnitName.Unknown;
+                return UnitMatrix.Flowman.UnitName.NULL;
             }
         }
     }

@@ -191,7 +191,7 @@ namespace Telnetia.Ms.Units.UnitConverter
         public static bool IsValidUnit(string sUnitName)
         {
             // string.Compare never finds null equal to a non-null name, so a null name is invalid.
-            if (GetLengtheNumUnitName(sUnitName) == UnitMatrix.Length.UnitName.Unknown)
+            if (GetLengtheNumUnitName(sUnitName) == UnitMatrix.Length.UnitName.NULL)
             {
                 return false;
             }
@@ -210,23 +210,23 @@ namespace Telnetia.Ms.Units.UnitConverter
                 (string.Compare(sUnitName, "meters", true) == 0) ||
                 (string.Compare(sUnitName, "meter", true) == 0))
             {
-                return UnitMatrix.Length.UnitName.M;
+                return UnitMatrix.Length.UnitName.Meter;
             }
             else if (string.Compare(sUnitName, CentiMeter, true) == 0)
             {
-                return UnitMatrix.Length.UnitName.CM;
+                return UnitMatrix.Length.UnitName.Centimeter;
             }
             else if (string.Compare(sUnitName, MiliMeter, true) == 0)
             {
-                return UnitMatrix.Length.UnitName.MM;
+                return UnitMatrix.Length.UnitName.Millimeter;
             }
             else if (string.Compare(sUnitName, DeciMeter, true) == 0)
             {
-                return UnitMatrix.Length.UnitName.DM;
+                return UnitMatrix.Length.UnitName.Decimeter;
             }
             else if (string.Compare(sUnitName, "km", true) == 0)
             {
-                return UnitMatrix.Length.UnitName.KM;
+                return UnitMatrix.Length.UnitName.Kilometer;
             }
             else if (string.Compare(sUnitName, "mi", true) == 0)
             {
@@ -243,7 +243,7 @@ namespace Telnetia.Ms.Units.UnitConverter
             }
             else
             {
-                return UnitMatrix.Length.UnitName.Unknown;
+                return UnitMatrix.Length.UnitName.NULL;
             }
         }
     }

@@ -124,7 +124,7 @@ namespace Telnetia.Ms.Units.UnitConverter
         public static bool IsValidUnit(string sUnitName)
         {
             // A null name never matches, so it is invalid.
-            if (GetOxygeneNumUnitName(sUnitName) == UnitMatrix.Oxygen.UnitName.Unknown)
+            if (GetOxygeneNumUnitName(sUnitName) == UnitMatrix.Oxygen.UnitName.NULL)
             {
                 return false;
             }
@@ -143,15 +143,15 @@ namespace Telnetia.Ms.Units.UnitConverter
         {
             if (string.Compare(sUnitName, "mg/l", true) == 0)
             {
-                return UnitMatrix.Oxygen.UnitName.MgPerLit;
+                return UnitMatrix.Oxygen.UnitName.Milligram_Liter;
             }
             else if (string.Compare(sUnitName, "ug/l", true) == 0)
             {
-                return UnitMatrix.Oxygen.UnitName.UgPerLit;
+                return UnitMatrix.Oxygen.UnitName.Microgram_Liter;
             }
             else
             {
-                return UnitMatrix.Oxygen.UnitName.Unknown;
+                return UnitMatrix.Oxygen.UnitName.NULL;
             }
         }
     }

@@ -281,7 +281,7 @@ namespace Telnetia.Ms.Units.UnitConverter
         public static bool IsValidUnit(string sUnitName)
         {
             // A null name never matches any entry, so it is invalid.
-            if (GetPressureeNumUnitName(sUnitName) == UnitMatrix.Pressure.UnitName.Unknown)
+            if (GetPressureeNumUnitName(sUnitName) == UnitMatrix.Pressure.UnitName.NULL)
             {
                 return false;
             }
@@ -304,34 +304,34 @@ namespace Telnetia.Ms.Units.UnitConverter
             if ((string.Compare(sUnitName, "m", true) == 0) ||
                 (string.Compare(sUnitName, MH2O, true) == 0))
             {
-                return UnitMatrix.Pressure.UnitName.MH2O;
+                return UnitMatrix.Pressure.UnitName.Meter;
             }
             else if ((string.Compare(sUnitName, "cm", true) == 0) ||
                 (string.Compare(sUnitName, CMH2O, true) == 0) ||
                 (string.Compare(sUnitName, "CM WC", true) == 0) ||
                 (string.Compare(sUnitName, "CM WK", true) == 0))
             {
-                return UnitMatrix.Pressure.UnitName.CMH2O;
+                return UnitMatrix.Pressure.UnitName.Centimeter;
             }
             else if ((string.Compare(sUnitName, "mm", true) == 0) ||
                 (string.Compare(sUnitName, MMH2O, true) == 0))
             {
-                return UnitMatrix.Pressure.UnitName.MMH2O;
+                return UnitMatrix.Pressure.UnitName.Millimeter;
             }
             else if ((string.Compare(sUnitName, "dm", true) == 0) ||
                 (string.Compare(sUnitName, DMH2O, true) == 0))
             {
-                return UnitMatrix.Pressure.UnitName.DMH2O;
+                return UnitMatrix.Pressure.UnitName.Decimeter;
             }
             else if ((string.Compare(sUnitName, "ft", true) == 0 || string.Compare(sUnitName, FEET_H2O, true) == 0 || string.Compare(sUnitName, "FT WC", true) == 0))
             {
-                return UnitMatrix.Pressure.UnitName.FeetH2O;
+                return UnitMatrix.Pressure.UnitName.Feet;
             }
             else if ((string.Compare(sUnitName, "in", true) == 0) ||
                     (string.Compare(sUnitName, "inch", true) == 0) ||
                     (string.Compare(sUnitName, INCHH2O, true) == 0))
             {
-                return UnitMatrix.Pressure.UnitName.InchH2O;
+                return UnitMatrix.Pressure.UnitName.Inch;
             }
             else if (string.Compare(sUnitName, BAR, true) == 0)
             {
@@ -339,7 +339,7 @@ namespace Telnetia.Ms.Units.UnitConverter
             }
             else if (string.Compare(sUnitName, MILLIBAR, true) == 0)
             {
-                return UnitMatrix.Pressure.UnitName.Mbar;
+                return UnitMatrix.Pressure.UnitName.MilliBar;
             }
             else if (string.Compare(sUnitName, PASCAL, true) == 0)
             {
@@ -355,32 +355,32 @@ namespace Telnetia.Ms.Units.UnitConverter
             }
             else if (string.Compare(sUnitName, POUND_PER_SQUARE_INCH, true) == 0)
             {
-                return UnitMatrix.Pressure.UnitName.PSI; //磅／平方吋
+                return UnitMatrix.Pressure.UnitName.PoundPerSquareInch; //磅／平方吋
             }
             else if ((string.Compare(sUnitName, POUND_PER_SQUARE_FEET, true) == 0) ||
                 (string.Compare(sUnitName, "lb/ft^2", true) == 0))
             {
-                return UnitMatrix.Pressure.UnitName.PSF; //磅／平方呎
+                return UnitMatrix.Pressure.UnitName.PoundPerSquareFeet; //磅／平方呎
             }
             else if (string.Compare(sUnitName, TON_PER_SQUARE_FEET, true) == 0)
             {
-                return UnitMatrix.Pressure.UnitName.TSF; //噸／平方呎
+                return UnitMatrix.Pressure.UnitName.TonPerSquareFeet; //噸／平方呎
             }
             else if (string.Compare(sUnitName, INCH_HG, true) == 0)
             {
-                return UnitMatrix.Pressure.UnitName.inHg;
+                return UnitMatrix.Pressure.UnitName.InchHg;
             }
             else if (string.Compare(sUnitName, MILLIMETER_HG, true) == 0)
             {
-                return UnitMatrix.Pressure.UnitName.mmHg;
+                return UnitMatrix.Pressure.UnitName.MillimeterHg;
             }
             else if (string.Compare(sUnitName, ATMOSPHERE, true) == 0)
             {
-                return UnitMatrix.Pressure.UnitName.Atomosphere;
+                return UnitMatrix.Pressure.UnitName.Atmosphere;
             }
             else
             {
-                return UnitMatrix.Pressure.UnitName.Unknown;
+                return UnitMatrix.Pressure.UnitName.NULL;
             }
         }
 

@@ -105,7 +105,7 @@ namespace Telnetia.Ms.Units.UnitConverter
         public static bool IsValidUnit(string sUnitName)
         {
             // Null, untrimmed or unlisted names map to None and report false.
-            if (PressureTime.GetPressureTimeENumUnitName(sUnitName) == Units.UnitMatrix.PressureTime.UnitName.None)
+            if (PressureTime.GetPressureTimeENumUnitName(sUnitName) == Units.UnitMatrix.PressureTime.UnitName.NULL)
                 return false;
             return true;
         }
@@ -118,42 +118,42 @@ namespace Telnetia.Ms.Units.UnitConverter
         public static Units.UnitMatrix.PressureTime.UnitName GetPressureTimeENumUnitName(string sUnitName)
         {
             if (string.Compare(sUnitName, "cmH2O/d", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.cmH2O_d;
+                return Units.UnitMatrix.PressureTime.UnitName.CentimetersPerDay;
             if (string.Compare(sUnitName, "cmH2O/hr", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.cmH2O_hr;
+                return Units.UnitMatrix.PressureTime.UnitName.CentimetersPerHour;
             if (string.Compare(sUnitName, "cmH2O/min", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.cmH2O_min;
+                return Units.UnitMatrix.PressureTime.UnitName.CentimetersPerMinute;
             if (string.Compare(sUnitName, "cmH2O/sec", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.cmH2O_sec;
+                return Units.UnitMatrix.PressureTime.UnitName.CentimetersPerSecond;
 
             if (string.Compare(sUnitName, "inH2O/d", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.inH2O_d;
+                return Units.UnitMatrix.PressureTime.UnitName.InchesPerDay;
             if (string.Compare(sUnitName, "inH2O/hr", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.inH2O_hr;
+                return Units.UnitMatrix.PressureTime.UnitName.InchesPerHour;
             if (string.Compare(sUnitName, "inH2O/min", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.inH2O_min;
+                return Units.UnitMatrix.PressureTime.UnitName.InchesPerMinute;
             if (string.Compare(sUnitName, "inH2O/sec", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.inH2O_sec;
+                return Units.UnitMatrix.PressureTime.UnitName.InchesPerSecond;
 
             if (string.Compare(sUnitName, "mH2O/hr", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.mH2O_hr;
+                return Units.UnitMatrix.PressureTime.UnitName.MetersPerHour;
             if (string.Compare(sUnitName, "mH2O/min", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.mH2O_min;
+                return Units.UnitMatrix.PressureTime.UnitName.MetersPerMinute;
             if (string.Compare(sUnitName, "mH2O/d", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.mH2O_d;
+                return Units.UnitMatrix.PressureTime.UnitName.MetersPerDay;
             if (string.Compare(sUnitName, "mH2O/sec", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.mH2O_sec;
+                return Units.UnitMatrix.PressureTime.UnitName.MetersPerSecond;
 
             if (string.Compare(sUnitName, "ftH2O/hr", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.ftH2O_hr;
+                return Units.UnitMatrix.PressureTime.UnitName.FeetPerHour;
             if (string.Compare(sUnitName, "ftH2O/min", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.ftH2O_min;
+                return Units.UnitMatrix.PressureTime.UnitName.FeetPerMinute;
             if (string.Compare(sUnitName, "ftH2O/sec", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.ftH2O_sec;
+                return Units.UnitMatrix.PressureTime.UnitName.FeetPerSecond;
             if (string.Compare(sUnitName, "ftH2O/d", true) == 0)
-                return Units.UnitMatrix.PressureTime.UnitName.ftH2O_d;
+                return Units.UnitMatrix.PressureTime.UnitName.FeetPerDay;
 
-            return Units.UnitMatrix.PressureTime.UnitName.None;
+            return Units.UnitMatrix.PressureTime.UnitName.NULL;
         }
     }
 }

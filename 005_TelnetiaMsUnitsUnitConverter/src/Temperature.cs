@@ -100,7 +100,7 @@ namespace Telnetia.Ms.Units.UnitConverter
         /// </summary>
         public static bool IsValidUnit(string sUnitName)
         {
-            if (Temperature.GetTemperatureeNumUnitName(sUnitName) == Units.UnitMatrix.Temperature.UnitName.None)
+            if (Temperature.GetTemperatureeNumUnitName(sUnitName) == Units.UnitMatrix.Temperature.UnitName.NULL)
                 return false;
             return true;
         }
@@ -111,7 +111,7 @@ namespace Telnetia.Ms.Units.UnitConverter
         /// </summary>
         public static bool UnitIsCelsius(string sUnitName)
         {
-            return (GetTemperatureeNumUnitName(sUnitName) == Units.UnitMatrix.Temperature.UnitName.Celsius);
+            return (GetTemperatureeNumUnitName(sUnitName) == Units.UnitMatrix.Temperature.UnitName.Celcius);
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace Telnetia.Ms.Units.UnitConverter
                  || string.Compare(sUnitName, "^oC", true) == 0 || string.Compare(sUnitName, "C", true) == 0 
                  || string.Compare(sUnitName, "Â°C", true) == 0)
             {
-                return Units.UnitMatrix.Temperature.UnitName.Celsius;
+                return Units.UnitMatrix.Temperature.UnitName.Celcius;
             }
             else if (string.Compare(sUnitName, "°F", true) == 0 || string.Compare(sUnitName, "ºF", true) == 0
                  || string.Compare(sUnitName, "^oF", true) == 0 || string.Compare(sUnitName, "Â°F", true) == 0)
@@ -141,7 +141,7 @@ namespace Telnetia.Ms.Units.UnitConverter
             }
             else
             {
-                return Units.UnitMatrix.Temperature.UnitName.Celsius;
+                return Units.UnitMatrix.Temperature.UnitName.Celcius;
             }
         }
 

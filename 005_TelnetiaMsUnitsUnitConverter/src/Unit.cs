@@ -52,12 +52,6 @@ namespace Telnetia.Ms.Units.UnitConverter
                     return Pressure.Convert(nValue, sUnitNameFrom, sUnitNameTo);
                 }
 
-                if ((Temperature.IsValidUnit(sUnitNameFrom)) &&
-                    (Temperature.IsValidUnit(sUnitNameTo)))
-                {
-                    return Temperature.Convert(nValue, sUnitNameFrom, sUnitNameTo);
-                }
-
                 if (Length.IsValidUnit(sUnitNameFrom) &&
                     Length.IsValidUnit(sUnitNameTo))
                 {
@@ -80,6 +74,12 @@ namespace Telnetia.Ms.Units.UnitConverter
                     Oxygen.IsValidUnit(sUnitNameTo))
                 {
                     return Oxygen.Convert(nValue, sUnitNameFrom, sUnitNameTo);
+                }
+
+                if ((Temperature.IsValidUnit(sUnitNameFrom)) &&
+                    (Temperature.IsValidUnit(sUnitNameTo)))
+                {
+                    return Temperature.Convert(nValue, sUnitNameFrom, sUnitNameTo);
                 }
 
                 // When no category holds both names, for example "bar" to "km", the value comes
@@ -134,12 +134,6 @@ namespace Telnetia.Ms.Units.UnitConverter
                     return Pressure.Convert(nValues, sUnitNameFrom, sUnitNameTo);
                 }
 
-                if ((Temperature.IsValidUnit(sUnitNameFrom)) &&
-                    (Temperature.IsValidUnit(sUnitNameTo)))
-                {
-                    return Temperature.Convert(nValues, sUnitNameFrom, sUnitNameTo);
-                }
-
                 if (Length.IsValidUnit(sUnitNameFrom) &&
                     Length.IsValidUnit(sUnitNameTo))
                 {
@@ -162,6 +156,12 @@ namespace Telnetia.Ms.Units.UnitConverter
                     Oxygen.IsValidUnit(sUnitNameTo))
                 {
                     return Oxygen.Convert(nValues, sUnitNameFrom, sUnitNameTo);
+                }
+
+                if ((Temperature.IsValidUnit(sUnitNameFrom)) &&
+                    (Temperature.IsValidUnit(sUnitNameTo)))
+                {
+                    return Temperature.Convert(nValues, sUnitNameFrom, sUnitNameTo);
                 }
 
                 // When no category matches, the caller's own array instance is returned.

@@ -96,7 +96,7 @@ namespace Telnetia.Ms.Units.UnitConverter
         /// </summary>
         public static bool IsValidUnit(string sUnitName)
         {
-            if (Velocity.GetVelocityNumUnitName(sUnitName) == Units.UnitMatrix.Velocity.UnitName.None)
+            if (Velocity.GetVelocityNumUnitName(sUnitName) == Units.UnitMatrix.Velocity.UnitName.NULL)
                 return false;
             return true;
         }
@@ -109,48 +109,48 @@ namespace Telnetia.Ms.Units.UnitConverter
         public static Units.UnitMatrix.Velocity.UnitName GetVelocityNumUnitName(string sUnitName)
         {
             if (string.Compare(sUnitName, "mm/d", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.mm_d;
+                return Units.UnitMatrix.Velocity.UnitName.MilimetersPerDay;
             if (string.Compare(sUnitName, "mm/mon", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.mm_mon;
+                return Units.UnitMatrix.Velocity.UnitName.MilimetersPerMonth;
             if (string.Compare(sUnitName, "mm/yr", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.mm_yr;
+                return Units.UnitMatrix.Velocity.UnitName.MilimetersPerYear;
 
             if (string.Compare(sUnitName, "cm/d", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.cm_d;
+                return Units.UnitMatrix.Velocity.UnitName.CentimetersPerDay;
             if (string.Compare(sUnitName, "cm/mon", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.cm_mon;
+                return Units.UnitMatrix.Velocity.UnitName.CentimetersPerMonth;
             if (string.Compare(sUnitName, "cm/yr", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.cm_yr;
+                return Units.UnitMatrix.Velocity.UnitName.CentimetersPerYear;
 
             if (string.Compare(sUnitName, "in/d", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.in_d;
+                return Units.UnitMatrix.Velocity.UnitName.InchesPerDay;
             if (string.Compare(sUnitName, "in/mon", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.in_mon;
+                return Units.UnitMatrix.Velocity.UnitName.InchesPerMonth;
             if (string.Compare(sUnitName, "in/yr", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.in_yr;
+                return Units.UnitMatrix.Velocity.UnitName.InchesPerYear;
 
             if (string.Compare(sUnitName, "mm/hr", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.mm_hr;
+                return Units.UnitMatrix.Velocity.UnitName.MilimetersPerHour;
             if (string.Compare(sUnitName, "mm/min", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.mm_min;
+                return Units.UnitMatrix.Velocity.UnitName.MilimetersPerMinute;
             if (string.Compare(sUnitName, "mm/sec", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.mm_sec;
+                return Units.UnitMatrix.Velocity.UnitName.MilimetersPerSecond;
 
             if (string.Compare(sUnitName, "cm/hr", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.cm_hr;
+                return Units.UnitMatrix.Velocity.UnitName.CentimetersPerHour;
             if (string.Compare(sUnitName, "cm/min", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.cm_min;
+                return Units.UnitMatrix.Velocity.UnitName.CentimetersPerMinute;
             if (string.Compare(sUnitName, "cm/sec", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.cm_sec;
+                return Units.UnitMatrix.Velocity.UnitName.CentimetersPerSecond;
 
             if (string.Compare(sUnitName, "in/hr", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.in_hr;
+                return Units.UnitMatrix.Velocity.UnitName.InchesPerHour;
             if (string.Compare(sUnitName, "in/min", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.in_min;
+                return Units.UnitMatrix.Velocity.UnitName.InchesPerMinute;
             if (string.Compare(sUnitName, "in/sec", true) == 0)
-                return Units.UnitMatrix.Velocity.UnitName.in_sec;
+                return Units.UnitMatrix.Velocity.UnitName.InchesPerSecond;
 
-            return Units.UnitMatrix.Velocity.UnitName.None;
+            return Units.UnitMatrix.Velocity.UnitName.NULL;
         }
     }
 }

@@ -128,7 +128,7 @@ namespace Telnetia.Ms.Units.UnitConverter
         public static bool IsValidUnit(string sUnitName)
         {
             // A null name never matches, so it is invalid.
-            if (GetVolumePerTimeeNumUnitName(sUnitName) == UnitMatrix.VolumePerTime.UnitName.Unknown)
+            if (GetVolumePerTimeeNumUnitName(sUnitName) == UnitMatrix.VolumePerTime.UnitName.NULL)
             {
                 return false;
             }
@@ -144,60 +144,60 @@ namespace Telnetia.Ms.Units.UnitConverter
             // are not recognised here. Matching is case-insensitive and untrimmed.
             if (string.Compare(sUnitName, "ft^3/day", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.FeetCuberPerDay;
+                return UnitMatrix.VolumePerTime.UnitName.CubicFeetPerDay;
             }
             else if (string.Compare(sUnitName, "ft^3/hr", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.FeetCuberPerHour;
+                return UnitMatrix.VolumePerTime.UnitName.CubicFeetPerHour;
             }
             else if (string.Compare(sUnitName, "ft^3/min", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.FeetCuberPerMinute;
+                return UnitMatrix.VolumePerTime.UnitName.CubicFeetPerMinute;
             }
             else if (string.Compare(sUnitName, "ft^3/sec", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.FeetCuberPerSecond;
+                return UnitMatrix.VolumePerTime.UnitName.CubicFeetPerSecond;
             }
             else if (string.Compare(sUnitName, "m^3/day", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.MeterCuberPerDay;
+                return UnitMatrix.VolumePerTime.UnitName.CubicMetersPerDay;
             }
             else if (string.Compare(sUnitName, "m^3/hr", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.MeterCuberPerHour;
+                return UnitMatrix.VolumePerTime.UnitName.CubicMetersPerHour;
             }
             else if (string.Compare(sUnitName, "m^3/min", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.MeterCuberPerMinute;
+                return UnitMatrix.VolumePerTime.UnitName.CubicMetersPerMinute;
             }
             else if (string.Compare(sUnitName, "m^3/sec", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.MeterCuberPerSecond;
+                return UnitMatrix.VolumePerTime.UnitName.CubicMetersPerSecond;
             }
             else if (string.Compare(sUnitName, "L/Day", true) == 0)
             {
                 // L/Day, L/Min and L/Sec compare case-insensitively, so "l/day" matches too.
-                return UnitMatrix.VolumePerTime.UnitName.LitterPerDay;
+                return UnitMatrix.VolumePerTime.UnitName.LitersPerDay;
             }
             else if (string.Compare(sUnitName, "L/Min", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.LitterPerMinute;
+                return UnitMatrix.VolumePerTime.UnitName.LitersPerMinute;
             }
             else if (string.Compare(sUnitName, "L/Sec", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.LitterPerSecond;
+                return UnitMatrix.VolumePerTime.UnitName.LitersPerSecond;
             }
             else if (string.Compare(sUnitName, "GPD", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.GallonPerDay;
+                return UnitMatrix.VolumePerTime.UnitName.USGallonsPerDay;
             }
             else if (string.Compare(sUnitName, "GPM", true) == 0)
             {
-                return UnitMatrix.VolumePerTime.UnitName.GallonPerMinute;
+                return UnitMatrix.VolumePerTime.UnitName.USGallonsPerMinute;
             }
             else
             {
-                return UnitMatrix.VolumePerTime.UnitName.Unknown;
+                return UnitMatrix.VolumePerTime.UnitName.NULL;
             }
         }
 

@@ -292,7 +292,7 @@ namespace ALTALIX.Diver.DataFormats
 
             //GET the measurements.
             int currentIndex = 112 + (channels * structSize);
-            int oneByteMeasurementSize = (Channels.Length * 2) + ((SampleType == SampleType.TimeBased) ? 0 : 1);
+            int oneByteMeasurementSize = (Channels.Length * 2) + ((SampleType == SampleType.FixedTime) ? 0 : 1);
             while (currentIndex + oneByteMeasurementSize < rawData.Length && rawData[currentIndex] != EOF_CHARACTER)
             {
                 TimeSpan forwardInterval = SampleInterval;

@@ -77,7 +77,7 @@ namespace ALTALIX.Diver.Devices
             DiverFrame request = command.CreateRequest(parameter);
 
             //Create the DxtFrame which should be send to the Dxt
-            DxtFrame dxtFrame = new DxtFrame(DxtFrameType.DataLogger, type, request.Serialize());
+            DxtFrame dxtFrame = new DxtFrame(DxtFrameType.DiverFrame, type, request.Serialize());
 
             bool onlyReadResponseThisTime = false;
             for (int tries = 0; tries < MAX_COMMAND_RETRIES; tries++)
@@ -150,7 +150,7 @@ namespace ALTALIX.Diver.Devices
                 DiverFrame request = command.CreateRequest(null);
                 for (byte i = 0; i < 2; i++)
                 {
-                    DxtFrame dxtFrame = new DxtFrame(DxtFrameType.DataLogger, (i == 0) ? DataLoggerType.Baro : DataLoggerType.Diver, request.Serialize());
+                    DxtFrame dxtFrame = new DxtFrame(DxtFrameType.DiverFrame, (i == 0) ? DataLoggerType.Baro : DataLoggerType.Diver, request.Serialize());
                     DxtFrame dxtResponse = Dxt.Send(dxtFrame);
                     if (dxtResponse == null)
                         throw new Exception(string.Format("No response from datalogger {0}", SerialNumber));
@@ -259,7 +259,7 @@ namespace ALTALIX.Diver.Devices
             DataLoggerType type = (IsBaro.Value) ? DataLoggerType.Baro : DataLoggerType.Diver;
             DxtFrame dxtFrame = new DxtFrame(frametype, type);
 
-            UARTFrame uFrame = new UARTFrame(UartFrameType.Dxt, Dxt.Mac, dxtFrame.Serialize());
+            UARTFrame uFrame = new UARTFrame(UartFrameType.Data, Dxt.Mac, dxtFrame.Serialize());
          
             Dxt.Gateway.Write(uFrame.Serialize());
 

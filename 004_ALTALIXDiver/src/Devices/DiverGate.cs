@@ -35,7 +35,7 @@ namespace ALTALIX.Diver.Devices
         /// <summary>
         /// True only after both command mode and a serial number were obtained.
         /// </summary>
-        public bool Identified { get => Mode != DiverGateMode.Unknown && !String.IsNullOrEmpty(SerialNumber); }
+        public bool Identified { get => Mode != DiverGateMode.Unkown && !String.IsNullOrEmpty(SerialNumber); }
         public string SerialNumber { get; private set; }
         public DateTime? LastScan { get; private set; }
         public byte? CommSessionDuration { get; internal set; }
@@ -116,7 +116,7 @@ namespace ALTALIX.Diver.Devices
             // First we need to get the GateS into command mode
             ForceIntoCommandMode();
 
-            if (Mode == DiverGateMode.Unknown)
+            if (Mode == DiverGateMode.Unkown)
             {
                 // If we cannot force the gates into command mode, then it is not responding.. 
                 return;
@@ -150,7 +150,7 @@ namespace ALTALIX.Diver.Devices
             log.Info($"[{Connection.EndPoint}] : Force into command mode");
             // According to the Datasheets the DiverGate enters the Data mode after power on..
 
-            if (Mode == DiverGateMode.Unknown)
+            if (Mode == DiverGateMode.Unkown)
             {
                 // Refreshing failed or was not yet tried or we just want to make sure the mode is set to data
                 byte startControlCharacter = 0xAB;
@@ -522,7 +522,7 @@ namespace ALTALIX.Diver.Devices
                             {
                                 // When the payload is an DXT-frame
                                 // The 9 bytes before the payload and 2 bytes after it
-                                expectedFrameLength = 9 + dxtFrame.Length + 2;
+                                expectedFrameLength = (uint)(9 + dxtFrame.Length + 2);
                             }
                         }
                         else if (result.FrameType == UartFrameType.DxtIdentification || result.FrameType == UartFrameType.StartCommunication)
@@ -635,12 +635,12 @@ namespace ALTALIX.Diver.Devices
         /// </summary>
         public void SetMode(DiverGateMode mode)
         {
-            if (mode == DiverGateMode.Unknown)
+            if (mode == DiverGateMode.Unkown)
             {
                 throw new Exception("Cannot set the mode to unkown");
             }
 
-            if (Mode == DiverGateMode.Unknown)
+            if (Mode == DiverGateMode.Unkown)
             {
                 throw new Exception("Current mode is unkown");
             }

@@ -161,7 +161,7 @@ namespace ALTALIX.Diver.Devices
                 Gateway.Write(serialized);
 
                 //Obtaining the response
-                UARTFrame response = Gateway.ReadDataModeResponse(throwOnError: true);
+                UARTFrame response = Gateway.ReadDataModeResponse();
                 // A null reply counts as one failed attempt and the loop tries again. A reply for
                 // another frame type or mac throws at once instead of retrying.
                 if (response != null)
@@ -206,7 +206,7 @@ namespace ALTALIX.Diver.Devices
             {
                 if (Gateway.Mode == DiverGateMode.Data)
                 {
-                    UARTFrame stopFrame = new UARTFrame(UartFrameType.StopCommunication, this.Mac, null);
+                    UARTFrame stopFrame = new UARTFrame(UartFrameType.EndOfAwakeSlot, this.Mac, null);
                     Gateway.Write(stopFrame.Serialize());
                 }
                 LogInfo("Disconnected");
@@ -266,7 +266,7 @@ namespace ALTALIX.Diver.Devices
                 }
 
                 //Wait for data
-                UARTFrame frame = Gateway.ReadDataModeResponse(throwOnError: true);
+                UARTFrame frame = Gateway.ReadDataModeResponse();
                 // When no frame arrives, null is returned without further retries.
                 if (frame == null)
                 {

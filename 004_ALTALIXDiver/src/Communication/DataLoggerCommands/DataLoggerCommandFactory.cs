@@ -59,7 +59,7 @@ namespace ALTALIX.Diver.Communication.DataLoggerCommands
         {
             // Commands with an Unknown request type are never registered, so they can never be
             // returned by Get.
-            if (command.RequestType == RequestType.Unknown)
+            if (command.RequestType == RequestType.Unkown)
             {
                 log.Error(string.Format("Skip command \"{0}\" cause it has the request type unkown", command.GetType().Name));
                 return;

@@ -407,7 +407,7 @@ namespace ALTALIX.Diver.Communication.GateSMessages
         /// block 0.
         /// </summary>
         public GetDxtData(String macAddress)
-            : this(macAddress, FileSendMode.FTP, DataCollectionMode.Upload, 0, DataCollectionMode.Nothing, 0)
+            : this(macAddress, FileSendMode.FTP, DataCollectionMode.AllData, 0, DataCollectionMode.NoData, 0)
         { }
 
         public GetDxtData()
