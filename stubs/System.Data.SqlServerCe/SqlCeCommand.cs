@@ -70,6 +70,10 @@ namespace System.Data.SqlServerCe
             Rule(@"dateadd\(\s*day\s*,\s*datediff\(\s*day\s*,\s*0\s*,\s*getdate\(\)\s*\)\s*,\s*0\s*\)", "datetime('now','localtime','start of day')"),
             Rule(@"(=\s*)'TRUE'", "${1}1"),
             Rule(@"(=\s*)'FALSE'", "${1}0"),
+            // DATETIME values are stored as text with seconds; a literal without them means :00.
+            Rule(@"'(\d{4}-\d\d-\d\d \d\d:\d\d)'", "'$1:00'"),
+            // SQLite returns MAX of a DATETIME column as text; the newest row keeps the column's type.
+            Rule(@"^(\s*SELECT\s+)MAX\(\s*([\w.]+)\s*\)(\s+FROM\s(?:(?!\b(?:GROUP|ORDER)\s+BY\b)[\s\S])*?);?\s*$", "$1$2$3 ORDER BY $2 DESC LIMIT 1"),
         };
 
         private static KeyValuePair<Regex, string> Rule(string pattern, string replacement)
