@@ -28,7 +28,7 @@ namespace DiverOffice.BL
       {
         //1. Get file name.
         //get Legal Name
-        string strNITGFileName = ProjectController.GetInstance().GetExportFileName(dataSeries.LocationInformation.Name, dataSeries.Settings.SerialInformation) + "NITG";
+        string strNITGFileName = ProjectController.GetInstance().GetExportFileName(dataSeries.LocationInformation.Name, dataSeries.Settings.SerialInformation, !exportSettings.ExportUncompensated) + "NITG";
 
         //2. get directory name
         string strNITGFileDirectoryName = exportSettings.ExportFolder + "NITG";

@@ -712,8 +712,6 @@ namespace DiverOffice.BL
                         (bool)dataTableProjectSource.Rows[0]["export_MON"],
                         (bool)dataTableProjectSource.Rows[0]["export_CSV"],
                         (bool)dataTableProjectSource.Rows[0]["export_NITG"],
-                        (bool)dataTableProjectSource.Rows[0]["export_XLSX"],
-                        new List<string>(),
                         (int)dataTableProjectSource.Rows[0]["vertical_reference_datum_id"],
                         (int)dataTableProjectSource.Rows[0]["project_time_type"]);
                 }

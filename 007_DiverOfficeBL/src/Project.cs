@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+
+namespace DiverOffice.BL
+{
+    /// <summary>
+    /// One project as stored in the Projects table: its name, folder, export choices and time type.
+    /// The XLSX choice and its columns are not stored by the database layer and live only while the
+    /// project is loaded.
+    /// </summary>
+    public class Project
+    {
+        private const int INVALIDPROJECTID = -1;
+        private const int FILENAMEFORMATNONE = 4;
+
+        public Project()
+        {
+            ProjectID = INVALIDPROJECTID;
+            ProjectName = string.Empty;
+            ProjectFolder = string.Empty;
+            FileNameFormatID1 = 0;
+            FileNameFormatID2 = 1;
+            FileNameFormatID3 = FILENAMEFORMATNONE;
+            ExportMON = true;
+            ExportColumnsXLSX = new List<XlsxExportColumn>();
+            VerticalReferenceDatumID = 1;
+            ProjectTimeType = ProjectTimeType.SystemTime;
+        }
+
+        public int ProjectID { get; set; }
+
+        public string ProjectName { get; set; }
+
+        public string ProjectFolder { get; set; }
+
+        /// <summary>
+        /// Parts of an export file name, in order: 0 monitoring point, 1 serial number, 2 date,
+        /// 3 time, 4 none.
+        /// </summary>
+        public int FileNameFormatID1 { get; set; }
+
+        public int FileNameFormatID2 { get; set; }
+
+        public int FileNameFormatID3 { get; set; }
+
+        public bool ExportOnDownload { get; set; }
+
+        public bool ExportDAT { get; set; }
+
+        public bool ExportMON { get; set; }
+
+        public bool ExportCSV { get; set; }
+
+        public bool ExportNITG { get; set; }
+
+        public bool ExportXLSX { get; set; }
+
+        public List<XlsxExportColumn> ExportColumnsXLSX { get; set; }
+
+        public int VerticalReferenceDatumID { get; set; }
+
+        public ProjectTimeType ProjectTimeType { get; set; }
+    }
+}
