@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
-using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Data.SqlServerCe;
 using System.Data;
-using Telnetia.ConverterTool;
 
 namespace DiverOffice.DB
 {

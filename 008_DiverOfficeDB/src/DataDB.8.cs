@@ -12,7 +12,6 @@ namespace DiverOffice.DB
         /// </summary>
         private static DataDB dataDB = null;
 
-        public delegate void DoIsMigratingDB();
 
         /// <summary>
         /// Adds one row to DxtNetworks and returns true only when the insert ran without a

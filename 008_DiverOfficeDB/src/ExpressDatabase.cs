@@ -86,7 +86,10 @@ namespace DiverOffice.DB
         protected ExpressDatabase()
         {
             //Create the string and insert it into the member variable
-            AssemblyPreDefinedConnectionString();
+            // Where the machine-wide folder can't be made or secured (Mono on Linux), the strings
+            // stay empty and DoesDiverOfficeInstanceOk answers "no server".
+            try { AssemblyPreDefinedConnectionString(); }
+            catch (Exception ex) when (ex is PlatformNotSupportedException || ex is UnauthorizedAccessException || ex is IOException) { }
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace DiverOffice.DB
             {
                 // The caller's table has already been cleared, so on failure it is left empty, not
                 // stale.
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return bret;
         }
@@ -62,7 +62,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return bret;
         }
@@ -88,7 +88,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return bret;
         }
@@ -135,7 +135,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return true;
         }
@@ -167,7 +167,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return true;
         }
@@ -189,7 +189,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return true;
         }
@@ -233,7 +233,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return true;
         }
@@ -257,7 +257,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return bret;
         }
@@ -284,7 +284,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return bret;
         }
@@ -319,7 +319,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return ret;
         }
@@ -351,7 +351,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return ret;
         }
@@ -386,7 +386,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return true;
         }
@@ -424,7 +424,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return true;
         }
@@ -465,7 +465,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return true;
         }
@@ -489,7 +489,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return true;
         }
@@ -519,7 +519,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
         }
         /// <summary>
@@ -559,7 +559,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             finally
             {
@@ -604,7 +604,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return true;
         }
@@ -645,7 +645,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             finally
             {
@@ -703,7 +703,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             finally
             {
@@ -730,7 +730,7 @@ namespace DiverOffice.DB
             }
             catch (SqlCeException err)
             {
-                this.ShowErrors(err);
+                ShowErrors(err);
             }
             return false;
         }
