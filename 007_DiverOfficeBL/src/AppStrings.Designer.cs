@@ -4632,6 +4632,42 @@ namespace DiverOffice.BL {
                 return ResourceManager.GetString("msgStartDiverAfterFirmwareUpdate", resourceCulture);
             }
         }
+
+        public static string appSamplingMethodFixedRing {
+            get {
+                return ResourceManager.GetString("appSamplingMethodFixedRing", resourceCulture);
+            }
+        }
+
+        public static string appUnitsDensityGramPerCubicCentimeter {
+            get {
+                return ResourceManager.GetString("appUnitsDensityGramPerCubicCentimeter", resourceCulture);
+            }
+        }
+
+        public static string appUnitsGravityFeetPerSecondSquared {
+            get {
+                return ResourceManager.GetString("appUnitsGravityFeetPerSecondSquared", resourceCulture);
+            }
+        }
+
+        public static string appUnitsGravityMeterPerSecondSquared {
+            get {
+                return ResourceManager.GetString("appUnitsGravityMeterPerSecondSquared", resourceCulture);
+            }
+        }
+
+        public static string appUnitsLatitudeDegree {
+            get {
+                return ResourceManager.GetString("appUnitsLatitudeDegree", resourceCulture);
+            }
+        }
+
+        public static string appUnitsTDSMilligramPerLiter {
+            get {
+                return ResourceManager.GetString("appUnitsTDSMilligramPerLiter", resourceCulture);
+            }
+        }
     }
 }
 #pragma warning restore 1591
