@@ -405,6 +405,24 @@ namespace DiverOffice.DB
             return GetLoggerNameByType(nLoggerTypeId, "Unknown");
         }
 
+        public string GetLoggerProductIdByTypeAndRange(int loggerTypeId, double pressureRange)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT DiverTypePartNo.part_no FROM DiverTypePartNo, DiverParameterRange WHERE DiverParameterRange.divertypepartno_id = DiverTypePartNo.divertypepartno_id AND DiverTypePartNo.type_id=@logger_type_id AND DiverParameterRange.parameter_type_id=1 AND DiverParameterRange.range=@pressure_range";
+                m_cmd.Parameters.AddWithValue("@logger_type_id", loggerTypeId);
+                m_cmd.Parameters.AddWithValue("@pressure_range", pressureRange);
+                object productId = m_cmd.ExecuteScalar();
+                return productId == null ? string.Empty : productId.ToString();
+            }
+            catch (SqlException se)
+            {
+                ShowErrors(se);
+            }
+            return string.Empty;
+        }
+
         public String GetLoggerNameByType(int nLoggerTypeId, string defaultValue)
         {
             string strResult = defaultValue;

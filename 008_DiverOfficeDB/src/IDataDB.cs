@@ -110,6 +110,10 @@ namespace DiverOffice.DB
         /// is not found.
         /// </summary>
         string GetLoggerNameByType(int nLoggerTypeId, String defaultValue);
+        /// <summary>
+        /// Part number of a logger type with that pressure range (cmH2O); empty when none is stored.
+        /// </summary>
+        string GetLoggerProductIdByTypeAndRange(int loggerTypeId, double pressureRange);
         bool GetLogger(Int32 nLoggerID, DataTable dtLogger);
         bool DeleteLogger(int loggerID);
         Int32 GetLoggerTypeIdWithSerialNumber(String serialNumber);

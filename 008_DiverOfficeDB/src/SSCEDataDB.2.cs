@@ -649,6 +649,24 @@ namespace DiverOffice.DB
         /// defaultValue is returned unchanged when no row or only a NULL name is found, and also on
         /// a SqlCeException.
         /// </summary>
+        public string GetLoggerProductIdByTypeAndRange(int loggerTypeId, double pressureRange)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT DiverTypePartNo.part_no FROM DiverTypePartNo, DiverParameterRange WHERE DiverParameterRange.divertypepartno_id = DiverTypePartNo.divertypepartno_id AND DiverTypePartNo.type_id=@logger_type_id AND DiverParameterRange.parameter_type_id=1 AND DiverParameterRange.range=@pressure_range";
+                m_cmd.Parameters.Add(new SqlCeParameter("@logger_type_id", loggerTypeId));
+                m_cmd.Parameters.Add(new SqlCeParameter("@pressure_range", pressureRange));
+                object productId = m_cmd.ExecuteScalar();
+                return productId == null ? string.Empty : productId.ToString();
+            }
+            catch (SqlCeException exc)
+            {
+                ShowErrors(exc);
+            }
+            return string.Empty;
+        }
+
         public string GetLoggerNameByType(int nLoggerTypeId, string defaultValue)
         {
             string strLoggerType = defaultValue;
