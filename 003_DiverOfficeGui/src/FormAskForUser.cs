@@ -15,7 +15,7 @@ namespace DiverOffice.Gui
     /// </summary>
     public class FormAskForUser : Form
     {
-        private static readonly Logger nLogger = LogManager.GetCurrentClassLogger();
+        private static readonly NLog.Logger nLogger = LogManager.GetCurrentClassLogger();
 
         private IContainer components;
         private Panel panel1;

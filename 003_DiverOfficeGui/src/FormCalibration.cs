@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Windows.Forms;
 
 using DiverOffice.BL;
-using DiverOffice.BL.CtdUserCalibration;
 
 namespace DiverOffice.Gui
 {

@@ -28,7 +28,7 @@ namespace DiverOffice.Gui
         public static bool NewLocationAdded { get; private set; } = false;
         public static bool DataDownloadedFromDiver { get; private set; } = false;
 
-        private static readonly Logger nLogger = LogManager.GetCurrentClassLogger();
+        private static readonly NLog.Logger nLogger = LogManager.GetCurrentClassLogger();
 
         //constants
 
@@ -421,20 +421,20 @@ namespace DiverOffice.Gui
 
                 // Diagnostic, certificate and firmware buttons need both a license option and a
                 // supported logger type. A null License hides them.
-                toolStripButtonDiagnosticData.Visible = (License?.EnableDiagnosticDataDownloadOption ?? false)
+                toolStripButtonDiagnosticData.Visible = (ApplicationController.License?.EnableDiagnosticDataDownloadOption ?? false)
                                                         && (m_loggerController.Is19TDDiver() ||
                                                          m_loggerController.Is21TDDiver() ||
                                                          m_loggerController.Is19WithTypeID14() ||
                                                          m_loggerController.Is24CTDDiver());
                 toolStripButtonCalibrationHistory.Visible = toolStripButtonCalibrate.Visible = toolStripSeparatorCTD.Visible = (m_loggerController.Is12CTDDiver() || m_loggerController.Is17CTDDiver() || 
                                                                                                                              m_loggerController.Is24CTDDiver());
-                toolStripButtonCertificate.Visible = (License?.EnableCalibrationCertificateOption ?? false) && (m_loggerController.Is19TDDiver() ||
+                toolStripButtonCertificate.Visible = (ApplicationController.License?.EnableCalibrationCertificateOption ?? false) && (m_loggerController.Is19TDDiver() ||
                                                                                                                                            m_loggerController.Is21TDDiver() ||
                                                                                                                                            m_loggerController.Is24CTDDiver());
-                toolStripButtonUpdateFirmware.Visible = (License?.EnableFirmwareUpdateForDiver ?? false) && (m_loggerController.Is19TDDiver() || m_loggerController.Is21TDDiver() || m_loggerController.Is24CTDDiver()) &&
+                toolStripButtonUpdateFirmware.Visible = (ApplicationController.License?.EnableFirmwareUpdateForDiver ?? false) && (m_loggerController.Is19TDDiver() || m_loggerController.Is21TDDiver() || m_loggerController.Is24CTDDiver()) &&
                                                         m_loggerController.ConnectedDevice == TypeOfConnectedDevice.DiverType;
 
-                if (License?.EnableUidProgramming ?? false)
+                if (ApplicationController.License?.EnableUidProgramming ?? false)
                 {
                     checkBoxProgramUid.Checked = false;
                     checkBoxProgramUid.Visible = true;
@@ -1032,8 +1032,8 @@ namespace DiverOffice.Gui
         private void FormDiver_Load(object sender, EventArgs e)
         {
             Cursor.Current = Cursors.WaitCursor;
-            toolStripButtonQuickProgram.Visible = License?.EnableMultiProgramOption ?? false;
-            nonCorruptDataToolStripMenuItem.Visible = License?.EnableNonCorruptDownloadOption ?? false;
+            toolStripButtonQuickProgram.Visible = ApplicationController.License?.EnableMultiProgramOption ?? false;
+            nonCorruptDataToolStripMenuItem.Visible = ApplicationController.License?.EnableNonCorruptDownloadOption ?? false;
 
             comboBoxSampleMethod.DataSource = m_samplingMethodController.LoadMethodList(MethodListCategory.Empty);
             comboBoxSampleMethod.DisplayMember = "gui_name";
@@ -2356,7 +2356,7 @@ namespace DiverOffice.Gui
                 item.Checked = false;
             }
 
-            nonCorruptDataToolStripMenuItem.Visible = License?.EnableNonCorruptDownloadOption ?? false;
+            nonCorruptDataToolStripMenuItem.Visible = ApplicationController.License?.EnableNonCorruptDownloadOption ?? false;
             allDataToolStripMenuItem.Text = AppStrings.appDiverDataDownloadMethodAll;
             lastDataToolStripMenuItem.Text = AppStrings.appDiverDataDownloadMethodNew;
             backupDataToolStripMenuItem.Text = AppStrings.appDiverDataDownloadMethodBackup;

@@ -11,7 +11,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DiverOffice.BL;
-using DiverOffice.BL.DiverHubModels;
+using static DiverOffice.BL.DiverHubModels;
 
 namespace DiverOffice.Gui
 {

@@ -28,6 +28,15 @@ namespace DiverOffice.Gui
 		
 		#endregion // End of Class Properties & Variables
 		
+        /// <summary>
+        /// True unless the address box holds 12 hexadecimal digits (the mask's dashes aside).
+        /// </summary>
+        private bool InvalidMacAddressEntered()
+        {
+            string address = maskedTextBoxNewMacAddress.Text.Replace("-", string.Empty).Replace(" ", string.Empty);
+            return !System.Text.RegularExpressions.Regex.IsMatch(address, "^[0-9A-Fa-f]{12}$");
+        }
+
 		#region Windows Form Designer generated code
 
 		private System.Windows.Forms.Label labelNewMacAddress;

@@ -12,7 +12,7 @@ namespace DiverOffice.Gui
 {
     public class FormFieldDevice : Form
     {
-        private static readonly Logger nLogger = LogManager.GetCurrentClassLogger();
+        private static readonly NLog.Logger nLogger = LogManager.GetCurrentClassLogger();
         //
         FormFieldDevice.DelegateComboBoxClear m_comboBoxClear;
         FormFieldDevice.DelegateComboBoxRefresh m_comboBoxRefresh;

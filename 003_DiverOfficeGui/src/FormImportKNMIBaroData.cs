@@ -13,7 +13,7 @@ namespace DiverOffice.Gui
     /// </summary>
     public partial class FormImportKNMIBaroData : Form
     {
-        private static readonly Logger nLogger = LogManager.GetCurrentClassLogger();
+        private static readonly NLog.Logger nLogger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
         /// Initializes a new instance of the <see cref="FormImportKNMIBaroData"/> class.

@@ -1,8 +1,4 @@
 using DiverOffice.BL;
-using DiverOffice.BL.DataProviders;
-using DiverOffice.BL.Http;
-using DiverOffice.Gui.UserControls;
-using DiverOffice.Gui.Utilities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -1018,7 +1014,7 @@ namespace DiverOffice.Gui
                     // Falls back to the project folder when no import folder has been saved yet.
                     if (!fd.CheckPathExists || fd.InitialDirectory == "")
                     {
-                        fd.InitialDirectory = Utility.GetFolder("ProjectFoler");
+                        fd.InitialDirectory = Utility.GetFolder("ProjectFolder");
                     }
                 }
                 fd.Multiselect = true;

@@ -12,16 +12,12 @@ using System.Windows.Forms;
 using DiverOffice.BL;
 using DiverOffice.Gui.Diagnostics;
 using DiverOffice.Gui.Diagnostics.DiverGateS;
-using DiverOffice.Gui.Diagnostics.Filter;
-using DiverOffice.Gui.Diagnostics.Survey;
-using DiverOffice.Gui.Forms;
 using DiverOffice.Gui.Properties;
 using Application = System.Windows.Forms.Application;
 using Path = System.IO.Path;
 using Process = System.Diagnostics.Process;
 using Draretor.CalibrationCertificate;
 using DiverOffice.Gui.Controls;
-using Draretor.DiverOffice.License.Logic.Entities;
 using Settings = DiverOffice.Gui.Properties.Settings;
 
 namespace DiverOffice.Gui
@@ -63,14 +59,14 @@ namespace DiverOffice.Gui
 				{
 					// At level 1 the node is the location itself, so it is passed as both the
 					// location and the folder node.
-					LoadTimeSeriesForLocation(-1, treeNode, treeNode, isBarometrySelected: true);
+					LoadTimeSeriesForLocation(-1, treeNode, treeNode, forceDataSeriesFolderNodeIsExpanded: true);
 					// Loading the series can replace nodes, so both paths are looked up again.
 					treeNode  = FindTreeNodeByFullPath(treeViewBrowser.Nodes, text);
 					treeNode2 = FindTreeNodeByFullPath(treeViewBrowser.Nodes, fullPath);
 				}
 				else if (num == 2 || num == 3)
 				{
-					LoadTimeSeriesForLocation(-1, treeNode.Parent, treeNode, isBarometrySelected: true);
+					LoadTimeSeriesForLocation(-1, treeNode.Parent, treeNode, forceDataSeriesFolderNodeIsExpanded: true);
 					treeNode  = FindTreeNodeByFullPath(treeViewBrowser.Nodes, text);
 					treeNode2 = FindTreeNodeByFullPath(treeViewBrowser.Nodes, fullPath);
 				}
@@ -165,7 +161,7 @@ namespace DiverOffice.Gui
 			try
 			{
 				Cursor = Cursors.WaitCursor;
-				EnableGui(onOff: false);
+				EnableGui(enable: false);
 				if (LocationController.GetInstance().DeleteLocation(locationID))
 				{
 					// Removes the selected node, so this relies on the selection still being the
@@ -185,7 +181,7 @@ namespace DiverOffice.Gui
 			}
 			finally
 			{
-				EnableGui(onOff: true);
+				EnableGui(enable: true);
 				Cursor = Cursors.Default;
 			}
 		}
@@ -777,14 +773,14 @@ namespace DiverOffice.Gui
 								// deleted; the tree is reloaded around the series that grew.
 								int dataSeriesIDThatBecameBigger = instance.MergeDataSeriesIntoOtherDataSeries(targetLocationID, dataSeriesID, removeOtherIfExists: false);
 								instance.DeleteDataSeries(dataSeriesID);
-								LoadTimeSeriesForLocation(dataSeriesIDThatBecameBigger, dataSeriesFolderNode.Parent, dataSeriesFolderNode, isBarometrySelected: true);
+								LoadTimeSeriesForLocation(dataSeriesIDThatBecameBigger, dataSeriesFolderNode.Parent, dataSeriesFolderNode, forceDataSeriesFolderNodeIsExpanded: true);
 								SetDataSeriesTreeViewNodeImage(treeNode.Parent, dataSeriesFolderNodeIsExpanded: false);
 							}
 							else if (MessageBox.Show(string.Format(CultureInfo.CurrentCulture, AppStrings.msgRemoveCompensatedDataAfterMerge2, treeNode.Parent.Parent.Text, dataSeriesFolderNode.Parent.Text), ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
 							{
 								int dataSeriesIDThatBecameBigger2 = instance.MergeDataSeriesIntoOtherDataSeries(targetLocationID, dataSeriesID, removeOtherIfExists: true);
 								instance.DeleteDataSeries(dataSeriesID);
-								LoadTimeSeriesForLocation(dataSeriesIDThatBecameBigger2, dataSeriesFolderNode.Parent, dataSeriesFolderNode, isBarometrySelected: true);
+								LoadTimeSeriesForLocation(dataSeriesIDThatBecameBigger2, dataSeriesFolderNode.Parent, dataSeriesFolderNode, forceDataSeriesFolderNodeIsExpanded: true);
 								SetDataSeriesTreeViewNodeImage(treeNode.Parent, dataSeriesFolderNodeIsExpanded: false);
 							}
 						}

@@ -390,7 +390,7 @@ namespace DiverOffice.Gui
                 // Falls back to the project folder when no import folder has been remembered yet.
                 if (!openFileDialog1.CheckPathExists || openFileDialog1.InitialDirectory == "")
                 {
-                    openFileDialog1.InitialDirectory = Utility.GetFolder("ProjectFoler");
+                    openFileDialog1.InitialDirectory = Utility.GetFolder("ProjectFolder");
                 }
 
                 openFileDialog1.Title = AppStrings.appImportMonitoringPointDataFileTitle;
@@ -432,7 +432,7 @@ namespace DiverOffice.Gui
             {
                 if (!openFileDialog1.CheckPathExists || openFileDialog1.InitialDirectory == "")
                 {
-                    openFileDialog1.InitialDirectory = Utility.GetFolder("ProjectFoler");
+                    openFileDialog1.InitialDirectory = Utility.GetFolder("ProjectFolder");
                 }
 
                 openFileDialog1.Title = AppStrings.appImportBaroDataTitle;
@@ -485,7 +485,7 @@ namespace DiverOffice.Gui
             {
                 if (!openFileDialog1.CheckPathExists || openFileDialog1.InitialDirectory == "")
                 {
-                    openFileDialog1.InitialDirectory = Utility.GetFolder("ProjectFoler");
+                    openFileDialog1.InitialDirectory = Utility.GetFolder("ProjectFolder");
                 }
 
                 openFileDialog1.Title = AppStrings.appImportManualMeasurementsTitle;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Diagnostics;
-using DiverOffice.Gui.Reporting.PumpTest;
 using DiverOffice.Gui.Controls;
 using DiverOffice.BL;
 using System.Configuration;

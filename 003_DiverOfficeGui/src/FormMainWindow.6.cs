@@ -5,27 +5,19 @@ namespace DiverOffice.Gui {
     using System.Windows.Forms.DataVisualization.Charting;
     using System.ComponentModel;
 
-    using Draretor.Utilities;
 
     using DiverOffice.BL;
-    using DiverOffice.BL.Common;
     using DiverOffice.Gui.Controls;
-    using DiverOffice.Gui.Forms;
-    using DiverOffice.DbModels;
-    using License = DiverOffice.Gui.Forms.NewLicenseManager;
 
     using Draretor.CalibrationCertificate;
     using System.Net.Http;
     using NLog;
 
-    using Draretor.InterfaceRadio;
 
-    using DiverOffice.Gui.Forms.DatabaseHealthCheck;
-    using DiverOffice.Collection.Gateway;
 
     public partial class FormMainWindow : Form
     {
-        private static readonly Logger nLogger = LogManager.GetCurrentClassLogger();
+        private static readonly NLog.Logger nLogger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
         /// Sort choices for a tree view: by name descending, by name ascending, or by sequence

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DiverOffice.BL;
-using ResourceManagerWrapper = Draretor.Shared.Resources.ResourceManagerWrapper;
 
 namespace DiverOffice.Gui
 {

@@ -156,6 +156,15 @@ namespace DiverOffice.Gui
 		}
 
         /// <summary>
+        /// True unless the address box holds 12 hexadecimal digits (the mask's dashes aside).
+        /// </summary>
+        private bool InvalidMacAddressEntered()
+        {
+            string address = maskedTextBoxMacAddress.Text.Replace("-", string.Empty).Replace(" ", string.Empty);
+            return !System.Text.RegularExpressions.Regex.IsMatch(address, "^[0-9A-Fa-f]{12}$");
+        }
+
+        /// <summary>
 		/// Required method for Designer support - do not modify
 		/// the contents of this method with the code editor.
 		/// </summary>

@@ -390,7 +390,7 @@ namespace DiverOffice.Gui
         private System.Windows.Forms.Button buttonCancel;
         private System.Windows.Forms.Button buttonHelp;
         private System.Windows.Forms.ToolTip toolTip1;
-        private static Logger nLogger = LogManager.GetCurrentClassLogger();
+        private static NLog.Logger nLogger = LogManager.GetCurrentClassLogger();
 
         #endregion
     }

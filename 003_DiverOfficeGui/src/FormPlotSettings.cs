@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Drawing;
-using DraretorLicense.Windows.Controls;
 using DiverOffice.BL;
 using DiverOffice.Gui.Properties;
 

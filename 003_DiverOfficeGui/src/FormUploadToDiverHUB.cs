@@ -1,5 +1,5 @@
 using DiverOffice.BL;
-using DiverOffice.BL.DiverHubModels;
+using static DiverOffice.BL.DiverHubModels;
 using NLog;
 using System;
 using System.Collections.Generic;
@@ -23,7 +23,7 @@ namespace DiverOffice.Gui
     {
         private readonly ProjectController           m_projectController = ProjectController.Instance;
         private readonly DataController              m_dataController    = null;
-        private readonly static Logger               nLogger             = LogManager.GetCurrentClassLogger();
+        private readonly static NLog.Logger               nLogger             = LogManager.GetCurrentClassLogger();
         private          IEnumerable<string>         ftpContentList      = new List<string>();
         private          FtpWebResponse              ftpResponse         = null;
         /// <summary>

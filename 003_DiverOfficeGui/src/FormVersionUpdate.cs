@@ -7,7 +7,7 @@ using System.Net;
 using System.Text;
 using System.Windows.Forms;
 using DiverOffice.BL;
-using DiverOffice.BL.Utility;
+using static DiverOffice.BL.Utility;
 using DiverOffice.Gui.Properties;
 
 namespace DiverOffice.Gui

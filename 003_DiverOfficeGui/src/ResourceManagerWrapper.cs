@@ -51,6 +51,10 @@ namespace DiverOffice.Gui {
         /// Nothing is logged here. With an exception the form is built from it and errorMsg is not
         /// shown; errorMsg is used only when ex is null.
         /// </summary>
+        public static void ShowCommonError(string errorMsg) {
+            ShowCommonError(errorMsg, null);
+        }
+
         public static void ShowCommonError(string errorMsg, Exception ex) {
             if (ex == null) {
                 using (FormApplicationError frmError = new FormApplicationError(errorMsg)) {

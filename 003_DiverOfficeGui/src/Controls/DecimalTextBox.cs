@@ -1,4 +1,3 @@
-using Draretor.DiverOffice.BL.Common;
 using System;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 namespace DiverOffice.Gui.Controls
 {
-    partial class NumericTexBox
+    partial class NumericTextBox
     {
         /// <summary>
         /// Required designer variable.
@@ -24,7 +24,7 @@ namespace DiverOffice.Gui.Controls
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(NumericTexBox));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(NumericTextBox));
             this.tbNumeric = new System.Windows.Forms.TextBox();
             this.SuspendLayout();
             // 

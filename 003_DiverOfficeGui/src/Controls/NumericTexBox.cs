@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace DiverOffice.Gui.Controls
 {
-    internal partial class NumericTexBox : UserControl
+    internal partial class NumericTextBox : UserControl
     {
         private decimal
             minimum;
@@ -34,7 +34,7 @@ namespace DiverOffice.Gui.Controls
             remove { m_numericValueChangedHandler -= value; }
         }
 
-        public NumericTexBox()
+        public NumericTextBox()
         {
             InitializeComponent();
             // The default range is -1,000,000 to 1,000,000. Minimum and Maximum can be set in

@@ -162,7 +162,7 @@ namespace DiverOffice.Gui.Controls
             // An empty saved folder falls back to the project folder.
             if ((!openFileDialog.CheckPathExists) || (openFileDialog.InitialDirectory == ""))
             {
-                openFileDialog.InitialDirectory = Utility.GetFolder("ProjectFoler");
+                openFileDialog.InitialDirectory = Utility.GetFolder("ProjectFolder");
             }
             openFileDialog.Title = AppStrings.appImportManualMeasurementsTitle;
             openFileDialog.Filter = "txt files (*.txt)|*.txt|csv files (*.csv)|*.csv";
@@ -171,7 +171,7 @@ namespace DiverOffice.Gui.Controls
 
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
-                using (FormImportManualMeasurements importManualMeasurement = new FormImportManualMeasurements(openFileDialog.FileName))
+                using (FormImportManualMeasurement importManualMeasurement = new FormImportManualMeasurement(openFileDialog.FileName))
                 {
                     importManualMeasurement.ShowDialog();
                 }

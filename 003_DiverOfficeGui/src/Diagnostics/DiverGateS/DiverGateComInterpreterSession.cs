@@ -411,9 +411,9 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS
             switch (this.CurrentState)
             {
                 case State.Initial:
-                    // In Initial, only an Other event starts the scan. Every other Dxt event is
+                    // In Initial, only a StartedScanning event starts the scan. Every other Dxt event is
                     // dropped until then.
-                    if (args.Type == EventArguments.DxtEventArgs.EventType.Other)
+                    if (args.Type == EventArguments.DxtEventArgs.EventType.StartedScanning)
                     {
                         this.CurrentState = State.ScanningForDxts;
                     }
@@ -507,12 +507,12 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS
             switch (this.CurrentState)
             {
                 case State.CollectingData:
-                    // In CollectingData, only StartFTP is acted on. Any other FTP event in that
+                    // In CollectingData, only StartFtpUpload is acted on. Any other FTP event in that
                     // state is dropped, and FTP events before collection are ignored.
-                    if (args.Type != EventArguments.FTPEventArgs.EventType.StartFTP)
+                    if (args.Type != EventArguments.FTPEventArgs.EventType.StartFtpUpload)
                         break;
                     this.CurrentState = State.UploadingDataAndConnectToBackend;
-                    // Falling through lets the StartFTP event itself be handled by the upload
+                    // Falling through lets the StartFtpUpload event itself be handled by the upload
                     // branch.
                     goto case State.UploadingDataAndConnectToBackend;
 

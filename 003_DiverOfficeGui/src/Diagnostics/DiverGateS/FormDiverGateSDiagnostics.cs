@@ -12,7 +12,6 @@ using System.Threading;
 using System.Windows.Forms;
 
 using DiverOffice.BL;
-using DiverOffice.Gui.Diagnostics.DiverGateComInterpreter;
 
 using Timer = System.Windows.Forms.Timer;
 
