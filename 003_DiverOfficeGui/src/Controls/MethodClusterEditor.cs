@@ -7,3 +7,13 @@ namespace DiverOffice.Gui.Controls
     /// </summary>
     public delegate void MethodClusterEditorEventHandler(object sender, MethodClusterEditorEventArgs e);
 }
+
+namespace DiverOffice.Gui.Controls
+{
+    /// <summary>
+    /// Event data of MethodClusterEditorEventHandler; the event carries no values.
+    /// </summary>
+    public class MethodClusterEditorEventArgs : System.EventArgs
+    {
+    }
+}
