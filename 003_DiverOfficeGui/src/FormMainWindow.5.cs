@@ -674,7 +674,19 @@ namespace DiverOffice.Gui
         private void UploadToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            var form = new FormUploadDiverHubProject();
+            // The whole project is offered for upload, its series split as the data filter does.
+            var suitable = new List<Tuple<int, string>>();
+            var notSuitable = new List<Tuple<int, string>>();
+            foreach (Location location in LocationController.GetInstance().AllLocationsInCurrentProject)
+            {
+                string[,] dataSeries = DataController.GetInstance().GetDataSeriesOnLocation(location.ID);
+                for (int i = 0; i < dataSeries.GetLength(0); i++)
+                {
+                    int dataSeriesId = int.Parse(dataSeries[i, 0]);
+                    (DataController.GetInstance().IsDataSerieSuitableForUpload(dataSeriesId) ? suitable : notSuitable).Add(Tuple.Create(dataSeriesId, location.Name));
+                }
+            }
+            var form = new FormUploadToDiverHUB(suitable, notSuitable);
             try
             {
                 form.ShowDialog();

@@ -179,7 +179,7 @@ namespace DiverOffice.Gui
             // 
             resources.ApplyResources(this.pictureBox1, "pictureBox1");
             this.pictureBox1.Cursor = Cursors.Default;
-            this.pictureBox1.Image = DiverOffice.Gui.Properties.Resources.Empty_16;
+            this.pictureBox1.Image = DiverOffice.Gui.Properties.Resources.empty_picture;
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.TabStop = false;
             this.pictureBox1.Click += new EventHandler(this.MyToolTip_Click);
