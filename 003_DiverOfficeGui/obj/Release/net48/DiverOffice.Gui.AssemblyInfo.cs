@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("DiverOffice.Gui")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Release")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+398ac0c47da76e3046fc75e3b81fc28ce9210d50")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+fbef86cd7a63704dcb4c69f343a8fa0bf0ef94b8")]
 [assembly: System.Reflection.AssemblyProductAttribute("Diver-Office")]
 [assembly: System.Reflection.AssemblyTitleAttribute("DiverOffice.Gui")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
