@@ -156,12 +156,12 @@ namespace DiverOffice.Gui
 		}
 
         /// <summary>
-        /// True unless the address box holds 12 hexadecimal digits (the mask's dashes aside).
+        /// True unless the address box holds the 16 hexadecimal digits of a DXT address (the mask's dashes aside).
         /// </summary>
         private bool InvalidMacAddressEntered()
         {
             string address = maskedTextBoxMacAddress.Text.Replace("-", string.Empty).Replace(" ", string.Empty);
-            return !System.Text.RegularExpressions.Regex.IsMatch(address, "^[0-9A-Fa-f]{12}$");
+            return !System.Text.RegularExpressions.Regex.IsMatch(address, "^[0-9A-Fa-f]{16}$");
         }
 
         /// <summary>
