@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("DiverOffice.Gui")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Release")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+fbef86cd7a63704dcb4c69f343a8fa0bf0ef94b8")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+d73eb23a8fc4f9d09b722f281cf53c49b4d4efbc")]
 [assembly: System.Reflection.AssemblyProductAttribute("Diver-Office")]
 [assembly: System.Reflection.AssemblyTitleAttribute("DiverOffice.Gui")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
