@@ -22,7 +22,6 @@ namespace DiverOffice.BL
             FileNameFormatID3 = FILENAMEFORMATNONE;
             ExportMON = true;
             ExportColumnsXLSX = new List<XlsxExportColumn>();
-            VerticalReferenceDatumID = 1;
             ProjectTimeType = ProjectTimeType.SystemTime;
         }
 

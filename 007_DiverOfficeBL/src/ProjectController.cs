@@ -98,6 +98,8 @@ namespace DiverOffice.BL
         public bool CreateProject(string projectName)
         {
             Project project = NewProject(projectName);
+            // The first vertical reference datum in display order.
+            project.VerticalReferenceDatumID = Convert.ToInt32(db.LoadAllVerticalReferenceDatum().Rows[0]["vertical_reference_datum_id"]);
             int projectID;
             if (!db.SaveNewProject(out projectID, project.ProjectName, project.ProjectFolder,
                 project.FileNameFormatID1, project.FileNameFormatID2, project.FileNameFormatID3,

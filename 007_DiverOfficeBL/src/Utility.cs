@@ -843,8 +843,10 @@ namespace DiverOffice.BL
 
             bool modified = false;
             // Get a DirectorySecurity object that represents the 
-            // current security settings.
-            DirectorySecurity AccessControlDirectorySecurity = directoryInfo.GetAccessControl();
+            // current security settings. Mono has no ACLs: the folder then keeps its rights.
+            DirectorySecurity AccessControlDirectorySecurity;
+            try { AccessControlDirectorySecurity = directoryInfo.GetAccessControl(); }
+            catch (PlatformNotSupportedException) { return; }
 
             // Add the FileSystemAccessRule to the security settings.
             AccessRule AccessControlFileSystemAccessRule;
