@@ -32,7 +32,7 @@ namespace DiverOffice.BL
         /// The setters below forward to the connection and always return true, whatever the
         /// connection does.
         /// </summary>
-        public bool SetConnectedDevice(Devices.TypeOfConnectedDevice connectedDevice)
+        public bool SetConnectedDevice(TypeOfConnectedDevice connectedDevice)
         {
             this.m_conn.SetConnectedDevice(connectedDevice);
             return true;

@@ -7,10 +7,10 @@ namespace DiverOffice.BL
     public interface ILoggerConnection
     {
         bool Connect();
-        bool ConnectForDataDownload(Devices.Baudrate baudRate);
+        bool ConnectForDataDownload(Baudrate baudRate);
         void Disconnect();
         byte[] EmptyComportBuffer();
-        Devices.TypeOfConnectedDevice GetConnectedDevice();
+        TypeOfConnectedDevice GetConnectedDevice();
         DxtController.DiverType GetDxtDiverType();
         /// <summary>
         /// Returns a bool, unlike the string overloads, which return their result only through the
@@ -21,7 +21,7 @@ namespace DiverOffice.BL
         void SendAndReceive(string strCommand, int nExpectedDataLength, out string ostrReceived);
         void SetCommunicateToDiver(bool CommunicateToDiver);
         void SetComportTimeout(int ComportTimeout);
-        void SetConnectedDevice(Devices.TypeOfConnectedDevice connectedDevice);
+        void SetConnectedDevice(TypeOfConnectedDevice connectedDevice);
         void SetDiverGateInScanningMode(bool ScanOn);
         void SetDxtAddress(byte[] dxtAddress);
         void SetDxtDiverType(DxtController.DiverType DiverType);

@@ -97,13 +97,13 @@ namespace DiverOffice.BL
         private DxtController.DiverType m_DxtDiverType;
 
         #region new connection to handle com10 - com20 properly ...
-        Devices.TypeOfConnectedDevice m_ConnectedDevice;
+        TypeOfConnectedDevice m_ConnectedDevice;
         int m_ComportTimeout;
         bool m_CommunicateToDiver;
         byte[] m_DxtAddress;
         #endregion  
 
-        Devices.Baudrate m_baudRate;
+        Baudrate m_baudRate;
 
         #endregion
 
@@ -156,7 +156,7 @@ namespace DiverOffice.BL
             }
         }  
 
-        public Devices.TypeOfConnectedDevice ConnectedDevice
+        public TypeOfConnectedDevice ConnectedDevice
         {
             get { return m_ConnectedDevice; }
             set
@@ -1275,13 +1275,13 @@ namespace DiverOffice.BL
         /// <summary>
         /// Caches the rate that the device reports back, which is what GetBaudRate later returns.
         /// </summary>
-        public Devices.Baudrate SetBaudRate(Devices.Baudrate baudRate)
+        public Baudrate SetBaudRate(Baudrate baudRate)
         {
             m_baudRate = m_loggerImp.SetBaudRate(baudRate);
             return m_baudRate;
         }
 
-		public Devices.Baudrate GetBaudRate()
+		public Baudrate GetBaudRate()
 		{
 			return m_baudRate;
 		}
@@ -1293,7 +1293,7 @@ namespace DiverOffice.BL
             return(true);
         }
 
-        public bool ConnectForDataDownload(Devices.Baudrate baudRate)
+        public bool ConnectForDataDownload(Baudrate baudRate)
         {
             m_conn.ConnectForDataDownload(baudRate);
 

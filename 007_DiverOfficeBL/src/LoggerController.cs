@@ -126,7 +126,7 @@ namespace DiverOffice.BL
 			}
 		}
 
-		public Devices.TypeOfConnectedDevice ConnectedDevice
+		public TypeOfConnectedDevice ConnectedDevice
 		{
 			get
 			{
@@ -954,10 +954,10 @@ namespace DiverOffice.BL
 			// TypeID is 19 or higher.
 			switch(m_logger.ConnectedDevice)
 			{
-				case Devices.TypeOfConnectedDevice.ReadingUnit:
+				case TypeOfConnectedDevice.ReadingUnit:
 					memoryBlockSize = MEMORYBLOCKSIZE13;
 					break;
-				case Devices.TypeOfConnectedDevice.DiverGate:
+				case TypeOfConnectedDevice.DiverGate:
 					memoryBlockSize = MEMORYBLOCKSIZE;
 					return memoryBlockSize;
 			}
@@ -970,7 +970,7 @@ namespace DiverOffice.BL
 		#region DownloadData
 
 		public bool DownloadData(DataDownloadMethod downloadDataMethod,
-			Devices.TypeOfConnectedDevice typeOfConnectedDevice, DateTime maxEndTimeDataSeries, ref int lastSuccesfullBlock,
+			TypeOfConnectedDevice typeOfConnectedDevice, DateTime maxEndTimeDataSeries, ref int lastSuccesfullBlock,
 			ref string paramFileName, bool paramDxtworkaroundNeeded, ref bool paramEOF, int numberOfretries)
 		{
 
@@ -1288,11 +1288,11 @@ namespace DiverOffice.BL
 		/// </summary>
 		/// <param name="numberOfRetries"></param>
 		/// <param name="typeOfConnectedDevice"></param>
-		private Devices.Baudrate ConnectToDiverForDataDownload(int numberOfRetries, Devices.TypeOfConnectedDevice typeOfConnectedDevice)
+		private Baudrate ConnectToDiverForDataDownload(int numberOfRetries, TypeOfConnectedDevice typeOfConnectedDevice)
 		{
-			Devices.Baudrate BaudrateBeginConnect = Devices.Baudrate.baud19k2;
-			if(typeOfConnectedDevice == Devices.TypeOfConnectedDevice.DiverGate)
-				BaudrateBeginConnect = Devices.Baudrate.baud9k6;
+			Baudrate BaudrateBeginConnect = Baudrate.baud19k2;
+			if(typeOfConnectedDevice == TypeOfConnectedDevice.DiverGate)
+				BaudrateBeginConnect = Baudrate.baud9k6;
 
 
 			m_logger.Connect();
@@ -1303,7 +1303,7 @@ namespace DiverOffice.BL
 
 			// The logger is reconnected at 19200 baud only on the first attempts. From the second
 			// retry on, the current connection is kept.
-			if(BaudrateBeginConnect == Devices.Baudrate.baud19k2 &&	numberOfRetries < 2)
+			if(BaudrateBeginConnect == Baudrate.baud19k2 &&	numberOfRetries < 2)
 			{
 				m_logger.Disconnect();
 				m_logger.ConnectForDataDownload(BaudrateBeginConnect);
@@ -1320,7 +1320,7 @@ namespace DiverOffice.BL
 		{
 			// The rate is set back to 9600 before disconnecting, so the next ordinary Connect
 			// talks at the default rate.
-			m_logger.SetBaudRate(Devices.Baudrate.baud9k6);
+			m_logger.SetBaudRate(Baudrate.baud9k6);
 			m_logger.Disconnect();
 		}
 

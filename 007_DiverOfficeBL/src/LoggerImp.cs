@@ -554,8 +554,8 @@ namespace DiverOffice.BL {
             return returnBuffer.Substring(cmd.PureDataOffset, cmd.PureDataLength);
         }
 
-        public virtual Devices.Baudrate SetBaudRate(Devices.Baudrate baudRate) {
-            return Devices.Baudrate.baud9k6;
+        public virtual Baudrate SetBaudRate(Baudrate baudRate) {
+            return Baudrate.baud9k6;
         }
 
         public virtual string ReadPressureRange() {
@@ -624,7 +624,7 @@ namespace DiverOffice.BL {
             //                                               "  18 " = Sensor yet used -> Mini
             // better would be to query the Label of the Sensor which does not work on DiverOffice!
             // INFO: TypeID(DiverDO with Mini ) = 14 !!!
-            if (conn.GetConnectedDevice() == Devices.TypeOfConnectedDevice.DiverGate && conn.GetDxtDiverType() == Devices.TypeOfDiverGateDevice.Diver) {
+            if (conn.GetConnectedDevice() == TypeOfConnectedDevice.DiverGate && conn.GetDxtDiverType() == Devices.TypeOfDiverGateDevice.Diver) {
                 if (typeID == 14) {
                     string buffer = string.Empty;
                     cmd.Construct("M40", "00080"); // DOpxyseriesMini at 0x00080.

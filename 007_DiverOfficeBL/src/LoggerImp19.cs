@@ -254,7 +254,7 @@ namespace DiverOffice.BL
             return true;
         }
 
-        public override Devices.Baudrate SetBaudRate(Devices.Baudrate baudRate)
+        public override Baudrate SetBaudRate(Baudrate baudRate)
         {
             // The code sent is baud / 9600 + 1, so 9600 gives "2" and 19200 gives "3", assuming
             // the enum values equal the rates.
@@ -263,7 +263,7 @@ namespace DiverOffice.BL
             this.conn.SendAndReceive(this.cmd.ConstructedCommand, this.cmd.ExpectedDataLength, out strResult);
             strResult = strResult.Substring(this.cmd.PureDataOffset, this.cmd.PureDataLength);
             // Only a reply of "3" is taken as 19200. Any other reply is reported as 9600.
-            return (strResult == "3") ? Devices.Baudrate.baud19k2 : Devices.Baudrate.baud9k6;
+            return (strResult == "3") ? Baudrate.baud19k2 : Baudrate.baud9k6;
         }
 
         public override int GetPointerDiagnosticLifetimeData()

@@ -255,7 +255,7 @@ namespace DiverOffice.BL
       return true;
     }
 
-    public override Devices.Baudrate SetBaudRate(Devices.Baudrate baudRate)
+    public override Baudrate SetBaudRate(Baudrate baudRate)
     {
       // The rate code is rate / 9600 + 1. For example, 9600 gives code 2 and 19200 gives code 3.
       cmd.Construct("*1", (int)((int)baudRate / 9600 + 1) + "");
@@ -265,11 +265,11 @@ namespace DiverOffice.BL
       // Only a reply of "3" is taken as 19200 baud. Every other reply falls back to 9600.
       if (strReturnedValue == "3")
       {
-        return Devices.Baudrate.baud19k2;
+        return Baudrate.baud19k2;
       }
       else
       {
-        return Devices.Baudrate.baud9k6;
+        return Baudrate.baud9k6;
       }
     }
 

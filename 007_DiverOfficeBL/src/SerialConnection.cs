@@ -30,7 +30,7 @@ namespace DiverOffice.BL
         private int m_ComportTimeout;
         private System.Threading.Timer timerTimeout;
         private SerialPort port;
-        private Devices.TypeOfConnectedDevice m_ConnectedDevice;
+        private TypeOfConnectedDevice m_ConnectedDevice;
         private DxtController.DiverType m_DxtDiverType;
         private byte[] m_DxtAddress;
         private bool m_CommunicateToDiver;
@@ -81,13 +81,13 @@ namespace DiverOffice.BL
         /// The start offset and retry count must be reset on every device switch. Otherwise a
         /// DiverGate offset of 13 carries over and corrupts the USB reading unit's responses.
         /// </summary>
-        public void SetConnectedDevice(Devices.TypeOfConnectedDevice device)
+        public void SetConnectedDevice(TypeOfConnectedDevice device)
         {
             m_ConnectedDevice = device;
 
             //DS5-78 USBLink failed after communicating with DiverGate
             //DiverGate with DS3-53! -> not possible to receice a USBLink anymore
-            if (device == Devices.TypeOfConnectedDevice.DiverGate)
+            if (device == TypeOfConnectedDevice.DiverGate)
             {
                 m_StartOfDiverResponseInReadBuffer = 13;
                 m_NumberOfRetries = TIMESOFRETRYDIVERGATE;
@@ -109,7 +109,7 @@ namespace DiverOffice.BL
             m_CommunicateToDiver = CommunicateToDiver;
         }
 
-        public Devices.TypeOfConnectedDevice GetConnectedDevice()
+        public TypeOfConnectedDevice GetConnectedDevice()
         {
             return m_ConnectedDevice;
         }
@@ -153,10 +153,10 @@ namespace DiverOffice.BL
         {
             // The default speed for commands is 9600 baud. Data download passes its own rate
             // through ConnectForDataDownload.
-            InitSettings(Devices.Baudrate.baud9k6);
+            InitSettings(Baudrate.baud9k6);
             return true;
         }
-        public bool ConnectForDataDownload(Devices.Baudrate baudRate)
+        public bool ConnectForDataDownload(Baudrate baudRate)
         {
             InitSettings(baudRate);
             return true;
@@ -558,7 +558,7 @@ namespace DiverOffice.BL
         {
             switch (m_ConnectedDevice)
             {
-                case Devices.TypeOfConnectedDevice.USBReadingUnit:
+                case TypeOfConnectedDevice.USBReadingUnit:
                     // A wake-up byte and a pause come first when the second command byte is 67 or
                     // the logger type id is 11 or lower. This needs the command to have at least 2
                     // bytes.
@@ -576,7 +576,7 @@ namespace DiverOffice.BL
                         port.Write(diverCommandInBytes, 0, diverCommandInBytes.Length);
                     }
                     break;
-                case Devices.TypeOfConnectedDevice.DiverGate:
+                case TypeOfConnectedDevice.DiverGate:
 
                     if (m_CommunicateToDiver)
                     {
@@ -805,7 +805,7 @@ namespace DiverOffice.BL
         {
             int len = 0;
             byte[] fullResponse;
-            if (m_ConnectedDevice == Devices.TypeOfConnectedDevice.DiverGate)
+            if (m_ConnectedDevice == TypeOfConnectedDevice.DiverGate)
             {
                 // Needs more than 15 bytes before looking for the 8-byte address in the echoed
                 // frame.
@@ -854,7 +854,7 @@ namespace DiverOffice.BL
                 {
                     // Only the USB reading unit may return exactly 6 bytes more than expected. Any
                     // other length mismatch fails this attempt.
-                    if (m_ConnectedDevice != Devices.TypeOfConnectedDevice.USBReadingUnit
+                    if (m_ConnectedDevice != TypeOfConnectedDevice.USBReadingUnit
                         || fullResponse.Length != (m_ExpectedDataLength + 6))
                     {
                         autoEvent.Set();
@@ -904,7 +904,7 @@ namespace DiverOffice.BL
         
             // Reached only when the reply is shorter than expected. For the DiverGate, the two
             // 39-byte signatures still count as complete.
-            if (m_ConnectedDevice == Devices.TypeOfConnectedDevice.DiverGate )
+            if (m_ConnectedDevice == TypeOfConnectedDevice.DiverGate )
             {
                 if (fullResponse.Length == 39)
                 {
@@ -972,7 +972,7 @@ namespace DiverOffice.BL
         /// Any existing port is disposed before a new one is built, so handlers from the old port
         /// do not stay attached. Any failure is reported as an invalid port.
         /// </summary>
-        private void InitSettings(Devices.Baudrate baudRate)
+        private void InitSettings(Baudrate baudRate)
         {
             connected = false;
             try
@@ -987,13 +987,13 @@ namespace DiverOffice.BL
                     new SerialErrorReceivedEventHandler(port_ErrorReceived);
                 switch (m_ConnectedDevice)
                 {
-                    case Devices.TypeOfConnectedDevice.USBReadingUnit:
+                    case TypeOfConnectedDevice.USBReadingUnit:
                         port.DataReceived +=
                             new SerialDataReceivedEventHandler(port_DataReadDiver);
                         port.PortName = ""+MachineInformation.GetInstance().GetUSBReadingUnitComPort();
                         port.BaudRate = (int)baudRate;
                         break;
-                    case Devices.TypeOfConnectedDevice.DiverGate:
+                    case TypeOfConnectedDevice.DiverGate:
                         // Diver traffic through the DiverGate uses the checksum handler. Commands
                         // to the DiverGate itself use the byte-pattern handler.
                         if (m_CommunicateToDiver)
@@ -1053,10 +1053,10 @@ namespace DiverOffice.BL
             string strPort = "";
             switch (m_ConnectedDevice)
             {
-                case Devices.TypeOfConnectedDevice.USBReadingUnit:
+                case TypeOfConnectedDevice.USBReadingUnit:
                     strPort =  MachineInformation.GetInstance().GetUSBReadingUnitComPort();
                     break;
-                case Devices.TypeOfConnectedDevice.DiverGate:
+                case TypeOfConnectedDevice.DiverGate:
                     strPort = MachineInformation.GetInstance().GetDiverGateComPort();
                     break;
 
