@@ -507,7 +507,7 @@ namespace DiverOffice.BL
             // Pressure limits are 400 to 750 cmH2O, converted into the chosen import unit.
             double minValuePredefine = UnitConverter.Pressure.Convert(400, "cmH2O", importSetting.PressureValue);
             double maxValuePredefine = UnitConverter.Pressure.Convert(750, "cmH2O", importSetting.PressureValue);
-            parameters[i] = new LoggerParameter(ParameterType.DiverPressure.ToString(), Tmp_pressureTyp, minValuePredefine, maxValuePredefine, importSetting.PressureValue);
+            parameters[i] = new LoggerParameter(nameof(ParameterType.DiverPressure), Tmp_pressureTyp, minValuePredefine, maxValuePredefine, importSetting.PressureValue);
             parameters[i].ParameterID = i;
 
             if (inNumberOfChannels < 2) //if there is just one parameter, return the pressure.
@@ -524,7 +524,7 @@ namespace DiverOffice.BL
             // The upper temperature limit is lowered by the converted value of -20 °C; in °C this
             // gives -20 and 80 - (-20) = 100.
             maxValuePredefine -= predefinedValue;
-            parameters[i] = new LoggerParameter(ParameterType.Temperature.ToString(), Tmp_temperatureTyp, minValuePredefine, maxValuePredefine, importSetting.TemperatureValue);
+            parameters[i] = new LoggerParameter(nameof(ParameterType.Temperature), Tmp_temperatureTyp, minValuePredefine, maxValuePredefine, importSetting.TemperatureValue);
             parameters[i].ParameterID = i;
 
             return parameters;

@@ -6,6 +6,20 @@ namespace DiverOffice.BL
     /// </summary>
     public enum BarometricCompensationMethod
     {
+        // The GUI's names of the same methods.
+        WaterColumn = WaterColumnAboveDiver,
+        WaterLevel = WaterLevelWithRespectToVerticalReferenceDatumBasedOnCableLength,
+        WaterLevelCorrected = WaterLevelWithRespectToVerticalReferenceDatumBasedOnManualMeasurement,
+        DepthToWater = WaterLevelWithRespectToTopOfCasingBasedOnCableLength,
+        DepthToWaterCorrected = WaterLevelWithRespectToTopOfCasingBasedOnManualMeasurement,
+        VerticalReferenceDatumCableLength = WaterLevelWithRespectToVerticalReferenceDatumBasedOnCableLength,
+        VerticalReferenceDatumManualMeasurement = WaterLevelWithRespectToVerticalReferenceDatumBasedOnManualMeasurement,
+        TopOfCasingCableLength = WaterLevelWithRespectToTopOfCasingBasedOnCableLength,
+        TopOfCasingManualMeasurement = WaterLevelWithRespectToTopOfCasingBasedOnManualMeasurement,
+        ManualMeasurementPressure = WaterLevelWithRespectToVerticalReferenceDatumBasedOnManualMeasurement,
+        ManualMeasurementPressureShift = WaterLevelWithRespectToVerticalReferenceDatumBasedOnManualMeasurement,
+        MarkTheDifferenceLevel = WaterLevelWithRespectToTopOfCasingBasedOnManualMeasurement,
+        MarkTheDifferenceLevelShift = WaterLevelWithRespectToTopOfCasingBasedOnManualMeasurement,
         Unknown = -1,
         None = 0,
         WaterColumnAboveDiver = 1,

@@ -5,6 +5,10 @@ namespace DiverOffice.BL
     /// </summary>
     public enum CalibrationSolution
     {
+        Cal1413 = Solution1Point413,
+        Cal5000 = Solution5Point000,
+        Cal12880 = Solution12Point88,
+        Cal80000 = Solution80Point00,
         Solution1Point413 = 0,
         Solution5Point000 = 1,
         Solution12Point88 = 2,

@@ -5,6 +5,7 @@ namespace DiverOffice.BL
     /// </summary>
     public enum ChartAxis
     {
+        PrimaryY = Left,
         Left = 0,
         Right = 1
     }

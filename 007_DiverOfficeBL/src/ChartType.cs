@@ -5,6 +5,7 @@ namespace DiverOffice.BL
     /// </summary>
     public enum ChartType
     {
+        LINEAR = Line,
         Bar = 1,
         Line = 0
     }

@@ -5,6 +5,10 @@ namespace DiverOffice.BL
     /// </summary>
     public enum ConductivityRange
     {
+        // The GUI's names of the ranges in the order of its list.
+        mSpecific = Thirty,
+        mSNormal = Eighty,
+        mSHigh = HundredTwenty,
         Eighty = 1,
         HundredTwenty = 2,
         Thirty = 0,

@@ -5,6 +5,11 @@ namespace DiverOffice.BL
     /// </summary>
     public enum ControlLimitReferenceType
     {
+        // The GUI's names: limits for compensated series refer to the vertical datum, water
+        // levels to the top of casing, the customer's to the ground surface.
+        Compensation = MeanSeaLevel,
+        WaterLevel = TopOfCasing,
+        Customer = GroundSurface,
         TopOfCasing = 0,
         MeanSeaLevel = 1,
         GroundSurface = 2

@@ -68,5 +68,14 @@ namespace DiverOffice.BL
                 throw;
             }
         }
+
+        /// <summary>
+        /// One value of a diagnostic time series.
+        /// </summary>
+        public class DataPoint
+        {
+            public System.DateTime Timestamp { get; set; }
+            public double Value { get; set; }
+        }
     }
 }

@@ -5,6 +5,11 @@ namespace DiverOffice.BL
     /// </summary>
     public enum LoggerSampleRateUnit
     {
+        // The GUI's names; ByRecordedData takes the interval from the recorded data.
+        Hours = Hour,
+        Seconds = Second,
+        EnumSecond = Second,
+        ByRecordedData = 4,
         Hour = 0,
         Minute = 1,
         Second = 2,

@@ -5,6 +5,14 @@ namespace DiverOffice.BL
     /// </summary>
     public enum LoggerStatus
     {
+        // The GUI's names of the same states; Ready is a logger that was never started.
+        DataLogging = Started,
+        DiverStartedStop = Started,
+        NotRunning = Stopped,
+        DiverStopped = Stopped,
+        WaitingForStart = FutureStart,
+        DiverFutureStart = FutureStart,
+        Ready = 3,
         FutureStart = 2,
         Started = 0,
         Stopped = 1

@@ -5,6 +5,13 @@ namespace DiverOffice.BL
     /// </summary>
     public enum MethodListCategory
     {
+        // The GUI's names of the lists: Empty is no method, User the pumping tests
+        // (user methods), BothUsers and LS501 every method.
+        Empty = None,
+        User = NewTDEditor,
+        UODSampleMethod = NewTDEditor,
+        BothUsers = All,
+        LS501 = All,
         All = 0,
         Average = 7,
         CTD17 = 8,

@@ -5,6 +5,16 @@ namespace DiverOffice.BL
     /// </summary>
     public enum ParameterType
     {
+        // The GUI's names of the same parameters.
+        Pressure = DiverPressure,
+        PRESSURE = DiverPressure,
+        BARO = DiverPressure,
+        BAROMETRIC_PRESSURE = DiverPressure,
+        CONDUCTIVITY = Conductivity,
+        TEMPERATURE = Temperature,
+        LengthDimension = Length,
+        Depth = Length,
+        Distance = Length,
         Altitude = 7,
         CompensatedPressure = 5,
         Conductivity = 3, 

@@ -5,6 +5,11 @@ namespace DiverOffice.BL
     /// </summary>
     public enum ProjectTimeType
     {
+        // The GUI's names; LoggerComputerTime keeps the time of the logger's computer.
+        SYS = SystemTime,
+        WT = WinterTime,
+        ST = SummerTime,
+        LoggerComputerTime = 5,
         SummerTime = 3,
         SystemTime = 1,
         UTC = 4,

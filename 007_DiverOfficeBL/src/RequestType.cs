@@ -5,6 +5,8 @@ namespace DiverOffice.BL
     /// </summary>
     public enum RequestType
     {
+        Pressure = PressureRange,
+        Conductivity = ConductivityRange,
         ConductivityRange = 2,
         Null = 5,
         PressureRange = 1,

@@ -558,7 +558,7 @@ namespace DiverOffice.BL
         {
             switch (m_ConnectedDevice)
             {
-                case TypeOfConnectedDevice.USBReadingUnit:
+                case TypeOfConnectedDevice.ReadingUnit:
                     // A wake-up byte and a pause come first when the second command byte is 67 or
                     // the logger type id is 11 or lower. This needs the command to have at least 2
                     // bytes.
@@ -854,7 +854,7 @@ namespace DiverOffice.BL
                 {
                     // Only the USB reading unit may return exactly 6 bytes more than expected. Any
                     // other length mismatch fails this attempt.
-                    if (m_ConnectedDevice != TypeOfConnectedDevice.USBReadingUnit
+                    if (m_ConnectedDevice != TypeOfConnectedDevice.ReadingUnit
                         || fullResponse.Length != (m_ExpectedDataLength + 6))
                     {
                         autoEvent.Set();
@@ -987,7 +987,7 @@ namespace DiverOffice.BL
                     new SerialErrorReceivedEventHandler(port_ErrorReceived);
                 switch (m_ConnectedDevice)
                 {
-                    case TypeOfConnectedDevice.USBReadingUnit:
+                    case TypeOfConnectedDevice.ReadingUnit:
                         port.DataReceived +=
                             new SerialDataReceivedEventHandler(port_DataReadDiver);
                         port.PortName = ""+MachineInformation.GetInstance().GetUSBReadingUnitComPort();
@@ -1053,7 +1053,7 @@ namespace DiverOffice.BL
             string strPort = "";
             switch (m_ConnectedDevice)
             {
-                case TypeOfConnectedDevice.USBReadingUnit:
+                case TypeOfConnectedDevice.ReadingUnit:
                     strPort =  MachineInformation.GetInstance().GetUSBReadingUnitComPort();
                     break;
                 case TypeOfConnectedDevice.DiverGate:

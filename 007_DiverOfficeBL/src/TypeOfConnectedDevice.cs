@@ -2,7 +2,7 @@ namespace DiverOffice.BL
 {
     /// <summary>
     /// Which kind of communication device was connected last. The BL names the devices
-    /// (ReadingUnit, DiverGate, USBReadingUnit); the GUI names the same devices by the connection
+    /// (ReadingUnit, DiverGate); the GUI names the same devices by the connection
     /// it opens: DiverType is a Diver on a USB reading unit, ReadingUnitType, Dxt and
     /// DraretorDiverUsb go through a DiverGate.
     /// </summary>
@@ -10,8 +10,7 @@ namespace DiverOffice.BL
     {
         ReadingUnit,
         DiverGate,
-        USBReadingUnit,
-        DiverType = USBReadingUnit,
+        DiverType = ReadingUnit,
         ReadingUnitType = DiverGate,
         Dxt = DiverGate,
         DraretorDiverUsb = DiverGate

@@ -1,0 +1,6 @@
+namespace DiverOffice.BL
+{
+    public class ImportLocationSettings
+    {
+    }
+}
