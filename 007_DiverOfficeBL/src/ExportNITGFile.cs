@@ -4,7 +4,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Collections;
 using DiverOffice.DB;
-using UnitConverter;
+using Telnetia.Ms.Units.UnitConverter;
 
 namespace DiverOffice.BL
 {
@@ -217,7 +217,7 @@ namespace DiverOffice.BL
 			// records that match the approval state and are not deleted are used.
 			if (ApplicationController.ProgramVersion != ApplicationController.DOVersion.DHO
 				|| (ApplicationController.ProgramVersion == ApplicationController.DOVersion.DHO
-				&& (m_exportSettings.ExportUncompensated || !m_exportSettings.ExportUncompensated && m_exportSettings.EnumExportApprove == EnumExportApprovedData.ApprovedUnApproved)))
+				&& (m_exportSettings.ExportUncompensated || !m_exportSettings.ExportUncompensated && m_exportSettings.EnumExportApprove == EnumExportApprovedData.ALL)))
 			{
 				m_isThisExportAboutApprove = false;
 				foreach (LoggerParameter loggerParameter in m_dataSeries.ParameterList)

@@ -15,6 +15,7 @@ namespace DiverOffice.BL
         Ready = 3,
         FutureStart = 2,
         Started = 0,
-        Stopped = 1
+        Stopped = 1,
+        Unknown = -1
     }
 }
