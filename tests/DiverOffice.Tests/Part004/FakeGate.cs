@@ -16,6 +16,7 @@ namespace DiverOffice.Tests.Part004
         public const ushort NetworkId = 0xABCD; // stuffed on the wire
         public readonly List<byte[]> Written = new List<byte[]>();
         public ushort? AckOpcodeOverride;
+        public bool Silent; // a gate that answers nothing
         private readonly Queue<byte> output = new Queue<byte>();
         private bool commandMode, open = true;
 
@@ -38,6 +39,7 @@ namespace DiverOffice.Tests.Part004
         {
             var d = data.Skip(offset).Take(count).ToArray();
             Written.Add(d);
+            if (Silent) return;
             if (d.SequenceEqual(new byte[] { 0xAB, 0x2B, 0x2B, 0x2B, 0xCD })) { commandMode = true; Send(0xAB, 0x2B, 0x2B, 0x02, 0xCD); }
             else if (d.SequenceEqual(new byte[] { 0x2B, 0x2B, 0x2B })) commandMode = true;
             else if (commandMode) Command(Unstuff(d));
@@ -53,6 +55,8 @@ namespace DiverOffice.Tests.Part004
             {
                 case 0x03: Respond(op, 1, Encoding.ASCII.GetBytes("GATE0042\0\0\0\0")); break;
                 case 0x09: Respond(op, 1, 87); break;
+                case 0x0A: Respond(op, 1, Encoding.ASCII.GetBytes("HW2_C1".PadRight(15, '\0') + "1.02.03".PadRight(15, '\0'))); break;
+                case 0x28: Respond(op, 1, Encoding.ASCII.GetBytes("ftp.example".PadRight(30, '\0') + "\x15\0" + "/Project1/in".PadRight(60, '\0'))); break;
                 case 0x0C: Respond(op, 1, 11, NetworkId & 0xFF, NetworkId >> 8, 29, 120, 15); break;
                 case 0x0E:
                     Respond(op, 1, BitConverter.GetBytes(Convert.ToUInt64(Mac, 16)));
