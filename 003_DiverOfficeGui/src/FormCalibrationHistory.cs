@@ -9,7 +9,6 @@ namespace DiverOffice.Gui
     using System.Windows.Forms;
     using System.Windows.Forms.DataVisualization.Charting;
     using DiverOffice.BL;
-    using DiverOffice.BL.CtdUserCalibration;
     using DiverOffice.Gui.Properties;
 
     public partial class FormCalibrationHistory : Form

@@ -37,7 +37,7 @@ namespace DiverOffice.Gui
 
             ApplicationUnitController units = ApplicationUnitController.GetInstance();
             m_textBoxLocation = new TextBox { Width = 250, MaxLength = 20, Text = Path.GetFileNameWithoutExtension(file) };
-            m_comboBoxPressureUnit = UnitComboBox(units.BarometricPressureUnits, units.CurrentApplicationUnits.BarometricPressureUnit.UnitID);
+            m_comboBoxPressureUnit = UnitComboBox(units.BarometricPressureUnits, units.CurrentApplicationUnits.DiverPressureUnit.UnitID);
             m_comboBoxTemperatureUnit = UnitComboBox(units.TemperatureUnits, units.CurrentApplicationUnits.TemperatureUnit.UnitID);
             m_comboBoxTemperatureUnit.Enabled = m_numberOfChannels > 1;
 
@@ -71,6 +71,10 @@ namespace DiverOffice.Gui
             comboBox.DataSource = units.AllUnits.Copy();
             comboBox.BindingContext = new BindingContext();
             comboBox.SelectedValue = selectedUnitId;
+            if (comboBox.SelectedIndex < 0 && comboBox.Items.Count > 0)
+            {
+                comboBox.SelectedIndex = 0;
+            }
             return comboBox;
         }
 

@@ -139,7 +139,7 @@ namespace DiverOffice.Gui
                 }
 
                 var rateUnit = (LoggerSampleRateUnit)m_comboBoxRateUnit.SelectedIndex;
-                m_loggerController.WriteSampleMethod(SamplingMethodCollection.FixedSampleMethodSymbol);
+                m_loggerController.WriteSampleMethod(m_settings.SampleMethodValue);
                 m_loggerController.WriteSampleRate(m_numericRate.Value.ToString(), rateUnit);
                 if (m_checkBoxSyncTime.Checked)
                 {
