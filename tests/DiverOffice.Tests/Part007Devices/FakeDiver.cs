@@ -24,7 +24,7 @@ namespace DiverOffice.Tests.Part007Devices
         public byte[] Memory = new byte[0];
         public readonly List<string> Sent = new List<string>();
         public bool Connected;
-        private Devices.TypeOfConnectedDevice m_device;
+        private TypeOfConnectedDevice m_device;
         private DxtController.DiverType m_diverType;
 
         private byte[] Answer(string frame, int expectedLength)
@@ -75,11 +75,11 @@ namespace DiverOffice.Tests.Part007Devices
         }
 
         public bool Connect() { Connected = true; return true; }
-        public bool ConnectForDataDownload(Devices.Baudrate baudRate) { return Connect(); }
+        public bool ConnectForDataDownload(Baudrate baudRate) { return Connect(); }
         public void Disconnect() { Connected = false; }
         public byte[] EmptyComportBuffer() { return null; }
-        public Devices.TypeOfConnectedDevice GetConnectedDevice() { return m_device; }
-        public void SetConnectedDevice(Devices.TypeOfConnectedDevice connectedDevice) { m_device = connectedDevice; }
+        public TypeOfConnectedDevice GetConnectedDevice() { return m_device; }
+        public void SetConnectedDevice(TypeOfConnectedDevice connectedDevice) { m_device = connectedDevice; }
         public DxtController.DiverType GetDxtDiverType() { return m_diverType; }
         public void SetDxtDiverType(DxtController.DiverType diverType) { m_diverType = diverType; }
         public void SetCommunicateToDiver(bool communicateToDiver) { }
