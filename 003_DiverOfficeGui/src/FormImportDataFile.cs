@@ -50,6 +50,8 @@ namespace DiverOffice.Gui
             ImportingController importingController = ImportingController.Instance;
             importingController.ShowProgressEvent += ImportingController_ShowProgressEvent;
             importingController.AskMONFileFromLDM += ImportingController_AskMONFileFromLDM;
+            // The main window lets go of this question while its import dialog runs.
+            IncompleteDataController.GetInstance().AskUserDiverTypeId += IncompleteDataController_AskUserDiverTypeId;
             try
             {
                 importingController.ValidateDataFiles(m_fileNames);
@@ -76,6 +78,7 @@ namespace DiverOffice.Gui
             {
                 importingController.ShowProgressEvent -= ImportingController_ShowProgressEvent;
                 importingController.AskMONFileFromLDM -= ImportingController_AskMONFileFromLDM;
+                IncompleteDataController.GetInstance().AskUserDiverTypeId -= IncompleteDataController_AskUserDiverTypeId;
                 m_labelFile.Text = string.Empty;
                 m_buttonClose.Enabled = true;
                 AcceptButton = m_buttonClose;
@@ -103,6 +106,14 @@ namespace DiverOffice.Gui
             m_progressBar.Value = Math.Min(value, m_progressBar.Maximum);
             m_labelFile.Text = Path.GetFileName(info);
             Application.DoEvents();
+        }
+
+        private void IncompleteDataController_AskUserDiverTypeId()
+        {
+            using (var ask = new FormAskForUser())
+            {
+                ask.ShowDialog(this);
+            }
         }
 
         private void ImportingController_AskMONFileFromLDM(string fileName, out CompensationStatus compensationStatus)
