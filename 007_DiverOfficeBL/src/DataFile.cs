@@ -282,7 +282,7 @@ namespace DiverOffice.BL
 		{
 			try
 			{
-				int index = longFileName.LastIndexOf("\\");
+				int index = longFileName.LastIndexOfAny(new char[] { '\\', Path.DirectorySeparatorChar });
 				if(index >= 0)
 				{
 					int length = longFileName.Length;
