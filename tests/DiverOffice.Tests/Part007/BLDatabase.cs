@@ -22,6 +22,7 @@ namespace DiverOffice.Tests.Part007
             ConfigurationManager.AppSettings["ProjectFolder"] = Path.Combine(folder, "projects");
             ConfigurationManager.AppSettings["LogfileFolder"] = Path.Combine(folder, "logs");
             Directory.CreateDirectory(Path.Combine(folder, "logs"));
+            LanguageController.GetInstance().LoadLanguageList();
             ProjectController.Instance.CreateProject("project1");
         }
 
