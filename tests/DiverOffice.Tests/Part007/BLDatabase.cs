@@ -45,6 +45,17 @@ namespace DiverOffice.Tests.Part007
             ce.CloseConnection();
         }
 
+        /// <summary>
+        /// Imports a MON file the test writes, as Import>Diver data does; returns the series ID.
+        /// </summary>
+        protected int ImportMon(string location, string serialInformation, params double[] pressures)
+        {
+            string file = WriteFile(location + ".MON", MonFile.Text(location, serialInformation, new DateTime(2024, 3, 1, 10, 0, 0), pressures));
+            ImportingController.Instance.ValidateDataFiles(new[] { file });
+            ImportingController.Instance.SaveDataFiles();
+            return ImportingController.Instance.LastDataSerieSaved;
+        }
+
         protected string WriteFile(string name, string text)
         {
             string path = Path.Combine(folder, name);

@@ -9,14 +9,6 @@ namespace DiverOffice.Tests.Part007
     [Collection("Database")]
     public class ExportTests : BLDatabase
     {
-        private int ImportMon(string location, string serialInformation, params double[] pressures)
-        {
-            string file = WriteFile(location + ".MON", MonFile.Text(location, serialInformation, new DateTime(2024, 3, 1, 10, 0, 0), pressures));
-            ImportingController.Instance.ValidateDataFiles(new[] { file });
-            ImportingController.Instance.SaveDataFiles();
-            return ImportingController.Instance.LastDataSerieSaved;
-        }
-
         [Fact]
         public void ExportSeries_WritesMonCsvXlsxAndNitgFilesInTheProjectFolder()
         {
