@@ -30,7 +30,11 @@ namespace DiverOffice.BL
             // Editions that callers name under ProgramVersion; no setting selects them.
             First,
             Basic,
-            FormLogger
+            FormLogger,
+            // The GUI's names: DiverOffice is the regular (free) program, UD an edition no setting
+            // selects.
+            DiverOffice = Free,
+            UD
         }
 
         private static ApplicationController m_appController;
@@ -427,6 +431,93 @@ namespace DiverOffice.BL
         public Boolean DeleteSelectedPointsOnCompensatedParameter(int monitoringpointId, List<DateTime> points)
         {
             return DataController.GetInstance().DeleteSelectedPointsOnCompensatedParameter(monitoringpointId, points);
+        }
+    
+
+        /// <summary>
+        /// The licence read at start-up by the GUI; null when there is none.
+        /// </summary>
+        public static Draretor.DiverOffice.License.DraretorLicense License { get; set; }
+
+        public static Draretor.DiverOffice.License.Core.LicenseStatus LicenseStatus { get; set; }
+
+        /// <summary>
+        /// The GUI's name of MigratingDB: raised while an older database is migrated.
+        /// </summary>
+        public static event DoMigratingDB MigratingDbCeToLite
+        {
+            add { MigratingDB += value; }
+            remove { MigratingDB -= value; }
+        }
+
+        /// <summary>
+        /// The folder of the program's own data (the licence file), beside the database folder.
+        /// </summary>
+        public static string GetApplicationDataPath()
+        {
+            return Utility.GetFolder("DatabaseFolder");
+        }
+
+        /// <summary>
+        /// Opens the database the program works with. Opening creates a missing database at the
+        /// version of this program and runs the patches of an older one (DataDB, SSCEDataDB); the
+        /// connection closed by CloseDatabaseConnection is opened again.
+        /// </summary>
+        public void UpdateApplicationVersionInDatabase()
+        {
+            if (m_db == null)
+            {
+                DataDBController.DisposeInstanceIfExists();
+                m_db = DataDBController.GetInstance().IDataDB;
+                m_db.LostConnection += new EventHandler(db_LostConnection);
+            }
+        }
+
+        /// <summary>
+        /// Turns the special handling of the DI8xx (type 21) Divers on or off.
+        /// </summary>
+        public void ActivateTDDiver21Special(bool enable)
+        {
+            TDDiver21Special = enable;
+        }
+
+        public static bool TDDiver21Special { get; private set; }
+
+        /// <summary>
+        /// The newest version named in the update file (element "version"); 0.0.0 when the file
+        /// can't be read, so no update is offered.
+        /// </summary>
+        public static async System.Threading.Tasks.Task<Version> GetLatestVersion(string xmlUrl)
+        {
+            string version = await ReadUpdateFileElement(xmlUrl, "version");
+            return Version.TryParse(version, out Version latest) ? latest : new Version(0, 0, 0);
+        }
+
+        /// <summary>
+        /// The download address of the newest version in the update file (element "url").
+        /// </summary>
+        public static System.Threading.Tasks.Task<string> GetDownloadUrl(string xmlUrl)
+        {
+            return ReadUpdateFileElement(xmlUrl, "url");
+        }
+
+        private static async System.Threading.Tasks.Task<string> ReadUpdateFileElement(string xmlUrl, string element)
+        {
+            try
+            {
+                using (System.Net.WebClient client = new System.Net.WebClient())
+                {
+                    System.Xml.XmlDocument document = new System.Xml.XmlDocument();
+                    document.LoadXml(await client.DownloadStringTaskAsync(xmlUrl));
+                    System.Xml.XmlNodeList nodes = document.GetElementsByTagName(element);
+                    return nodes.Count > 0 ? nodes[0].InnerText.Trim() : string.Empty;
+                }
+            }
+            catch (Exception e)
+            {
+                Utility.LogErrorMessage(e);
+                return string.Empty;
+            }
         }
     }
 }
