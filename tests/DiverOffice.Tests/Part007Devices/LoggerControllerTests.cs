@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using DiverOffice.BL;
+using DiverOffice.Tests.Part007;
+using Xunit;
+
+namespace DiverOffice.Tests.Part007Devices
+{
+    [Collection("Database")]
+    public class LoggerControllerTests : BLDatabase
+    {
+        /// <summary>
+        /// A stopped Mini-Diver (type 14, two channels) with an empty memory: its DAT header and
+        /// the end byte right after it.
+        /// </summary>
+        private static FakeDiver MiniDiver()
+        {
+            FakeDiver diver = new FakeDiver();
+            diver.Values["C14"] = "14 MINI-DIVER  01.08";
+            diver.Values["N24"] = "0012 AB123  2   " + "INSTRUMENT-000000001";
+            diver.Values["!5"] = "3.6V ";
+            diver.Values["L14"] = "WELL 1".PadRight(20);
+            diver.Values["S3"] = "M10";
+            diver.Values["P4"] = "T   ";
+            diver.Values["#14"] = "STOPPED".PadRight(13) + " 020000";
+            diver.Values["T10"] = "    1000.0cmH2O ";
+            diver.Values["D11"] = "24/03/05 10:20:30";
+
+            byte[] memory = Enumerable.Repeat((byte)' ', 281).ToArray();
+            memory[0] = memory[1] = memory[2] = 0xFF;
+            Encoding.ASCII.GetBytes("WELL 1").CopyTo(memory, 3);
+            Encoding.ASCII.GetBytes("0012 AB123  214 INSTRUMENT-000000001").CopyTo(memory, 23);
+            Encoding.ASCII.GetBytes("00 00 10 00 0T   00:00:12 01/03/24").CopyTo(memory, 227);   // rate, method, start
+            Encoding.ASCII.GetBytes("00:00:12 01/03/24").CopyTo(memory, 263);                     // end
+            memory[280] = LoggerCommand.DataEndByte;
+            diver.Memory = memory;
+            return diver;
+        }
+
+        /// <summary>
+        /// The controller's Logger opens a SerialConnection, which can't reach a port here; the
+        /// fake takes its place, with the implementation the Logger starts with.
+        /// </summary>
+        private static LoggerController ControllerOn(ILoggerConnection connection)
+        {
+            LoggerController controller = LoggerController.GetInstance();
+            Logger logger = (Logger)typeof(LoggerController).GetField("m_logger", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
+            typeof(Logger).GetField("m_conn", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(logger, connection);
+            typeof(Logger).GetField("m_loggerImp", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(logger, new LoggerImpDefault(connection));
+            return controller;
+        }
+
+        [Fact]
+        public void ReadSettingsSendsTheReadCommandsAndDecodesTheReplies()
+        {
+            FakeDiver diver = MiniDiver();
+            LoggerController controller = ControllerOn(diver);
+
+            string typeName, serialNumber, locationName, sampleRateValue, sampleMethod, thresholdValue, altitudeUnit,
+                pressureRangeUnit, conductivityRangeUnit, firmwareVersion, fastSampleRateValue, stopDiverTime;
+            int sampleRateUnitIndex, memoryLeft, memoryCapacity, altitudeValue, batteryAvailable, fastSampleRateUnitIndex, totalisation;
+            double pressureRangeValue, conductivityRangeValue;
+            LoggerStatus loggerStatus;
+            ConductivityType conductivityType;
+            bool lowBattery;
+            DateTime startDiverTime;
+            Assert.True(controller.ReadSettings(false, true, out typeName, out serialNumber, out locationName, out sampleRateUnitIndex,
+                out sampleRateValue, out sampleMethod, out thresholdValue, out loggerStatus, out memoryLeft, out memoryCapacity,
+                out altitudeValue, out altitudeUnit, out pressureRangeValue, out pressureRangeUnit, out conductivityRangeValue,
+                out conductivityRangeUnit, out conductivityType, out batteryAvailable, out lowBattery, out firmwareVersion,
+                out fastSampleRateUnitIndex, out fastSampleRateValue, out startDiverTime, out stopDiverTime, out totalisation));
+
+            Assert.Equal(new[] { "C14", "N24", "!5", "L14", "S3", "P4", "#14", "T10", "M40 000C0", "D11",
+                "M80 00000", "M80 00080", "M80 00100" }, diver.Sent);
+            Assert.False(diver.Connected);
+            Assert.Equal(14, controller.TypeID);
+            Assert.Equal("01.08", firmwareVersion);
+            Assert.Equal("AB123", serialNumber);
+            Assert.Equal("WELL 1", locationName);
+            Assert.Equal((int)LoggerSampleRateUnit.Minute, sampleRateUnitIndex);
+            Assert.Equal("10", sampleRateValue);
+            Assert.Equal(LoggerStatus.Stopped, loggerStatus);
+            Assert.Equal(20000, memoryLeft);
+            Assert.Equal(88, batteryAvailable);
+            Assert.False(lowBattery);
+            Assert.Equal(new DateTime(2024, 3, 1, 12, 0, 0), startDiverTime);
+        }
+
+        [Fact]
+        public void LoggerThatDoesNotAnswerEndsInACommunicationException()
+        {
+            FakeDiver diver = new FakeDiver();
+            LoggerController controller = ControllerOn(diver);
+            Assert.Throws<CommunicationException>(() => controller.GetObjectLogger(false, DxtController.DiverType.DiverAll));
+            Assert.False(diver.Connected);
+        }
+    }
+}
