@@ -101,14 +101,14 @@ namespace ALTALIX.Diver.GateSConfigurator
 
             // Anything but ACK stops the run before the device is disconnected or the serial port
             // is opened.
-            if (reboot.ResponseStatus != ALTALIX.Diver.Communication.ResponseStatus.ACK)
+            if (reboot.ResponseStatus != ALTALIX.Diver.Communication.ResponseStatus.Succes)
                 throw new Exception("The reboot request was not received correctly");
 
             // Close any connections, and discard all data sent/received
             _diverGate.Disconnect(false);
 
             // Wait for the reboot to finish
-            await TaskEx.Delay(14000);
+            await Task.Delay(14000);
 
             // Open Serial port connection
             _serialPort = new SerialPort(this._commPort)
@@ -169,7 +169,7 @@ namespace ALTALIX.Diver.GateSConfigurator
 
                         UpdateExisting();
 
-                        await TaskEx.Delay(5);
+                        await Task.Delay(5);
                     }
                 }, cancelationToken).Unwrap();
 
@@ -298,7 +298,7 @@ namespace ALTALIX.Diver.GateSConfigurator
 
                         UpdateExisting();
 
-                        await TaskEx.Delay(5);
+                        await Task.Delay(5);
                     }
 
                 }, cancelationToken).Unwrap();

@@ -143,7 +143,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels {
                 GetHWSRVersion getVersionParameters = new GetHWSRVersion();
                 log.Info(String.Format("[Activate] Getting version parameters"));
                 await getVersionParameters.ExecuteAsync(this.MainViewModel.GateS);
-                if (getVersionParameters.ResponseStatus != ResponseStatus.SUCCES)
+                if (getVersionParameters.ResponseStatus != ResponseStatus.Succes)
                 {
                     log.Error(String.Format("[Activate] Failed to load the version parameters: {0}", getVersionParameters.ResponseStatus));
                     throw new Exception("Unable to read");
@@ -156,7 +156,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels {
                 GetBatteryLevel getBatteryParameters = new GetBatteryLevel();
                 log.Info(String.Format("[Activate] Getting battery parameters"));
                 await getBatteryParameters.ExecuteAsync(this.MainViewModel.GateS);
-                if (getBatteryParameters.ResponseStatus != ResponseStatus.SUCCES)
+                if (getBatteryParameters.ResponseStatus != ResponseStatus.Succes)
                 {
                     log.Error(String.Format("[Activate] Failed to load the batery parameters: {0}", getBatteryParameters.ResponseStatus));
                     throw new Exception("Unable to read");
@@ -173,27 +173,27 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels {
                 {
                     // The radio request is only sent in HAYES mode; switching is skipped when
                     // already there.
-                    if (this.MainViewModel.GateS.Mode != ALTALIX.Diver.Devices.DiverGateMode.HAYES)
+                    if (this.MainViewModel.GateS.Mode != ALTALIX.Diver.Devices.DiverGateMode.Data)
                     {
-                        this.MainViewModel.GateS.SetMode(ALTALIX.Diver.Devices.DiverGateMode.HAYES);
+                        this.MainViewModel.GateS.SetMode(ALTALIX.Diver.Devices.DiverGateMode.Data);
                     }
 
                     // At-type frame with a sixteen-digit all-zero address and the single payload
                     // byte 0x47.
-                    UARTFrame FirmwareRequest = new UARTFrame(UartFrameType.At, "0000000000000000", new byte[] { 0x47 });
+                    UARTFrame FirmwareRequest = new UARTFrame(UartFrameType.HayesCommand, "0000000000000000", new byte[] { 0x47 });
                     this.MainViewModel.GateS.Write(FirmwareRequest.Serialize());
                     getSRFirmwareResponse = this.MainViewModel.GateS.ReadDataModeResponse();
 
                     // Switched back to COMMAND afterwards so later command messages work; if Write
                     // or the read throws, this is skipped and the gateway stays in HAYES mode.
-                    this.MainViewModel.GateS.SetMode(ALTALIX.Diver.Devices.DiverGateMode.COMMAND);
+                    this.MainViewModel.GateS.SetMode(ALTALIX.Diver.Devices.DiverGateMode.Command);
                 });
 
                 // A null reply is treated as no answer from the radio module.
                 if (getSRFirmwareResponse == null)
                     throw new Exception("No response");
 
-                if (getSRFirmwareResponse.FrameType != UartFrameType.Hayes)
+                if (getSRFirmwareResponse.FrameType != UartFrameType.HayesResponse)
                     throw new Exception(String.Format("HayesResponse was excepted but the frametype was {0}", getSRFirmwareResponse.FrameType));
 
                 // First payload byte is the result code; zero means success and the rest is the

@@ -149,7 +149,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
         
         // A non-OK reply is raised as an exception so it gets the same logging as a transport
         // failure.
-        if (cmd.ResponseStatus != ResponseStatus.MessageOk)
+        if (cmd.ResponseStatus != ResponseStatus.Succes)
           throw new Exception("Unable to read");
 
         this.Address = cmd.Host;
@@ -178,7 +178,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
         var cmd = new SetFtpParameters(this.Address, this.Port.Value, this.ProjectName.Replace('\\', '/'), this.ChangeCredentials ? this.Username : null, this.ChangeCredentials ? this.Password : null);
         await cmd.ExecuteAsync(this.MainViewModel.GateS);
         
-        if (cmd.ResponseStatus != ResponseStatus.MessageOk)
+        if (cmd.ResponseStatus != ResponseStatus.Succes)
           throw new Exception("Unable to write");
 
         return true;

@@ -192,7 +192,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 await getGSMParametersMessage.ExecuteAsync(MainViewModel.GateS);
                 // A non-Ok reply is turned into an exception so it takes the same log-and-continue
                 // path as a communication failure; the mode keeps its previous value.
-                if (getGSMParametersMessage.ResponseStatus != Communication.ResponseStatus.Ok)
+                if (getGSMParametersMessage.ResponseStatus != Communication.ResponseStatus.Succes)
                 { throw new Exception("Unable to read"); }
 
                 Address = getGSMParametersMessage.Address;
@@ -273,7 +273,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
 
                 await setGSMParametersMessage.ExecuteAsync(MainViewModel.GateS);
                 // A non-Ok reply is logged and reported as false, the same as any exception.
-                if (setGSMParametersMessage.ResponseStatus != Communication.ResponseStatus.Ok)
+                if (setGSMParametersMessage.ResponseStatus != Communication.ResponseStatus.Succes)
                 { throw new Exception("Unable to write"); }
 
                 return true;

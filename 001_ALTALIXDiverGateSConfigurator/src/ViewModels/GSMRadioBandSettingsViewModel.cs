@@ -305,7 +305,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 // for the expected reply line.
                 await getSerialNumberMessage.ExecuteAsync(this.MainViewModel.GateS);
 
-                if(getSerialNumberMessage.ResponseStatus != ResponseStatus.Success)
+                if(getSerialNumberMessage.ResponseStatus != ResponseStatus.Succes)
                     return false;
 
                 // Both conditions are needed: the request must succeed and the expected line must

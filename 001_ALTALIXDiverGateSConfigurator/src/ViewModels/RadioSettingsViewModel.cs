@@ -169,7 +169,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
       {
         await cmd.ExecuteAsync(this.MainViewModel.GateS);
 
-        if (cmd.ResponseStatus != ResponseStatus.MessageOk)
+        if (cmd.ResponseStatus != ResponseStatus.Succes)
           throw new Exception("Unable to read");
 
         this.WakeupSession = cmd.WakupSessionDuration;
@@ -226,7 +226,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
       {
         await cmd.ExecuteAsync(this.MainViewModel.GateS);
         
-        if (cmd.ResponseStatus != ResponseStatus.MessageOk)
+        if (cmd.ResponseStatus != ResponseStatus.Succes)
           throw new Exception("Unable to write");
 
         return true;

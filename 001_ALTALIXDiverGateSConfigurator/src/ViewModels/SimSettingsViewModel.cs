@@ -96,7 +96,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
 
        // A reply with any status other than Executed is treated as a failed write and ends in the
        // catch below.
-       if (cmGsmParameters.ResponseStatus != Communication.ResponseStatus.Executed)
+       if (cmGsmParameters.ResponseStatus != Communication.ResponseStatus.Succes)
          throw new Exception("Unable to write");
 
 

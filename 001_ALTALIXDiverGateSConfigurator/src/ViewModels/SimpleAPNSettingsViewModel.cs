@@ -566,7 +566,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
             {
                 await response.ExecuteAsync(MainViewModel.GateS);
 
-                if (response.ResponseStatus != ResponseStatus.Success)
+                if (response.ResponseStatus != ResponseStatus.Succes)
                 {
                     throw new Exception("Unable to read");
                 }
@@ -620,7 +620,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 var response = new SetGSMParameters(Address ?? string.Empty, Username ?? string.Empty, Password ?? string.Empty, dns1, dns2);
                 await response.ExecuteAsync(MainViewModel.GateS);
 
-                if (response.ResponseStatus != ResponseStatus.Success)
+                if (response.ResponseStatus != ResponseStatus.Succes)
                 {
                     throw new Exception("Unable to write");
                 }

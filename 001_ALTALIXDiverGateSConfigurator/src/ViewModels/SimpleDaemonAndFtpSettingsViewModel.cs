@@ -141,7 +141,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 var getFtpRequest = new GetFtpParameters();
                 await getFtpRequest.ExecuteAsync(MainViewModel.GateS);
 
-                if (getFtpRequest.ResponseStatus != ResponseStatus.SUCCESFUL)
+                if (getFtpRequest.ResponseStatus != ResponseStatus.Succes)
                     throw new Exception("Unable to read");
 
                 // Only the first folder of the stored path is kept, after forward slashes become
@@ -183,13 +183,13 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 await setFtpRequest.ExecuteAsync(MainViewModel.GateS);
                 // The server write runs before the daemon write and a failure stops the sequence,
                 // so a daemon failure leaves the new server settings already in place.
-                if (setFtpRequest.ResponseStatus != ResponseStatus.SUCCESFUL)
+                if (setFtpRequest.ResponseStatus != ResponseStatus.Succes)
                     throw new Exception("Unable to write FTP parameters");
 
                 var setGPRSrequest = new SetGPRSParameters(daemonAddress, daemonPort.Value);
                 await setGPRSrequest.ExecuteAsync(MainViewModel.GateS);
 
-                if (setGPRSrequest.ResponseStatus != ResponseStatus.SUCCESFUL)
+                if (setGPRSrequest.ResponseStatus != ResponseStatus.Succes)
                     throw new Exception("Unable to write Daemon parameters");
 
                 return true;

@@ -107,7 +107,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels {
             {
                 await GetSrParameters.ExecuteAsync(MainViewModel.GateS);
 
-                if (GetSrParameters.ResponseStatus != ResponseStatus.SUCCES)
+                if (GetSrParameters.ResponseStatus != ResponseStatus.Succes)
                 {
                     throw new Exception("Unable to read");
                 }
@@ -143,7 +143,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels {
                 SetSRParameters SetSrParameters = new SetSRParameters(networkId, channel, "", "");
                 await SetSrParameters.ExecuteAsync(MainViewModel.GateS);
 
-                if (SetSrParameters.ResponseStatus != ResponseStatus.SUCCES)
+                if (SetSrParameters.ResponseStatus != ResponseStatus.Succes)
                 {
                     throw new Exception("Unable to write");
                 }

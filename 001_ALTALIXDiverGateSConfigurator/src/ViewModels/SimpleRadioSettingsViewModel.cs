@@ -40,7 +40,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
         private byte wakeupSession = 29;
         private byte commSession = 30;
         private byte commSlot = 30;
-        private DataCollectionMode dataCollectionMode = DataCollectionMode.Auto;
+        private DataCollectionMode dataCollectionMode = DataCollectionMode.AllData;
         private string ApnAddress;
         private string ApnUsername;
         private string ApnPassword;
@@ -72,7 +72,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 throw new ArgumentException("WakeupSessionDuration cannot be read from the config or is not off type byte");
             this.wakeupSession = tempTryParse;
 
-            DataCollectionMode tempDCM = DataCollectionMode.NoCollection;
+            DataCollectionMode tempDCM = DataCollectionMode.NoData;
             // The mode name is parsed case-sensitively against the enum names; an integer string
             // also parses, even if it matches no defined member.
             if (!Enum.TryParse<DataCollectionMode>(ConfigurationManager.AppSettings["CollectionMode"], out tempDCM))
@@ -94,7 +94,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 var getSRRequest = new GetSRParameters();
                 await getSRRequest.ExecuteAsync(MainViewModel.GateS);
 
-                if (getSRRequest.ResponseStatus != ResponseStatus.SUCCESFUL)
+                if (getSRRequest.ResponseStatus != ResponseStatus.Succes)
                     throw new Exception("Unable to read");
 
                 var currentCommSessionDuration = getSRRequest.CommSessionDuration;
@@ -126,7 +126,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 // The three writes run in order and stop at the first failure, so earlier settings
                 // stay written on the gateway when a later one fails.
                 await setGSMRequest.ExecuteAsync(MainViewModel.GateS);
-                if (setGSMRequest.ResponseStatus != ResponseStatus.SUCCESFUL)
+                if (setGSMRequest.ResponseStatus != ResponseStatus.Succes)
                     throw new Exception("Unable to write GSM parameters");
 
                 // The session length is the logger count times the configured session value, cast
@@ -135,13 +135,13 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 var setRadioRequest = new SetSRParameters(wakeupSession, (byte)(NumberOfDXTs * commSession), commSlot);
                 await setRadioRequest.ExecuteAsync(MainViewModel.GateS);
 
-                if (setRadioRequest.ResponseStatus != ResponseStatus.SUCCESFUL)
+                if (setRadioRequest.ResponseStatus != ResponseStatus.Succes)
                     throw new Exception("Unable to write SR parameters");
 
                 var setDataModeRequest = new SetAutoDxtData(dataCollectionMode);
                 await setDataModeRequest.ExecuteAsync(MainViewModel.GateS);
 
-                if (setDataModeRequest.ResponseStatus != ResponseStatus.SUCCESFUL)
+                if (setDataModeRequest.ResponseStatus != ResponseStatus.Succes)
                     throw new Exception("Unable to write datacollection mode");
 
                 return true;

@@ -106,7 +106,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
 
                 this.log.Info(string.Format("[Activate] Getting wakeup parameters"));
                 await parameters.ExecuteAsync(this.MainViewModel.GateS);
-                if (parameters.ResponseStatus != ALTALIX.Diver.Communication.ResponseStatus.Success)
+                if (parameters.ResponseStatus != ALTALIX.Diver.Communication.ResponseStatus.Succes)
                 {
                     this.log.Error(string.Format("[Activate] Failed to load the wakeup parameters: {0}", parameters.ResponseStatus));
                     // Caught below and only logged, so the form keeps the constructor defaults
@@ -158,7 +158,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
 
                 this.log.Info(string.Format("[Commit] Setting datetime parameters {0}", timeToSend));
                 await CommandModeMessageExtension.ExecuteAsync(setDateTimeRequest, this.MainViewModel.GateS);
-                if (setDateTimeRequest.ResponseStatus != ALTALIX.Diver.Communication.ResponseStatus.Success)
+                if (setDateTimeRequest.ResponseStatus != ALTALIX.Diver.Communication.ResponseStatus.Succes)
                 {
                     this.log.Info(string.Format("[Commit] Failed to set datetime parameters {0}", setDateTimeRequest.ResponseStatus));
                     throw new System.Exception("Unable to synchronize time");
@@ -172,7 +172,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 SetWakeupParameters setRequest = new SetWakeupParameters(this.WakeupTime.Value, this.WakeupInterval.Value);
                 this.log.Info(string.Format("[Commit] Setting wakeup parameters Time:{0} Interval:{1}", this.WakeupTime.Value, this.WakeupInterval.Value));
                 await CommandModeMessageExtension.ExecuteAsync(setRequest, this.MainViewModel.GateS);
-                if (setRequest.ResponseStatus != ALTALIX.Diver.Communication.ResponseStatus.Success)
+                if (setRequest.ResponseStatus != ALTALIX.Diver.Communication.ResponseStatus.Succes)
                 {
                     this.log.Info(string.Format("[Commit] Failed to set wakeup parameters {0}", setRequest.ResponseStatus));
                     throw new System.Exception("Unable to write");
@@ -182,7 +182,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 DeepSleep deepsleepRequest = new DeepSleep();
                 this.log.Info(string.Format("[Commit] Setting DeepSleep"));
                 await CommandModeMessageExtension.ExecuteAsync(deepsleepRequest, this.MainViewModel.GateS);
-                if (deepsleepRequest.ResponseStatus != ALTALIX.Diver.Communication.ResponseStatus.Success)
+                if (deepsleepRequest.ResponseStatus != ALTALIX.Diver.Communication.ResponseStatus.Succes)
                 {
                     this.log.Info(string.Format("[Commit] Failed to set DeepSleep {0}", deepsleepRequest.ResponseStatus));
                     throw new System.Exception("Unable to deepsleep");

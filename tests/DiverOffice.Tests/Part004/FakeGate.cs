@@ -16,6 +16,8 @@ namespace DiverOffice.Tests.Part004
         public const ushort NetworkId = 0xABCD; // stuffed on the wire
         public readonly List<byte[]> Written = new List<byte[]>();
         public ushort? AckOpcodeOverride;
+        public ushort ReplyStatus = 1;
+        public readonly Dictionary<ushort, byte[]> Replies = new Dictionary<ushort, byte[]>(); // response fields per opcode
         private readonly Queue<byte> output = new Queue<byte>();
         private bool commandMode, open = true;
 
@@ -59,7 +61,7 @@ namespace DiverOffice.Tests.Part004
                     Respond(op, 4, new byte[8]);
                     break;
                 case 0x11: Respond(op, 1); commandMode = false; break;
-                default: Respond(op, 1); break;
+                default: Respond(op, ReplyStatus, Replies.TryGetValue(op, out var fields) ? fields : new byte[0]); break;
             }
         }
 
@@ -110,7 +112,7 @@ namespace DiverOffice.Tests.Part004
             Send(s.ToArray());
         }
 
-        private static byte[] Unstuff(byte[] d)
+        public static byte[] Unstuff(byte[] d)
         {
             var r = new List<byte>();
             for (int i = 0; i < d.Length; i++)

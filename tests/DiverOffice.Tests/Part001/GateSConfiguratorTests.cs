@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using ALTALIX.Diver.Devices;
+using ALTALIX.Diver.GateSConfigurator;
+using ALTALIX.Diver.GateSConfigurator.ViewModels;
+using DiverOffice.Tests.Part004;
+using Xunit;
+
+namespace DiverOffice.Tests.Part001
+{
+    public class GateSConfiguratorTests
+    {
+        private static byte[] Text(string s, int size) => Encoding.ASCII.GetBytes(s.PadRight(size, '\0'));
+
+        private static async Task Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 500 && !condition(); i++) await Task.Delay(20);
+            Assert.True(condition());
+        }
+
+        // The unstuffed command frames the wizard sent with this opcode.
+        private static List<byte[]> Sent(FakeGate fake, ushort op) =>
+            fake.Written.ToArray().Select(FakeGate.Unstuff).Where(f => f.Length > 6 && f[0] == 0xAB && f[1] == op && f[2] == 0).ToList();
+
+        private static (MainViewModel, FakeGate) Advanced()
+        {
+            var fake = new FakeGate();
+            var mvm = new MainViewModel();
+            mvm.ConfigMode = ConfigMode.Advance;
+            mvm.SetGateS(new DiverGate(fake));
+            return (mvm, fake);
+        }
+
+        [Fact]
+        public async Task ModeSelectionLaysOutTheChosenModesSteps()
+        {
+            var mvm = new MainViewModel();
+            Assert.IsType<ModeSelectionViewModel>(mvm.CurrentStep);
+            ((ModeSelectionViewModel)mvm.CurrentStep).SelectedConfigMode = ConfigMode.Advance;
+
+            mvm.NextCommand.Execute(null);
+
+            await Until(() => mvm.CurrentStep is ConnectionViewModel && !mvm.CurrentStep.IsBusy);
+            Assert.Equal(ConfigMode.Advance, mvm.ConfigMode);
+            Assert.Contains(mvm.Steps, s => s is FtpSettingsViewModel);
+            Assert.IsType<WakeupSettingsViewModel>(mvm.Steps.Last());
+        }
+
+        [Fact]
+        public async Task FtpSettingsAreReadOnActivationAndWrittenOnCommit()
+        {
+            var (mvm, fake) = Advanced();
+            fake.Replies[0x28] = Text("ftp.test", 30).Concat(new byte[] { 0x49, 0x08 }).Concat(Text("proj/site", 60)).ToArray();
+            var ftp = mvm.Steps.OfType<FtpSettingsViewModel>().Single();
+
+            mvm.CurrentStep = ftp;
+            await Until(() => ftp.Port.HasValue && !ftp.IsBusy);
+            Assert.Equal("ftp.test", ftp.Address);
+            Assert.Equal((ushort)2121, ftp.Port);
+            Assert.Equal("proj/site", ftp.ProjectName);
+            Assert.False(ftp.HasErrors);
+
+            ftp.ProjectName = @"proj\other";
+            Assert.True(await ftp.CommitAsync());
+            var set = Sent(fake, 0x25).Single();
+            Assert.Equal(0x13, set[3]); // host, port and folder; credentials left as stored
+            Assert.Equal("ftp.test", Encoding.ASCII.GetString(set, 6, 30).TrimEnd('\0'));
+            Assert.Equal(2121, set[36] | set[37] << 8);
+            Assert.Equal("proj/other", Encoding.ASCII.GetString(set, 98, 60).TrimEnd('\0'));
+
+            ftp.ChangeCredentials = true;
+            ftp.Username = "user";
+            ftp.Password = "secret";
+            Assert.True(await ftp.CommitAsync());
+            set = Sent(fake, 0x25).Last();
+            Assert.Equal(0x1F, set[3]);
+            Assert.Equal("user", Encoding.ASCII.GetString(set, 38, 30).TrimEnd('\0'));
+
+            fake.ReplyStatus = 2;
+            Assert.False(await ftp.CommitAsync());
+        }
+
+        [Fact]
+        public async Task NextDoesNotCommitAStepWithErrors()
+        {
+            var (mvm, fake) = Advanced();
+            var ftp = mvm.Steps.OfType<FtpSettingsViewModel>().Single();
+            mvm.CurrentStep = ftp;
+            await Until(() => !ftp.IsBusy && Sent(fake, 0x28).Count == 1);
+
+            // The reply carried no fields: the read failed and the step stays empty.
+            mvm.NextCommand.Execute(null);
+            await Task.Delay(200);
+            Assert.Same(ftp, mvm.CurrentStep);
+            Assert.Empty(Sent(fake, 0x25));
+            Assert.True(ftp.HasErrors);
+            Assert.False(mvm.NextCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public async Task WakeupIsReadThenClockScheduleAndDeepSleepAreSentAndTheWizardCompletes()
+        {
+            var (mvm, fake) = Advanced();
+            var start = DateTime.Today.AddDays(2).AddHours(6).AddMinutes(30);
+            fake.Replies[0x29] = new byte[] { (byte)start.Day, (byte)start.Month, (byte)(start.Year - 2000), 6, 30, 90, 0 };
+            var wakeup = mvm.Steps.OfType<WakeupSettingsViewModel>().Single();
+
+            mvm.CurrentStep = wakeup;
+            await Until(() => wakeup.WakeupInterval == TimeSpan.FromMinutes(90) && !wakeup.IsBusy);
+            Assert.Equal(start, wakeup.WakeupTime);
+
+            wakeup.WakeupInterval = TimeSpan.FromMinutes(10);
+            Assert.True(wakeup.HasErrors);
+            wakeup.WakeupInterval = TimeSpan.FromHours(2);
+
+            mvm.NextCommand.Execute(null);
+            await Until(() => mvm.IsCompleted);
+
+            var ops = fake.Written.Select(FakeGate.Unstuff).Where(f => f.Length > 6).Select(f => f[1]).ToList();
+            Assert.Equal(new byte[] { 0x29, 0x01, 0x26, 0x1B }, ops.Skip(ops.IndexOf(0x29)));
+            var schedule = Sent(fake, 0x26).Single();
+            Assert.Equal(new byte[] { (byte)start.Day, (byte)start.Month, (byte)(start.Year - 2000), 6, 30, 120, 0 }, schedule.Skip(6).Take(7));
+            Assert.Equal("00 02:00", mvm.Overview.Single(o => o.Key == "Wake up settings").Value["WakeupInterval"]);
+
+            mvm.NextCommand.Execute(null);
+            Assert.True(mvm.IsFinished);
+        }
+
+        [Fact]
+        public async Task AStoredWakeupTimeInThePastIsMovedAheadAndAFailedClockSetStopsTheCommit()
+        {
+            var (mvm, fake) = Advanced();
+            fake.Replies[0x29] = new byte[] { 1, 1, 20, 0, 0, 15, 0 };
+            var wakeup = mvm.Steps.OfType<WakeupSettingsViewModel>().Single();
+
+            mvm.CurrentStep = wakeup;
+            await Until(() => wakeup.WakeupInterval == TimeSpan.FromMinutes(15) && !wakeup.IsBusy);
+            Assert.InRange(wakeup.WakeupTime.Value, DateTime.Now.AddMinutes(3), DateTime.Now.AddMinutes(6));
+            Assert.Equal(0, wakeup.WakeupTime.Value.Second);
+
+            fake.ReplyStatus = 2;
+            Assert.False(await wakeup.CommitAsync());
+            Assert.Empty(Sent(fake, 0x26));
+        }
+    }
+}
