@@ -1,5 +1,4 @@
 using System;
-using DiverOffice.Core;
 
 namespace DiverOffice.BL
 {      
@@ -32,7 +31,7 @@ namespace DiverOffice.BL
         /// The setters below forward to the connection and always return true, whatever the
         /// connection does.
         /// </summary>
-        public bool SetConnectedDevice(Devices.TypeOfConnectedDevice connectedDevice)
+        public bool SetConnectedDevice(TypeOfConnectedDevice connectedDevice)
         {
             this.m_conn.SetConnectedDevice(connectedDevice);
             return true;
