@@ -1,4 +1,3 @@
-using DiverOffice.DL.Reader.Logger;
 
 namespace DiverOffice.BL
 {
@@ -67,6 +66,15 @@ namespace DiverOffice.BL
                 // Rethrown unchanged so the caller sees the original exception and stack trace.
                 throw;
             }
+        }
+
+        /// <summary>
+        /// One value of a diagnostic time series.
+        /// </summary>
+        public class DataPoint
+        {
+            public System.DateTime Timestamp { get; set; }
+            public double Value { get; set; }
         }
     }
 }
