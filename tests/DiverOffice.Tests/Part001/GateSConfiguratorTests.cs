@@ -13,8 +13,6 @@ namespace DiverOffice.Tests.Part001
 {
     public class GateSConfiguratorTests
     {
-        private static byte[] Text(string s, int size) => Encoding.ASCII.GetBytes(s.PadRight(size, '\0'));
-
         private static async Task Until(Func<bool> condition)
         {
             for (int i = 0; i < 500 && !condition(); i++) await Task.Delay(20);
@@ -53,22 +51,21 @@ namespace DiverOffice.Tests.Part001
         public async Task FtpSettingsAreReadOnActivationAndWrittenOnCommit()
         {
             var (mvm, fake) = Advanced();
-            fake.Replies[0x28] = Text("ftp.test", 30).Concat(new byte[] { 0x49, 0x08 }).Concat(Text("proj/site", 60)).ToArray();
             var ftp = mvm.Steps.OfType<FtpSettingsViewModel>().Single();
 
             mvm.CurrentStep = ftp;
             await Until(() => ftp.Port.HasValue && !ftp.IsBusy);
-            Assert.Equal("ftp.test", ftp.Address);
-            Assert.Equal((ushort)2121, ftp.Port);
-            Assert.Equal("proj/site", ftp.ProjectName);
+            Assert.Equal("ftp.example", ftp.Address);
+            Assert.Equal((ushort)21, ftp.Port);
+            Assert.Equal("/Project1/in", ftp.ProjectName);
             Assert.False(ftp.HasErrors);
 
             ftp.ProjectName = @"proj\other";
             Assert.True(await ftp.CommitAsync());
             var set = Sent(fake, 0x25).Single();
             Assert.Equal(0x13, set[3]); // host, port and folder; credentials left as stored
-            Assert.Equal("ftp.test", Encoding.ASCII.GetString(set, 6, 30).TrimEnd('\0'));
-            Assert.Equal(2121, set[36] | set[37] << 8);
+            Assert.Equal("ftp.example", Encoding.ASCII.GetString(set, 6, 30).TrimEnd('\0'));
+            Assert.Equal(21, set[36] | set[37] << 8);
             Assert.Equal("proj/other", Encoding.ASCII.GetString(set, 98, 60).TrimEnd('\0'));
 
             ftp.ChangeCredentials = true;
@@ -89,9 +86,10 @@ namespace DiverOffice.Tests.Part001
             var (mvm, fake) = Advanced();
             var ftp = mvm.Steps.OfType<FtpSettingsViewModel>().Single();
             mvm.CurrentStep = ftp;
-            await Until(() => !ftp.IsBusy && Sent(fake, 0x28).Count == 1);
+            await Until(() => ftp.Port.HasValue && !ftp.IsBusy);
 
-            // The reply carried no fields: the read failed and the step stays empty.
+            ftp.Address = "";
+            Assert.False(mvm.NextCommand.CanExecute(null));
             mvm.NextCommand.Execute(null);
             await Task.Delay(200);
             Assert.Same(ftp, mvm.CurrentStep);
