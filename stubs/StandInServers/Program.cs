@@ -1,6 +1,7 @@
 // Stand-in servers for the outside services the program reaches, listening on 127.0.0.1 only:
 //   http <port> <folder>                  a static HTTP file server (welcome page and its XML, update feed)
 //   ftp <port> <folder> <user> <password>  a small FTP server for the DiverHUB upload (passive mode)
+//   knmi <port> <folder>                  KNMI's hourly-data service, answering from the data files in the folder
 // README ("Stand-ins") tells which setting points the program at each.
 using System;
 using System.Threading;
@@ -19,9 +20,13 @@ namespace StandInServers
             {
                 new FtpServer(int.Parse(args[1]), args[2], args[3], args[4]).Start();
             }
+            else if (args.Length >= 3 && args[0] == "knmi")
+            {
+                new KnmiServer(int.Parse(args[1]), args[2]).Start();
+            }
             else
             {
-                Console.Error.WriteLine("usage: StandInServers http <port> <folder> | ftp <port> <folder> <user> <password>");
+                Console.Error.WriteLine("usage: StandInServers http <port> <folder> | ftp <port> <folder> <user> <password> | knmi <port> <folder>");
                 return 2;
             }
             Console.WriteLine("listening on 127.0.0.1:" + args[1] + ", serving " + args[2]);
