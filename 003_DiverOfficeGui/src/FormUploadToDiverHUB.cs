@@ -566,7 +566,7 @@ namespace DiverOffice.Gui
                 // back on.
                 buttonUpload.Enabled = false;
                 //Url to FTP server. Change url to adapt to your ftp-server.
-                FtpUrl = @"ftp://ftp.example:2121/";
+                FtpUrl = ConfigurationManager.AppSettings["DiverHubFtpUri"] ?? @"ftp://ftp.example:2121/";
                 // FtpUrl ends with "/", so the project name is appended directly.
                 FtpProjectFolderUrl = this.FtpUrl + this.ProjectName;
                 ftpResponse = null;

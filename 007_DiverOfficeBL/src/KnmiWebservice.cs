@@ -55,7 +55,7 @@ namespace DiverOffice.BL.KNMI
 
             // One cmH2O less for every 10 m of elevation, as Utility.ConvertPressureFromRelativeToAbsolute.
             double elevationCorrection = UnitConvertWrapper.ConvertPressureFromCMH2O(UnitConvertWrapper.ConvertLengthToCM((double)elevationToNap, "m") / 1000, "mbar");
-            var projectTimeType = ProjectController.Instance.CurrentProject.ProjectTimeType;
+            var projectTimeType = ProjectController.Instance.TempProject.ProjectTimeType;
 
             var table = new DataTable();
             table.Columns.Add("timestamp", typeof(DateTime));
