@@ -1041,6 +1041,16 @@ namespace DiverOffice.BL
             return result;
         }
 
+        /// <summary>
+        /// What the user chose to hear of a new version: notify or not, remind later, ignore it.
+        /// </summary>
+        public enum VersionUpdate
+        {
+            NotificationOn,
+            NotificationOff,
+            REMIND,
+            IGNORE
+        }
     }
 
     /// <summary>
