@@ -1200,10 +1200,12 @@ namespace Telnetia.DiverOffice.DHO
             }
             try
             {
-                // Only these two methods are looked up here. The other MethodInfo fields used by
-                // the DO1 helpers stay null unless they are set elsewhere.
                 m_methodInfoOfGetTable = SSCEDatabase.GetMethod("GetAllDataFromTable");
                 m_methodInfoOfGetTableWithSQL = SSCEDatabase.GetMethod("SendQuery");
+                m_methodInfoOfGetConnection = SSCEDatabase.GetMethod("CreateConnection");
+                m_methodInfoOfCloseConnection = SSCEDatabase.GetMethod("CloseConnection");
+                m_methodInfoOfIs31DB = SSCEDatabase.GetMethod("Is31Database");
+                m_methodInfoOfUpgrade31To35 = SSCEDatabase.GetMethod("UpgradeDB31To35");
             }
             catch (Exception ex)
             {

@@ -12,9 +12,7 @@ namespace Telnetia.DiverOffice.LDM {
 
         public string LogFileName {
             get {
-                // Plain concatenation, so the log lands in the folder only if the folder name
-                // already ends with a separator.
-                return ProjectController.GetInstance().GetExportFolderName() + LOG_FILE;
+                return Path.Combine(ProjectController.GetInstance().GetExportFolderName(), LOG_FILE);
             }
         }
 

@@ -324,12 +324,12 @@ namespace Telnetia.DiverOffice.LDM
             }
 
             string parameterName = dataRow["IDkanaal1"].ToString();
-            ParameterType parameterType = ParameterType.Pressure;
+            ParameterType parameterType = ParameterType.DiverPressure;
             string lowerBoundary = "0";
             string upperBoundary = "0";
             if (Logger.IsFlowMan(loggerType))
             {
-                parameterType = ParameterType.FlowmanPressure;
+                parameterType = ParameterType.Flowman;
             }
             // The same lower-bound rule is repeated in CreateLoggerParameterCompensatedPressure,
             // and the two must stay in step.
@@ -836,20 +836,21 @@ namespace Telnetia.DiverOffice.LDM
         }
 
         /// <summary>
-        /// Only 2 and 3 give no compensation and auto compensation. Every other value, including
-        /// unknown ones, maps to manual compensation.
+        /// Only 2 and 3 (no compensation and auto compensation, the series that keep a compensated
+        /// pressure) give Compensated. Every other value, including unknown ones (manual
+        /// compensation), maps to Uncompensated.
         /// </summary>
         private CompensationStatus GetCompensatedStatus(int ldmCompensatedStatusId)
         {
             switch (ldmCompensatedStatusId)
             {
-                case 1: return CompensationStatus.ManualCompensation;
-                case 2: return CompensationStatus.NoCompensation;
-                case 3: return CompensationStatus.AutoCompensation;
-                case 4: return CompensationStatus.ManualCompensation;
-                case 5: return CompensationStatus.ManualCompensation;
-                case 6: return CompensationStatus.ManualCompensation;
-                default: return CompensationStatus.ManualCompensation;
+                case 1: return CompensationStatus.Uncompensated;
+                case 2: return CompensationStatus.Compensated;
+                case 3: return CompensationStatus.Compensated;
+                case 4: return CompensationStatus.Uncompensated;
+                case 5: return CompensationStatus.Uncompensated;
+                case 6: return CompensationStatus.Uncompensated;
+                default: return CompensationStatus.Uncompensated;
             }
         }
 

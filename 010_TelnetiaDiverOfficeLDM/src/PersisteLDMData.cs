@@ -32,7 +32,7 @@ namespace Telnetia.DiverOffice.LDM
 
         public void SaveDataSeriesToDb(DataSeries dataSerie)
         {
-            DataController.GetInstance().SaveNewDataSeriesToDB(dataSerie);
+            DataController.GetInstance().SaveNewDataSeriesToDB(dataSerie, false);
         }
         public void SaveManualMeasurementsToDb(ManualMeasurement manualMeasurement)
         {
