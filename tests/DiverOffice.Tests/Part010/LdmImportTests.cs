@@ -1,0 +1,114 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.IO;
+using System.Linq;
+using DiverOffice.BL;
+using DiverOffice.DB;
+using DiverOffice.Tests.Part008;
+using Telnetia.DiverOffice.LDM;
+using Xunit;
+
+namespace DiverOffice.Tests.Part010
+{
+    /// <summary>
+    /// 010's LDM import without its Paradox tables (Jet OLE DB is Windows-only): rows shaped as
+    /// LdmDataDb's queries return them are mapped by LdmDbMapper and saved by PersisteLDMData
+    /// through 007 on a test database.
+    /// </summary>
+    [Collection("Database")]
+    public class LdmImportTests : IDisposable
+    {
+        private readonly string folder = TempDatabase.NewFolder();
+        private readonly LdmDbMapper mapper = new LdmDbMapper();
+        private readonly PersisteLDMData persist;
+
+        public LdmImportTests()
+        {
+            Utility.DisposeAll();
+            ConfigurationManager.AppSettings["ProjectFolder"] = folder;
+            TempDatabase.Open(folder);
+            Assert.True(ProjectController.GetInstance().CreateProject("LDM"));
+            persist = new PersisteLDMData();
+        }
+
+        public void Dispose()
+        {
+            Utility.DisposeAll();
+            Directory.Delete(folder, true);
+        }
+
+        private static readonly DateTime start = new DateTime(2008, 3, 1, 12, 0, 0);
+
+        /// <summary>A row of LdmDataDb.GetLdmDataSeriesInformation: a 2-channel Diver (type 10) at PB-01.</summary>
+        private static DataRow SeriesRow(string serial, int compensationStatus)
+        {
+            DataTable table = new DataTable();
+            foreach (string column in new[] { "serieNr", "Barometer", "NivoEenheid", "BaroLocatieCode", "LocatieCode", "InstrumentNr",
+                "IDkanaal1", "IDkanaal2", "IDkanaal3", "PeriodeEenheid", "BemonsterMethode" })
+            {
+                table.Columns.Add(column, typeof(string));
+            }
+            foreach (string column in new[] { "TypeNr", "PeriodeDuur", "CompStatusNr" })
+            {
+                table.Columns.Add(column, typeof(int));
+            }
+            foreach (string column in new[] { "BereikNivo", "BereikKanaal3", "ConductTypeNr", "Hoogte", "Coordinaat1", "Coordinaat2",
+                "ImportDTNum", "masternivo", "StartDTNum", "EindDTNum", "VariatiePerc" })
+            {
+                table.Columns.Add(column, typeof(double));
+            }
+            DataRow row = table.NewRow();
+            row["serieNr"] = serial; row["Barometer"] = "N"; row["NivoEenheid"] = "cm"; row["BaroLocatieCode"] = "BARO-1";
+            row["LocatieCode"] = "PB-01"; row["InstrumentNr"] = "1"; row["IDkanaal1"] = "PRESSURE"; row["IDkanaal2"] = "TEMPERATURE";
+            row["PeriodeEenheid"] = "M"; row["BemonsterMethode"] = "T"; row["TypeNr"] = 10; row["PeriodeDuur"] = 15;
+            row["CompStatusNr"] = compensationStatus; row["BereikNivo"] = 1000.0; row["Hoogte"] = 2.0; row["masternivo"] = 0.0;
+            row["ImportDTNum"] = start.AddDays(1).ToOADate(); row["StartDTNum"] = start.ToOADate();
+            row["EindDTNum"] = start.AddMinutes(30).ToOADate();
+            table.Rows.Add(row);
+            return row;
+        }
+
+        /// <summary>Rows of LdmDataDb.GetLdmSelectedDataSerieMeasurements: three readings 15 minutes apart.</summary>
+        private static DataTable Measurements()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("DTNumeriek", typeof(double));
+            foreach (string column in new[] { "druk", "drukMetBaro", "Temperatuur", "kanaal3" })
+            {
+                table.Columns.Add(column, typeof(double));
+            }
+            for (int i = 0; i < 3; i++)
+            {
+                table.Rows.Add(start.AddMinutes(15 * i).ToOADate(), 1100.0 + i, 100.0 + i, 9.5, DBNull.Value);
+            }
+            return table;
+        }
+
+        [Fact]
+        public void LdmSeries_IsMappedOntoNewLocations_AndSavedThroughTheBusinessLogic()
+        {
+            DataSeries series = mapper.ParseLdmDataSeriesInformation(SeriesRow("AB123", 3), Measurements());
+            persist.StartTransaction();
+            persist.SaveDataSeriesToDb(series);
+            persist.Commit();
+
+            LocationController locations = LocationController.GetInstance();
+            Location well = locations.GetExistingLocation("PB-01");
+            Location baro = locations.GetExistingLocation("BARO-1");
+            Assert.True(baro.IsBaro);
+            Assert.Equal(baro.ID, well.BaroLocationID);
+
+            DataSeries saved = DataController.GetInstance().GetDataSeries(series.DataSeriesID);
+            Assert.Equal(well.ID, saved.LocationInformation.ID);
+            Assert.Equal(".N00-AB123  210.", saved.Settings.SerialInformation);
+            Assert.Equal(CompensationStatus.Compensated, saved.Settings.CompensationStatusID);
+            var types = new System.Collections.Generic.List<ParameterType>();
+            foreach (LoggerParameter parameter in saved.ParameterList) types.Add(parameter.ParameterType);
+            Assert.Equal(new[] { ParameterType.DiverPressure, ParameterType.Temperature, ParameterType.CompensatedPressure }, types);
+            var pressures = new System.Collections.Generic.List<double>();
+            foreach (LoggerRecord record in saved.ParameterList.GetFirstParameter().Records) pressures.Add(record.CurrentValue);
+            Assert.Equal(new[] { 1100.0, 1101.0, 1102.0 }, pressures);
+        }
+    }
+}
