@@ -324,7 +324,7 @@ namespace Telnetia.DiverOffice.LDM
             }
 
             string parameterName = dataRow["IDkanaal1"].ToString();
-            ParameterType parameterType = ParameterType.DiverPressure;
+            ParameterType parameterType = ParameterType.Pressure;
             string lowerBoundary = "0";
             string upperBoundary = "0";
             if (Logger.IsFlowMan(loggerType))

@@ -1,11 +1,9 @@
 using System;
-using System.Configuration;
+using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 using DiverOffice.BL;
-using DiverOffice.DB;
-using DiverOffice.Tests.Part008;
+using DiverOffice.Tests.Part007;
 using Telnetia.DiverOffice.LDM;
 using Xunit;
 
@@ -17,26 +15,9 @@ namespace DiverOffice.Tests.Part010
     /// through 007 on a test database.
     /// </summary>
     [Collection("Database")]
-    public class LdmImportTests : IDisposable
+    public class LdmImportTests : BLDatabase
     {
-        private readonly string folder = TempDatabase.NewFolder();
         private readonly LdmDbMapper mapper = new LdmDbMapper();
-        private readonly PersisteLDMData persist;
-
-        public LdmImportTests()
-        {
-            Utility.DisposeAll();
-            ConfigurationManager.AppSettings["ProjectFolder"] = folder;
-            TempDatabase.Open(folder);
-            Assert.True(ProjectController.GetInstance().CreateProject("LDM"));
-            persist = new PersisteLDMData();
-        }
-
-        public void Dispose()
-        {
-            Utility.DisposeAll();
-            Directory.Delete(folder, true);
-        }
 
         private static readonly DateTime start = new DateTime(2008, 3, 1, 12, 0, 0);
 
@@ -89,6 +70,7 @@ namespace DiverOffice.Tests.Part010
         public void LdmSeries_IsMappedOntoNewLocations_AndSavedThroughTheBusinessLogic()
         {
             DataSeries series = mapper.ParseLdmDataSeriesInformation(SeriesRow("AB123", 3), Measurements());
+            PersisteLDMData persist = new PersisteLDMData();
             persist.StartTransaction();
             persist.SaveDataSeriesToDb(series);
             persist.Commit();
@@ -103,12 +85,73 @@ namespace DiverOffice.Tests.Part010
             Assert.Equal(well.ID, saved.LocationInformation.ID);
             Assert.Equal(".N00-AB123  210.", saved.Settings.SerialInformation);
             Assert.Equal(CompensationStatus.Compensated, saved.Settings.CompensationStatusID);
-            var types = new System.Collections.Generic.List<ParameterType>();
+            var types = new List<ParameterType>();
             foreach (LoggerParameter parameter in saved.ParameterList) types.Add(parameter.ParameterType);
-            Assert.Equal(new[] { ParameterType.DiverPressure, ParameterType.Temperature, ParameterType.CompensatedPressure }, types);
-            var pressures = new System.Collections.Generic.List<double>();
+            Assert.Equal(new List<ParameterType> { ParameterType.DiverPressure, ParameterType.Temperature, ParameterType.CompensatedPressure }, types);
+            var pressures = new List<double>();
             foreach (LoggerRecord record in saved.ParameterList.GetFirstParameter().Records) pressures.Add(record.CurrentValue);
             Assert.Equal(new[] { 1100.0, 1101.0, 1102.0 }, pressures);
+        }
+
+        [Fact]
+        public void LdmManualMeasurement_GoesToTheImportedLocation_InTheApplicationLengthUnit()
+        {
+            DataSeries series = mapper.ParseLdmDataSeriesInformation(SeriesRow("AB123", 1), Measurements());
+            Assert.Equal(CompensationStatus.Uncompensated, series.Settings.CompensationStatusID);
+            DataTable rows = new DataTable();
+            rows.Columns.Add("LocatieCode", typeof(string));
+            rows.Columns.Add("MasterLevel", typeof(double));
+            rows.Columns.Add("MasterDate", typeof(DateTime));
+            rows.Columns.Add("MasterTime", typeof(DateTime));
+            rows.Rows.Add("PB-01", 150.0, start.Date, new DateTime(1899, 12, 30, 12, 20, 0));
+            rows.Rows.Add(" ", 150.0, start.Date, new DateTime(1899, 12, 30, 12, 20, 0));
+
+            // The level is in the series' unit (cm): converted to the application's length unit (m).
+            ManualMeasurement measurement = mapper.ParseManualMeasurementInformation(rows.Rows[0]);
+            new PersisteLDMData().SaveManualMeasurementsToDb(measurement);
+
+            Assert.Null(mapper.ParseManualMeasurementInformation(rows.Rows[1]));
+            int locationID = LocationController.GetInstance().GetExistingLocation("PB-01").ID;
+            DataRow saved = ManualMeasurementController.GetInstance().GetManualMeasurement(locationID).Rows.Cast<DataRow>().Single();
+            Assert.Equal(1.5m, Convert.ToDecimal(saved["measurement_value"]));
+            Assert.Equal(start.AddMinutes(20), Convert.ToDateTime(saved["date_time"]));
+        }
+
+        [Fact]
+        public void LdmUserDefinedSampleMethod_IsSavedWithItsClusters()
+        {
+            // Utility.DisposeAll leaves this one, which may still hold an earlier test's database.
+            SamplingMethodController.DisposeInstanceIfExists();
+            DataTable rows = new DataTable();
+            foreach (string column in new[] { "Naam", "Waarde", "Description", "BaseSampleRate", "Unit", "Cluster" })
+            {
+                rows.Columns.Add(column, typeof(string));
+            }
+            rows.Rows.Add("LD01", "Pumping test 1", "LDM method", "10", "S", "1*44*5*0*20*3*\0");
+
+            SamplingMethod method = mapper.ParseSamplingMethodInformation(rows.Rows[0]);
+            Assert.Equal("S10", method.BaseSampleRate);
+            Assert.Equal(2, method.MethodClusters.Count);
+            Assert.Equal(300, method.MethodClusters[0].NumberOfSamples);
+            Assert.Equal(3, method.MethodClusters[1].NumberOfIntervals);
+            Assert.False(SamplingMethodController.GetInstance().DoesMethodExist("LD01"));
+            new PersisteLDMData().SaveUserDefinedSampleMethodsToDb(method);
+
+            Assert.True(SamplingMethodController.GetInstance().DoesMethodExist("LD01"));
+        }
+
+        [Fact]
+        public void LdmRowsThatCantBeStored_AreRefusedBeforeAnyLocationIsMade()
+        {
+            DataRow noLocation = SeriesRow("AB123", 3);
+            noLocation["LocatieCode"] = "";
+            string error;
+            Assert.False(mapper.CheckMandatoryFieldsAreFilled(noLocation, out error));
+            Assert.StartsWith("LocatieCode", error);
+
+            // A serial number that doesn't fill the 16-character serial information.
+            Assert.Throws<CustomBLException>(() => mapper.ParseLdmDataSeriesInformation(SeriesRow("AB1234", 3), Measurements()));
+            Assert.False(LocationController.GetInstance().DoesLocationNameExist("PB-01"));
         }
     }
 }
