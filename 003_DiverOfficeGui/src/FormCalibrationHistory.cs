@@ -201,7 +201,7 @@ namespace DiverOffice.Gui
 
 
             CalibrationHistoryController calibrationHistoryController =
-                CalibrationHistoryController.GetInstance(_loggerController.TypeID);
+                CalibrationHistoryController.GetInstance();
 
             DataTable dtbl = new DataTable();
             dtbl.Columns.Add("Value", typeof(double));

@@ -507,7 +507,7 @@ namespace DiverOffice.Gui
                 // Flowman and Rainman ranges are shown in their own unit without conversion. For
                 // every other type the range is converted to the application's pressure unit
                 // before formatting.
-                if (m_loggerController.IsFlowmanOrRainman())
+                if (m_loggerController.IsFlowManOrRainMan())
                 {
                     displayFormat = Utility.GetNumberOfDigitsForFlowman(pressureRangeValue.ToString());
                     appUnit = appUnitSelections.DiverPressureUnit.GuiName;
@@ -539,7 +539,7 @@ namespace DiverOffice.Gui
                     toolStripButtonProgram.Enabled = false;
                 }
 
-                if (m_loggerController.IsFlowmanOrRainman())
+                if (m_loggerController.IsFlowManOrRainMan())
                 {
                     NumericTextBoxTotalisation.Text = totalisation.ToString();
                     panelTotalisation.Visible = true;
@@ -1232,7 +1232,7 @@ namespace DiverOffice.Gui
                     }
                 }
 
-                if (m_loggerController.IsFlowmanOrRainman())
+                if (m_loggerController.IsFlowManOrRainMan())
                 {
                     if (!NumericTextBoxTotalisation.Text.Trim().Equals(string.Empty))
                     {

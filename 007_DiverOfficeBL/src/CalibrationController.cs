@@ -69,6 +69,33 @@ namespace DiverOffice.BL
             return calibrationController;
         }
 
+        /// <summary>
+        /// Type ID of the CTD the calibration window was opened for.
+        /// </summary>
+        int ctdTypeId;
+
+        /// <summary>
+        /// Set once a failed calibration step has been reported, so that the later Calibrating
+        /// events of the same run show no second message.
+        /// </summary>
+        public static bool CalibrationFailedMessageShown { get; set; }
+
+        public static CalibrationController GetInstance(int typeId)
+        {
+            GetInstance().ctdTypeId = typeId;
+            return calibrationController;
+        }
+
+        /// <summary>
+        /// Which user calibrations the CTD allows: conductivity calibration for the 12 and 17 CTD,
+        /// the types InitCalibration and the calibration tables here serve. Pressure-compensated
+        /// and two-step calibration have no calibration code in this BL, so they stay false.
+        /// </summary>
+        public (bool conductivity, bool conductivityPressureCompensated, bool twoStepCalibration) IsCeramicCtdDiver()
+        {
+            return (Logger.Is12CTDDiver(ctdTypeId) || Logger.Is17CTD(ctdTypeId), false, false);
+        }
+
         public bool InitCalibration()
         {
             loggerController.GetTypeIDLoggerUnchangableInfoAndInitialLoggerConnection();

@@ -180,5 +180,34 @@ namespace DiverOffice.BL
 		{
 			return m_dxtNetworkCollection.SetDgsCommunicationSession(dgsCommunicationSession);
 		}
+
+		/// <summary>
+		/// The DXT inclusion list: MAC addresses in upper case without dashes. The
+		/// database has no table for it, so it lives as long as this controller.
+		/// </summary>
+		private readonly System.Collections.Generic.List<string> m_dxtFilters = new System.Collections.Generic.List<string>();
+
+		public System.Collections.Generic.List<string> GetDxtFilterList()
+		{
+			return new System.Collections.Generic.List<string>(m_dxtFilters);
+		}
+
+		public bool DxtFilterExists(string macAddress)
+		{
+			return m_dxtFilters.Contains(macAddress);
+		}
+
+		public void CreateDxtFilter(string macAddress)
+		{
+			m_dxtFilters.Add(macAddress);
+		}
+
+		public void UpdateDxtFilter(string currentMacAddress, string newMacAddress)
+		{
+			int index = m_dxtFilters.IndexOf(currentMacAddress);
+			if (index < 0)
+				throw new DataBLException("UpdateDxtFilter", currentMacAddress);
+			m_dxtFilters[index] = newMacAddress;
+		}
 	}
 }

@@ -30,6 +30,12 @@ namespace DiverOffice.BL
 		private const string CONDUCTIVITYWITHDOTASDELIMITERTHREEHUNDRED = "300.00";
 		private const string MINUS_SYMBOL = "-";
 		private const int COMPORT_TIMEOUT_DIVER_GATE = 1200;
+		/// <summary>
+		/// The ordinary timeout of a reading unit, the value StartLogger returns to.
+		/// </summary>
+		private const int COMPORT_TIMEOUT_READING_UNIT = 1000;
+		public int DiverGateTimeOut { get { return COMPORT_TIMEOUT_DIVER_GATE; } }
+		public int DefaultReadingUnitTimeOut { get { return COMPORT_TIMEOUT_READING_UNIT; } }
 
 		// zolang status = 2; niet kunnen status veranderen naar lopend
 		private bool m_isSmallSampleMethodInterval;
@@ -813,7 +819,9 @@ namespace DiverOffice.BL
 			DxtBaroHasFutureStart = false;
 
 			byte[] dataHeader;
-			if (!ReadDataFileHeaderOnly(out dataHeader, memoryBlockSize))
+			bool headerRead = ReadDataFileHeaderOnly(out dataHeader, memoryBlockSize);
+			m_lastDataHeader = dataHeader;
+			if (!headerRead)
 			{
 				startTime = DateTime.Now;
 				stopTime = startTime;
@@ -2261,10 +2269,11 @@ namespace DiverOffice.BL
 		#region Save Logger Method
 
 		#region AddLoggerLocation
-		public bool AddLoggerLocation()
+		public bool AddLoggerLocation(out string locationName)
 		{
 			bool ret = false;
 			Logger logger = m_logger;
+			locationName = logger.Location;
 			LocationController locationController = LocationController.GetInstance();
 
 			// A location is added only if the name is new. The logger record is created first if
@@ -2577,7 +2586,7 @@ namespace DiverOffice.BL
 
 		#region Write Altitude
 
-		public bool IsValidAltitude(string strAltitudeValue, string strAltitudeUnit)
+		public bool IsValidAltitude(string strAltitudeValue, string strAltitudeUnit = null)
 		{
 			int nAltitudeMaxFT = 0;
 			int nAltitudeMinFT = 0;
@@ -2813,6 +2822,14 @@ namespace DiverOffice.BL
 		#endregion
 
 		#region WritePressureRange
+		/// <summary>
+		/// Writes a range in the logger's own range unit (a Flowman's flow range).
+		/// </summary>
+		public void WritePressureRange(string pressureRangeValue)
+		{
+			WritePressureRange(pressureRangeValue, m_logger.PressureRangeUnit);
+		}
+
 		public void WritePressureRange(string pressureRangeValue, string pressureRangeUnit)
 		{
 			try
@@ -2914,6 +2931,31 @@ namespace DiverOffice.BL
 		public bool IsFlowManOrRainMan()
 		{
 			return m_logger.IsFlowManOrRainMan();
+		}
+
+		public bool Is22DxtBaro()
+		{
+			// The DXT Baro with type ID 22, like the 18 a DXT Baro that cannot be programmed.
+			return m_logger.TypeID == 22;
+		}
+
+		public bool Is24CTDDiver()
+		{
+			return m_logger.TypeID == (int)DiverOffice.BL.TypeID.Type24_CTD;
+		}
+
+		/// <summary>
+		/// The loggers whose implementation switches between primary and backup memory
+		/// (SetDataDownloadMethod of the 19 and 21).
+		/// </summary>
+		public bool BackupMemoryAvailable()
+		{
+			return Is19TDDiver() || Is21TDDiver();
+		}
+
+		public int GetLoggerNumberOfChannels()
+		{
+			return m_logger.NumberOfChannels;
 		}
 
 		public bool IsFirstParameterPressure()

@@ -95,7 +95,7 @@ namespace DiverOffice.BL
 
         #region public methods
 
-        public string[] GetAllSeirialPorts()
+        public string[] GetAllSerialPorts()
         {
             
             return SerialPort.GetPortNames();
@@ -294,6 +294,48 @@ namespace DiverOffice.BL
             return port;
             
         }
+
+        /// <summary>
+        /// The FTDI USB device behind the reading unit's COM port, found under the FTDIBUS driver
+        /// key ("VID_xxxx+PID_xxxx+serial\instance\Device Parameters\PortName"); null when
+        /// no FTDI device has that port.
+        /// </summary>
+        public UsbReadingUnit GetUsbReadingUnit
+        {
+            get
+            {
+                string port = GetUSBReadingUnitComPort();
+                using (RegistryKey ftdiBus = Registry.LocalMachine.OpenSubKey(DRIVERSACTIVE))
+                {
+                    foreach (string device in ftdiBus?.GetSubKeyNames() ?? new string[0])
+                    {
+                        using (RegistryKey deviceKey = ftdiBus.OpenSubKey(device))
+                        {
+                            foreach (string instance in deviceKey.GetSubKeyNames())
+                            {
+                                using (RegistryKey instanceKey = deviceKey.OpenSubKey(instance))
+                                using (RegistryKey parameters = instanceKey.OpenSubKey("Device Parameters"))
+                                {
+                                    if (parameters == null || !port.Equals(parameters.GetValue(REGNAME)))
+                                        continue;
+                                    string name = (instanceKey.GetValue("FriendlyName") ?? instanceKey.GetValue("DeviceDesc") ?? device).ToString();
+                                    string[] ids = device.Split('+');
+                                    return new UsbReadingUnit
+                                    {
+                                        Name = name,
+                                        VidPid = ids.Length > 1 ? ids[0] + "+" + ids[1] : device,
+                                        Type = name.IndexOf("Smart", StringComparison.OrdinalIgnoreCase) >= 0 ? TypeOfReadingUnit.SmartInterfaceCable
+                                            : name.IndexOf("Flowman", StringComparison.OrdinalIgnoreCase) >= 0 ? TypeOfReadingUnit.PlatinumFlowmanInterface
+                                            : TypeOfReadingUnit.Interface_Cable
+                                    };
+                                }
+                            }
+                        }
+                    }
+                }
+                return null;
+            }
+        }
         #endregion Get ComPorts
         
         public static void KeepProgramAlive()
@@ -307,6 +349,13 @@ namespace DiverOffice.BL
 
         #endregion public methods
         #region properties
+        /// <summary>
+        /// Set by the GUI when a USB device may have been unplugged. The port lookups above read
+        /// the registry on every call, so no cached port has to be dropped.
+        /// </summary>
+        public bool ReadingUnitRemoved { get; set; }
+        public bool DiverGateRemoved { get; set; }
+
         public bool USBPortSelected
         {
             get

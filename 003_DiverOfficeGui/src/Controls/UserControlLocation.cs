@@ -285,7 +285,7 @@ namespace DiverOffice.Gui.Controls
         {
             Location location = new Location(GetLocation(locationId));
             // A Flowman logger is grouped with baro locations here.
-            return location.IsBaro || location.LoggerSettings.LoggerType == (int)LoggerType.Flowman;
+            return location.IsBaro || location.LoggerSettings.LoggerType == (int)Logger.ELoggerType.Flowman;
         }
 
         /// <summary>
