@@ -847,7 +847,7 @@ namespace DiverField.WpfClient.ViewModels
                     Capacity = _logger.Capacity;
                     // Samples taken is capacity minus free memory. For example, 4000 capacity with
                     // 1500 left shows "2500 / 4000".
-                    SamplesTaken = $"{Capacity - _logger.MemoryLeft} / {Capacity}";
+                    SamplesTaken = $"{Capacity - Convert.ToInt32(_logger.MemoryLeft.Trim(), 10)} / {Capacity}";
                     DiverName = _locationViewModel.Name;
                     ManualMeasurementAllowedDifference = _locationViewModel.DiverManualMeasurementDifference;
                     MaxProjectTimeAndDiverTimeDifference = _locationViewModel?.Location?.MaxProjectTimeAndDiverTimeDifference;
@@ -869,7 +869,7 @@ namespace DiverField.WpfClient.ViewModels
                         locationLoggerSettings.ConductivityRangeValue = _logger.ConductivityRangeValue;
                         locationLoggerSettings.ConductivityType = _logger.ConductivityType;
                         locationLoggerSettings.Capacity = _logger.Capacity;
-                        locationLoggerSettings.SamplesTaken = _logger.Capacity - _logger.MemoryLeft;
+                        locationLoggerSettings.SamplesTaken = _logger.Capacity - Convert.ToInt32(_logger.MemoryLeft.Trim(), 10);
                         // The logger reports battery used in percent, and the stored value is the
                         // remainder.
                         locationLoggerSettings.BatteryLeft = 100 - _logger.BatteryUsed;
@@ -1288,7 +1288,7 @@ namespace DiverField.WpfClient.ViewModels
         {
             // A fresh logger object is made for each load, so no connection state carries over
             // from the previous point.
-            await Task.Run(() => { _logger = new DiverOffice.BL.Logger() { ComportTimeout = 800, ConnectedDevice = DiverOffice.BL.TypeOfConnectedDevice.Normal }; });
+            await Task.Run(() => { _logger = new DiverOffice.BL.Logger() { ComportTimeout = 800, ConnectedDevice = DiverOffice.BL.TypeOfConnectedDevice.ReadingUnit }; });
         }
 
         private async Task LoadDataFromLocation(LocationViewModel model)
@@ -1553,9 +1553,9 @@ namespace DiverField.WpfClient.ViewModels
             {
                 foreach (DiverOffice.BL.ParameterActualValue pressureActualData in baroPressureCableData)
                 {
-                    if (pressureActualData.ParameterType == DiverOffice.BL.ParameterType.BaroPressure)
+                    if (pressureActualData.ParameterType == DiverOffice.BL.ParameterType.BAROMETRIC_PRESSURE)
                     {
-                        BarometricPressure = UnitConverter.GetConvertedUnit(pressureActualData.ParameterValueUnit.Value, pressureActualData.ParameterValueUnit.ExportUnit, _applicationContext.Settings.PressureUnitExportName, DiverOffice.BL.ParameterType.BaroPressure);
+                        BarometricPressure = UnitConverter.GetConvertedUnit(pressureActualData.ParameterValueUnit.Value, pressureActualData.ParameterValueUnit.ExportUnit, _applicationContext.Settings.PressureUnitExportName, DiverOffice.BL.ParameterType.BAROMETRIC_PRESSURE);
                         BarometricPressureTime = _projectTimeProvider?.GetCurrentProjectTime();
                         ActualBarometricPressureUnit = pressureActualData.ParameterValueUnit.ExportUnit;
                         break;
@@ -1646,7 +1646,7 @@ namespace DiverField.WpfClient.ViewModels
             // added after it.
             switch (response.LoggerStatus)
             {
-                case DiverOffice.BL.LoggerStatus.Recording:
+                case DiverOffice.BL.LoggerStatus.Started:
                     messageTextBuilder.Append(Resources.ERROR_DiverClockSyncDiverIsRecording_Text);
                     break;
                 case DiverOffice.BL.LoggerStatus.Stopped:

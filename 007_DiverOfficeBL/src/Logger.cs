@@ -958,6 +958,15 @@ namespace DiverOffice.BL
             return m_loggerImp.DownloadActualData();
         }
 
+        /// <summary>
+        /// The barometer of a Smart Interface Cable. No command of the reading unit for it is known
+        /// here, so the cable's barometer is reported as not present.
+        /// </summary>
+        public ActualValueCollection GetBaroPressureInterfaceCable()
+        {
+            throw new NotSupportedException("No Smart Interface Cable barometer is known");
+        }
+
         public bool SetDataDownloadMethod(DataDownloadMethod dataDownloadMethod)
         {
             return m_loggerImp.SetDataDownloadMethod(dataDownloadMethod);

@@ -93,6 +93,11 @@ namespace DiverOffice.BL
 
         }
 
+        /// <summary>
+        /// Set when the reading unit is to be looked for anew.
+        /// </summary>
+        public bool ReadingUnitRemoved { get; set; }
+
         #region public methods
 
         public string[] GetAllSeirialPorts()

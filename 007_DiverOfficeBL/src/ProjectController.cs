@@ -241,8 +241,13 @@ namespace DiverOffice.BL
         /// </summary>
         public DateTime GetProjectTime()
         {
+            return GetProjectTime(m_tempProject.ProjectTimeType);
+        }
+
+        public static DateTime GetProjectTime(ProjectTimeType projectTimeType)
+        {
             DateTime utcNow = DateTime.UtcNow;
-            switch (m_tempProject.ProjectTimeType)
+            switch (projectTimeType)
             {
                 case ProjectTimeType.UTC:
                     return utcNow;
