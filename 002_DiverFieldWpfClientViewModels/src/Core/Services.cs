@@ -122,7 +122,6 @@ namespace DiverField.Core.Services
             text.AppendLine("Data file for DataLogger.");
             text.AppendLine(new string('=', 78));
             text.AppendLine("[Logger settings]");
-            text.AppendLine("  Instrument type   =" + logger.LoggerTypeName);
             text.AppendLine("  Serial number     =" + logger.SerialNumber);
             text.AppendLine("  Location          =" + location.Name);
             text.AppendLine("  Sample period     =" + logger.SampleRate);
