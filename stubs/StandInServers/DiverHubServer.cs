@@ -1,11 +1,10 @@
 // Stand-in for the DiverHUB web service on 127.0.0.1, for one account. It answers the program's two
 // JSON POSTs from the project files in one folder (each <name>.json one project: project_id,
 // project_name and Data, as the program's DiverHubModels.ProjectForDiverOfficeModel):
-//   DiverOffice/GetProjectNames  {user, password}             the projects, their Data without the
-//                                                             monitoring points and hardware
-//   DiverOffice/GetProjectData   {user, password, projectId}  the whole project; 204 if there is none
-// The body's values are read in order, whatever their names. Wrong user or password gives 401, any
-// other path 404.
+//   DiverOffice/GetProjectNames  {Username, Password}             the projects, their Data without the
+//                                                                 monitoring points and hardware
+//   DiverOffice/GetProjectData   {Username, Password, ProjectId}  the whole project; 204 if there is none
+// (007's Credentials and ProjectDataRequest). A wrong user or password gives 401, any other path 404.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,9 +55,9 @@ namespace StandInServers
                 string path = context.Request.Url.AbsolutePath.Trim('/');
                 string body;
                 using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
-                string[] values = context.Request.HttpMethod == "POST" && body.TrimStart().StartsWith("{")
-                    ? JObject.Parse(body).Properties().Select(p => (string)p.Value).ToArray()
-                    : new string[0];
+                JObject request = context.Request.HttpMethod == "POST" && body.TrimStart().StartsWith("{") ? JObject.Parse(body) : new JObject();
+                string[] values = new[] { "Username", "Password", "ProjectId" }
+                    .Select(name => (string)request.GetValue(name, StringComparison.OrdinalIgnoreCase)).TakeWhile(v => v != null).ToArray();
                 string answer = null;
 
                 if (path != "DiverOffice/GetProjectNames" && path != "DiverOffice/GetProjectData" || values.Length < 2)
