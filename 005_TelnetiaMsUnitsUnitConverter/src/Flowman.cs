@@ -172,7 +172,7 @@ namespace Telnetia.Ms.Units.UnitConverter
             }
             else if (string.Compare(sUnitName, "L/s", true) == 0)
             {
-                return UnitMatrix.Flowman.UnitName.Feet3_Second;
+                return UnitMatrix.Flowman.UnitName.Liter_Second;
             }
             else if (string.Compare(sUnitName, "m^3/min", true) == 0)
             {

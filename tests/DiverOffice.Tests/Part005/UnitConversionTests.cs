@@ -36,10 +36,15 @@ namespace DiverOffice.Tests.Part005
         }
 
         [Fact]
-        public void FlowPerSecondFactorsAreNotSwapped()
+        public void FlowFactorsAreSizesInCubicMetersPerDay()
         {
             Near(86400, Flowman.Convert(1, "m^3/s", "m^3/d"));
             Near(2446.575546, Flowman.Convert(1, "ft^3/s", "m^3/d"));
+            Near(0.001, Flowman.Convert(1, "L/day", "m^3/d"));
+            Near(1.44, Flowman.Convert(1, "L/min", "m^3/d"));
+            Near(86.4, Flowman.Convert(1, "L/s", "m^3/d"));
+            Near(1440, Flowman.Convert(1, "m^3/min", "m^3/d"));
+            Near(40.77625909, Flowman.Convert(1, "ft^3/min", "m^3/d"));
         }
 
         [Fact]
