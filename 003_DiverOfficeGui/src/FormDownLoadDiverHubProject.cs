@@ -268,7 +268,7 @@ namespace DiverOffice.Gui
             {
                 foreach (HardwareForDiverOfficeModel loggerHardware in hardwareListForMonitoringPoint)
                 {
-                    loggerCollection.DoesLoggerExist(loggerHardware.serial_number, ref loggerDbId);
+                    loggerCollection.DoesLoggerExist(loggerHardware.serial_number, out loggerDbId);
                   
                     // Hardware without DataloggerInfos is skipped entirely, so no logger is added
                     // for it.
@@ -283,7 +283,7 @@ namespace DiverOffice.Gui
                         // if logger does not exist, then add logger
                         if (loggerDbId == -1)
                         {
-                            loggerCollection.AddLogger(loggerInfo, ref loggerDbIdTemp);
+                            loggerCollection.AddLogger(loggerInfo, out loggerDbIdTemp);
                         }
 
                         string sampleIntervalFormattedForDiver = ConvertSampleIntervalFromSecondsToDiverFormat(loggerHardware);

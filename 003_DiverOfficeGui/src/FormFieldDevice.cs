@@ -133,7 +133,7 @@ namespace DiverOffice.Gui
             // i holds the device count and count is the index.
             for (int i = devices.Length, count = 0; count < i; ++count)
             {
-                this.buttonFindDevice.Invoke(m_comboBoxItemsAdd, new object[] { devices[count].VolumeLabel });
+                this.buttonFindDevice.Invoke(m_comboBoxItemsAdd, new object[] { devices[count].LabelName });
             }
             this.buttonFindDevice.Invoke(m_comboBoxRefresh);
         }
@@ -219,7 +219,7 @@ namespace DiverOffice.Gui
                     m_sychronizeDataController.CopyFiles();
                     m_sychronizeDataController.ImportDATFilesToDatabase();
                     //
-                    StringBuilder logBuilder = m_sychronizeDataController.BuildImportLog();
+                    StringBuilder logBuilder = new StringBuilder(m_sychronizeDataController.GiveReport());
                     //
                     FormShowLog formShowLog = new FormShowLog(AppStrings.appFormFieldDeviceLogTitle, logBuilder);
                     formShowLog.Owner = this;

@@ -171,6 +171,12 @@ namespace DiverOffice.BL {
             }
         }
         
+        public static string appCompensating {
+            get {
+                return ResourceManager.GetString("appCompensating", resourceCulture);
+            }
+        }
+        
         public static string appCommunicationUSB {
             get {
                 return ResourceManager.GetString("appCommunicationUSB", resourceCulture);

@@ -496,9 +496,10 @@ namespace DiverOffice.BL
         /// <summary>
         /// The download address of the newest version in the update file (element "url").
         /// </summary>
-        public static System.Threading.Tasks.Task<string> GetDownloadUrl(string xmlUrl)
+        public static async System.Threading.Tasks.Task<Uri> GetDownloadUrl(string xmlUrl)
         {
-            return ReadUpdateFileElement(xmlUrl, "url");
+            Uri url;
+            return Uri.TryCreate(await ReadUpdateFileElement(xmlUrl, "url"), UriKind.Absolute, out url) ? url : null;
         }
 
         private static async System.Threading.Tasks.Task<string> ReadUpdateFileElement(string xmlUrl, string element)

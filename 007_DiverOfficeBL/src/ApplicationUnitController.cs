@@ -348,6 +348,19 @@ namespace DiverOffice.BL
         }
 
         /// <summary>
+        /// Saves the units the Units form shows: length, pressure, temperature, conductivity and
+        /// altitude. The other categories keep their current units.
+        /// </summary>
+        public bool SaveApplicationUnits(int nLengthUnitID, int nDiverPressureUnitID, int nTemperatureUnitID,
+                                            int nConductivityUnitID, int nAltitudeUnitID)
+        {
+            this.currentApplicationUnits.ConductivityUnit = m_conductivityUnits.GetApplicationUnit(nConductivityUnitID);
+            return SaveApplicationUnits(nLengthUnitID, nDiverPressureUnitID, nTemperatureUnitID, nAltitudeUnitID,
+                                        this.currentApplicationUnits.VolumePerTime.UnitID, this.currentApplicationUnits.Velocity.UnitID,
+                                        this.currentApplicationUnits.LengthTimeUnit.UnitID, this.currentApplicationUnits.PressureTimeUnit.UnitID);
+        }
+
+        /// <summary>
         /// Only these eight categories take new selections here. Conductivity and flowman keep the
         /// selections loaded at startup and are written back to the database unchanged. Latitude,
         /// gravity, density and TDS are not passed to the database save. The method returns true
@@ -570,6 +583,18 @@ namespace DiverOffice.BL
         /// found is what gets compared. Conductivity, flowman, barometric pressure, length-time and
         /// pressure-time selections are not compared, so changes there never make this return true.
         /// </summary>
+        /// <summary>
+        /// The units the Units form shows: length, pressure, temperature, conductivity and
+        /// altitude. The other categories keep their current units.
+        /// </summary>
+        public bool AreApplicationUnitsChanged(int nLengthUnitID, int nDiverPressureUnitID, int nTemperatureUnitID,
+                                                int nConductivityUnitID, int nAltitudeUnitID)
+        {
+            return !this.currentApplicationUnits.ConductivityUnit.UnitID.Equals(m_conductivityUnits.GetApplicationUnit(nConductivityUnitID).UnitID)
+                || AreApplicationUnitsChanged(nLengthUnitID, nDiverPressureUnitID, nTemperatureUnitID, nAltitudeUnitID,
+                                              this.currentApplicationUnits.VolumePerTime.UnitID, this.currentApplicationUnits.Velocity.UnitID);
+        }
+
         public bool AreApplicationUnitsChanged(int nLengthUnitID, int nDiverPressureUnitID, 
                                                 int nTemperatureUnitID,
                                                 int nAltitudeUnitID, int nVolumePerTimeUnitID, int nVelocity)

@@ -26,6 +26,15 @@ namespace DiverOffice.BL
             }
         }
 
+        /// <summary>
+        /// Two series can be merged when they were compensated the same way, or when one of them
+        /// is not compensated.
+        /// </summary>
+        public static bool BaroCompMethodsCompatibleForMerging(BarometricCompensationMethod first, BarometricCompensationMethod second)
+        {
+            return first == second || first == BarometricCompensationMethod.None || second == BarometricCompensationMethod.None;
+        }
+
         public static string GetParameterGuiName(BarometricCompensationMethod barometricCompensationMethod)
         {
             switch (barometricCompensationMethod)

@@ -101,6 +101,7 @@ namespace DiverOffice.BL
 
 
                             dataSeries = this.SaveNewDataSeriesToDB(dataSeries,downloadNewData);
+                            KeepDatFile(dataSeries, fileName);
 
                         }
                     }
@@ -868,6 +869,139 @@ namespace DiverOffice.BL
             return bResult;
 
         }
+
+        /// <summary>
+        /// Merges one location's series as the overload above does, then reports the series done
+        /// so far out of totalDataSeries; dataSeriesDone carries over from location to location.
+        /// </summary>
+        public bool MergeAndRemoveDuplicatedDataByLocation(Location location, bool removeCompensatedData, IProgress<TaskProgressReport> progress, int totalDataSeries, ref int dataSeriesDone)
+        {
+            int mergedDataSeries = this.CountDataSeriesForLocation(location.ID) - 1;
+            bool bResult = this.MergeAndRemoveDuplicatedDataByLocation(location.ID, removeCompensatedData);
+            dataSeriesDone += Math.Max(mergedDataSeries, 0);
+            if (progress != null)
+            {
+                progress.Report(new TaskProgressReport { Message = location.Name, Percentage = totalDataSeries > 0 ? dataSeriesDone * 100 / totalDataSeries : 100 });
+            }
+            return bResult;
+        }
+
+        public int CountDataSeriesForLocation(int locationId)
+        {
+            return this.dataSeriesCollection.GetDataSeriesListOnLocation(locationId).Rows.Count;
+        }
+
+        /// <summary>
+        /// Moves the series into the location by merging it with the location's own series; the
+        /// merged series is saved as a new one and the location's old ones are deleted. The moved
+        /// series itself stays for the caller to delete. Returns the ID of the merged series.
+        /// </summary>
+        public int MergeDataSeriesIntoOtherDataSeries(int locationId, int dataSeriesId, bool removeOtherIfExists)
+        {
+            DataSeries dataSeries = this.dataSeriesCollection.GetDataSeriesForExport(dataSeriesId);
+            dataSeries.LocationInformation = LocationController.GetInstance().GetLocation(locationId);
+            dataSeries.DataSeriesID = -1;
+            List<int> dataSeriesToRemove = this.dataSeriesCollection.MergeAndRemoveDuplicatedDataSeriesByLocation(locationId, dataSeries);
+            this.SaveNewDataSeriesToDBForImportDO(dataSeries, dataSeriesToRemove, true);
+            if (removeOtherIfExists)
+            {
+                this.RemoveCompensatedParameterFromDataSeries(dataSeries.DataSeriesID);
+            }
+            return dataSeries.DataSeriesID;
+        }
+
+        /// <summary>
+        /// Saves the Deleted flags of the series' records. The values of the series may be in GUI
+        /// units, so only the flags are copied onto the stored records.
+        /// </summary>
+        public void UpdateDataSeries(DataSeries dataSeries)
+        {
+            this.dataSeriesCollection.UpdateDeletedFlags(dataSeries);
+        }
+
+        /// <summary>
+        /// Settings, location, logger and parameters of the series, without its records.
+        /// </summary>
+        public DataSeries GetDataSeriesWithoutDataPoints(int dataSeriesID)
+        {
+            return this.dataSeriesCollection.GetDataSeriesWithoutDataPoints(dataSeriesID);
+        }
+
+        public (int locationId, string name) GetLocationIdAndNameFromDataSeries(int dataSeriesID)
+        {
+            Location location = this.GetDataSeriesWithoutDataPoints(dataSeriesID).LocationInformation;
+            return (location.ID, location.Name);
+        }
+
+        /// <summary>
+        /// An uncompensated series has no method (None), whatever method it last held.
+        /// </summary>
+        public BarometricCompensationMethod GetBarometricCompensationMethod(int dataSeriesID)
+        {
+            DataSeriesSettings settings = this.GetDataSeriesWithoutDataPoints(dataSeriesID).Settings;
+            return settings.CompensationStatusID == CompensationStatus.Uncompensated ? BarometricCompensationMethod.None : settings.BarometricCompensationMethod;
+        }
+
+        /// <summary>
+        /// The schema has no place for the download baud rate, so it is kept in memory.
+        /// </summary>
+        private static Baudrate maxBaudRateForDataDownload = Baudrate.baud115k2;
+
+        public Baudrate GetMaxBaudRateForDataDownload()
+        {
+            return maxBaudRateForDataDownload;
+        }
+
+        public void SetMaxBaudRateForDataDownload(int baudRate)
+        {
+            maxBaudRateForDataDownload = (Baudrate)baudRate;
+        }
+
+        /// <summary>
+        /// The DAT files each series was read from, by series ID. The schema has no place for
+        /// them, so they are kept in memory for this run.
+        /// </summary>
+        private static readonly Dictionary<int, List<Tuple<string, byte[]>>> datFiles = new Dictionary<int, List<Tuple<string, byte[]>>>();
+
+        private static void KeepDatFile(DataSeries dataSeries, string fileName)
+        {
+            if (dataSeries == null || dataSeries.DataSeriesID <= 0 || !string.Equals(System.IO.Path.GetExtension(fileName), ".DAT", StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+            if (!datFiles.ContainsKey(dataSeries.DataSeriesID))
+            {
+                datFiles[dataSeries.DataSeriesID] = new List<Tuple<string, byte[]>>();
+            }
+            datFiles[dataSeries.DataSeriesID].Add(Tuple.Create(System.IO.Path.GetFileName(fileName.Replace('\\', '/')), System.IO.File.ReadAllBytes(fileName)));
+        }
+
+        /// <summary>
+        /// One row per DAT file of the series: dat_filename and the file's bytes in dat.
+        /// </summary>
+        public DataTable GetDatFiles(int dataSeriesID)
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("dat_filename", typeof(string));
+            dt.Columns.Add("dat", typeof(byte[]));
+            List<Tuple<string, byte[]>> files;
+            if (datFiles.TryGetValue(dataSeriesID, out files))
+            {
+                foreach (Tuple<string, byte[]> file in files)
+                {
+                    dt.Rows.Add(file.Item1, file.Item2);
+                }
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// Diver-HUB takes DAT files, so a series is suitable when it has one.
+        /// </summary>
+        public bool IsDataSerieSuitableForUpload(int dataSeriesID)
+        {
+            return this.GetDatFiles(dataSeriesID).Rows.Count > 0;
+        }
         #region Nested type: DataSeriesCollection
 
         public class DataSeriesCollection : IDisposable
@@ -1010,6 +1144,50 @@ namespace DiverOffice.BL
                 {
                     throw new DataBLException("DataSeriesCollection.GetDataSeries(int nDataSeriesID, DataSeries dataSeries)", dbEx.Message);
                 }
+            }
+
+            public DataSeries GetDataSeriesWithoutDataPoints(int dataSeriesID)
+            {
+                DataSeries dataSeries = new DataSeries();
+                try
+                {
+                    dataSeries.DataSeriesID = dataSeriesID;
+                    this.SetDataSeriesSettings(dataSeriesID, dataSeries);
+                    this.LoadParameterList(dataSeriesID, dataSeries);
+                    return dataSeries;
+                }
+                catch (DataDBException dbEx)
+                {
+                    throw new DataBLException("DataSeriesCollection.GetDataSeriesWithoutDataPoints(int dataSeriesID)", dbEx.Message);
+                }
+            }
+
+            /// <summary>
+            /// The stored records are read raw (as QAQC does, deleted ones included), given the
+            /// Deleted flag of the same parameter and time in dataSeries, and written back.
+            /// </summary>
+            public void UpdateDeletedFlags(DataSeries dataSeries)
+            {
+                DataSeries stored = this.GetDataSeriesForQAQC(dataSeries.DataSeriesID);
+                foreach (LoggerParameter changed in dataSeries.ParameterList)
+                {
+                    foreach (LoggerParameter parameter in stored.ParameterList)
+                    {
+                        if (parameter.ParameterID != changed.ParameterID)
+                        {
+                            continue;
+                        }
+                        foreach (LoggerRecord record in parameter.Records)
+                        {
+                            if (changed.Records.Contains(record.DateTime))
+                            {
+                                record.Deleted = changed.Records[record.DateTime].Deleted;
+                            }
+                        }
+                    }
+                }
+                Blob blob = this.WriteRecordsToBlob(stored.ParameterList);
+                this.UpdateDataSeriesBlob(dataSeries.DataSeriesID, blob.BlobBuffer, blob.Length);
             }
 
             /// <summary>

@@ -12,6 +12,11 @@ namespace DiverOffice.BL
     {
         public enum ChartTitleOrder
         {
+            // The GUI's names of the same title parts.
+            None = none,
+            LocationName = monitoringPoint,
+            SerialNumber = serialNumber,
+            PeriodStartTimeEndTime = timeInterval,
             none = -1,
             monitoringPoint = 0,
             serialNumber = 1,

@@ -39,6 +39,14 @@ namespace DiverOffice.BL
             set { m_max = value; }
         }
 
+        /// <summary>
+        /// Value as a percentage of Max, e.g. file 2 of 4 gives 50; 0 when Max is 0.
+        /// </summary>
+        public int Percentage
+        {
+            get { return m_max == 0 ? 0 : m_value * 100 / m_max; }
+        }
+
         private int m_value;
         public int Value
         {

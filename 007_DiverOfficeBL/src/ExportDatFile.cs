@@ -58,6 +58,7 @@ namespace DiverOffice.BL
                     i++;
                 }
                 fs = File.Create(fileName);
+                Filename = fileName;
                 bSuccess = true;
             }
             catch (Exception e)
@@ -86,6 +87,7 @@ namespace DiverOffice.BL
             try
             {
                 fs = File.Open(strFileName, FileMode.Append);
+                Filename = strFileName;
                 bSuccess = true;
             }
             catch (Exception e)
@@ -100,6 +102,11 @@ namespace DiverOffice.BL
             }
             return bSuccess;
         }
+
+        /// <summary>
+        /// The file last opened by ExportFileBegin or ExportFileAppend.
+        /// </summary>
+        public string Filename { get; private set; }
 
         #region Private Variables and Methods
 

@@ -78,5 +78,28 @@ namespace DiverOffice.BL
             }
             return warning;
         }
+
+        /// <summary>
+        /// The restart notice alone: the first sentence of the warning in this language.
+        /// </summary>
+        public string ChangeLanguageText()
+        {
+            string warning = ChangeLanguageWarning();
+            int end = warning.IndexOf(". ");
+            return end < 0 ? warning : warning.Substring(0, end + 1);
+        }
+
+        /// <summary>
+        /// The restart question in the new language, followed by the one in the current language.
+        /// </summary>
+        public static string ChangeLanguageMessage(Language newLanguage, Language currentLanguage)
+        {
+            string message = newLanguage.ChangeLanguageWarning();
+            if (currentLanguage != null && currentLanguage.Extension != newLanguage.Extension)
+            {
+                message += System.Environment.NewLine + System.Environment.NewLine + currentLanguage.ChangeLanguageWarning();
+            }
+            return message;
+        }
     }
 }

@@ -23,6 +23,11 @@ namespace DiverOffice.BL
             }
         }
 
+        /// <summary>
+        /// A text to show with the progress; empty when there is none.
+        /// </summary>
+        public string Message { get; set; } = string.Empty;
+
         public int SamplesTaken
         {
             get { return samplesTaken; }

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Security.AccessControl;
 using System.Security.Principal;
@@ -534,6 +536,14 @@ namespace DiverOffice.BL
             return strNumberOfDigits;
         }
 
+        /// <summary>
+        /// The number format for a conductivity range given in another unit than mS/cm.
+        /// </summary>
+        public static string GetNumberOfDigitsForConductivity(double conductivityRange, string unitName)
+        {
+            return GetNumberOfDigitsForConductivity(Telnetia.Ms.Units.UnitConverter.Conductivity.Convert(conductivityRange, unitName, Telnetia.Ms.Units.UnitConverter.Conductivity.mScm));
+        }
+
 		#endregion
 
 		#region General folder functions
@@ -568,7 +578,7 @@ namespace DiverOffice.BL
         /// <param name="capacity">Max free sapce.</param>
         /// <param name="averaging">Is averaging.</param>
         /// <returns>The end time that logging stops.</returns>
-        public static DateTime CalculateStopTime(DateTime startTime, string sampleRate, int capacity, bool averaging)
+        public static DateTime CalculateStopTime(DateTime startTime, string sampleRate, int capacity, bool averaging = false)
         {
             LoggerSampleRateUnit nSampleRateUnit = LoggerSampleRateUnit.Hour;
             string strSampleRateValue = "";
@@ -992,7 +1002,126 @@ namespace DiverOffice.BL
             }
             return bInclude2Bytes;
         }
+
+        /// <summary>
+        /// Drops every character that DoesInclude2BytesCharacter finds; removed tells whether any was.
+        /// </summary>
+        public static (bool removed, string value) Remove2ByteCharacters(string strWord)
+        {
+            string value = new string(strWord.Where(c => !DoesInclude2BytesCharacter(c.ToString())).ToArray());
+            return (value.Length != strWord.Length, value);
+        }
+
+        /// <summary>
+        /// A dash between each pair of characters, e.g. "001A2B" gives "00-1A-2B".
+        /// </summary>
+        public static string InsertDashes(string hex)
+        {
+            StringBuilder result = new StringBuilder();
+            for (int i = 0; i < hex.Length; i += 2)
+            {
+                result.Append(i > 0 ? "-" : string.Empty).Append(hex.Substring(i, Math.Min(2, hex.Length - i)));
+            }
+            return result.ToString();
+        }
+
+        public static string StringToUpperCase(string text)
+        {
+            return text.ToUpperInvariant();
+        }
         #endregion String
+
+        public static T Clamp<T>(T value, T minimum, T maximum) where T : IComparable<T>
+        {
+            return value.CompareTo(minimum) < 0 ? minimum : value.CompareTo(maximum) > 0 ? maximum : value;
+        }
+
+        /// <summary>
+        /// Deletes the user settings file when it can't be read, so the program starts with its
+        /// defaults. Returns whether it did.
+        /// </summary>
+        public static bool UserConfigCorrupt()
+        {
+            try
+            {
+                ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal);
+                return false;
+            }
+            catch (ConfigurationErrorsException ex)
+            {
+                string fileName = ex.Filename ?? (ex.InnerException as ConfigurationErrorsException)?.Filename;
+                if (string.IsNullOrEmpty(fileName) || !File.Exists(fileName))
+                {
+                    return false;
+                }
+                File.Delete(fileName);
+                return true;
+            }
+        }
+
+        #region FTP
+        private static FtpWebRequest CreateFtpRequest(string url, string method, string userName, string password)
+        {
+            FtpWebRequest request = (FtpWebRequest)WebRequest.Create(url);
+            request.Method = method;
+            request.Credentials = new NetworkCredential(userName, password);
+            return request;
+        }
+
+        /// <summary>
+        /// Lists the folder at url and tells whether directoryName is in it. Errors, such as a
+        /// refused login, are thrown as WebException.
+        /// </summary>
+        public static void FtpDirectoryExists(string url, string directoryName, string userName, string password, out bool exists)
+        {
+            FtpWebResponse response = null;
+            exists = ListFtpDirectory(url, userName, password, ref response).Contains(directoryName, StringComparer.OrdinalIgnoreCase);
+        }
+
+        public static void FtpCreateDirectory(string url, string directoryName, string userName, string password)
+        {
+            using (FtpWebResponse response = (FtpWebResponse)CreateFtpRequest(url.TrimEnd('/') + "/" + directoryName, WebRequestMethods.Ftp.MakeDirectory, userName, password).GetResponse())
+            {
+            }
+        }
+
+        /// <summary>
+        /// The file names in the folder at url. When the listing fails, response is null and the
+        /// list is empty.
+        /// </summary>
+        public static IEnumerable<string> GetFilesInFtpDirectory(string url, string userName, string password, ref FtpWebResponse response)
+        {
+            try
+            {
+                return ListFtpDirectory(url, userName, password, ref response);
+            }
+            catch (WebException ex)
+            {
+                LogErrorMessage(ex);
+                response = null;
+                return new List<string>();
+            }
+        }
+
+        private static List<string> ListFtpDirectory(string url, string userName, string password, ref FtpWebResponse response)
+        {
+            List<string> names = new List<string>();
+            response = (FtpWebResponse)CreateFtpRequest(url.TrimEnd('/') + "/", WebRequestMethods.Ftp.ListDirectory, userName, password).GetResponse();
+            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+            {
+                string line;
+                while ((line = reader.ReadLine()) != null)
+                {
+                    if (line.Trim().Length > 0)
+                    {
+                        names.Add(line.Trim().Substring(line.Trim().LastIndexOf('/') + 1));
+                    }
+                }
+            }
+            response.Close();
+            return names;
+        }
+        #endregion FTP
 
         public static void WriteAccessRightCheck(string path)
         {
@@ -1016,7 +1145,7 @@ namespace DiverOffice.BL
             }
         }
 
-        public static bool HasWriteAccessToFolder(string foldername, int logLevel)
+        public static bool HasWriteAccessToFolder(string foldername, int logLevel = 0)
         {
             bool result = false;
             try

@@ -35,15 +35,24 @@ namespace DiverOffice.BL
             }
         }
 
-        public string GetWelcomeToUrl(string url)
+        /// <summary>
+        /// Reads the page address and its date from the XML file at xmlUrl, off the calling thread.
+        /// </summary>
+        public Task<(string, DateTime)> GetWelcomeToUrl(string xmlUrl)
         {
+            return Task.Run(() =>
+            {
+                string url;
+                DateTime latestNewsDate;
+                this.ReadWelcomeToDiverOfficeXmlFile(xmlUrl, out url, out latestNewsDate);
             if (!this.RemoteFileExists(url))
             {
                 // Falls back to the copy in the application folder when the remote page cannot be
                 // reached.
                 url = Utility.ApplicationFullPath + @"\WelcomeToDiverOffice.html";
             }
-            return url;
+            return (url, latestNewsDate);
+            });
         }
 
         /// <summary>

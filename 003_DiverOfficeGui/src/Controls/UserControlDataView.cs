@@ -265,17 +265,17 @@ namespace DiverOffice.Gui.Controls
             int type = 0;
 
             // Title
-            switch ((BL.ChartTitleOrder)dataseries.Settings.ChartTitleID1) {
-                case BL.ChartTitleOrder.LocationName:
+            switch ((BL.DataSeriesSettings.ChartTitleOrder)dataseries.Settings.ChartTitleID1) {
+                case BL.DataSeriesSettings.ChartTitleOrder.LocationName:
                     title = dataseries.LocationInformation.Name;
                     break;
-                case BL.ChartTitleOrder.SerialNumber:
+                case BL.DataSeriesSettings.ChartTitleOrder.SerialNumber:
                     title = dataseries.LoggerBasic.SerialNumber;
                     break;
-                case BL.ChartTitleOrder.PeriodStartTimeEndTime:
+                case BL.DataSeriesSettings.ChartTitleOrder.PeriodStartTimeEndTime:
                     title = "[" + dataseries.Settings.StartTime.ToString() + " - " + dataseries.Settings.EndTime.ToString() + "] ";
                     break;
-                case BL.ChartTitleOrder.None:
+                case BL.DataSeriesSettings.ChartTitleOrder.None:
                 default:
                     title = "";
                     type += 1;
@@ -283,19 +283,19 @@ namespace DiverOffice.Gui.Controls
             }
 
             // Title 2
-            switch ((BL.ChartTitleOrder)dataseries.Settings.ChartTitleID2) {
-                case BL.ChartTitleOrder.LocationName:
+            switch ((BL.DataSeriesSettings.ChartTitleOrder)dataseries.Settings.ChartTitleID2) {
+                case BL.DataSeriesSettings.ChartTitleOrder.LocationName:
                     // The second and third slots upper-case the location name; the first keeps it
                     // as stored.
                     title2 = dataseries.LocationInformation.Name.ToUpper();
                     break;
-                case BL.ChartTitleOrder.SerialNumber:
+                case BL.DataSeriesSettings.ChartTitleOrder.SerialNumber:
                     title2 = dataseries.LoggerBasic.SerialNumber;
                     break;
-                case BL.ChartTitleOrder.PeriodStartTimeEndTime:
+                case BL.DataSeriesSettings.ChartTitleOrder.PeriodStartTimeEndTime:
                     title2 = " [" + dataseries.Settings.StartTime.ToString() + " - " + dataseries.Settings.EndTime.ToString() + "] ";
                     break;
-                case BL.ChartTitleOrder.None:
+                case BL.DataSeriesSettings.ChartTitleOrder.None:
                 default:
                     title2 = "";
                     type += 2;
@@ -303,17 +303,17 @@ namespace DiverOffice.Gui.Controls
             }
 
             // Title 3
-            switch ((BL.ChartTitleOrder)dataseries.Settings.ChartTitleID3) {
-                case BL.ChartTitleOrder.LocationName:
+            switch ((BL.DataSeriesSettings.ChartTitleOrder)dataseries.Settings.ChartTitleID3) {
+                case BL.DataSeriesSettings.ChartTitleOrder.LocationName:
                     title3 = dataseries.LocationInformation.Name.ToUpper();
                     break;
-                case BL.ChartTitleOrder.SerialNumber:
+                case BL.DataSeriesSettings.ChartTitleOrder.SerialNumber:
                     title3 = dataseries.LoggerBasic.SerialNumber;
                     break;
-                case BL.ChartTitleOrder.PeriodStartTimeEndTime:
+                case BL.DataSeriesSettings.ChartTitleOrder.PeriodStartTimeEndTime:
                     title3 = " [" + dataseries.Settings.StartTime.ToString() + " - " + dataseries.Settings.EndTime.ToString() + "]";
                     break;
-                case BL.ChartTitleOrder.None:
+                case BL.DataSeriesSettings.ChartTitleOrder.None:
                 default:
                     title3 = "";
                     type += 4;

@@ -1,4 +1,4 @@
-namespace DiverOffice.Gui
+namespace DiverOffice.BL
 {
     /// <summary>
     /// Progress of a background task, reported through IProgress to the form that shows it.
