@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text;
 using DiverOffice.BL;
 using Xunit;
 
@@ -33,6 +35,38 @@ namespace DiverOffice.Tests.Part007
             LoggerParameter pressure = series.ParameterList.GetParameterByType(ParameterType.DiverPressure);
             Assert.Equal(new[] { 1030, 1031.5, 1032 }, Values(pressure));
             Assert.Equal(start.AddHours(2), pressure.Records.Keys.Last());
+        }
+
+        private static byte[] Ascii(string s, int width, char pad = '\0') => Encoding.ASCII.GetBytes(s.PadRight(width, pad));
+
+        private static byte[] Channel(string id, string reference, string unit, string range) =>
+            new[] { Ascii(id, 20), Ascii(reference, 10), Ascii(unit, 6), Ascii(range, 10), Ascii(unit, 6), Ascii("0", 10), Ascii("", 6), Ascii("0", 10), Ascii("", 6) }.SelectMany(b => b).ToArray();
+
+        [Fact]
+        public void ImportDatFile_StoresTheLoggerMemoryAsASeries()
+        {
+            AddPressurePart(15, 1000, 0);
+            // A two-channel Micro-Diver memory image: pressure 0..1000 cm, temperature -20..80 C,
+            // two records ten minutes apart; values are base 250, low byte first.
+            byte[] bytes = new byte[] { 255, 255, 255 }
+                .Concat(Ascii("WELL-7", 20, ' ')).Concat(Encoding.ASCII.GetBytes("D1511" + "12345" + "-0215 "))
+                .Concat(Ascii("INSTR-1", 20, ' '))
+                .Concat(Channel("PRESSURE", "0", "cm", "1000")).Concat(Channel("TEMPERATURE", "-20", "C", "100"))
+                .Concat(Encoding.ASCII.GetBytes("00 00:10:00 0" + "T   " + "00:00:12 01/06/20" + "  " + "00:10:12 01/06/20"))
+                .Concat(new byte[] { 0, 60, 100, 50, 0, 72, 100, 50, 0xFD }).ToArray();
+            string file = Path.Combine(folder, "logger.DAT");
+            File.WriteAllBytes(file, bytes);
+
+            ImportingController importing = ImportingController.Instance;
+            importing.ValidateDataFiles(new[] { file });
+            importing.SaveDataFiles();
+
+            DataSeries series = DataController.GetInstance().GetDataSeries(importing.LastDataSerieSaved);
+            Assert.Equal("well-7", series.LocationInformation.Name);
+            Assert.Equal("12345", series.LoggerBasic.SerialNumber);
+            LoggerParameter pressure = series.ParameterList.GetParameterByType(ParameterType.DiverPressure);
+            Assert.Equal(new[] { 500.0, 600.0 }, Values(pressure));
+            Assert.Equal(new[] { new DateTime(2020, 6, 1, 12, 0, 0), new DateTime(2020, 6, 1, 12, 10, 0) }, pressure.Records.Keys);
         }
     }
 }
