@@ -4,8 +4,8 @@ namespace DiverOffice.BL
 {
     /// <summary>
     /// One project as stored in the Projects table: its name, folder, export choices and time type.
-    /// The XLSX choice and its columns are not stored by the database layer and live only while the
-    /// project is loaded.
+    /// The XLSX choice and its columns, the merge option and the DiverHUB project are not stored by
+    /// the database layer and live only while the program runs.
     /// </summary>
     public class Project
     {
@@ -22,7 +22,13 @@ namespace DiverOffice.BL
             FileNameFormatID3 = FILENAMEFORMATNONE;
             ExportMON = true;
             ExportColumnsXLSX = new List<XlsxExportColumn>();
+            VerticalReferenceDatum = new VerticalReferenceDatum(INVALIDPROJECTID, string.Empty, string.Empty);
             ProjectTimeType = ProjectTimeType.SystemTime;
+            MergeTimeSeriesOption = MergeTimeSeries.Manual;
+            DiverHubProject = string.Empty;
+            DiverHubUid = string.Empty;
+            DiverHubFtpUsername = string.Empty;
+            DiverHubFtpPassword = string.Empty;
         }
 
         public int ProjectID { get; set; }
@@ -55,8 +61,44 @@ namespace DiverOffice.BL
 
         public List<XlsxExportColumn> ExportColumnsXLSX { get; set; }
 
-        public int VerticalReferenceDatumID { get; set; }
+        public IEnumerable<XlsxExportColumn> XlsxColumns
+        {
+            get { return ExportColumnsXLSX; }
+        }
+
+        public void ClearXlsxColumns()
+        {
+            ExportColumnsXLSX.Clear();
+        }
+
+        public void AddExportXlsxColumn(XlsxExportColumn column)
+        {
+            ExportColumnsXLSX.Add(column);
+        }
+
+        public VerticalReferenceDatum VerticalReferenceDatum { get; set; }
+
+        public int VerticalReferenceDatumID
+        {
+            get { return VerticalReferenceDatum.ID; }
+        }
 
         public ProjectTimeType ProjectTimeType { get; set; }
+
+        public MergeTimeSeries MergeTimeSeriesOption { get; set; }
+
+        /// <summary>
+        /// The name and UID of the DiverHUB project this project was downloaded from; empty when none.
+        /// </summary>
+        public string DiverHubProject { get; set; }
+
+        public string DiverHubUid { get; set; }
+
+        /// <summary>
+        /// The DiverHUB project's FTP account; the password as DiverHUB sends it (see ProjectController.Decrypt).
+        /// </summary>
+        public string DiverHubFtpUsername { get; set; }
+
+        public string DiverHubFtpPassword { get; set; }
     }
 }

@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Text;
 using DiverOffice.DB;
 
 namespace DiverOffice.BL
@@ -22,6 +26,11 @@ namespace DiverOffice.BL
         private static ProjectController m_projectController;
         private readonly IDataDB db;
         private Project m_tempProject;
+        // The projects loaded in this run by ID, so the settings the database doesn't store stay
+        // with their project when another one is loaded in between.
+        private readonly Dictionary<int, Project> m_loadedProjects = new Dictionary<int, Project>();
+        private string m_diverHubUsername = string.Empty;
+        private string m_diverHubPassword = string.Empty;
 
         private ProjectController()
         {
@@ -76,9 +85,43 @@ namespace DiverOffice.BL
             get { return m_tempProject; }
         }
 
+        /// <summary>
+        /// The loaded project, as TempProject.
+        /// </summary>
+        public Project CurrentProject
+        {
+            get { return m_tempProject; }
+        }
+
         public int GetCurrentProjectID()
         {
             return m_tempProject.ProjectID;
+        }
+
+        public string GetCurrentProjectName()
+        {
+            return m_tempProject.ProjectName;
+        }
+
+        public bool IsNoProjectInDB()
+        {
+            return GetProjectList().Rows.Count == 0;
+        }
+
+        /// <summary>
+        /// Whether a project has that name, ignoring case as the database's names do.
+        /// </summary>
+        public bool ProjectNameUsed(string projectName)
+        {
+            return GetProjectList().Rows.Cast<DataRow>().Any(row => string.Equals(row["project_name"].ToString(), projectName, StringComparison.CurrentCultureIgnoreCase));
+        }
+
+        /// <summary>
+        /// Creates the folder a new project of that name gets under the configured project folder.
+        /// </summary>
+        public void CreateFolderByProjectName(string projectName)
+        {
+            CheckAndCreateFolderByFolderName(NewProject(projectName).ProjectFolder);
         }
 
         /// <summary>
@@ -99,7 +142,7 @@ namespace DiverOffice.BL
         {
             Project project = NewProject(projectName);
             // The first vertical reference datum in display order.
-            project.VerticalReferenceDatumID = Convert.ToInt32(db.LoadAllVerticalReferenceDatum().Rows[0]["vertical_reference_datum_id"]);
+            project.VerticalReferenceDatum = VerticalReferenceDatumController.GetInstance().AllVerticalReferenceDatum[Convert.ToInt32(db.LoadAllVerticalReferenceDatum().Rows[0]["vertical_reference_datum_id"])];
             int projectID;
             if (!db.SaveNewProject(out projectID, project.ProjectName, project.ProjectFolder,
                 project.FileNameFormatID1, project.FileNameFormatID2, project.FileNameFormatID3,
@@ -123,7 +166,12 @@ namespace DiverOffice.BL
                 return false;
             }
             DataRow row = dataTable.Rows[0];
-            Project project = new Project();
+            Project project;
+            if (!m_loadedProjects.TryGetValue(projectID, out project))
+            {
+                project = new Project();
+                m_loadedProjects[projectID] = project;
+            }
             project.ProjectID = projectID;
             project.ProjectName = row["project_name"].ToString();
             project.ProjectFolder = row["project_folder"].ToString();
@@ -135,7 +183,7 @@ namespace DiverOffice.BL
             project.ExportCSV = Convert.ToBoolean(row["export_CSV"]);
             project.ExportNITG = Convert.ToBoolean(row["export_NITG"]);
             project.ExportDAT = Convert.ToBoolean(row["export_DAT"]);
-            project.VerticalReferenceDatumID = Convert.ToInt32(row["vertical_reference_datum_id"]);
+            project.VerticalReferenceDatum = VerticalReferenceDatumController.GetInstance().AllVerticalReferenceDatum[Convert.ToInt32(row["vertical_reference_datum_id"])];
             project.ProjectTimeType = (ProjectTimeType)Convert.ToInt32(row["project_time_type"]);
             m_tempProject = project;
 
@@ -145,15 +193,64 @@ namespace DiverOffice.BL
         }
 
         /// <summary>
+        /// Loads the project with that name; false when there is none.
+        /// </summary>
+        public bool LoadProject(string projectName)
+        {
+            DataRow row = GetProjectList().Rows.Cast<DataRow>().FirstOrDefault(r => r["project_name"].ToString() == projectName);
+            return row != null && LoadProject(Convert.ToInt32(row["project_id"]));
+        }
+
+        /// <summary>
+        /// Stores the loaded project's settings.
+        /// </summary>
+        public void Save()
+        {
+            Project project = m_tempProject;
+            if (!db.SaveExistingProject(project.ProjectID, project.ProjectName, project.ProjectFolder,
+                project.FileNameFormatID1, project.FileNameFormatID2, project.FileNameFormatID3,
+                project.ExportOnDownload, project.ExportDAT, project.ExportMON, project.ExportCSV,
+                project.ExportNITG, project.VerticalReferenceDatumID, (int)project.ProjectTimeType))
+            {
+                throw new DataBLException("ProjectController.Save() ", project.ProjectName);
+            }
+        }
+
+        /// <summary>
+        /// Renames the loaded project. The database layer writes no project name after creation,
+        /// so the new name lasts while the program runs.
+        /// </summary>
+        public void RenameProject(string newProjectName)
+        {
+            m_tempProject.ProjectName = newProjectName;
+            Save();
+        }
+
+        /// <summary>
         /// Deletes the project with its locations and everything stored on them. The project must
         /// be the loaded one, as its location list is used.
         /// </summary>
         public void DeleteProject(int projectID)
         {
+            DeleteProject(projectID, null);
+        }
+
+        /// <summary>
+        /// As DeleteProject(int), reporting each location to the worker (percentage done, and
+        /// the text shown) when one is given.
+        /// </summary>
+        public void DeleteProject(int projectID, BackgroundWorker worker)
+        {
             LocationController locationController = LocationController.GetInstance();
             ManualMeasurementController manualMeasurementController = ManualMeasurementController.GetInstance();
-            foreach (Location location in locationController.AllLocations)
+            List<Location> locations = locationController.AllLocations.ToList();
+            for (int i = 0; i < locations.Count; i++)
             {
+                Location location = locations[i];
+                if (worker != null)
+                {
+                    worker.ReportProgress(i * 100 / locations.Count, AppStrings.appDeleting + " " + location.Name);
+                }
                 DataController.GetInstance().DeleteDataSeriesOnLocation(location.ID);
                 foreach (DataRow row in manualMeasurementController.GetManualMeasurement(location.ID).Rows)
                 {
@@ -166,6 +263,7 @@ namespace DiverOffice.BL
             db.DeleteDefaultBaroCompensationOptions(projectID);
             db.DeleteQuickProgramSettings(projectID);
             db.DeleteProject(projectID);
+            m_loadedProjects.Remove(projectID);
             if (projectID == m_tempProject.ProjectID)
             {
                 m_tempProject = NewProject(string.Empty);
@@ -193,6 +291,112 @@ namespace DiverOffice.BL
             CheckAndCreateFolderByFolderName(folder);
             return folder;
         }
+
+        /// <summary>
+        /// Whether the loaded project exports at least one file type. DAT counts only where the
+        /// licence allows DAT export, as only then is it written.
+        /// </summary>
+        public bool AtLeastOneExportFileTypeSelected()
+        {
+            return SelectedExportFileTypeList().Count > 0;
+        }
+
+        /// <summary>
+        /// The file types the loaded project exports, e.g. "MON, CSV".
+        /// </summary>
+        public string SelectedExportFileTypes()
+        {
+            return string.Join(", ", SelectedExportFileTypeList());
+        }
+
+        private List<ExportFileType> SelectedExportFileTypeList()
+        {
+            List<ExportFileType> types = new List<ExportFileType>();
+            if (m_tempProject.ExportDAT && ApplicationController.License?.EnableDatFileExport == true)
+            {
+                types.Add(ExportFileType.DAT);
+            }
+            if (m_tempProject.ExportMON)
+            {
+                types.Add(ExportFileType.MON);
+            }
+            if (m_tempProject.ExportCSV)
+            {
+                types.Add(ExportFileType.CSV);
+            }
+            if (m_tempProject.ExportNITG)
+            {
+                types.Add(ExportFileType.NITG);
+            }
+            if (m_tempProject.ExportXLSX)
+            {
+                types.Add(ExportFileType.XLSX);
+            }
+            return types;
+        }
+
+        public MergeTimeSeries GetMergeTimeSeriesOption()
+        {
+            return m_tempProject.MergeTimeSeriesOption;
+        }
+
+        #region DiverHUB
+
+        public string GetDiverHubUid()
+        {
+            return m_tempProject.DiverHubUid;
+        }
+
+        public string GetDiverHubProjectName()
+        {
+            return m_tempProject.DiverHubProject;
+        }
+
+        public void SaveDiverHubProjectName(string diverHubProjectName)
+        {
+            m_tempProject.DiverHubProject = diverHubProjectName;
+        }
+
+        public void SaveDiverHubProjectUid(string diverHubUid)
+        {
+            m_tempProject.DiverHubUid = diverHubUid;
+        }
+
+        public void SaveDiverHubFtpCredentials(string ftpUsername, string ftpPassword)
+        {
+            m_tempProject.DiverHubFtpUsername = ftpUsername;
+            m_tempProject.DiverHubFtpPassword = ftpPassword;
+        }
+
+        /// <summary>
+        /// The DiverHUB sign-in remembered in this run; empty strings when none.
+        /// </summary>
+        public string GetDiverHubUsername()
+        {
+            return m_diverHubUsername;
+        }
+
+        public string GetDiverHubPassword()
+        {
+            return m_diverHubPassword;
+        }
+
+        public void SaveDiverHubUsernamePassword(string username, string password)
+        {
+            m_diverHubUsername = username;
+            m_diverHubPassword = password;
+        }
+
+        /// <summary>
+        /// The plain text of an FTP password as DiverHUB sends it. DiverHUB's own cipher is not
+        /// known here; the password travels Base64-encoded (UTF-8).
+        /// </summary>
+        public string Decrypt(string encryptedText)
+        {
+            return Encoding.UTF8.GetString(Convert.FromBase64String(encryptedText));
+        }
+
+        #endregion
 
         public void CheckAndCreateFolderByFolderName(string folderName)
         {
@@ -252,6 +456,24 @@ namespace DiverOffice.BL
                     return utcNow + TimeZoneInfo.Local.BaseUtcOffset + TimeSpan.FromHours(1);
                 default:
                     return DateTime.Now;
+            }
+        }
+
+        /// <summary>
+        /// The offset in hours of the project time from UTC.
+        /// </summary>
+        public double GetUtcOffsetFromProjectTime()
+        {
+            switch (m_tempProject.ProjectTimeType)
+            {
+                case ProjectTimeType.UTC:
+                    return 0;
+                case ProjectTimeType.WinterTime:
+                    return TimeZoneInfo.Local.BaseUtcOffset.TotalHours;
+                case ProjectTimeType.SummerTime:
+                    return TimeZoneInfo.Local.BaseUtcOffset.TotalHours + 1;
+                default:
+                    return TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalHours;
             }
         }
 

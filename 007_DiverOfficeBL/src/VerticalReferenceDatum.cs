@@ -1,7 +1,10 @@
 namespace DiverOffice.BL
 {
     using DiverOffice.DB;
+    using System;
+    using System.Linq;
     using System.Runtime.CompilerServices;
+    using System.Text;
 
     /// <summary>
     /// Holds one datum's id, resource key and display name. Nothing can change these values after
@@ -52,6 +55,30 @@ namespace DiverOffice.BL
             get
             {
                 return this.m_guiName;
+            }
+        }
+
+        /// <summary>
+        /// The display name shortened: the initial of each capitalised word, and the words with
+        /// digits or in capitals whole, e.g. "MSL" for Mean Sea Level, "NAVD 1988", "NGF IGN69".
+        /// </summary>
+        public string ShortDatumName
+        {
+            get
+            {
+                StringBuilder shortName = new StringBuilder();
+                foreach (string word in this.m_guiName.Split(new char[] { ' ', '-' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    if (word.Any(char.IsDigit) || word.All(char.IsUpper))
+                    {
+                        shortName.Append(shortName.Length > 0 ? " " : string.Empty).Append(word);
+                    }
+                    else if (char.IsUpper(word[0]))
+                    {
+                        shortName.Append(word[0]);
+                    }
+                }
+                return shortName.ToString();
             }
         }
     }

@@ -529,7 +529,7 @@ namespace DiverOffice.Gui.Controls
             pictureLocationSettings.SendToBack();
             groupBoxRegular.SendToBack();
 
-	        string sReference = ProjectController.Instance.TempProject.VerticalReferenceDatum.DatumName;
+	        string sReference = ProjectController.Instance.TempProject.VerticalReferenceDatum.GuiName;
 	        labelVerticalReference.Text = sReference;
 
 	        labelVerticalReference.BringToFront();

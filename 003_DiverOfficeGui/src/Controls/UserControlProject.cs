@@ -44,8 +44,8 @@ namespace DiverOffice.Gui.Controls
             // Load Vertical Reference Datum combobox list.
             m_verticalReferenceDatumController = VerticalReferenceDatumController.GetInstance();
 			comboBoxVerticalReferenceDatum.DataSource = m_verticalReferenceDatumController.AllVerticalReferenceDatum.AllDatum;
-			comboBoxVerticalReferenceDatum.DisplayMember = m_verticalReferenceDatumController.AllVerticalReferenceDatum.DatumName;
-			comboBoxVerticalReferenceDatum.ValueMember = m_verticalReferenceDatumController.AllVerticalReferenceDatum.DatumCode;
+			comboBoxVerticalReferenceDatum.DisplayMember = m_verticalReferenceDatumController.AllVerticalReferenceDatum.DisplayMemberInDataTable;
+			comboBoxVerticalReferenceDatum.ValueMember = m_verticalReferenceDatumController.AllVerticalReferenceDatum.ValueMemberInDataTable;
 
 			// Load project properties.
 			m_projectController = ProjectController.Instance;
