@@ -1413,8 +1413,7 @@ namespace DiverOffice.Gui
             // never stored and DataDownloadedFromDiver stays false.
             if (!bRetry)
             {
-                string message = m_loggerController.SaveFileToDB(hexFileLocation, downloadDataMethod,
-                    m_locationLoggerSettings);
+                string message = m_loggerController.SaveFileToDB(hexFileLocation, downloadDataMethod);
                 if (message != "")
                 {
                     FormShowLog log = new FormShowLog(AppStrings.appQAQCLogTitle, message);

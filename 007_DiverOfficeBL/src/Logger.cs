@@ -1271,6 +1271,16 @@ namespace DiverOffice.BL
 			return true;
         }
 
+        public void WriteUtcTimeZone(double utcOffset)
+        {
+            m_loggerImp.WriteUtcTimeZone(utcOffset);
+        }
+
+        public void WriteDiverHubUid(string uid)
+        {
+            m_loggerImp.WriteDiverHubUid(uid);
+        }
+
         /// <summary>
         /// Read the clock on this logger.
         /// </summary>

@@ -11,7 +11,7 @@ namespace DiverOffice.BL
 	/// A singleton that wraps one Logger. Almost every device call opens the connection and closes
 	/// it again in finally.
 	/// </summary>
-	public class LoggerController: IDisposable
+	public partial class LoggerController: IDisposable
 	{
 		#region Class Members
 
@@ -1288,6 +1288,98 @@ namespace DiverOffice.BL
 			return ret;
 		}
 		#endregion
+		#region Diver window download forms
+		/// <summary>
+		/// The Diver window's form of DownloadData: every call is a fresh download into a new
+		/// file. At 9600 Bd (the retry after a communication error) the connection is kept at
+		/// that rate; otherwise it is raised to 19200 Bd as on a first attempt. eof is true once
+		/// the logger reported the end of its data.
+		/// </summary>
+		public bool DownloadData(DataDownloadMethod downloadDataMethod, TypeOfConnectedDevice typeOfConnectedDevice,
+			DateTime maxEndTimeDataSeries, out int lastSuccesfullBlock, out string fileName, bool dxtWorkaroundNeeded,
+			out bool eof, Baudrate baudrate)
+		{
+			lastSuccesfullBlock = 0;
+			fileName = null;
+			eof = false;
+			return DownloadData(downloadDataMethod, typeOfConnectedDevice, maxEndTimeDataSeries, ref lastSuccesfullBlock,
+				ref fileName, dxtWorkaroundNeeded, ref eof, baudrate == Baudrate.baud9k6 ? 2 : 0);
+		}
+
+		/// <summary>
+		/// All data of a Diver on a reading unit at the given baud rate, in one pass. The DAT
+		/// header read with the settings (datFileHeader) is written first; when there is none, or
+		/// on a later attempt (headerRead), the header is read from the logger again. Then every
+		/// block after the header is read until the logger reports the end (eof). progress is the
+		/// position of the last block read.
+		/// </summary>
+		public bool DownloadDataSimple(DateTime maxEndTimeDataSeries, out int progress, out ExportDatFile exportDatFile,
+			ref bool eof, Baudrate baudrate, ref bool headerRead, out DataSeriesSettings headerDataSection, byte[] datFileHeader)
+		{
+			progress = 0;
+			exportDatFile = new ExportDatFile();
+			headerDataSection = new DataSeriesSettings();
+			byte[] header = datFileHeader;
+			SetDataDownloadMethod(DataDownloadMethod.All);
+			if (headerRead || header == null || header.Length == 0)
+				ReadDataFileHeaderOnly(out header, GetMemoryBlockSize());
+			headerRead = true;
+			if (header.Length < 22)
+				return false;
+
+			headerDataSection = new LoggerDataFile(header).ReadDataSeriesSettingInDatFile();
+			headerDataSection.CheckTypeIdInSerialInformation(m_logger.TypeID);
+			int recordLength = new LoggerUnchangeableInformation(headerDataSection.SerialInformation).NumberOfParameters * 2
+				+ (headerDataSection.HasGap() ? 1 : 0);
+			int bytesToDownload = recordLength * (m_logger.Capacity - Convert.ToInt32(m_logger.MemoryLeft.Trim(), 10));
+			ProjectController projectController = ProjectController.Instance;
+			exportDatFile.ExportFileBegin(projectController.GetExportFolderName(),
+				projectController.GetExportFileName(headerDataSection.Location, m_logger.SerialNumber, false), ExportFileType.DAT);
+			exportDatFile.ExportDatWriteData(header, header.Length);
+			int memoryBlockSize = GetMemoryBlockSize();
+			try
+			{
+				m_logger.Connect();
+				Baudrate rate = m_logger.SetBaudRate(baudrate);
+				if (rate != Baudrate.baud9k6)
+				{
+					m_logger.Disconnect();
+					m_logger.ConnectForDataDownload(rate);
+				}
+				if (bytesToDownload == 0)
+				{
+					exportDatFile.ExportDatWriteData(new byte[] { 0xFD }, 1);
+					eof = true;
+					return true;
+				}
+				// The header seldom ends on a block boundary: the first block read is the one that
+				// holds its end, and only the bytes after the header are written.
+				int position = (header.Length / memoryBlockSize) * memoryBlockSize;
+				int skip = header.Length - position;
+				ProcessEventArgs processEvent = new ProcessEventArgs();
+				while (!eof && !m_cancelReadData)
+				{
+					m_logger.GetLoggerData(memoryBlockSize, out byte[] data, position, out int bytesRead, out eof);
+					byte[] part = new byte[Math.Max(bytesRead - skip, 0)];
+					Buffer.BlockCopy(data, skip, part, 0, part.Length);
+					exportDatFile.ExportDatWriteData(part, part.Length);
+					skip = 0;
+					progress = position;
+					position += memoryBlockSize;
+					processEvent.Percent = Math.Min(100, position * 100 / (bytesToDownload + header.Length));
+					processEvent.SamplesTaken = (position - header.Length) / recordLength;
+					Downloading?.Invoke(this, processEvent);
+				}
+				return !m_cancelReadData;
+			}
+			finally
+			{
+				exportDatFile.ExportFileEnd();
+				DisconnectFromDiverForDataDownload();
+			}
+		}
+		#endregion
+
 		#region ConnectToDiverForDataDownload
 		/// <summary>
 		/// This method makes sure that a connection is established to the device that is attached to the computer.
@@ -1812,6 +1904,41 @@ namespace DiverOffice.BL
 					out batteryAvailable, out lowBattery, out firmwareVersion, out fastSampleRateUnitIndex, 
 					out fastSampleRateValue, out startDiverTime, out stopDiverTime, out totalisation);
 		}
+		/// <summary>
+		/// The Diver window's form: the settings as in the form with bypassGetClock false, and
+		/// besides them whether the settings were stored (the range check passed), the
+		/// instrument number (UID and UTC fields), the serial information of the DAT header and
+		/// the DAT header itself (empty when the logger holds no data).
+		/// </summary>
+		public bool ReadSettings(bool forceSaveSettings, out string typeName, out string serialNumber,
+		out string locationName, out int sampleRateUnitIndex,
+		out string sampleRateValue, out string sampleMethod, out string thresholdValue,
+		out LoggerStatus loggerStatus, out int memoryLeft, out int memoryCapacity,
+		out int altitudeValue, out string altitudeUnit, out double pressureRangeValue,
+		out string pressureRangeUnit, out double conductivityRangeValue, out string conductivityRangeUnit, out ConductivityType conductivityType,
+		out int batteryAvailable, out bool lowBattery, out string firmwareVersion, out int fastSampleRateUnitIndex, out string fastSampleRateValue,
+		out DateTime startDiverTime, out string stopDiverTime, out int totalisation,
+		out bool settingsSaved, out string instrumentNumber, out string serialInformation, out byte[] datFileHeader)
+		{
+			m_lastDataHeader = new byte[0];
+			bool read = ReadSettings(forceSaveSettings, false, out typeName, out serialNumber, out locationName, out sampleRateUnitIndex,
+				out sampleRateValue, out sampleMethod, out thresholdValue, out loggerStatus, out memoryLeft, out memoryCapacity,
+				out altitudeValue, out altitudeUnit, out pressureRangeValue, out pressureRangeUnit, out conductivityRangeValue,
+				out conductivityRangeUnit, out conductivityType, out batteryAvailable, out lowBattery, out firmwareVersion,
+				out fastSampleRateUnitIndex, out fastSampleRateValue, out startDiverTime, out stopDiverTime, out totalisation);
+			settingsSaved = read && IncompleteDataController.GetInstance().IncludeRightMemoryLoggerData;
+			instrumentNumber = read ? m_logger.InstrumentNumber : string.Empty;
+			datFileHeader = m_lastDataHeader;
+			serialInformation = datFileHeader.Length >= 22
+				? new LoggerDataFile(datFileHeader).ReadDataSeriesSettingInDatFile().SerialInformation : string.Empty;
+			return read;
+		}
+
+		/// <summary>
+		/// The DAT header GetStartTime read last.
+		/// </summary>
+		private byte[] m_lastDataHeader = new byte[0];
+
 		public bool ReadSettings(bool forceSaveSettings, bool bypassGetClock, out string typeName, out string serialNumber, 
 		out string locationName, out int sampleRateUnitIndex, 
 		out string sampleRateValue, out string sampleMethod, out string thresholdValue, 
@@ -2931,6 +3058,47 @@ namespace DiverOffice.BL
 		public bool IsFlowManOrRainMan()
 		{
 			return m_logger.IsFlowManOrRainMan();
+		}
+
+		/// <summary>
+		/// Writes the Diver-HUB UID into the logger's instrument number.
+		/// </summary>
+		public void WriteDiverHubUid(string uid)
+		{
+			try
+			{
+				m_logger.Connect();
+				m_logger.WriteDiverHubUid(uid);
+			}
+			finally
+			{
+				m_logger.Disconnect();
+			}
+		}
+
+		/// <summary>
+		/// Writes the project's UTC offset into the logger's UTC field, for firmware that does
+		/// not keep it when only the clock is set.
+		/// </summary>
+		public void SetClockOffset()
+		{
+			try
+			{
+				m_logger.Connect();
+				m_logger.WriteUtcTimeZone(ProjectController.Instance.GetUtcOffsetFromProjectTime());
+			}
+			finally
+			{
+				m_logger.Disconnect();
+			}
+		}
+
+		/// <summary>
+		/// The USB reading unit on the reading unit's port, or null.
+		/// </summary>
+		public UsbReadingUnit UsbReadingUnit
+		{
+			get { return MachineInformation.GetInstance().GetUsbReadingUnit; }
 		}
 
 		public bool Is22DxtBaro()

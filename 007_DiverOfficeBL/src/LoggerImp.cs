@@ -544,6 +544,25 @@ namespace DiverOffice.BL {
         }
 
         /// <summary>
+        /// Write the Diver-HUB UID into the first 10 characters of the instrument number (pure
+        /// data characters 16-25 of N24, just before the UTC field), read-modify-write as in
+        /// WriteUtcTimeZone.
+        /// </summary>
+        public string WriteDiverHubUid(string uid) {
+            string returnBuffer;
+            cmd.Construct("N24");
+            conn.SendAndReceive(cmd.ConstructedCommand, cmd.ExpectedDataLength, out returnBuffer);
+            string pureData = returnBuffer.Substring(cmd.PureDataOffset, cmd.PureDataLength);
+            pureData = pureData.Remove(16, 10).Insert(16, (uid ?? string.Empty).PadRight(10).Substring(0, 10));
+            int pureDataLength = cmd.PureDataLength;
+            cmd.Construct("N24", pureData);
+            if (returnBuffer.Length == 39)
+                pureDataLength -= 4;
+            conn.SendAndReceive(cmd.ConstructedCommand, cmd.ExpectedDataLength, out returnBuffer);
+            return returnBuffer.Substring(cmd.PureDataOffset, pureDataLength);
+        }
+
+        /// <summary>
         /// Extract the clock of the logger from the logger manually.
         /// </summary>
         /// <returns>the clock with the format "hh:mm:ss dd/mm/yy"</returns>

@@ -355,10 +355,8 @@ namespace DiverOffice.BL
         #endregion public methods
         #region properties
         /// <summary>
-        /// Set by the GUI when a USB device may have been unplugged. The port lookups above read
-        /// the registry on every call, so no cached port has to be dropped.
+        /// Set when the DiverGate is to be looked for anew, like ReadingUnitRemoved.
         /// </summary>
-        public bool ReadingUnitRemoved { get; set; }
         public bool DiverGateRemoved { get; set; }
 
         public bool USBPortSelected
