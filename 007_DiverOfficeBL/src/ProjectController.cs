@@ -218,7 +218,7 @@ namespace DiverOffice.BL
 
         /// <summary>
         /// Renames the loaded project. The database layer writes no project name after creation,
-        /// so the new name lasts while the program runs.
+        /// so the new name holds until the project is loaded again.
         /// </summary>
         public void RenameProject(string newProjectName)
         {
