@@ -217,13 +217,15 @@ namespace DiverOffice.BL
         }
 
         /// <summary>
-        /// Renames the loaded project. The database layer writes no project name after creation,
-        /// so the new name holds until the project is loaded again.
+        /// Renames the loaded project and stores the new name.
         /// </summary>
         public void RenameProject(string newProjectName)
         {
+            if (!db.RenameProject(m_tempProject.ProjectID, newProjectName))
+            {
+                throw new DataBLException("ProjectController.RenameProject() ", newProjectName);
+            }
             m_tempProject.ProjectName = newProjectName;
-            Save();
         }
 
         /// <summary>

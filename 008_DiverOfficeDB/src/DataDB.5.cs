@@ -511,6 +511,30 @@ namespace DiverOffice.DB
 		}
 
 		/// <summary>
+		/// Writes a new name for the project; SaveExistingProject leaves the name as it is.
+		/// </summary>
+		public bool RenameProject(int projectID, string projectName)
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "UPDATE Projects SET project_name=@project_name WHERE project_id=@project_id";
+				m_cmd.Parameters.Add(new SqlParameter("@project_name", SqlDbType.NVarChar, 100));
+				m_cmd.Parameters.Add(new SqlParameter("@project_id", SqlDbType.Int));
+				m_cmd.Parameters["@project_name"].Value = projectName;
+				m_cmd.Parameters["@project_id"].Value = projectID;
+				m_cmd.ExecuteNonQuery();
+				m_cmd.Parameters.Clear();
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+				return false;
+			}
+			return true;
+		}
+
+		/// <summary>
 		/// Returns the ID of the project last selected by the user
 		/// </summary>
 		/// <returns>The id of the last selected project or -1 if no project is selected</returns>

@@ -313,6 +313,7 @@ namespace DiverOffice.DB
         /// </summary>
         bool SaveNewProject(out int projectID, String projectName, String projectFolder, Int32 fileNameFormatID1, Int32 fileNameFormatID2, Int32 fileNameFormatID3, bool exportOnDownload, bool exportDAT, bool exportMON, bool exportCSV, bool exportNITG, Int32 verticalReferenceDatumID, Int32 projectTimeType);
         bool SaveExistingProject(Int32 projectID, String projectName, String projectFolder, Int32 fileNameFormatID1, Int32 fileNameFormatID2, Int32 fileNameFormatID3, bool exportOnDownload, bool exportDAT, bool exportMON, bool exportCSV, bool exportNITG, Int32 verticalReferenceDatumID, Int32 ProjectTimeType);
+        bool RenameProject(Int32 projectID, String projectName);
         Int32 GetLastProjectID();
         void UpdateLastProjectID(Int32 nLastProjectID);
         /// <summary>

@@ -358,6 +358,30 @@ namespace DiverOffice.DB
         }
 
         /// <summary>
+        /// Writes a new name for the project; SaveExistingProject leaves the name as it is.
+        /// </summary>
+        public bool RenameProject(int projectID, string projectName)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "UPDATE Projects SET project_name=@project_name WHERE project_id=@project_id";
+                m_cmd.Parameters.Add("@project_name", SqlDbType.NVarChar, 100);
+                m_cmd.Parameters.Add("@project_id", SqlDbType.Int);
+                m_cmd.Parameters["@project_name"].Value = projectName;
+                m_cmd.Parameters["@project_id"].Value = projectID;
+                m_cmd.ExecuteNonQuery();
+                m_cmd.Parameters.Clear();
+            }
+            catch (SqlCeException err)
+            {
+                ShowErrors(err);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Returns the last opened project ID, or -1 when it is NULL, missing, or the read failed.
         /// </summary>
         public int GetLastProjectID()

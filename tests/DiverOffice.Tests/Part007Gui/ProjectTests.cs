@@ -56,6 +56,12 @@ namespace DiverOffice.Tests.Part007Gui
             Assert.True(pc.LoadProject("project1"));
             Assert.Equal("project1", pc.GetCurrentProjectName());
             Assert.False(pc.LoadProject("project3"));
+
+            // F2 in the tree: the new name is stored and found after a restart.
+            pc.RenameProject("renamed");
+            ProjectController.DisposeInstanceIfExists();
+            Assert.True(ProjectController.Instance.ProjectNameUsed("renamed"));
+            Assert.False(ProjectController.Instance.ProjectNameUsed("project1"));
         }
 
         [Fact]
