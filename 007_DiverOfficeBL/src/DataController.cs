@@ -137,6 +137,7 @@ namespace DiverOffice.BL
                 this.dataSeriesCollection.Processing += new ProcessingEventHandler(this.dataSeriesCollection_Processing);
 
                 DataSeries dataSeriesReturned = this.dataSeriesCollection.SaveNewDataSeriesToDB(dataSeries);
+                datFiles.Remove(dataSeries.DataSeriesID);
 
                 this.dataSeriesCollection.Processing -= new ProcessingEventHandler(this.dataSeriesCollection_Processing);
 
@@ -188,6 +189,7 @@ namespace DiverOffice.BL
             try
             {
                 DataSeries dataSeriesReturned = this.dataSeriesCollection.SaveNewDataSeriesToDBForImportDO(dataSeries, list);
+                datFiles.Remove(dataSeries.DataSeriesID);
 
                 UpdateLocationLoggerSettings(dataSeries, mergeTimeSeries);
 
@@ -958,10 +960,11 @@ namespace DiverOffice.BL
         }
 
         /// <summary>
-        /// The DAT files each series was read from, by series ID. The schema has no place for
-        /// them, so they are kept in memory for this run.
+        /// The DAT file each series was read from (name and bytes), by series ID. The schema has
+        /// no place for it, so it is kept in memory for this run; saving a new series under an ID
+        /// drops what was kept for that ID.
         /// </summary>
-        private static readonly Dictionary<int, List<Tuple<string, byte[]>>> datFiles = new Dictionary<int, List<Tuple<string, byte[]>>>();
+        private static readonly Dictionary<int, Tuple<string, byte[]>> datFiles = new Dictionary<int, Tuple<string, byte[]>>();
 
         private static void KeepDatFile(DataSeries dataSeries, string fileName)
         {
@@ -969,28 +972,21 @@ namespace DiverOffice.BL
             {
                 return;
             }
-            if (!datFiles.ContainsKey(dataSeries.DataSeriesID))
-            {
-                datFiles[dataSeries.DataSeriesID] = new List<Tuple<string, byte[]>>();
-            }
-            datFiles[dataSeries.DataSeriesID].Add(Tuple.Create(System.IO.Path.GetFileName(fileName.Replace('\\', '/')), System.IO.File.ReadAllBytes(fileName)));
+            datFiles[dataSeries.DataSeriesID] = Tuple.Create(System.IO.Path.GetFileName(fileName.Replace('\\', '/')), System.IO.File.ReadAllBytes(fileName));
         }
 
         /// <summary>
-        /// One row per DAT file of the series: dat_filename and the file's bytes in dat.
+        /// The DAT file of the series, if it has one: dat_filename and the file's bytes in dat.
         /// </summary>
         public DataTable GetDatFiles(int dataSeriesID)
         {
             DataTable dt = new DataTable();
             dt.Columns.Add("dat_filename", typeof(string));
             dt.Columns.Add("dat", typeof(byte[]));
-            List<Tuple<string, byte[]>> files;
-            if (datFiles.TryGetValue(dataSeriesID, out files))
+            Tuple<string, byte[]> file;
+            if (datFiles.TryGetValue(dataSeriesID, out file))
             {
-                foreach (Tuple<string, byte[]> file in files)
-                {
-                    dt.Rows.Add(file.Item1, file.Item2);
-                }
+                dt.Rows.Add(file.Item1, file.Item2);
             }
             return dt;
         }
