@@ -680,7 +680,7 @@ namespace DiverOffice.Gui
 							}
 							else
 							{
-								instance.AddNewLocation(new Location(text, createBaroCompMethodBasicInterval: false));
+								instance.AddNewLocation(new Location(text, IsBaro: false));
 								PopulateTreeViewNew();
 								// Selects and expands the new location by searching every root
 								// node; the selection ends up on the result for the last root.

@@ -156,7 +156,7 @@ namespace DiverOffice.Gui
             {
                 // The controller is reset so the tree is rebuilt from freshly loaded locations
                 // rather than cached ones.
-                LocationController.SetLocationControllerToNull();
+                LocationController.DisposeInstanceIfExists();
                 PopulateTreeViewNew();
             }
             catch (Exception ex)

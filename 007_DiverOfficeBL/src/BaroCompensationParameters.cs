@@ -93,6 +93,16 @@ namespace DiverOffice.BL
 
         public ApplicationUnit AltitudeUnit { get; set; }
 
+        /// <summary>
+        /// The altitude is the location's top of casing rather than the value entered.
+        /// </summary>
+        public bool AltitudeUseToc { get; set; }
+
+        /// <summary>
+        /// Diver-HUB compensates the location's series rather than this program.
+        /// </summary>
+        public bool UseDiverHubBaroComp { get; set; }
+
         public double AltitudeValue { get; set; }
 
         public int BaroLocationID { get; set; }

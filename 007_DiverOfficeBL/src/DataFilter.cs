@@ -104,6 +104,11 @@ namespace DiverOffice.BL
 		}
 
 		/// <summary>
+		/// Only series that can be uploaded to Diver-HUB.
+		/// </summary>
+		public bool SuitableForHub { get; set; }
+
+		/// <summary>
 		/// StartTime.
 		/// </summary>
 		public DateTime StartTime

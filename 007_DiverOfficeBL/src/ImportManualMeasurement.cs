@@ -348,6 +348,27 @@ namespace DiverOffice.BL
         }
 
 
+        /// <summary>
+        /// As above, with the order of day, month and year chosen in the import dialog; the
+        /// timestamps hold the time with seconds after the date.
+        /// </summary>
+        public DataTable MapImportDataToManualMeasurements(BackgroundWorker bw, DataTable dataTableImportData,
+             string[] columnMap, bool addMonitoringPoint, DateFormat dateFormat)
+        {
+            string format = dateFormat == DateFormat.MDY ? "M-d-yyyy" : dateFormat == DateFormat.YMD ? "yyyy-M-d" : "d-M-yyyy";
+            return MapImportDataToManualMeasurements(bw, dataTableImportData, columnMap, addMonitoringPoint, format + " H:mm:ss");
+        }
+
+        /// <summary>
+        /// The rows of MapImportDataToManualMeasurements hold parsed timestamps, so no date format
+        /// is needed; the length unit is the one whose ID is given.
+        /// </summary>
+        public StringBuilder SaveManualMeasurements(DataTable dataTableManualMeasurements,
+            int lengthUnitId, string lengthUnit, bool addMonitoringPoint)
+        {
+            return SaveManualMeasurements(dataTableManualMeasurements, lengthUnitId, addMonitoringPoint, string.Empty);
+        }
+
         /// <summary> </summary>
         /// <param name="dataTableManualMeasurements"> </param>
         public StringBuilder SaveManualMeasurements(DataTable dataTableManualMeasurements, 

@@ -49,6 +49,15 @@ namespace DiverOffice.BL
         public event DoAskForTypeIdEvent AskForTypeId;
 
         /// <summary>
+        /// The GUI's name of AskForTypeId.
+        /// </summary>
+        public event DoAskForTypeIdEvent AskUserDiverTypeId
+        {
+            add { AskForTypeId += value; }
+            remove { AskForTypeId -= value; }
+        }
+
+        /// <summary>
         /// clean IncompleteDataController
         /// </summary>
         public void Dispose()

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 
 namespace DiverOffice.BL
 {
@@ -430,6 +431,8 @@ namespace DiverOffice.BL
 
         public string DiverFieldActionDiver { get; set; } = string.Empty;
 
+        public string DiverFieldSampleMethod { get; set; }
+
         public string DiverFieldSampleRate { get; set; }
 
         public string DiverFieldInstructions { get; set; } = string.Empty;
@@ -437,6 +440,25 @@ namespace DiverOffice.BL
         public ValueUnit DiverFieldMaxManualMeasurementAndDiverDifference { get; set; }
 
         public double? DiverFieldMaxProjectTimeAndDiverTimeDifference { get; set; }
+
+        /// <summary>
+        /// What DiverField is asked to do with the Diver at the location: short_name is stored as
+        /// DiverFieldActionDiver, gui_name shown. The first, empty item asks for nothing.
+        /// </summary>
+        public DataTable DiverFieldActionItems
+        {
+            get
+            {
+                DataTable items = new DataTable();
+                items.Columns.Add("short_name", typeof(string));
+                items.Columns.Add("gui_name", typeof(string));
+                items.Rows.Add(string.Empty, string.Empty);
+                items.Rows.Add("READ", "Read out");
+                items.Rows.Add("RSTA", "Read out and restart");
+                items.Rows.Add("STOP", "Read out and stop");
+                return items;
+            }
+        }
 
         #endregion
     }

@@ -19,6 +19,13 @@ namespace DiverOffice.BL
         private List<Location> m_locations = new List<Location>();
         private int m_projectID = -1;
 
+        // The schema has no place for the DiverField settings of a location, for the altitude taken
+        // from the top of casing or for the Diver-HUB baro compensation choice: they are kept for
+        // the session, by location ID (the defaults by project ID).
+        private static readonly Dictionary<int, Location> m_diverFieldSettings = new Dictionary<int, Location>();
+        private static readonly Dictionary<int, bool[]> m_baroCompensationChoices = new Dictionary<int, bool[]>();
+        private static readonly Dictionary<int, bool[]> m_defaultBaroCompensationChoices = new Dictionary<int, bool[]>();
+
         private LocationController()
         {
             db = DataDBController.GetInstance().IDataDB;
@@ -50,6 +57,24 @@ namespace DiverOffice.BL
             m_locationController = null;
         }
 
+        /// <summary>
+        /// Whether the name can be given to a monitoring point: not empty and not longer than
+        /// Location.MaxLocationLength.
+        /// </summary>
+        public static (bool IsValid, string Reason) IsValidLocationName(string locationName)
+        {
+            string name = (locationName ?? string.Empty).Trim();
+            if (name.Length == 0)
+            {
+                return (false, AppStrings.appMsgErrMandatoryFieldNotFilled);
+            }
+            if (name.Length > Location.MaxLocationLength)
+            {
+                return (false, AppStrings.appMsgLocationSettingInformationError);
+            }
+            return (true, string.Empty);
+        }
+
         #endregion
 
         /// <summary>
@@ -71,9 +96,70 @@ namespace DiverOffice.BL
             m_locations = locationTable.Rows.Cast<DataRow>().Select(row => CreateLocation(row)).ToList();
         }
 
+        public Location[] AllLocationsInCurrentProject
+        {
+            get { return m_locations.ToArray(); }
+        }
+
         public IEnumerable<string> GetLocationsName()
         {
+            return GetListOfLocationNames();
+        }
+
+        public List<string> GetListOfLocationNames()
+        {
             return m_locations.Select(location => location.Name).ToList();
+        }
+
+        /// <summary>
+        /// The names of the project's locations, with the logger's own location name first when
+        /// the project has no location of that name.
+        /// </summary>
+        public List<string> GetLocationNamesForDiverFormComboBox(string locationName)
+        {
+            List<string> names = GetListOfLocationNames();
+            string name = (locationName ?? string.Empty).ToLower().Trim();
+            if (name.Length > 0 && !names.Contains(name))
+            {
+                names.Insert(0, name);
+            }
+            return names;
+        }
+
+        /// <summary>
+        /// The baro locations of the loaded project by ID.
+        /// </summary>
+        public Dictionary<int, Location> GetBaroLocations()
+        {
+            return m_locations.Where(location => location.IsBaro).ToDictionary(location => location.ID);
+        }
+
+        public bool DoesLocationExist(int locationID)
+        {
+            DataTable locationTable = new DataTable();
+            return db.GetLocation(locationID, locationTable) && locationTable.Rows.Count > 0;
+        }
+
+        /// <summary>
+        /// The location of that project with that name (in any case); null when there is none.
+        /// </summary>
+        public Location GetExistingLocationByNameAndProjectId(string locationName, int projectID)
+        {
+            int locationID;
+            if (!db.DoesLocationExist(projectID, locationName.ToLower().Trim(), out locationID) || locationID < 0)
+            {
+                return null;
+            }
+            return GetLocation(locationID);
+        }
+
+        /// <summary>
+        /// Names are written and read in lower case (Location.Name), so the stored name already
+        /// has the case the program uses; the list is read again so it shows the stored names.
+        /// </summary>
+        public void UpdateLocationNameFontCase(string locationName)
+        {
+            LoadLocationList(m_projectID);
         }
 
         /// <summary>
@@ -82,7 +168,12 @@ namespace DiverOffice.BL
         public Location GetLocation(int locationID)
         {
             LoadLocationList(m_projectID);
-            return m_locations.FirstOrDefault(location => location.ID == locationID) ?? GetLocationOfOtherProject(locationID);
+            Location found = m_locations.FirstOrDefault(location => location.ID == locationID) ?? GetLocationOfOtherProject(locationID);
+            if (found != null)
+            {
+                found.LoggerSettings = GetLocationLoggerSettings(locationID);
+            }
+            return found;
         }
 
         /// <summary>
@@ -129,6 +220,7 @@ namespace DiverOffice.BL
         /// </summary>
         public void ModifyLocation(Location location)
         {
+            m_diverFieldSettings[location.ID] = CopyDiverFieldSettings(location, new Location());
             bool isBaro = location.IsBaro;
             db.UpdateLocationProperty(location.ID, isBaro, isBaro ? null : location.BaroLocationID, location.LengthUnitID,
                 ToDecimal(location.TopOfCasing), ToDecimal(location.CableLength), ToDecimal(location.CalculatedCableLength),
@@ -137,6 +229,268 @@ namespace DiverOffice.BL
                 ToDecimal(location.DiverManualmeasurementDifference), ToDecimal(location.BaroStepTreshold),
                 location.BarometricThresholdUnitID, location.PressureUnitID,
                 location.IsReference, location.IsReference ? null : location.ReferenceMonitoringPointId);
+            LoadLocationList(m_projectID);
+        }
+
+        /// <summary>
+        /// A regular location becomes a baro: it loses its own baro location.
+        /// </summary>
+        public void ModifyLocationFromRegularToBaro(Location location)
+        {
+            location.BaroLocationID = null;
+            location.IsBaro = true;
+            ModifyLocation(location);
+        }
+
+        /// <summary>
+        /// A baro becomes a regular location: the locations and the project default that used it
+        /// as their baro lose that link.
+        /// </summary>
+        public void ModifyLocationFromBaroToRegular(Location location)
+        {
+            db.UpdateLocationBaroLocationIDToNull(location.ID);
+            location.IsBaro = false;
+            ModifyLocation(location);
+        }
+
+        /// <summary>
+        /// Every regular location of the loaded project takes this baro location.
+        /// </summary>
+        public void ApplyBaroToAllRegularLocations(int baroLocationID)
+        {
+            foreach (Location location in m_locations.Where(location => !location.IsBaro).ToList())
+            {
+                db.SetBaroLocationIdForLocation(location.ID, baroLocationID);
+            }
+            LoadLocationList(m_projectID);
+        }
+
+        /// <summary>
+        /// Deletes the location with its series, manual measurements, logger settings and baro
+        /// compensation options; locations that used it as baro or reference lose that link.
+        /// </summary>
+        public bool DeleteLocation(int locationID)
+        {
+            bool deleted = DataController.GetInstance().DeleteDataSeriesOnLocation(locationID)
+                && ManualMeasurementController.GetInstance().DeleteManualMeasurementOnLocation(locationID);
+            if (deleted)
+            {
+                db.DeleteLocationLoggerSettings(locationID);
+                db.DeleteBaroCompensationOptions(locationID);
+                db.UpdateLocationBaroLocationIDToNull(locationID);
+                db.UpdateReferenceLocationWithCurrentSelectedLocationId(locationID);
+                deleted = db.DeleteLocation(locationID);
+                m_diverFieldSettings.Remove(locationID);
+            }
+            LoadLocationList(m_projectID);
+            return deleted;
+        }
+
+        /// <summary>
+        /// The lengths of a regular location must be numbers (in the current culture) or empty; a
+        /// baro has none.
+        /// </summary>
+        public bool ValidateLocationData(bool isBaro, string topOfCasingText, string cableLengthText)
+        {
+            double value;
+            return isBaro || (IsEmptyOrNumber(topOfCasingText, out value) && IsEmptyOrNumber(cableLengthText, out value));
+        }
+
+        /// <summary>
+        /// The largest difference between a manual measurement and the Diver must be empty or a
+        /// number not below zero.
+        /// </summary>
+        public bool ValidateDiverFieldData(string maxManualMeasurementDiverDifference)
+        {
+            double value;
+            return IsEmptyOrNumber(maxManualMeasurementDiverDifference, out value) && value >= 0;
+        }
+
+        public void ModifyDiverFieldSettingsLocation(Location location)
+        {
+            Location kept = GetDiverFieldSettings(location.ID);
+            CopyDiverFieldSettings(location, kept);
+        }
+
+        public void ModifyDiverFieldAction(string action, int locationID)
+        {
+            GetDiverFieldSettings(locationID).DiverFieldActionDiver = action ?? string.Empty;
+        }
+
+        public void ModifyDiverFieldInstructions(string instructions, int locationID)
+        {
+            GetDiverFieldSettings(locationID).DiverFieldInstructions = instructions ?? string.Empty;
+        }
+
+        /// <summary>
+        /// Fills the table with location_id and field_sequence_number of every location of the
+        /// project.
+        /// </summary>
+        public void GetListOfLocationSequenceNumbers(int projectID, DataTable locationsSequenceNumbers)
+        {
+            DataTable locationTable = new DataTable();
+            db.GetLocationList(projectID, locationTable);
+            locationsSequenceNumbers.Columns.Add("location_id", typeof(int));
+            locationsSequenceNumbers.Columns.Add("field_sequence_number", typeof(int));
+            foreach (DataRow row in locationTable.Rows)
+            {
+                int locationID = Convert.ToInt32(row["location_id"]);
+                int? sequenceNumber = GetDiverFieldSettings(locationID).DiverFieldSequenceNumber;
+                locationsSequenceNumbers.Rows.Add(locationID, sequenceNumber.HasValue ? (object)sequenceNumber.Value : DBNull.Value);
+            }
+        }
+
+        /// <summary>
+        /// Takes the sequence numbers of a table that GetListOfLocationSequenceNumbers filled.
+        /// </summary>
+        public void UpdateDiverFieldSequenceNumber(DataTable locationsSequenceNumbers)
+        {
+            foreach (DataRow row in locationsSequenceNumbers.Rows)
+            {
+                GetDiverFieldSettings(Convert.ToInt32(row["location_id"])).DiverFieldSequenceNumber = ToInt(row["field_sequence_number"]);
+            }
+            LoadLocationList(m_projectID);
+        }
+
+        /// <summary>
+        /// The logger settings stored for the location; empty settings (ID -1) when it has none.
+        /// </summary>
+        public LocationLoggerSettings GetLocationLoggerSettings(int locationID)
+        {
+            DataTable stored = db.GetLocationLoggerSettingsByLocation(locationID);
+            if (stored == null || stored.Rows.Count == 0)
+            {
+                return new LocationLoggerSettings { LocationId = locationID };
+            }
+            DataRow row = stored.Rows[0];
+            Func<string, object> value = column => row[column] == DBNull.Value ? null : row[column];
+            LocationLoggerSettings settings = new LocationLoggerSettings(Convert.ToString(value("serial_number")),
+                Convert.ToInt32(value("logger_type_id")), locationID, Convert.ToInt32(value("logger_id")),
+                Convert.ToDateTime(value("start_time")), Convert.ToString(value("sample_rate")), Convert.ToString(value("sample_mode")),
+                Convert.ToInt32(value("altitude")), Convert.ToString(value("altitude_unit")), Convert.ToDouble(value("pressure_range_value")),
+                Convert.ToString(value("pressure_range_unit")), Convert.ToDouble(value("conductivity_range_value")),
+                Convert.ToString(value("conductivity_range_unit")), Convert.ToString(value("conductivity_type")),
+                Convert.ToString(value("firmware_version")), Convert.ToDateTime(value("date_time_last_update")), Convert.ToInt32(value("capacity")));
+            settings.LoggerSettingsID = Convert.ToInt32(row["location_logger_settings_id"]);
+            return settings;
+        }
+
+        public Dictionary<GravityType, string> GetGravityTypeList()
+        {
+            return new Dictionary<GravityType, string>
+            {
+                { GravityType.DEFAULT, AppStrings.appBaroCompOptionGravityDefault },
+                { GravityType.CACULATED, AppStrings.appBaroCompOptionGravityCaculated }
+            };
+        }
+
+        public Dictionary<DensityType, string> GetDensityTypeList()
+        {
+            return new Dictionary<DensityType, string>
+            {
+                { DensityType.STANDARD, AppStrings.appBaroCompOptionDensityStandard },
+                { DensityType.CONSTANT, AppStrings.appBaroCompOptionDensityConstant },
+                { DensityType.TEMPERATURECORRECTED, AppStrings.appBaroCompOptionDensityTempCorrected }
+            };
+        }
+
+        /// <summary>
+        /// The gravity and density settings of the location; the defaults when none are stored.
+        /// </summary>
+        public BaroCompensationParameters GetBaroCompensationParameters(int locationID)
+        {
+            BaroCompensationParameters parameters = new BaroCompensationParameters(locationID, m_projectID);
+            DataTable dataTable = new DataTable();
+            if (db.GetBaroCompensationOptions(locationID, dataTable) && dataTable.Rows.Count > 0)
+            {
+                FillBaroCompensationParameters(parameters, dataTable.Rows[0]);
+            }
+            Location location = m_locations.FirstOrDefault(l => l.ID == locationID);
+            if (location != null && !location.IsBaro)
+            {
+                parameters.BaroLocationID = location.BaroLocationID ?? -1;
+            }
+            SetChoices(parameters, m_baroCompensationChoices, locationID);
+            return parameters;
+        }
+
+        /// <summary>
+        /// Stores the gravity and density settings of the location the parameters name.
+        /// </summary>
+        public void SaveBaroCompensationOptions(BaroCompensationParameters parameters)
+        {
+            DataTable dataTable = new DataTable();
+            bool stored = db.GetBaroCompensationOptions(parameters.LocationID, dataTable) && dataTable.Rows.Count > 0;
+            double altitude;
+            int altitudeUnitID = AltitudeInAltitudeUnit(parameters, out altitude);
+            double tds = BaroCompensationParameters.CaculateTDSfromDensity(parameters.DensityValue);
+            if (stored)
+            {
+                db.UpdateBaroCompensationOptions(parameters.LocationID, (int)parameters.GravityType, parameters.GravityUnit.UnitID, parameters.GravityValue,
+                    parameters.LatitudeUnit.UnitID, parameters.LatitudeValue, altitudeUnitID, altitude, (int)parameters.DensityType, parameters.TDSUnit.UnitID, tds);
+            }
+            else
+            {
+                db.SaveBaroCompensationOptions(parameters.LocationID, (int)parameters.GravityType, parameters.GravityUnit.UnitID, parameters.GravityValue,
+                    parameters.LatitudeUnit.UnitID, parameters.LatitudeValue, altitudeUnitID, altitude, (int)parameters.DensityType, parameters.TDSUnit.UnitID, tds);
+            }
+            m_baroCompensationChoices[parameters.LocationID] = new[] { parameters.AltitudeUseToc, parameters.UseDiverHubBaroComp };
+        }
+
+        /// <summary>
+        /// The project's default baro location and gravity and density settings; the defaults when
+        /// none are stored.
+        /// </summary>
+        public BaroCompensationParameters GetDefaultBaroCompensationOptions(int projectID)
+        {
+            BaroCompensationParameters parameters = new BaroCompensationParameters(-1, projectID);
+            DataTable dataTable = new DataTable();
+            if (db.GetDefaultBaroCompensationOptions(projectID, dataTable) && dataTable.Rows.Count > 0)
+            {
+                FillBaroCompensationParameters(parameters, dataTable.Rows[0]);
+                parameters.BaroLocationID = ToInt(dataTable.Rows[0]["barolocation_id"]) ?? -1;
+            }
+            SetChoices(parameters, m_defaultBaroCompensationChoices, projectID);
+            return parameters;
+        }
+
+        public void SaveDefaultBaroCompensationOptions(BaroCompensationParameters parameters)
+        {
+            DataTable dataTable = new DataTable();
+            bool stored = db.GetDefaultBaroCompensationOptions(parameters.ProjectID, dataTable) && dataTable.Rows.Count > 0;
+            double altitude;
+            int altitudeUnitID = AltitudeInAltitudeUnit(parameters, out altitude);
+            double tds = BaroCompensationParameters.CaculateTDSfromDensity(parameters.DensityValue);
+            if (stored)
+            {
+                db.UpdateDefaultBaroCompensationOptions(parameters.ProjectID, parameters.BaroLocationID, (int)parameters.GravityType, parameters.GravityUnit.UnitID,
+                    parameters.GravityValue, parameters.LatitudeUnit.UnitID, parameters.LatitudeValue, altitudeUnitID, altitude, (int)parameters.DensityType,
+                    parameters.TDSUnit.UnitID, tds);
+            }
+            else
+            {
+                db.SaveDefaultBaroCompensationOptions(parameters.ProjectID, parameters.BaroLocationID, (int)parameters.GravityType, parameters.GravityUnit.UnitID,
+                    parameters.GravityValue, parameters.LatitudeUnit.UnitID, parameters.LatitudeValue, altitudeUnitID, altitude, (int)parameters.DensityType,
+                    parameters.TDSUnit.UnitID, tds);
+            }
+            m_defaultBaroCompensationChoices[parameters.ProjectID] = new[] { parameters.AltitudeUseToc, parameters.UseDiverHubBaroComp };
+        }
+
+        /// <summary>
+        /// Every regular location of the loaded project takes the settings, and their baro
+        /// location when the settings name one.
+        /// </summary>
+        public void ApplyBaroCompensationOptionsToAllRegularLocations(BaroCompensationParameters parameters)
+        {
+            foreach (Location location in m_locations.Where(location => !location.IsBaro).ToList())
+            {
+                parameters.LocationID = location.ID;
+                SaveBaroCompensationOptions(parameters);
+                if (parameters.BaroLocationID >= 0)
+                {
+                    db.SetBaroLocationIdForLocation(location.ID, parameters.BaroLocationID);
+                }
+            }
             LoadLocationList(m_projectID);
         }
 
@@ -191,6 +545,16 @@ namespace DiverOffice.BL
             }
         }
 
+        /// <summary>
+        /// As above, overwriting the stored settings when they are not newer than the given time.
+        /// </summary>
+        public void UpdateLocationLoggerSettings(LocationLoggerSettings settings, DateTime dateTimeSettings)
+        {
+            DataTable stored = db.GetLocationLoggerSettingsByLocation(settings.LocationId);
+            UpdateLocationLoggerSettings(settings, stored != null && stored.Rows.Count > 0
+                && dateTimeSettings >= Convert.ToDateTime(stored.Rows[0]["date_time_last_update"]));
+        }
+
         private Location GetLocationOfOtherProject(int locationID)
         {
             DataTable locationTable = new DataTable();
@@ -230,7 +594,87 @@ namespace DiverOffice.BL
             location.IsReference = Convert.ToBoolean(row["is_reference"]);
             location.ReferenceMonitoringPointId = ToInt(row["reference_location_id"]);
             location.LoggerSettings = new LocationLoggerSettings();
+            Location kept;
+            if (m_diverFieldSettings.TryGetValue(location.ID, out kept))
+            {
+                CopyDiverFieldSettings(kept, location);
+            }
             return location;
+        }
+
+        private static Location GetDiverFieldSettings(int locationID)
+        {
+            Location kept;
+            if (!m_diverFieldSettings.TryGetValue(locationID, out kept))
+            {
+                kept = new Location();
+                m_diverFieldSettings[locationID] = kept;
+            }
+            return kept;
+        }
+
+        private static Location CopyDiverFieldSettings(Location from, Location to)
+        {
+            to.DiverFieldLengthUnitID = from.DiverFieldLengthUnitID;
+            to.DiverFieldSequenceNumber = from.DiverFieldSequenceNumber;
+            to.DiverFieldActionDiver = from.DiverFieldActionDiver;
+            to.DiverFieldSampleMethod = from.DiverFieldSampleMethod;
+            to.DiverFieldSampleRate = from.DiverFieldSampleRate;
+            to.DiverFieldInstructions = from.DiverFieldInstructions;
+            to.DiverFieldMaxManualMeasurementAndDiverDifference = from.DiverFieldMaxManualMeasurementAndDiverDifference;
+            to.DiverFieldMaxProjectTimeAndDiverTimeDifference = from.DiverFieldMaxProjectTimeAndDiverTimeDifference;
+            return to;
+        }
+
+        private static bool IsEmptyOrNumber(string text, out double value)
+        {
+            value = 0;
+            return string.IsNullOrWhiteSpace(text) || double.TryParse(text.Trim(), out value);
+        }
+
+        /// <summary>
+        /// A row of the BaroCompensationOption or DefaultBaroCompensationOption table; the density
+        /// is stored as the TDS it differs from standard water by.
+        /// </summary>
+        private void FillBaroCompensationParameters(BaroCompensationParameters parameters, DataRow row)
+        {
+            parameters.GravityType = (GravityType)Convert.ToInt32(row["gravitytype"]);
+            parameters.GravityUnit = applicationUnitController.GravityUnits.GetApplicationUnit(Convert.ToInt32(row["gravity_unit_id"]));
+            parameters.GravityValue = Convert.ToDouble(row["gravity_value"]);
+            parameters.LatitudeUnit = applicationUnitController.LatitudeUnits.GetApplicationUnit(Convert.ToInt32(row["latitude_unit_id"]));
+            parameters.LatitudeValue = Convert.ToDouble(row["latitude_value"]);
+            parameters.AltitudeUnit = applicationUnitController.AltitudeUnits.GetApplicationUnit(Convert.ToInt32(row["altitude_unit_id"]));
+            parameters.AltitudeValue = Convert.ToDouble(row["altitude_value"]);
+            parameters.DensityType = (DensityType)Convert.ToInt32(row["densitytype"]);
+            parameters.TDSUnit = applicationUnitController.TDSUnits.GetApplicationUnit(Convert.ToInt32(row["tds_unit_id"]));
+            parameters.TDSValue = Convert.ToDouble(row["tds_value"]);
+            parameters.DensityValue = BaroCompensationParameters.CaculateDensityWithTDS(parameters.TDSValue);
+        }
+
+        private static void SetChoices(BaroCompensationParameters parameters, Dictionary<int, bool[]> choices, int id)
+        {
+            bool[] kept;
+            if (choices.TryGetValue(id, out kept))
+            {
+                parameters.AltitudeUseToc = kept[0];
+                parameters.UseDiverHubBaroComp = kept[1];
+            }
+        }
+
+        /// <summary>
+        /// The altitude in an altitude unit: the forms give it in the length unit, which is
+        /// converted to metres when the altitude units have no unit of that name.
+        /// </summary>
+        private int AltitudeInAltitudeUnit(BaroCompensationParameters parameters, out double altitude)
+        {
+            ApplicationUnit unit = applicationUnitController.AltitudeUnits.GetApplicationUnit(parameters.AltitudeUnit.ExportName);
+            altitude = parameters.AltitudeValue;
+            if (unit == null)
+            {
+                unit = applicationUnitController.AltitudeUnits.GetApplicationUnit(UnitConvertWrapper.Meter);
+                altitude = UnitConvertWrapper.ConvertLength(altitude, parameters.AltitudeUnit.ExportName, unit.ExportName);
+            }
+            return unit.UnitID;
         }
 
         private static string UnitName(ApplicationUnitCollectionInOneCategory units, object unitID)

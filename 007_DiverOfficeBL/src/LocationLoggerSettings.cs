@@ -175,6 +175,17 @@ namespace DiverOffice.BL
 
         public DateTime DateTimeLastDataDownload { get; set; }
 
+        /// <summary>
+        /// Read from the logger with the settings and, like the status, not stored.
+        /// </summary>
+        public int BatteryLeft { get; set; }
+
+        public string InstrumentNumber { get; set; }
+
+        public string SerialInformation { get; set; }
+
+        public byte[] DatFileHeader { get; set; }
+
 
         #endregion properties
 
@@ -217,6 +228,27 @@ namespace DiverOffice.BL
             this.DateTimeLastUpdate = dateTimeLastUpdate;
             this.Capacity = capacity;
 
+        }
+
+        /// <summary>
+        /// The stored settings with what the logger reported beside them.
+        /// </summary>
+        public LocationLoggerSettings(string serialNumber, int loggerType, int locationID, int loggerId,
+            DateTime startTime, string sampleRate, string sampleMethod,
+            int altitudeValue, string altitudeUnit, double pressureRangeValue,
+            string pressureRangeUnit, double conductivityRangeValue, string conductivityRangeUnit,
+            string conductivityType, string firmwareVersion, DateTime dateTimeLastUpdate, DateTime dateTimeLastDataDownload,
+            int capacity, LoggerStatus status, int samplesTaken, int batteryLeft, string instrumentNumber, byte[] datFileHeader)
+            : this(serialNumber, loggerType, locationID, loggerId, startTime, sampleRate, sampleMethod, altitudeValue, altitudeUnit,
+                pressureRangeValue, pressureRangeUnit, conductivityRangeValue, conductivityRangeUnit, conductivityType,
+                firmwareVersion, dateTimeLastUpdate, capacity)
+        {
+            DateTimeLastDataDownload = dateTimeLastDataDownload;
+            Status = status;
+            SamplesTaken = samplesTaken;
+            BatteryLeft = batteryLeft;
+            InstrumentNumber = instrumentNumber;
+            DatFileHeader = datFileHeader;
         }
 
         #endregion constructors

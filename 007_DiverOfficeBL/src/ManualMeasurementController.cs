@@ -142,6 +142,11 @@ namespace DiverOffice.BL
             return this.db.ExistsManualMeasurement(dateTime, locationID);
         }
 
+        public int GetNumberOfManualMeasurements(int locationID)
+        {
+            return GetManualMeasurement(locationID).Rows.Count;
+        }
+
         public bool HasManualMeasurement(int locationId)
         {
             // MeasurementID keeps its default of -1 when no default row was found.
@@ -369,6 +374,14 @@ namespace DiverOffice.BL
             }
         }
 
+
+        /// <summary>
+        /// Forgets the values read last, so ActualValues gives an empty table.
+        /// </summary>
+        public void ClearActualValues()
+        {
+            this.actualValueCollection = new ActualValueCollection(0);
+        }
 
         #endregion read actual values
         public DataTable ActualValues
