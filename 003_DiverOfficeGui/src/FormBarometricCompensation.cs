@@ -416,7 +416,7 @@ namespace DiverOffice.Gui
             bool ok = true;
             // The user is asked for confirmation only when some selected series are already
             // compensated. Declining sets DialogResult to Cancel and skips the run.
-            if (barometerCompensationController.AnyCompensatedDataSeries(m_dataSeriesIds))
+            if (barometerCompensationController.AskUserConfirmationIfDeleteCompensatedParameter(m_dataSeriesIds))
             {
                 if (MessageBox.Show(appMsgConfirmDoCompensation, ResourceManagerWrapper.MessageBoxTitle,
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No)

@@ -431,7 +431,7 @@ namespace DiverOffice.Gui
                 cableLength = decimalTextBoxCalculatedCableLength.DecimalValue != null ? (double) (decimal) decimalTextBoxCalculatedCableLength.DecimalValue : 0;
             }
 
-            return m_barometricCompensationController.CompensateToToC(waterLevel, diverPressure, barometricPressure, cableLength);
+            return m_barometricCompensationController.CompensateToCCableLength(waterLevel, diverPressure, barometricPressure, cableLength);
         }
 
         private double CalculateDifferenceDiverVsManualMeasurement()

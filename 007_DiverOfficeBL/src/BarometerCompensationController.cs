@@ -1,6 +1,7 @@
 using System;
 using DiverOffice.DB;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Text;
 
 namespace DiverOffice.BL
@@ -489,6 +490,72 @@ namespace DiverOffice.BL
         #endregion
 
         #region Public Methods
+        /// <summary>
+        /// The method ValidateAndCompensateDataSeries applies.
+        /// </summary>
+        public BarometricCompensationMethod BaroCompensationMethod { get; set; }
+
+        /// <summary>
+        /// Runs while the series are compensated one by one.
+        /// </summary>
+        public Stopwatch StopwatchBaroComp { get; } = new Stopwatch();
+
+        /// <summary>
+        /// The series that were not compensated, with the reason.
+        /// </summary>
+        public IDictionary<DataSeries, string> InvalidDataSeriesList
+        {
+            get { return m_invalidDataSeriesList; }
+        }
+
+        /// <summary>
+        /// The series ValidateAndCompensateDataSeries compensated, fully or in part.
+        /// </summary>
+        public IList<DataSeries> BaroCompDoneDataSeriesList
+        {
+            get { return m_validDataSeriesList; }
+        }
+
+        /// <summary>
+        /// The log of the series handled by ValidateAndCompensateDataSeries.
+        /// </summary>
+        public StringBuilder BuildBaroCompLog()
+        {
+            return BuildLog(BaroCompensationMethod);
+        }
+
+        /// <summary>
+        /// Compensates one series with BaroCompensationMethod and the baro location of its
+        /// location, as DoCompensationUsingBaroMonPoint does for a list. A series that breaks a
+        /// rule, or whose compensation fails, goes to InvalidDataSeriesList with the reason; a
+        /// compensated one, read again, to BaroCompDoneDataSeriesList and is returned.
+        /// </summary>
+        public DataSeries ValidateAndCompensateDataSeries(DataSeries dataSeries, LocationController locationController, DataController dataController)
+        {
+            BarometerCompensationController seriesCompensation = new BarometerCompensationController();
+            try
+            {
+                StringBuilder seriesLog;
+                if (!seriesCompensation.DoCompensationUsingBaroMonPoint(new List<int> { dataSeries.DataSeriesID }, BaroCompensationMethod,
+                    BarometerSource.BarometricMonitoringPoint, out seriesLog))
+                {
+                    foreach (KeyValuePair<DataSeries, string> invalid in seriesCompensation.m_invalidDataSeriesList)
+                    {
+                        m_invalidDataSeriesList.Add(invalid.Key, invalid.Value);
+                    }
+                    return dataSeries;
+                }
+            }
+            catch (Exception ex)
+            {
+                m_invalidDataSeriesList.Add(dataSeries, ex.Message);
+                return dataSeries;
+            }
+            DataSeries compensated = dataController.GetDataSeries(dataSeries.DataSeriesID);
+            m_validDataSeriesList.Add(compensated);
+            return compensated;
+        }
+
         /// <summary>
         /// Returns true as soon as any listed series already holds a full or partial compensation.
         /// An empty list returns false.
