@@ -663,7 +663,8 @@ namespace DiverOffice.BL
 
         /// <summary>
         /// The altitude in an altitude unit: the forms give it in the length unit, which is
-        /// converted to metres when the altitude units have no unit of that name.
+        /// converted to the application's altitude unit when the altitude units have no unit of
+        /// that name.
         /// </summary>
         private int AltitudeInAltitudeUnit(BaroCompensationParameters parameters, out double altitude)
         {
@@ -671,7 +672,7 @@ namespace DiverOffice.BL
             altitude = parameters.AltitudeValue;
             if (unit == null)
             {
-                unit = applicationUnitController.AltitudeUnits.GetApplicationUnit(UnitConvertWrapper.Meter);
+                unit = applicationUnitController.CurrentApplicationUnits.AltitudeUnit;
                 altitude = UnitConvertWrapper.ConvertLength(altitude, parameters.AltitudeUnit.ExportName, unit.ExportName);
             }
             return unit.UnitID;
