@@ -15,7 +15,7 @@ namespace DiverOffice.Tests.Part007Devices
         /// A stopped Mini-Diver (type 14, two channels) with an empty memory: its DAT header and
         /// the end byte right after it.
         /// </summary>
-        private static FakeDiver MiniDiver()
+        internal static FakeDiver MiniDiver()
         {
             FakeDiver diver = new FakeDiver();
             diver.Values["C14"] = "14 MINI-DIVER  01.08";
@@ -43,7 +43,7 @@ namespace DiverOffice.Tests.Part007Devices
         /// The controller's Logger opens a SerialConnection, which can't reach a port here; the
         /// fake takes its place, with the implementation the Logger starts with.
         /// </summary>
-        private static LoggerController ControllerOn(ILoggerConnection connection)
+        internal static LoggerController ControllerOn(ILoggerConnection connection)
         {
             LoggerController controller = LoggerController.GetInstance();
             Logger logger = (Logger)typeof(LoggerController).GetField("m_logger", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
