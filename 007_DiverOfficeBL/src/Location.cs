@@ -73,6 +73,31 @@ namespace DiverOffice.BL
                             baroStepThreshold, isReference, referenceMonitoringPointId);
         }
 
+        /// <summary>
+        /// A location with the settings handed to DiverField, as a point downloaded from DiverHUB
+        /// is made; an empty time difference is none.
+        /// </summary>
+        public Location(int id, int projectID, string name, int? baroLocationID, bool isBaro,
+                        ValueUnit topOfCasing, ValueUnit cableLength, ValueUnit calculatedCableLength,
+                        bool useCalculatedCableLength, LocationLoggerSettings loggerSettings,
+                        ValueUnit upperControlLimit, ValueUnit lowerControlLimit, int? diverFieldSequenceNumber,
+                        string diverFieldActionDiver, string diverFieldInstructions, string diverFieldSampleMethod,
+                        string diverFieldSampleRate, string diverFieldMaxProjectTimeAndDiverTimeDifference)
+            : this(id, projectID, name, baroLocationID, isBaro, topOfCasing, cableLength, calculatedCableLength,
+                   useCalculatedCableLength, loggerSettings, upperControlLimit, lowerControlLimit,
+                   ControlLimitReferenceType.MeanSeaLevel, null, null, null, false, null)
+        {
+            DiverFieldSequenceNumber = diverFieldSequenceNumber;
+            DiverFieldActionDiver = diverFieldActionDiver;
+            DiverFieldInstructions = diverFieldInstructions;
+            DiverFieldSampleMethod = diverFieldSampleMethod;
+            DiverFieldSampleRate = diverFieldSampleRate;
+            if (!string.IsNullOrEmpty(diverFieldMaxProjectTimeAndDiverTimeDifference))
+            {
+                DiverFieldMaxProjectTimeAndDiverTimeDifference = double.Parse(diverFieldMaxProjectTimeAndDiverTimeDifference, System.Globalization.CultureInfo.InvariantCulture);
+            }
+        }
+
         public Location(Location location)
         {
             SetUpLocation(location.ID, location.ProjectID, location.Name, location.BaroLocationID, location.IsBaro,
