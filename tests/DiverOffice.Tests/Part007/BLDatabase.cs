@@ -33,19 +33,6 @@ namespace DiverOffice.Tests.Part007
         }
 
         /// <summary>
-        /// The database ships without part numbers and ranges; the import checks a file's pressure
-        /// reference and range against them, so a test adds the ones of its logger type.
-        /// </summary>
-        protected void AddPressurePart(int typeId, double rangeCmH2O, double referenceCmH2O)
-        {
-            Telnetia.DiverOffice.SqlCeCommands.SqlCeCommands ce = new Telnetia.DiverOffice.SqlCeCommands.SqlCeCommands();
-            Assert.True(ce.CreateConnection(DiverOffice.DB.DataDBController.GetInstance().IDataDB.GetDBPath() + "\\TELNETIA.sdf"));
-            ce.SendQuery("INSERT INTO DiverTypePartNo (divertypepartno_id, type_id, part_no, accuracy, maxdifference) VALUES (" + typeId + ", " + typeId + ", 'P" + typeId + "', 0.5, 1)").Close();
-            ce.SendQuery("INSERT INTO DiverParameterRange (divertypepartno_id, parameter_type_id, range, parameter_unit, reference) VALUES (" + typeId + ", 1, " + rangeCmH2O + ", 'cmH2O', " + referenceCmH2O + ")").Close();
-            ce.CloseConnection();
-        }
-
-        /// <summary>
         /// Imports a MON file the test writes, as Import>Diver data does; returns the series ID.
         /// </summary>
         protected int ImportMon(string location, string serialInformation, params double[] pressures)

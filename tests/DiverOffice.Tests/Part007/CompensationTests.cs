@@ -18,7 +18,6 @@ namespace DiverOffice.Tests.Part007
         [Fact]
         public void CompensateWithBaroSeries_SubtractsTheBaroPressureOfItsBaroLocation()
         {
-            AddPressurePart(14, 1000, 950);
             int baroSeries = ImportMon("baro", "BB00-B0001  214", 1000, 1001, 1002);
             int waterSeries = ImportMon("well c", "..00-A1234  214", 1030, 1041, 1052);
             LocationController locations = LocationController.GetInstance();
@@ -37,7 +36,6 @@ namespace DiverOffice.Tests.Part007
         [Fact]
         public void CompensateWithConstant_SubtractsTheConstant()
         {
-            AddPressurePart(14, 1000, 950);
             int waterSeries = ImportMon("well d", "..00-A1234  214", 1030, 1041);
 
             StringBuilder log;

@@ -45,7 +45,6 @@ namespace DiverOffice.Tests.Part007
         [Fact]
         public void DeleteProject_RemovesItsLocationsAndNoLongerLoads()
         {
-            AddPressurePart(14, 1000, 950);
             ImportMon("well g", "..00-A1234  214", 1030, 1031);
             ProjectController pc = ProjectController.Instance;
             int projectID = pc.GetCurrentProjectID();

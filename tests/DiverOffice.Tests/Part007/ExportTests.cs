@@ -12,7 +12,6 @@ namespace DiverOffice.Tests.Part007
         [Fact]
         public void ExportSeries_WritesMonCsvXlsxAndNitgFilesInTheProjectFolder()
         {
-            AddPressurePart(14, 1000, 950);
             int seriesID = ImportMon("well b", "..00-A1234  214", 1030, 1031.5);
             Project project = ProjectController.Instance.TempProject;
             project.ExportMON = project.ExportCSV = project.ExportNITG = project.ExportXLSX = true;

@@ -20,7 +20,6 @@ namespace DiverOffice.Tests.Part007
         [Fact]
         public void ImportMonFile_StoresTheSeriesOnItsLocation()
         {
-            AddPressurePart(14, 1000, 950);
             string file = WriteFile("well.MON", MonFile.Text("well a", "..00-A1234  214", start, 1030, 1031.5, 1032));
             ImportingController importing = ImportingController.Instance;
             importing.ValidateDataFiles(new[] { file });
@@ -37,6 +36,24 @@ namespace DiverOffice.Tests.Part007
             Assert.Equal(start.AddHours(2), pressure.Records.Keys.Last());
         }
 
+        [Fact]
+        public void ImportExampleData_StoresTheWellAndTheBaro()
+        {
+            string examples = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../003_DiverOfficeGui/Examples");
+            ImportingController importing = ImportingController.Instance;
+            importing.ValidateDataFiles(Directory.GetFiles(examples, "*.MON"));
+            importing.RemoveWrongDataFiles();
+            importing.SaveDataFiles();
+
+            foreach (string name in new[] { "Example baro", "Example well" })
+            {
+                Location location = LocationController.GetInstance().GetExistingLocation(name);
+                Assert.Equal(name == "Example baro", location.IsBaro);
+                Assert.Equal(72, DataController.GetInstance().GetMergedDataSeriesOnLocation(location.ID)
+                    .ParameterList.GetParameterByType(ParameterType.DiverPressure).Records.Count);
+            }
+        }
+
         private static byte[] Ascii(string s, int width, char pad = '\0') => Encoding.ASCII.GetBytes(s.PadRight(width, pad));
 
         private static byte[] Channel(string id, string reference, string unit, string range) =>
@@ -45,13 +62,12 @@ namespace DiverOffice.Tests.Part007
         [Fact]
         public void ImportDatFile_StoresTheLoggerMemoryAsASeries()
         {
-            AddPressurePart(15, 1000, 0);
-            // A two-channel Micro-Diver memory image: pressure 0..1000 cm, temperature -20..80 C,
-            // two records ten minutes apart; values are base 250, low byte first.
+            // A two-channel Micro-Diver memory image: pressure 400..2150 cm (a seeded range),
+            // temperature -20..80 C, two records ten minutes apart; values are base 250, low byte first.
             byte[] bytes = new byte[] { 255, 255, 255 }
                 .Concat(Ascii("WELL-7", 20, ' ')).Concat(Encoding.ASCII.GetBytes("D1511" + "12345" + "-0215 "))
                 .Concat(Ascii("INSTR-1", 20, ' '))
-                .Concat(Channel("PRESSURE", "0", "cm", "1000")).Concat(Channel("TEMPERATURE", "-20", "C", "100"))
+                .Concat(Channel("PRESSURE", "400", "cm", "1750")).Concat(Channel("TEMPERATURE", "-20", "C", "100"))
                 .Concat(Encoding.ASCII.GetBytes("00 00:10:00 0" + "T   " + "00:00:12 01/06/20" + "  " + "00:10:12 01/06/20"))
                 .Concat(new byte[] { 0, 60, 100, 50, 0, 72, 100, 50, 0xFD }).ToArray();
             string file = Path.Combine(folder, "logger.DAT");
@@ -65,7 +81,7 @@ namespace DiverOffice.Tests.Part007
             Assert.Equal("well-7", series.LocationInformation.Name);
             Assert.Equal("12345", series.LoggerBasic.SerialNumber);
             LoggerParameter pressure = series.ParameterList.GetParameterByType(ParameterType.DiverPressure);
-            Assert.Equal(new[] { 500.0, 600.0 }, Values(pressure));
+            Assert.Equal(new[] { 1275.0, 1450.0 }, Values(pressure));
             Assert.Equal(new[] { new DateTime(2020, 6, 1, 12, 0, 0), new DateTime(2020, 6, 1, 12, 10, 0) }, pressure.Records.Keys);
         }
     }

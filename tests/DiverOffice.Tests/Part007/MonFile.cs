@@ -15,8 +15,8 @@ namespace DiverOffice.Tests.Part007
             DateTime end = start.AddHours(pressures.Length - 1);
             string channels = @"[Channel 1{0}]
   Identification      =PRESSURE
-  Reference level     =950.000 cmH2O
-  Range               =1000.000 cmH2O
+  Reference level     =400.000 cmH2O
+  Range               =1750.000 cmH2O
   Master level        =0.000 cmH2O
   Altitude            =0 m
 [Channel 2{0}]

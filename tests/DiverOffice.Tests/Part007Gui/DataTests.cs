@@ -50,7 +50,6 @@ namespace DiverOffice.Tests.Part007Gui
         [Fact]
         public void DeleteAndRecoverRecordsInTheDataView_StoresOnlyTheFlag()
         {
-            AddPressurePart(14, 1000, 950);
             int id = Import("well a", start, 1030, 1031, 1032);
             DataController data = DataController.GetInstance();
             DateTime selected = start.AddHours(1);
@@ -79,7 +78,6 @@ namespace DiverOffice.Tests.Part007Gui
         [Fact]
         public void DragASeriesOntoAnotherLocation_MergesItIntoThatLocationsSeries()
         {
-            AddPressurePart(14, 1000, 950);
             Import("well a", start, 1030, 1031);
             int moved = Import("well b", start.AddHours(5), 1040, 1041);
             DataController data = DataController.GetInstance();
@@ -98,7 +96,6 @@ namespace DiverOffice.Tests.Part007Gui
         [Fact]
         public void MergeTheSeriesOfALocation_LeavesOneSeriesAndReportsTheSeriesDone()
         {
-            AddPressurePart(14, 1000, 950);
             Import("well c", start, 1030, 1031);
             Import("well c", start.AddHours(5), 1040);
             DataController data = DataController.GetInstance();
@@ -118,7 +115,6 @@ namespace DiverOffice.Tests.Part007Gui
         [Fact]
         public void UncompensatedSeries_HasNoMethodAndMergesWithAnyMethod()
         {
-            AddPressurePart(14, 1000, 950);
             int id = Import("well d", start, 1030);
 
             BarometricCompensationMethod method = DataController.GetInstance().GetBarometricCompensationMethod(id);
