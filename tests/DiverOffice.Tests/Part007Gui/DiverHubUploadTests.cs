@@ -24,15 +24,13 @@ namespace DiverOffice.Tests.Part007Gui
         private static byte[] DatFile() => new byte[] { 255, 255, 255 }
             .Concat(Ascii("WELL-7", 20, ' ')).Concat(Encoding.ASCII.GetBytes("D1511" + "12345" + "-0215 "))
             .Concat(Ascii("INSTR-1", 20, ' '))
-            .Concat(Channel("PRESSURE", "0", "cm", "1000")).Concat(Channel("TEMPERATURE", "-20", "C", "100"))
+            .Concat(Channel("PRESSURE", "400", "cm", "1750")).Concat(Channel("TEMPERATURE", "-20", "C", "100"))
             .Concat(Encoding.ASCII.GetBytes("00 00:10:00 0" + "T   " + "00:00:12 01/06/20" + "  " + "00:10:12 01/06/20"))
             .Concat(new byte[] { 0, 60, 100, 50, 0, 72, 100, 50, 0xFD }).ToArray();
 
         [Fact]
         public void ASeriesReadFromADatFile_IsSuitableAndHandsOnItsFile_AMonSeriesIsNot()
         {
-            AddPressurePart(15, 1000, 0);
-            AddPressurePart(14, 1000, 950);
             string file = Path.Combine(folder, "logger.DAT");
             File.WriteAllBytes(file, DatFile());
             ImportingController.Instance.ValidateDataFiles(new[] { file });

@@ -21,7 +21,6 @@ namespace DiverOffice.Tests.Part007Gui
         [Fact]
         public void CompensateSeriesOneByOne_KeepsTheDoneAndTheInvalidSeriesForTheLog()
         {
-            AddPressurePart(14, 1000, 950);
             ImportMon("baro", "BB00-B0001  214", 1000, 1001);
             int linked = ImportMon("well h", "..00-A1234  214", 1030, 1041);
             int unlinked = ImportMon("well i", "..00-A1234  214", 1030, 1041);
@@ -46,7 +45,6 @@ namespace DiverOffice.Tests.Part007Gui
         [Fact]
         public void DeleteBaroLocation_RemovesItsSeriesAndUnlinksTheLocationsItCompensated()
         {
-            AddPressurePart(14, 1000, 950);
             ImportMon("baro", "BB00-B0001  214", 1000, 1001);
             int baroID = locations.GetExistingLocation("baro").ID;
             Location well = Add("well j");
@@ -154,7 +152,6 @@ namespace DiverOffice.Tests.Part007Gui
         [Fact]
         public void LocationLoggerSettings_AreReadBackWithTheLoggersSerialNumber()
         {
-            AddPressurePart(14, 1000, 950);
             ImportMon("well p", "..00-A1234  214", 1030, 1031);
             Location well = locations.GetExistingLocation("well p");
 
