@@ -507,7 +507,7 @@ namespace DiverOffice.Gui
                 // Flowman and Rainman ranges are shown in their own unit without conversion. For
                 // every other type the range is converted to the application's pressure unit
                 // before formatting.
-                if (m_loggerController.IsFlowmanOrRainman())
+                if (m_loggerController.IsFlowManOrRainMan())
                 {
                     displayFormat = Utility.GetNumberOfDigitsForFlowman(pressureRangeValue.ToString());
                     appUnit = appUnitSelections.DiverPressureUnit.GuiName;
@@ -539,7 +539,7 @@ namespace DiverOffice.Gui
                     toolStripButtonProgram.Enabled = false;
                 }
 
-                if (m_loggerController.IsFlowmanOrRainman())
+                if (m_loggerController.IsFlowManOrRainMan())
                 {
                     NumericTextBoxTotalisation.Text = totalisation.ToString();
                     panelTotalisation.Visible = true;
@@ -1232,7 +1232,7 @@ namespace DiverOffice.Gui
                     }
                 }
 
-                if (m_loggerController.IsFlowmanOrRainman())
+                if (m_loggerController.IsFlowManOrRainMan())
                 {
                     if (!NumericTextBoxTotalisation.Text.Trim().Equals(string.Empty))
                     {
@@ -1413,8 +1413,7 @@ namespace DiverOffice.Gui
             // never stored and DataDownloadedFromDiver stays false.
             if (!bRetry)
             {
-                string message = m_loggerController.SaveFileToDB(hexFileLocation, downloadDataMethod,
-                    m_locationLoggerSettings);
+                string message = m_loggerController.SaveFileToDB(hexFileLocation, downloadDataMethod);
                 if (message != "")
                 {
                     FormShowLog log = new FormShowLog(AppStrings.appQAQCLogTitle, message);
