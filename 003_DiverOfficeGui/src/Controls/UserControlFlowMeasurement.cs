@@ -46,7 +46,7 @@ namespace DiverOffice.Gui.Controls
             InitializeComponent();
             // Kept once from the designer text so each repopulation appends the unit suffix to the
             // plain header instead of stacking "(unit) (unit)".
-            m_value_header = dataGridView.Columns["value"].HeaderText;
+            m_value_header = dataGridView.Columns["Value"].HeaderText;
         }
 
         #endregion // Constructor
@@ -76,7 +76,7 @@ namespace DiverOffice.Gui.Controls
                 // Stops the bound view from offering a blank row for new entries; additions go
                 // through the dialog.
                 dataTable.DefaultView.AllowNew = false;
-                dataGridView.Columns["value"].HeaderText = m_value_header + " (" + ApplicationUnitController.GetInstance().CurrentApplicationUnits.VolumePerTime.GuiName + ")";
+                dataGridView.Columns["Value"].HeaderText = m_value_header + " (" + ApplicationUnitController.GetInstance().CurrentApplicationUnits.VolumePerTime.GuiName + ")";
                 dataGridView.Refresh();
             }
             catch (Exception ex)
