@@ -562,6 +562,8 @@ namespace DiverOffice.BL
                 // Substring from throwing on short names.
                 if (name.Length > 5 && name.Substring(0,6) == "file:\\")
                     name = name.Substring(6);
+                else if (name.StartsWith("file:/"))   // Mono on Linux: the path keeps its leading "/"
+                    name = name.Substring(5);
                 return name;
             }
         }
