@@ -87,6 +87,8 @@ namespace DiverOffice.BL
                         welcomeUrl = reader.ReadElementString("url");
                         flag = true;
                     }
+                    // Closing frees the connection for the next request to this server.
+                    reader.Close();
                 }
             }
             catch

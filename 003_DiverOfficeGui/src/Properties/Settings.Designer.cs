@@ -15,6 +15,15 @@ namespace DiverOffice.Gui.Properties {
             }
         }
         
+        // Mono writes a setting that still holds its default as an empty value, which reads back
+        // as "" on the next start; each value is set to itself first so that it is written.
+        public override void Save() {
+            foreach (global::System.Configuration.SettingsPropertyValue value in PropertyValues) {
+                value.PropertyValue = value.PropertyValue;
+            }
+            base.Save();
+        }
+        
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("True")]
