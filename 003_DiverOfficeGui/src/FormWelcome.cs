@@ -40,6 +40,7 @@ namespace DiverOffice.Gui
             panelBottom.Controls.Add(checkBoxShowAtStartup);
             Controls.Add(textBox);
             Controls.Add(link);
+            Shown += (sender, e) => textBox.Select(0, 0);
             Controls.Add(panelBottom);
             CancelButton = buttonClose;
         }
@@ -52,7 +53,13 @@ namespace DiverOffice.Gui
             try
             {
                 string html;
-                if (File.Exists(url))
+                Uri uri;
+                // The copy beside the program may come as a path or as a file: address.
+                if (Uri.TryCreate(url, UriKind.Absolute, out uri) && uri.IsFile)
+                {
+                    html = File.ReadAllText(uri.LocalPath);
+                }
+                else if (File.Exists(url))
                 {
                     html = File.ReadAllText(url);
                 }
