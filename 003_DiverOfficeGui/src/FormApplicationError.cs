@@ -45,6 +45,7 @@ namespace DiverOffice.Gui
             }
             Controls.Add(panelTop);
             Controls.Add(panelBottom);
+            ActiveControl = buttonOk;
             AcceptButton = buttonOk;
             CancelButton = buttonOk;
         }

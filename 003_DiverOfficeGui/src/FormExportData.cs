@@ -80,6 +80,7 @@ namespace DiverOffice.Gui
             {
                 m_labelSeries.Text = m_exportSettings.ExportFolder;
                 m_buttonClose.Enabled = true;
+                m_buttonClose.Focus();
                 AcceptButton = m_buttonClose;
                 CancelButton = m_buttonClose;
                 Cursor = Cursors.Default;

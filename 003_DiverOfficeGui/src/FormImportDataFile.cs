@@ -81,6 +81,7 @@ namespace DiverOffice.Gui
                 IncompleteDataController.GetInstance().AskUserDiverTypeId -= IncompleteDataController_AskUserDiverTypeId;
                 m_labelFile.Text = string.Empty;
                 m_buttonClose.Enabled = true;
+                m_buttonClose.Focus();
                 AcceptButton = m_buttonClose;
                 CancelButton = m_buttonClose;
                 Cursor = Cursors.Default;

@@ -40,7 +40,7 @@ namespace DiverOffice.Gui
             panelBottom.Controls.Add(checkBoxShowAtStartup);
             Controls.Add(textBox);
             Controls.Add(link);
-            Shown += (sender, e) => textBox.Select(0, 0);
+            ActiveControl = buttonClose;
             Controls.Add(panelBottom);
             CancelButton = buttonClose;
         }
