@@ -610,11 +610,21 @@ namespace DiverOffice.Gui
 				Cursor.Current = Cursors.WaitCursor;
 				// The /select switch opens Explorer with the exported file highlighted; the path
 				// is quoted so spaces in it survive.
-				Process.Start(new ProcessStartInfo
+				try
 				{
-					FileName = "explorer.exe",
-					Arguments = "/select, \"" + csvFilename + "\""
-				});
+					Process.Start(new ProcessStartInfo
+					{
+						FileName = "explorer.exe",
+						Arguments = "/select, \"" + csvFilename + "\""
+					});
+				}
+				catch (System.ComponentModel.Win32Exception)
+				{
+					// explorer.exe is there on Windows only; elsewhere the desktop opens the folder,
+					// and without one the file is still exported, so the error is only logged.
+					try { Process.Start(Path.GetDirectoryName(csvFilename)); }
+					catch (System.ComponentModel.Win32Exception ex) { nLogger.Error(ex, "Could not open the export folder"); }
+				}
 				Cursor.Current = Cursors.Default;
 			}
 		}

@@ -1017,11 +1017,9 @@ namespace DiverOffice.BL
 
             public void Dispose()
             {
-                if (this.db != null)
-                {
-                    this.db.Dispose();
-                    this.db = null;
-                }
+                // The database object is DataDBController's, shared by every controller: it is
+                // let go here, not disposed.
+                this.db = null;
 
                 if (this.dtDataSeriesList != null)
                 {

@@ -1,13 +1,13 @@
 namespace DiverOffice.BL
 {
     /// <summary>
-    /// How a project merges the time series of a monitoring point: automatically, only when the
-    /// user asks, or when a series is dropped onto series close to it in time.
+    /// How a project merges the time series of a monitoring point: automatically or only when the
+    /// user asks. The tree's drop reads the automatic option as MergeIfCloseInTime.
     /// </summary>
     public enum MergeTimeSeries
     {
         Auto,
         Manual,
-        MergeIfCloseInTime
+        MergeIfCloseInTime = Auto
     }
 }
