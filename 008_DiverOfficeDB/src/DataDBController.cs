@@ -159,9 +159,10 @@ namespace DiverOffice.DB
             if (m_iDataDB != null)
             {
                 // m_iDataDB is the same object as one of the two fields below, so that object gets
-                // Dispose called on it twice.
-                m_iDataDB.Dispose();
+                // Dispose called on it twice. It is no longer shared once cleared, so it closes.
+                IDataDB dataDB = m_iDataDB;
                 m_iDataDB = null;
+                dataDB.Dispose();
             }
             if (m_dataDB != null)
                 m_dataDB.Dispose();
@@ -180,6 +181,14 @@ namespace DiverOffice.DB
         /// 1.
         /// </summary>
         public IDataDB IDataDB { get { return m_iDataDB; } }
+
+        /// <summary>
+        /// True for the provider the shared controller hands out.
+        /// </summary>
+        internal static bool IsShared(IDataDB dataDB)
+        {
+            return m_dataDBController != null && ReferenceEquals(m_dataDBController.m_iDataDB, dataDB);
+        }
 
     }
 }

@@ -580,10 +580,13 @@ namespace DiverOffice.DB
         /// <summary>
         /// Releases the connection, command and transaction, ignoring any error raised while doing
         /// so. The finally block clears the fields again so they end up null even if an exception
-        /// interrupts the sequence.
+        /// interrupts the sequence. The database DataDBController hands out is shared by every
+        /// controller, so only DataDBController's own Dispose closes it.
         /// </summary>
         public void Dispose()
         {
+            if (DataDBController.IsShared(this))
+                return;
             try
             {
                 if (m_conn != null)
