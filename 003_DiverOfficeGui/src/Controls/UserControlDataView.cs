@@ -424,7 +424,8 @@ namespace DiverOffice.Gui.Controls
             // Accept changes
             this.m_dataSourceForDataGridView.AcceptChanges();
 
-            // Set datasource 
+            // Set datasource; Mono leaves the type of the designer's bound time column unset
+            this.dataGridViewTextBoxColumn1.ValueType = typeof(DateTime);
             this.dataGridViewTimeSeries.DataSource = this.m_dataSourceForDataGridView;
             
             // Set scientific notation format
