@@ -712,9 +712,9 @@ namespace DiverOffice.Gui
                     // because the node count will shift +1.
                     if (clearTimeSeriesNodeText)
                     {
-                        // Removing the folder and adding it again at the end moves the selection
-                        // to a neighbouring node. Stepping to NextNode puts it back on the folder.
-                        treeViewBrowser.SelectedNode = treeViewBrowser.SelectedNode.NextNode;
+                        // Removing the folder clears or moves the selection (Mono clears it); it is
+                        // put back on the new folder.
+                        treeViewBrowser.SelectedNode = dataSeriesNode;
                     }
                 }
 

@@ -427,7 +427,10 @@ namespace DiverOffice.Gui
                 // succeeded, so a failed delete leaves the tree as it was.
                 if (DataController.GetInstance().DeleteDataSeries(dataSeriesID))
                 {
+                    TreeNode dataSeriesFolderNode = treeViewBrowser.SelectedNode.Parent;
                     treeViewBrowser.SelectedNode.Remove();
+                    // Mono selects no other node, which would leave the deleted series on view.
+                    treeViewBrowser.SelectedNode = treeViewBrowser.SelectedNode ?? dataSeriesFolderNode;
                 }
 
                 EnableGui(true);
