@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using DiverOffice.BL;
+using DiverOffice.Gui;
+using DiverOffice.Gui.Controls;
+using DiverOffice.Tests.Part007;
+using Xunit;
+
+namespace DiverOffice.Tests.Part003Jobs
+{
+    /// <summary>
+    /// Time series jobs as the GUI runs them: the data view of a series, and export after a
+    /// barometric compensation.
+    /// </summary>
+    [Collection("Database")]
+    public class TimeSeriesJobsTests : BLDatabase
+    {
+        [Fact]
+        public void DataView_ShowsTheSeriesInTheTableWithItsFormats()
+        {
+            int seriesID = ImportMon("well v", "..00-A1234  214", 1030, 1031.25, 1032);
+            using (var form = new Form())
+            {
+                var view = new UserControlDataView();
+                form.Controls.Add(view);
+                form.Show();
+
+                Assert.True(view.PopulateData(seriesID, 0));
+                // The table is filled on a pool thread and bound on the form's thread, as in the program.
+                Task filled = view.PopulateDataIntoDataGridView();
+                while (!filled.IsCompleted)
+                {
+                    Application.DoEvents();
+                }
+                filled.GetAwaiter().GetResult();
+
+                DataGridView grid = view.Controls.Find("dataGridViewTimeSeries", true).OfType<DataGridView>().Single();
+                Assert.Equal(3, grid.Rows.Count);
+                Assert.Equal(CultureManager.FullDateTimePatternWithF, grid.Columns["date_time"].DefaultCellStyle.Format);
+                Assert.Equal(Utility.NumberOfDigitsForTemperature, grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText.StartsWith("Temperature")).DefaultCellStyle.Format);
+            }
+        }
+
+        [Fact]
+        public void ExportAfterBaroCompensation_WritesTheCompensatedSeries()
+        {
+            ImportMon("baro", "BB00-B0001  214", 1000, 1001);
+            int waterSeries = ImportMon("well e", "..00-A1234  214", 1030, 1041);
+            LocationController locations = LocationController.GetInstance();
+            Location well = locations.GetExistingLocation("well e");
+            well.BaroLocationID = locations.GetExistingLocation("baro").ID;
+            locations.ModifyLocation(well);
+
+            // As the compensation dialog runs it: the DataController it uses is disposed afterwards.
+            var compensation = new BarometerCompensationController { BaroCompensationMethod = BarometricCompensationMethod.WaterColumnAboveDiver };
+            using (DataController dataController = DataController.GetInstance())
+            {
+                compensation.ValidateAndCompensateDataSeries(dataController.GetDataSeriesWithoutDataPoints(waterSeries), locations, dataController);
+            }
+            Assert.Single(compensation.BaroCompDoneDataSeriesList);
+
+            var result = DataController.GetInstance().ExportDataSeries(waterSeries, new ExportSettings { ExportUncompensated = false });
+
+            Assert.True(result[ExportFileType.MON].ExportSuccessfully);
+            string exported = Directory.GetFiles(Path.Combine(folder, "projects", "project1"), "*.MON", SearchOption.AllDirectories).Single();
+            Assert.Contains("40.000", File.ReadAllText(exported));
+        }
+
+        [Fact]
+        public void BaroCompensationParameters_ApplyStoresThePointsLatitudeAndDensity()
+        {
+            ImportMon("well g", "..00-A1234  214", 1030);
+            Location well = LocationController.GetInstance().GetExistingLocation("well g");
+            using (var form = new FormBaroCompensationParameters(well.ID, well.TopOfCasing))
+            {
+                form.Show();
+                var settings = form.Controls.OfType<UserControlGravityAndWaterDensitySettings>().Single();
+                settings.ComboBoxGravity.SelectedValue = GravityType.Local;
+                settings.TextBoxLatitudeValue.Text = "52";
+                settings.ComboBoxDensity.SelectedValue = DensityType.Salt;
+                settings.TextBoxDensityValue.Text = "1025";
+                form.Controls.Find("buttonApply", true).OfType<Button>().Single().PerformClick();
+            }
+
+            BaroCompensationParameters stored = LocationController.GetInstance().GetBaroCompensationParameters(well.ID);
+            Assert.Equal(GravityType.Local, stored.GravityType);
+            Assert.Equal(52, stored.LatitudeValue, 4);
+            Assert.Equal(DensityType.Salt, stored.DensityType);
+            Assert.Equal(1025, stored.DensityValue, 3);
+        }
+
+        [Fact]
+        public void DefaultBaroCompensationOptions_ApplyToExistingPointsSetsTheirBaroLocation()
+        {
+            ImportMon("baro", "BB00-B0001  214", 1000);
+            ImportMon("well h", "..00-A1234  214", 1030);
+            int baroID = LocationController.GetInstance().GetExistingLocation("baro").ID;
+            // The main window's location panel listens to the change.
+            EventHandler panel = (sender, e) => { };
+            FormDefaultBaroCompensationOption.LocationBarometerChanged += panel;
+            try
+            {
+                using (var form = new FormDefaultBaroCompensationOption(ProjectController.Instance.TempProject.ProjectID))
+                {
+                    form.Show();
+                    form.Controls.Find("cboboxBarometerLocation", true).OfType<ComboBox>().Single().SelectedValue = baroID;
+                    form.Controls.Find("checkBoxApplyToExistingLocations", true).OfType<CheckBox>().Single().Checked = true;
+                    form.Controls.Find("buttonApply", true).OfType<Button>().Single().PerformClick();
+                }
+            }
+            finally
+            {
+                FormDefaultBaroCompensationOption.LocationBarometerChanged -= panel;
+            }
+
+            Assert.Equal(baroID, LocationController.GetInstance().GetExistingLocation("well h").BaroLocationID);
+            Assert.Equal(baroID, LocationController.GetInstance().GetDefaultBaroCompensationOptions(ProjectController.Instance.TempProject.ProjectID).BaroLocationID);
+        }
+    }
+}
