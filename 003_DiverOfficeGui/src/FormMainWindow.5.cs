@@ -779,7 +779,7 @@ namespace DiverOffice.Gui
                 string logFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), Path.Combine("DiverOffice", "Logs"));
                 // Starting a folder path opens it in Explorer. If the path does not exist, the
                 // error is only logged.
-                System.Diagnostics.Process.Start(logFolder);
+                HelpManager.Open(logFolder);
             }
             catch (Exception ex)
             {
@@ -807,9 +807,9 @@ namespace DiverOffice.Gui
         {
             try
             {
-                // This resolves to the all-users application data folder, under DiverOffice.
-                string logFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "DiverOffice");
-                System.Diagnostics.Process.Start(logFolder);
+                // The database folder named by the program's .config (DatabaseFolder).
+                string logFolder = Utility.GetFolder("DatabaseFolder");
+                HelpManager.Open(logFolder);
             }
             catch (Exception ex)
             {
