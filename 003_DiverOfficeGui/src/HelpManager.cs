@@ -29,7 +29,7 @@ namespace DiverOffice.Gui
         public void OpenHelp(IWin32Window owner, string page)
         {
             int anchor = page.IndexOf('#');
-            string file = Path.Combine(Application.StartupPath, "Help", anchor < 0 ? page : page.Substring(0, anchor));
+            string file = Path.Combine(Path.GetDirectoryName(typeof(HelpManager).Assembly.Location), "Help", anchor < 0 ? page : page.Substring(0, anchor));
             if (!File.Exists(file))
             {
                 throw new FileNotFoundException("Help page not found", file);
