@@ -1068,6 +1068,8 @@ namespace DiverOffice.Gui
         public void ImportDatMonFiles(string[] filenames)
         {
             this.Cursor = Cursors.WaitCursor;
+            // The import dialog asks the question itself; drops and command-line files come here directly.
+            IncompleteDataController.GetInstance().AskUserDiverTypeId -= this.IncompleteDataController_AskForTypeId;
 
             FormImportDataFile FormImportDatFile = new FormImportDataFile(filenames)
             {
