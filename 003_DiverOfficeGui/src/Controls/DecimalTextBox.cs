@@ -510,7 +510,8 @@ namespace DiverOffice.Gui.Controls
                 // otherwise.
                 if (m_currentDecimalValue.HasValue)
                 {
-                    return resultText;
+                    // Mono's window creation refuses a null caption.
+                    return resultText ?? string.Empty;
                 }
                 else
                 {
