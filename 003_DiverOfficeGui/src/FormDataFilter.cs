@@ -342,10 +342,10 @@ namespace DiverOffice.Gui
                     {
                         int x = 0;
                         int id = selectedDataSeriesIDs[i];
-                        // The query runs on a worker thread. Field<long> requires the column to
-                        // hold Int64 values; the int id widens for the comparison. row[0] assumes
+                        // The query runs on a worker thread. The id column holds Int32 values
+                        // (INT); Mono has no AsDataView, so the rows are listed. row[0] assumes
                         // the id still has a row in the table.
-                        var row = m_dataTableDataSeries.AsEnumerable().Where(item => item.Field<long>("data_series_id") == selectedDataSeriesIDs[i]).AsDataView();
+                        var row = m_dataTableDataSeries.AsEnumerable().Where(item => item.Field<int>("data_series_id") == selectedDataSeriesIDs[i]).ToList();
 
                         // Integer division yields 1..100 and reaches exactly 100 on the last
                         // series. For 3 series the reports are 33, 66 and 100.
