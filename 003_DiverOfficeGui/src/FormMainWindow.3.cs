@@ -622,7 +622,7 @@ namespace DiverOffice.Gui
 				{
 					// explorer.exe is there on Windows only; elsewhere the desktop opens the folder,
 					// and without one the file is still exported, so the error is only logged.
-					try { Process.Start(Path.GetDirectoryName(csvFilename)); }
+					try { HelpManager.Open(Path.GetDirectoryName(csvFilename)); }
 					catch (System.ComponentModel.Win32Exception ex) { nLogger.Error(ex, "Could not open the export folder"); }
 				}
 				Cursor.Current = Cursors.Default;

@@ -391,11 +391,19 @@ namespace DiverOffice.Gui.Controls
                 Cursor.Current = Cursors.WaitCursor;
                 // Explorer's /select opens the folder with the exported file highlighted. The
                 // quotes keep paths with spaces intact.
-                Process.Start(new ProcessStartInfo
+                try
                 {
-                    FileName = "explorer.exe",
-                    Arguments = "/select, \"" + csvFilename + "\""
-                });
+                    Process.Start(new ProcessStartInfo
+                    {
+                        FileName = "explorer.exe",
+                        Arguments = "/select, \"" + csvFilename + "\""
+                    });
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    // explorer.exe is there on Windows only; elsewhere the desktop opens the folder.
+                    HelpManager.Open(System.IO.Path.GetDirectoryName(csvFilename));
+                }
                 Cursor.Current = Cursors.Default;
             }
         }

@@ -297,7 +297,7 @@ namespace DiverOffice.Gui.Controls
 		private void OpenProjectFileSubFolder(string subFolder)
 		{
 			var folder = Path.Combine(this.textBoxProjectFolder.Text, subFolder);
-			Process.Start(Directory.Exists(folder) ? folder : this.textBoxProjectFolder.Text);
+			HelpManager.Open(Directory.Exists(folder) ? folder : this.textBoxProjectFolder.Text);
 		}
 
 		private void PanelCSVfile_DoubleClick(object sender, EventArgs e)
@@ -397,7 +397,7 @@ namespace DiverOffice.Gui.Controls
 
 		private void TextBoxProjectFolder_DoubleClick(object sender, EventArgs e)
 		{
-			Process.Start(this.textBoxProjectFolder.Text);
+			HelpManager.Open(this.textBoxProjectFolder.Text);
 		}
 
 		private void TextBoxProjectFolder_TextChanged(object sender, EventArgs e)
