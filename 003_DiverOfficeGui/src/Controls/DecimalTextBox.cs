@@ -23,7 +23,7 @@ namespace DiverOffice.Gui.Controls
         private bool m_allowDecimal = true;
         private decimal decValue;
         private string originalText;
-        private string resultText = string.Empty;
+        private string resultText;
         private bool m_enabled;
         private int m_precision = 8;
         private int m_scaleOnFocus = 2;
