@@ -12,14 +12,15 @@ namespace DiverOffice.Gui
         private DataTable m_parametersForPlotSettings;
         private PlotController m_plotController;
         /// <summary>
-        /// These indexes follow the column order of the table built in
+        /// These indexes follow the grid's column order (FormPlotSettings.Designer.cs), where
+        /// Autoscale comes before Inverted, unlike the table built in
         /// InicializeParameterForPlotSettingsDataTable.
         /// </summary>
         const int COLUMN_COLOR_INDEX = 8;
         const int COLUMN_PARAMETER_ID_INDEX = 0;
         const int COLUMN_MIN_INDEX = 2;
         const int COLUMN_MAX_INDEX = 3;
-        const int COLUMN_AXIS_AUTOSCALE_INDEX = 6;
+        const int COLUMN_AXIS_AUTOSCALE_INDEX = 5;
 
         /// <summary>
         /// This constructor creates no controls and no table; no other member may be used before

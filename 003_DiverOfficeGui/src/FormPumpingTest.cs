@@ -463,10 +463,6 @@ namespace DiverOffice.Gui
             }
 
             comboBoxPumpTestList.Enabled = !userHasSelectedMode;
-            if (!comboBoxPumpTestList.Enabled)
-            {
-                comboBoxPumpTestList.SelectedItem = -1;
-            }
             textBoxDisplayName.Enabled = userHasSelectedMode;
             textBoxDescription.Enabled = userHasSelectedMode;
             textBoxSampleRateValue.Enabled = userHasSelectedMode;

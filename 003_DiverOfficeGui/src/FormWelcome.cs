@@ -40,8 +40,8 @@ namespace DiverOffice.Gui
             panelBottom.Controls.Add(checkBoxShowAtStartup);
             Controls.Add(textBox);
             Controls.Add(link);
-            ActiveControl = buttonClose;
             Controls.Add(panelBottom);
+            ActiveControl = buttonClose;
             CancelButton = buttonClose;
         }
 

@@ -79,7 +79,12 @@ namespace DiverOffice.BL
         public static PlotController GetInstance()
         {
             // Lazily creates the instance on first use; this check is not locked, so it relies on
-            // being called from one thread.
+            // being called from one thread. An existing one takes the shared DataController anew,
+            // since a tree drop or a compensation disposes that instance.
+            if (plotController != null)
+            {
+                plotController.dataController = DataController.GetInstance();
+            }
             return plotController ?? (plotController = new PlotController());
         }
         #endregion

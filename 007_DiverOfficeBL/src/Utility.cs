@@ -1173,14 +1173,15 @@ namespace DiverOffice.BL
         }
 
         /// <summary>
-        /// What the user chose to hear of a new version: notify or not, remind later, ignore it.
+        /// What the user chose to hear of a new version: notify or not; remind later is notify
+        /// (again after 14 days), ignore is not.
         /// </summary>
         public enum VersionUpdate
         {
             NotificationOn,
             NotificationOff,
-            REMIND,
-            IGNORE
+            REMIND = NotificationOn,
+            IGNORE = NotificationOff
         }
     }
 

@@ -44,13 +44,10 @@ namespace DiverOffice.Tests.Part003Jobs
             }
         }
 
-        [Fact]
-        public void ExportAfterBaroCompensation_WritesTheCompensatedSeries()
+        private void Compensate(int waterSeries, string wellName)
         {
-            ImportMon("baro", "BB00-B0001  214", 1000, 1001);
-            int waterSeries = ImportMon("well e", "..00-A1234  214", 1030, 1041);
             LocationController locations = LocationController.GetInstance();
-            Location well = locations.GetExistingLocation("well e");
+            Location well = locations.GetExistingLocation(wellName);
             well.BaroLocationID = locations.GetExistingLocation("baro").ID;
             locations.ModifyLocation(well);
 
@@ -61,12 +58,51 @@ namespace DiverOffice.Tests.Part003Jobs
                 compensation.ValidateAndCompensateDataSeries(dataController.GetDataSeriesWithoutDataPoints(waterSeries), locations, dataController);
             }
             Assert.Single(compensation.BaroCompDoneDataSeriesList);
+        }
+
+        [Fact]
+        public void ExportAfterBaroCompensation_WritesTheCompensatedSeries()
+        {
+            ImportMon("baro", "BB00-B0001  214", 1000, 1001);
+            int waterSeries = ImportMon("well e", "..00-A1234  214", 1030, 1041);
+            Compensate(waterSeries, "well e");
 
             var result = DataController.GetInstance().ExportDataSeries(waterSeries, new ExportSettings { ExportUncompensated = false });
 
             Assert.True(result[ExportFileType.MON].ExportSuccessfully);
             string exported = Directory.GetFiles(Path.Combine(folder, "projects", "project1"), "*.MON", SearchOption.AllDirectories).Single();
             Assert.Contains("40.000", File.ReadAllText(exported));
+        }
+
+        [Fact]
+        public void ChartViewAfterBaroCompensation_ShowsTheCompensatedSeries()
+        {
+            ImportMon("baro", "BB00-B0001  214", 1000, 1001);
+            int waterSeries = ImportMon("well v", "..00-A1234  214", 1030, 1041);
+            // As the data view loads a series, before and after the compensation.
+            PlotController.GetInstance().FillCurrentDataSeries(waterSeries);
+            int parameters = PlotController.GetInstance().CurrentDataSeries.ParameterList.Count;
+            Compensate(waterSeries, "well v");
+
+            PlotController.GetInstance().FillCurrentDataSeries(waterSeries);
+
+            Assert.True(PlotController.GetInstance().CurrentDataSeries.ParameterList.Count > parameters);
+        }
+
+        [Fact]
+        public void PlotSettings_UntickingAutoscaleUnlocksMinAndMax()
+        {
+            int seriesID = ImportMon("well p", "..00-A1234  214", 1030, 1031);
+            PlotController.GetInstance().FillCurrentDataSeries(seriesID);
+            using (var form = new FormPlotSettings())
+            {
+                form.Show();
+                DataGridView grid = form.Controls.Find("dataGridViewParameters", true).OfType<DataGridView>().Single();
+                grid.Rows[0].Cells["dataGridViewCheckBoxColumnAutoscale"].Value = false;
+
+                Assert.False(grid.Rows[0].Cells["dataGridViewTextBoxColumnMinimum"].ReadOnly);
+                Assert.False(grid.Rows[0].Cells["dataGridViewTextBoxColumnMaximum"].ReadOnly);
+            }
         }
 
         [Fact]
