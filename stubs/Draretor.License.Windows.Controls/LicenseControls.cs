@@ -52,6 +52,19 @@ namespace Draretor.License.Windows.Controls
         /// <summary>No machine UID can be issued here; the caller hides its page on this error.</summary>
         public void ShowUID()
         {
+            // The caller removes this control's tab page on the error below. Mono's TabControl
+            // then leaves the page that takes its place hidden, so the selection is set again.
+            var tabControl = Parent?.Parent as TabControl;
+            if (tabControl != null)
+            {
+                tabControl.ControlRemoved += (sender, e) =>
+                {
+                    if (e.Control != Parent) return;
+                    var page = tabControl.SelectedTab;
+                    tabControl.SelectedTab = null;
+                    tabControl.SelectedTab = page;
+                };
+            }
             throw new NotSupportedException("No licence UID is available on this system.");
         }
     }
