@@ -593,7 +593,7 @@ namespace DiverOffice.BL
             location.BaroStepTreshold = ToValueUnit(row["barometric_step_detection_threshold"], UnitName(applicationUnitController.PressureTimeUnits, row["barometric_threshold_unit_id"]));
             location.IsReference = Convert.ToBoolean(row["is_reference"]);
             location.ReferenceMonitoringPointId = ToInt(row["reference_location_id"]);
-            location.LoggerSettings = new LocationLoggerSettings();
+            location.LoggerSettings = GetLocationLoggerSettings(location.ID);
             Location kept;
             if (m_diverFieldSettings.TryGetValue(location.ID, out kept))
             {

@@ -285,11 +285,12 @@ namespace DiverOffice.BL
         }
 
         /// <summary>
-        /// The project folder, created when missing; without a trailing separator.
+        /// The project folder, created when missing; with a trailing separator, as the callers
+        /// append folder and file names to it.
         /// </summary>
         public string GetExportFolderName()
         {
-            string folder = m_tempProject.ProjectFolder.TrimEnd('\\', '/');
+            string folder = m_tempProject.ProjectFolder.TrimEnd('\\', '/') + "\\";
             CheckAndCreateFolderByFolderName(folder);
             return folder;
         }

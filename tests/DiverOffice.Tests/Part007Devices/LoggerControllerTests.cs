@@ -96,5 +96,22 @@ namespace DiverOffice.Tests.Part007Devices
             Assert.Throws<CommunicationException>(() => controller.GetObjectLogger(false, DxtController.DiverType.DiverAll));
             Assert.False(diver.Connected);
         }
+
+        [Fact]
+        public void DownloadWritesTheDatFileIntoTheProjectsDatFolder()
+        {
+            FakeDiver diver = MiniDiver();
+            LoggerController controller = ControllerOn(diver);
+            controller.GetObjectLogger(false, DxtController.DiverType.DiverAll);
+            controller.Downloading += delegate { };
+            int block;
+            string fileName;
+            bool eof;
+
+            Assert.True(controller.DownloadData(DataDownloadMethod.All, TypeOfConnectedDevice.ReadingUnit, DateTime.MaxValue,
+                out block, out fileName, false, out eof, Baudrate.baud9k6));
+
+            Assert.Single(System.IO.Directory.GetFiles(System.IO.Path.Combine(folder, "projects", "project1", "DAT"), "*.DAT"));
+        }
     }
 }

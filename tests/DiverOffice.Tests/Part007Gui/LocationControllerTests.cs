@@ -43,6 +43,15 @@ namespace DiverOffice.Tests.Part007Gui
         }
 
         [Fact]
+        public void LoadedLocations_CarryTheirLoggersSerialNumberForTheTreeSearch()
+        {
+            ImportMon("well s", "..00-A1234  214", 1030);
+            locations.LoadLocationList(ProjectController.Instance.GetCurrentProjectID());
+
+            Assert.Equal("A1234", locations.AllLocationsInCurrentProject.Single().LoggerSettings.SerialNumber);
+        }
+
+        [Fact]
         public void DeleteBaroLocation_RemovesItsSeriesAndUnlinksTheLocationsItCompensated()
         {
             ImportMon("baro", "BB00-B0001  214", 1000, 1001);
