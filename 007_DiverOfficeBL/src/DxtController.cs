@@ -195,11 +195,17 @@ namespace DiverOffice.BL
 
         /// <summary>
         /// Opens a communication slot with the DXT, scanning for DXTs first when the gate's last
-        /// scan is too old.
+        /// scan is too old; then lets the gate's port go, so SerialConnection can open it and talk
+        /// to the Diver behind the DXT in the gate's data mode.
         /// </summary>
         public bool ConnectToDXT(byte[] dxtAddress)
         {
-            return OnDxt(dxtAddress, dxt => dxt.Connect());
+            lock (m_lock)
+            {
+                bool connected = OnDxt(dxtAddress, dxt => dxt.Connect());
+                CloseGate();
+                return connected;
+            }
         }
 
         public bool DisconnectFromDXT(byte[] dxtAddress)
@@ -232,17 +238,12 @@ namespace DiverOffice.BL
         }
 
         /// <summary>
-        /// Moves the DXT to another network. 004 has no frame for the DXT itself; the network the
-        /// DXTs talk on is the gate's sensor network (SetSRParameters), set while the DXT is
-        /// connected.
+        /// Moves the DXT to another network. 004 holds no command for a DXT's network, so the
+        /// change is reported as failed and neither the DXT nor the gate is sent anything.
         /// </summary>
         public bool SetDxtNetworkId(byte[] dxtAddress, int networkId)
         {
-            lock (m_lock)
-            {
-                return OnDxt(dxtAddress, dxt => dxt.Connect())
-                    && Run(new SetSRParameters((ushort)networkId), m => true, false);
-            }
+            return false;
         }
 
         #endregion DXT

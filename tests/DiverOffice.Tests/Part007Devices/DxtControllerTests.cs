@@ -34,7 +34,7 @@ namespace DiverOffice.Tests.Part007Devices
         }
 
         [Fact]
-        public void ScansForDxtsConnectsToOneAndReadsItsData()
+        public void ScansForDxtsConnectsToOneAndLetsThePortGoForTheDiverWindow()
         {
             FakeGate gate = new FakeGate();
             DxtController controller = new DxtController(gate);
@@ -42,11 +42,23 @@ namespace DiverOffice.Tests.Part007Devices
             Assert.True(controller.ConnectToDXT(DxtAddress));
             Assert.True(Sent(gate, 0x0E));
             Assert.Contains(gate.Written, w => w[0] == 0x06 && w.Skip(1).Take(8).SequenceEqual(DxtAddress));
-            Assert.True(controller.GetDxtDataDiverGate());
-            Assert.True(Sent(gate, 0x13));
+            // FormDiver opens the same port through SerialConnection.
+            Assert.False(gate.IsOpen);
 
+            gate = new FakeGate();
+            Assert.True(new DxtController(gate).GetDxtDataDiverGate());
+            Assert.True(Sent(gate, 0x13));
             // A DXT the scan did not find is not connected.
-            Assert.False(controller.ConnectToDXT(new byte[] { 0x00, 0x15, 0x4F, 0x10, 0, 0, 0, 2 }));
+            Assert.False(new DxtController(new FakeGate()).ConnectToDXT(new byte[] { 0x00, 0x15, 0x4F, 0x10, 0, 0, 0, 2 }));
+        }
+
+        [Fact]
+        public void DxtNetworkChangeFailsAndLeavesTheGateAlone()
+        {
+            FakeGate gate = new FakeGate();
+
+            Assert.False(new DxtController(gate).SetDxtNetworkId(DxtAddress, 0x1234));
+            Assert.Empty(gate.Written);
         }
 
         [Fact]
