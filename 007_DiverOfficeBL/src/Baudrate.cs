@@ -7,7 +7,6 @@ namespace DiverOffice.BL
     {
         baud9k6 = 9600,
         baud19k2 = 19200,
-        baud115k2 = 115200,
         Bd9600 = baud9k6
     }
 }

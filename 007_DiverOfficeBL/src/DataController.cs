@@ -944,19 +944,14 @@ namespace DiverOffice.BL
             return settings.CompensationStatusID == CompensationStatus.Uncompensated ? BarometricCompensationMethod.None : settings.BarometricCompensationMethod;
         }
 
-        /// <summary>
-        /// The schema has no place for the download baud rate, so it is kept in memory.
-        /// </summary>
-        private static Baudrate maxBaudRateForDataDownload = Baudrate.baud115k2;
-
         public Baudrate GetMaxBaudRateForDataDownload()
         {
-            return maxBaudRateForDataDownload;
+            return (Baudrate)DataDBController.GetInstance().IDataDB.GetMaxBaudRateForDataDownload();
         }
 
         public void SetMaxBaudRateForDataDownload(int baudRate)
         {
-            maxBaudRateForDataDownload = (Baudrate)baudRate;
+            DataDBController.GetInstance().IDataDB.SetMaxBaudRateForDataDownload(baudRate);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using DiverOffice.DB;
 
 namespace DiverOffice.BL
@@ -182,32 +183,29 @@ namespace DiverOffice.BL
 		}
 
 		/// <summary>
-		/// The DXT inclusion list: MAC addresses in upper case without dashes. The
-		/// database has no table for it, so it lives as long as this controller.
+		/// The DXT inclusion list: MAC addresses in upper case without dashes.
 		/// </summary>
-		private readonly System.Collections.Generic.List<string> m_dxtFilters = new System.Collections.Generic.List<string>();
-
 		public System.Collections.Generic.List<string> GetDxtFilterList()
 		{
-			return new System.Collections.Generic.List<string>(m_dxtFilters);
+			DataTable dxtFilters = new DataTable();
+			DataDBController.GetInstance().IDataDB.GetDxtFilterList(dxtFilters);
+			return dxtFilters.Rows.Cast<DataRow>().Select(row => row["mac_address"].ToString()).ToList();
 		}
 
 		public bool DxtFilterExists(string macAddress)
 		{
-			return m_dxtFilters.Contains(macAddress);
+			return GetDxtFilterList().Contains(macAddress);
 		}
 
 		public void CreateDxtFilter(string macAddress)
 		{
-			m_dxtFilters.Add(macAddress);
+			DataDBController.GetInstance().IDataDB.AddDxtFilter(macAddress);
 		}
 
 		public void UpdateDxtFilter(string currentMacAddress, string newMacAddress)
 		{
-			int index = m_dxtFilters.IndexOf(currentMacAddress);
-			if (index < 0)
+			if (!DataDBController.GetInstance().IDataDB.UpdateDxtFilter(currentMacAddress, newMacAddress))
 				throw new DataBLException("UpdateDxtFilter", currentMacAddress);
-			m_dxtFilters[index] = newMacAddress;
 		}
 	}
 }

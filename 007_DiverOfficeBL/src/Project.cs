@@ -3,9 +3,9 @@ using System.Collections.Generic;
 namespace DiverOffice.BL
 {
     /// <summary>
-    /// One project as stored in the Projects table: its name, folder, export choices and time type.
-    /// The XLSX choice and its columns, the merge option and the DiverHUB project are not stored by
-    /// the database layer and live only while the program runs.
+    /// One project as stored in the Projects table: its name, folder, export choices, time type and
+    /// merge option. The DiverHUB project is not stored by the database layer and lives only while
+    /// the program runs.
     /// </summary>
     public class Project
     {

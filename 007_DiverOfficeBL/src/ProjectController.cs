@@ -185,6 +185,12 @@ namespace DiverOffice.BL
             project.ExportDAT = Convert.ToBoolean(row["export_DAT"]);
             project.VerticalReferenceDatum = VerticalReferenceDatumController.GetInstance().AllVerticalReferenceDatum[Convert.ToInt32(row["vertical_reference_datum_id"])];
             project.ProjectTimeType = (ProjectTimeType)Convert.ToInt32(row["project_time_type"]);
+            DataTable xlsxAndMerge = new DataTable();
+            db.GetProjectXlsxAndMerge(projectID, xlsxAndMerge);
+            row = xlsxAndMerge.Rows[0];
+            project.ExportXLSX = Convert.ToBoolean(row["export_XLSX"]);
+            project.ExportColumnsXLSX = row["export_XLSX_columns"].ToString().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(column => (XlsxExportColumn)Convert.ToInt32(column)).ToList();
+            project.MergeTimeSeriesOption = (MergeTimeSeries)Convert.ToInt32(row["merge_time_series"]);
             m_tempProject = project;
 
             db.UpdateLastProjectID(projectID);
@@ -210,7 +216,9 @@ namespace DiverOffice.BL
             if (!db.SaveExistingProject(project.ProjectID, project.ProjectName, project.ProjectFolder,
                 project.FileNameFormatID1, project.FileNameFormatID2, project.FileNameFormatID3,
                 project.ExportOnDownload, project.ExportDAT, project.ExportMON, project.ExportCSV,
-                project.ExportNITG, project.VerticalReferenceDatumID, (int)project.ProjectTimeType))
+                project.ExportNITG, project.VerticalReferenceDatumID, (int)project.ProjectTimeType)
+                || !db.SaveProjectXlsxAndMerge(project.ProjectID, project.ExportXLSX,
+                string.Join(",", project.ExportColumnsXLSX.Select(column => (int)column)), (int)project.MergeTimeSeriesOption))
             {
                 throw new DataBLException("ProjectController.Save() ", project.ProjectName);
             }

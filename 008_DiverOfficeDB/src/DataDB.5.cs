@@ -534,6 +534,46 @@ namespace DiverOffice.DB
 			return true;
 		}
 
+		public bool GetProjectXlsxAndMerge(int projectID, DataTable dtProject)
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "SELECT export_XLSX, export_XLSX_columns, merge_time_series FROM Projects WHERE project_id=@project_id";
+				m_cmd.Parameters.Add(new SqlParameter("@project_id", SqlDbType.Int)).Value = projectID;
+				dtProject.Clear();
+				new SqlDataAdapter(m_cmd).Fill(dtProject);
+				m_cmd.Parameters.Clear();
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+				return false;
+			}
+			return true;
+		}
+
+		public bool SaveProjectXlsxAndMerge(int projectID, bool exportXLSX, string xlsxColumns, int mergeTimeSeries)
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "UPDATE Projects SET export_XLSX=@export_XLSX, export_XLSX_columns=@export_XLSX_columns, merge_time_series=@merge_time_series WHERE project_id=@project_id";
+				m_cmd.Parameters.Add(new SqlParameter("@export_XLSX", SqlDbType.Bit)).Value = exportXLSX;
+				m_cmd.Parameters.Add(new SqlParameter("@export_XLSX_columns", SqlDbType.NVarChar, 50)).Value = xlsxColumns;
+				m_cmd.Parameters.Add(new SqlParameter("@merge_time_series", SqlDbType.Int)).Value = mergeTimeSeries;
+				m_cmd.Parameters.Add(new SqlParameter("@project_id", SqlDbType.Int)).Value = projectID;
+				m_cmd.ExecuteNonQuery();
+				m_cmd.Parameters.Clear();
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+				return false;
+			}
+			return true;
+		}
+
 		/// <summary>
 		/// Returns the ID of the project last selected by the user
 		/// </summary>
@@ -685,6 +725,85 @@ namespace DiverOffice.DB
 			{
 				ShowErrors(ex);
 			}
+		}
+
+		public int GetMaxBaudRateForDataDownload()
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "SELECT max_baud_rate_data_download FROM Application WHERE application_id=1";
+				return Convert.ToInt32(m_cmd.ExecuteScalar());
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+			}
+			return 0;
+		}
+
+		public void SetMaxBaudRateForDataDownload(int baudRate)
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "UPDATE Application SET max_baud_rate_data_download=@baud_rate WHERE application_id=1";
+				m_cmd.Parameters.AddWithValue("@baud_rate", baudRate);
+				m_cmd.ExecuteNonQuery();
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+			}
+		}
+
+		public void GetDxtFilterList(DataTable dxtFilterList)
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "SELECT mac_address FROM DxtFilters ORDER BY mac_address";
+				dxtFilterList.Clear();
+				new SqlDataAdapter(m_cmd).Fill(dxtFilterList);
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+			}
+		}
+
+		public bool AddDxtFilter(string macAddress)
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "INSERT INTO DxtFilters (mac_address) VALUES (@mac_address)";
+				m_cmd.Parameters.AddWithValue("@mac_address", macAddress);
+				m_cmd.ExecuteNonQuery();
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+				return false;
+			}
+			return true;
+		}
+
+		public bool UpdateDxtFilter(string currentMacAddress, string newMacAddress)
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "UPDATE DxtFilters SET mac_address=@new_mac_address WHERE mac_address=@mac_address";
+				m_cmd.Parameters.AddWithValue("@new_mac_address", newMacAddress);
+				m_cmd.Parameters.AddWithValue("@mac_address", currentMacAddress);
+				return m_cmd.ExecuteNonQuery() > 0;
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+			}
+			return false;
 		}
 		#endregion Application settings
 

@@ -314,6 +314,11 @@ namespace DiverOffice.DB
         bool SaveNewProject(out int projectID, String projectName, String projectFolder, Int32 fileNameFormatID1, Int32 fileNameFormatID2, Int32 fileNameFormatID3, bool exportOnDownload, bool exportDAT, bool exportMON, bool exportCSV, bool exportNITG, Int32 verticalReferenceDatumID, Int32 projectTimeType);
         bool SaveExistingProject(Int32 projectID, String projectName, String projectFolder, Int32 fileNameFormatID1, Int32 fileNameFormatID2, Int32 fileNameFormatID3, bool exportOnDownload, bool exportDAT, bool exportMON, bool exportCSV, bool exportNITG, Int32 verticalReferenceDatumID, Int32 ProjectTimeType);
         bool RenameProject(Int32 projectID, String projectName);
+        /// <summary>
+        /// export_XLSX, export_XLSX_columns (the XLSX column numbers joined by ",") and merge_time_series.
+        /// </summary>
+        bool GetProjectXlsxAndMerge(Int32 projectID, DataTable dtProject);
+        bool SaveProjectXlsxAndMerge(Int32 projectID, bool exportXLSX, String xlsxColumns, Int32 mergeTimeSeries);
         Int32 GetLastProjectID();
         void UpdateLastProjectID(Int32 nLastProjectID);
         /// <summary>
@@ -468,6 +473,17 @@ namespace DiverOffice.DB
         void SetDgsWakeUpSession(int dgsWakeUpSession);
         Int32 GetDgsCommunicationSession();
         void SetDgsCommunicationSession(int getDgsCommunicationSession);
+        Int32 GetMaxBaudRateForDataDownload();
+        void SetMaxBaudRateForDataDownload(Int32 baudRate);
+        /// <summary>
+        /// The DXT inclusion list: mac_address of each, by address.
+        /// </summary>
+        void GetDxtFilterList(DataTable dxtFilterList);
+        bool AddDxtFilter(String macAddress);
+        /// <summary>
+        /// False when no filter has the current address.
+        /// </summary>
+        bool UpdateDxtFilter(String currentMacAddress, String newMacAddress);
         /// <summary>
         /// These three are keyed by project and return new tables.
         /// </summary>

@@ -473,6 +473,85 @@ namespace DiverOffice.DB
             }
         }
 
+        public int GetMaxBaudRateForDataDownload()
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT max_baud_rate_data_download FROM Application WHERE application_id=1";
+                return Convert.ToInt32(m_cmd.ExecuteScalar());
+            }
+            catch (SqlCeException e)
+            {
+                ShowErrors(e);
+            }
+            return 0;
+        }
+
+        public void SetMaxBaudRateForDataDownload(int baudRate)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "UPDATE Application SET max_baud_rate_data_download = @BaudRate WHERE application_id=1";
+                m_cmd.Parameters.Add(new SqlCeParameter("@BaudRate", baudRate));
+                m_cmd.ExecuteNonQuery();
+            }
+            catch (SqlCeException e)
+            {
+                ShowErrors(e);
+            }
+        }
+
+        public void GetDxtFilterList(DataTable dxtFilterList)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT mac_address FROM DxtFilters ORDER BY mac_address";
+                dxtFilterList.Clear();
+                new SqlCeDataAdapter(m_cmd).Fill(dxtFilterList);
+            }
+            catch (SqlCeException e)
+            {
+                ShowErrors(e);
+            }
+        }
+
+        public bool AddDxtFilter(string macAddress)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "INSERT INTO DxtFilters (mac_address) VALUES (@MacAddress)";
+                m_cmd.Parameters.Add(new SqlCeParameter("@MacAddress", macAddress));
+                m_cmd.ExecuteNonQuery();
+            }
+            catch (SqlCeException e)
+            {
+                ShowErrors(e);
+                return false;
+            }
+            return true;
+        }
+
+        public bool UpdateDxtFilter(string currentMacAddress, string newMacAddress)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "UPDATE DxtFilters SET mac_address = @NewMacAddress WHERE mac_address = @MacAddress";
+                m_cmd.Parameters.Add(new SqlCeParameter("@NewMacAddress", newMacAddress));
+                m_cmd.Parameters.Add(new SqlCeParameter("@MacAddress", currentMacAddress));
+                return m_cmd.ExecuteNonQuery() > 0;
+            }
+            catch (SqlCeException e)
+            {
+                ShowErrors(e);
+            }
+            return false;
+        }
+
         #endregion
 
         #region Data Get Project Methods

@@ -381,6 +381,46 @@ namespace DiverOffice.DB
             return true;
         }
 
+        public bool GetProjectXlsxAndMerge(int projectID, DataTable dtProject)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT export_XLSX, export_XLSX_columns, merge_time_series FROM Projects WHERE project_id=@project_id";
+                m_cmd.Parameters.Add("@project_id", SqlDbType.Int).Value = projectID;
+                dtProject.Clear();
+                new SqlCeDataAdapter(m_cmd).Fill(dtProject);
+                m_cmd.Parameters.Clear();
+            }
+            catch (SqlCeException err)
+            {
+                ShowErrors(err);
+                return false;
+            }
+            return true;
+        }
+
+        public bool SaveProjectXlsxAndMerge(int projectID, bool exportXLSX, string xlsxColumns, int mergeTimeSeries)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "UPDATE Projects SET export_XLSX=@export_XLSX, export_XLSX_columns=@export_XLSX_columns, merge_time_series=@merge_time_series WHERE project_id=@project_id";
+                m_cmd.Parameters.Add("@export_XLSX", SqlDbType.Bit).Value = exportXLSX;
+                m_cmd.Parameters.Add("@export_XLSX_columns", SqlDbType.NVarChar, 50).Value = xlsxColumns;
+                m_cmd.Parameters.Add("@merge_time_series", SqlDbType.Int).Value = mergeTimeSeries;
+                m_cmd.Parameters.Add("@project_id", SqlDbType.Int).Value = projectID;
+                m_cmd.ExecuteNonQuery();
+                m_cmd.Parameters.Clear();
+            }
+            catch (SqlCeException err)
+            {
+                ShowErrors(err);
+                return false;
+            }
+            return true;
+        }
+
         /// <summary>
         /// Returns the last opened project ID, or -1 when it is NULL, missing, or the read failed.
         /// </summary>

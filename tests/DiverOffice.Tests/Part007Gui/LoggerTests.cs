@@ -88,15 +88,27 @@ namespace DiverOffice.Tests.Part007Gui
         }
 
         [Fact]
-        public void DxtInclusionListRefusesToUpdateAnAddressItDoesNotHold()
+        public void DxtInclusionListIsStoredAndRefusesToUpdateAnAddressItDoesNotHold()
         {
-            DxtNetworkController controller = DxtNetworkController.GetInstance();
-            controller.CreateDxtFilter("0013A20040A1B2C3");
-            controller.UpdateDxtFilter("0013A20040A1B2C3", "0013A20040A1B2C4");
+            DxtNetworkController.GetInstance().CreateDxtFilter("0013A20040A1B2C3");
+            DxtNetworkController.GetInstance().UpdateDxtFilter("0013A20040A1B2C3", "0013A20040A1B2C4");
 
+            // A new start: the controller is built again.
+            DxtNetworkController.DisposeInstanceIfExists();
+            DxtNetworkController controller = DxtNetworkController.GetInstance();
             Assert.Equal(new[] { "0013A20040A1B2C4" }, controller.GetDxtFilterList());
             Assert.False(controller.DxtFilterExists("0013A20040A1B2C3"));
             Assert.Throws<DataBLException>(() => controller.UpdateDxtFilter("0013A20040A1B2C3", "0013A20040A1B2C5"));
+        }
+
+        [Fact]
+        public void DownloadBaudRateStartsAt19200AndIsStoredInTheDatabase()
+        {
+            Assert.Equal(Baudrate.baud19k2, DataController.GetInstance().GetMaxBaudRateForDataDownload());
+            DataController.GetInstance().SetMaxBaudRateForDataDownload(9600);
+
+            Part008.TempDatabase.Open(folder);
+            Assert.Equal(Baudrate.baud9k6, DataController.GetInstance().GetMaxBaudRateForDataDownload());
         }
 
         [Fact]

@@ -25,7 +25,9 @@ namespace DiverOffice.Tests.Part007Gui
             Assert.False(pc.AtLeastOneExportFileTypeSelected());
             pc.TempProject.ExportCSV = true;
             pc.TempProject.ExportXLSX = true;
+            pc.TempProject.AddExportXlsxColumn(XlsxExportColumn.TimeStamp);
             pc.TempProject.AddExportXlsxColumn(XlsxExportColumn.Pressure);
+            pc.TempProject.MergeTimeSeriesOption = MergeTimeSeries.Auto;
             pc.Save();
 
             // DAT isn't written without the licence, so it isn't listed.
@@ -39,6 +41,9 @@ namespace DiverOffice.Tests.Part007Gui
             Assert.Equal(ProjectTimeType.UTC, project.ProjectTimeType);
             Assert.True(project.ExportCSV);
             Assert.False(project.ExportMON);
+            Assert.True(project.ExportXLSX);
+            Assert.Equal("TimeStamp, Pressure", string.Join(", ", project.XlsxColumns));
+            Assert.Equal(MergeTimeSeries.Auto, project.MergeTimeSeriesOption);
             Assert.Equal(0, ProjectController.Instance.GetUtcOffsetFromProjectTime());
         }
 
