@@ -137,7 +137,6 @@ namespace DiverOffice.BL
                 this.dataSeriesCollection.Processing += new ProcessingEventHandler(this.dataSeriesCollection_Processing);
 
                 DataSeries dataSeriesReturned = this.dataSeriesCollection.SaveNewDataSeriesToDB(dataSeries);
-                datFiles.Remove(dataSeries.DataSeriesID);
 
                 this.dataSeriesCollection.Processing -= new ProcessingEventHandler(this.dataSeriesCollection_Processing);
 
@@ -189,7 +188,6 @@ namespace DiverOffice.BL
             try
             {
                 DataSeries dataSeriesReturned = this.dataSeriesCollection.SaveNewDataSeriesToDBForImportDO(dataSeries, list);
-                datFiles.Remove(dataSeries.DataSeriesID);
 
                 UpdateLocationLoggerSettings(dataSeries, mergeTimeSeries);
 
@@ -960,19 +958,15 @@ namespace DiverOffice.BL
         }
 
         /// <summary>
-        /// The DAT file each series was read from (name and bytes), by series ID. The schema has
-        /// no place for it, so it is kept in memory for this run; saving a new series under an ID
-        /// drops what was kept for that ID.
+        /// Stores the DAT file the series was read from (name and bytes) with the series.
         /// </summary>
-        private static readonly Dictionary<int, Tuple<string, byte[]>> datFiles = new Dictionary<int, Tuple<string, byte[]>>();
-
         private static void KeepDatFile(DataSeries dataSeries, string fileName)
         {
             if (dataSeries == null || dataSeries.DataSeriesID <= 0 || !string.Equals(System.IO.Path.GetExtension(fileName), ".DAT", StringComparison.OrdinalIgnoreCase))
             {
                 return;
             }
-            datFiles[dataSeries.DataSeriesID] = Tuple.Create(System.IO.Path.GetFileName(fileName.Replace('\\', '/')), System.IO.File.ReadAllBytes(fileName));
+            DataDBController.GetInstance().IDataDB.UpdateDataSeriesDatFile(dataSeries.DataSeriesID, System.IO.Path.GetFileName(fileName.Replace('\\', '/')), System.IO.File.ReadAllBytes(fileName));
         }
 
         /// <summary>
@@ -981,13 +975,7 @@ namespace DiverOffice.BL
         public DataTable GetDatFiles(int dataSeriesID)
         {
             DataTable dt = new DataTable();
-            dt.Columns.Add("dat_filename", typeof(string));
-            dt.Columns.Add("dat", typeof(byte[]));
-            Tuple<string, byte[]> file;
-            if (datFiles.TryGetValue(dataSeriesID, out file))
-            {
-                dt.Rows.Add(file.Item1, file.Item2);
-            }
+            DataDBController.GetInstance().IDataDB.GetDatFiles(dataSeriesID, dt);
             return dt;
         }
 

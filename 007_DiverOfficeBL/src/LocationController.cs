@@ -19,13 +19,6 @@ namespace DiverOffice.BL
         private List<Location> m_locations = new List<Location>();
         private int m_projectID = -1;
 
-        // The schema has no place for the DiverField settings of a location, for the altitude taken
-        // from the top of casing or for the Diver-HUB baro compensation choice: they are kept for
-        // the session, by location ID (the defaults by project ID).
-        private static readonly Dictionary<int, Location> m_diverFieldSettings = new Dictionary<int, Location>();
-        private static readonly Dictionary<int, bool[]> m_baroCompensationChoices = new Dictionary<int, bool[]>();
-        private static readonly Dictionary<int, bool[]> m_defaultBaroCompensationChoices = new Dictionary<int, bool[]>();
-
         private LocationController()
         {
             db = DataDBController.GetInstance().IDataDB;
@@ -94,6 +87,12 @@ namespace DiverOffice.BL
             DataTable locationTable = new DataTable();
             db.GetLocationList(projectID, locationTable);
             m_locations = locationTable.Rows.Cast<DataRow>().Select(row => CreateLocation(row)).ToList();
+            DataTable diverFieldTable = new DataTable();
+            db.GetLocationsDiverFieldSettings(projectID, diverFieldTable);
+            foreach (DataRow row in diverFieldTable.Rows)
+            {
+                SetDiverFieldSettings(m_locations.First(location => location.ID == Convert.ToInt32(row["location_id"])), row);
+            }
         }
 
         public Location[] AllLocationsInCurrentProject
@@ -220,7 +219,7 @@ namespace DiverOffice.BL
         /// </summary>
         public void ModifyLocation(Location location)
         {
-            m_diverFieldSettings[location.ID] = CopyDiverFieldSettings(location, new Location());
+            SaveDiverFieldSettings(location);
             bool isBaro = location.IsBaro;
             db.UpdateLocationProperty(location.ID, isBaro, isBaro ? null : location.BaroLocationID, location.LengthUnitID,
                 ToDecimal(location.TopOfCasing), ToDecimal(location.CableLength), ToDecimal(location.CalculatedCableLength),
@@ -280,7 +279,6 @@ namespace DiverOffice.BL
                 db.UpdateLocationBaroLocationIDToNull(locationID);
                 db.UpdateReferenceLocationWithCurrentSelectedLocationId(locationID);
                 deleted = db.DeleteLocation(locationID);
-                m_diverFieldSettings.Remove(locationID);
             }
             LoadLocationList(m_projectID);
             return deleted;
@@ -308,18 +306,21 @@ namespace DiverOffice.BL
 
         public void ModifyDiverFieldSettingsLocation(Location location)
         {
-            Location kept = GetDiverFieldSettings(location.ID);
-            CopyDiverFieldSettings(location, kept);
+            SaveDiverFieldSettings(location);
         }
 
         public void ModifyDiverFieldAction(string action, int locationID)
         {
-            GetDiverFieldSettings(locationID).DiverFieldActionDiver = action ?? string.Empty;
+            Location location = GetLocation(locationID);
+            location.DiverFieldActionDiver = action ?? string.Empty;
+            SaveDiverFieldSettings(location);
         }
 
         public void ModifyDiverFieldInstructions(string instructions, int locationID)
         {
-            GetDiverFieldSettings(locationID).DiverFieldInstructions = instructions ?? string.Empty;
+            Location location = GetLocation(locationID);
+            location.DiverFieldInstructions = instructions ?? string.Empty;
+            SaveDiverFieldSettings(location);
         }
 
         /// <summary>
@@ -328,15 +329,13 @@ namespace DiverOffice.BL
         /// </summary>
         public void GetListOfLocationSequenceNumbers(int projectID, DataTable locationsSequenceNumbers)
         {
-            DataTable locationTable = new DataTable();
-            db.GetLocationList(projectID, locationTable);
+            DataTable diverFieldTable = new DataTable();
+            db.GetLocationsDiverFieldSettings(projectID, diverFieldTable);
             locationsSequenceNumbers.Columns.Add("location_id", typeof(int));
             locationsSequenceNumbers.Columns.Add("field_sequence_number", typeof(int));
-            foreach (DataRow row in locationTable.Rows)
+            foreach (DataRow row in diverFieldTable.Rows)
             {
-                int locationID = Convert.ToInt32(row["location_id"]);
-                int? sequenceNumber = GetDiverFieldSettings(locationID).DiverFieldSequenceNumber;
-                locationsSequenceNumbers.Rows.Add(locationID, sequenceNumber.HasValue ? (object)sequenceNumber.Value : DBNull.Value);
+                locationsSequenceNumbers.Rows.Add(row["location_id"], row["field_sequence_number"]);
             }
         }
 
@@ -347,7 +346,9 @@ namespace DiverOffice.BL
         {
             foreach (DataRow row in locationsSequenceNumbers.Rows)
             {
-                GetDiverFieldSettings(Convert.ToInt32(row["location_id"])).DiverFieldSequenceNumber = ToInt(row["field_sequence_number"]);
+                Location location = GetLocation(Convert.ToInt32(row["location_id"]));
+                location.DiverFieldSequenceNumber = ToInt(row["field_sequence_number"]);
+                SaveDiverFieldSettings(location);
             }
             LoadLocationList(m_projectID);
         }
@@ -410,7 +411,11 @@ namespace DiverOffice.BL
             {
                 parameters.BaroLocationID = location.BaroLocationID ?? -1;
             }
-            SetChoices(parameters, m_baroCompensationChoices, locationID);
+            dataTable = new DataTable();
+            if (db.GetBaroCompensationChoices(locationID, dataTable) && dataTable.Rows.Count > 0)
+            {
+                SetChoices(parameters, dataTable.Rows[0]);
+            }
             return parameters;
         }
 
@@ -434,7 +439,7 @@ namespace DiverOffice.BL
                 db.SaveBaroCompensationOptions(parameters.LocationID, (int)parameters.GravityType, parameters.GravityUnit.UnitID, parameters.GravityValue,
                     parameters.LatitudeUnit.UnitID, parameters.LatitudeValue, altitudeUnitID, altitude, (int)parameters.DensityType, parameters.TDSUnit.UnitID, tds);
             }
-            m_baroCompensationChoices[parameters.LocationID] = new[] { parameters.AltitudeUseToc, parameters.UseDiverHubBaroComp };
+            db.UpdateBaroCompensationChoices(parameters.LocationID, parameters.AltitudeUseToc, parameters.UseDiverHubBaroComp);
         }
 
         /// <summary>
@@ -450,7 +455,11 @@ namespace DiverOffice.BL
                 FillBaroCompensationParameters(parameters, dataTable.Rows[0]);
                 parameters.BaroLocationID = ToInt(dataTable.Rows[0]["barolocation_id"]) ?? -1;
             }
-            SetChoices(parameters, m_defaultBaroCompensationChoices, projectID);
+            dataTable = new DataTable();
+            if (db.GetDefaultBaroCompensationChoices(projectID, dataTable) && dataTable.Rows.Count > 0)
+            {
+                SetChoices(parameters, dataTable.Rows[0]);
+            }
             return parameters;
         }
 
@@ -473,7 +482,7 @@ namespace DiverOffice.BL
                     parameters.GravityValue, parameters.LatitudeUnit.UnitID, parameters.LatitudeValue, altitudeUnitID, altitude, (int)parameters.DensityType,
                     parameters.TDSUnit.UnitID, tds);
             }
-            m_defaultBaroCompensationChoices[parameters.ProjectID] = new[] { parameters.AltitudeUseToc, parameters.UseDiverHubBaroComp };
+            db.UpdateDefaultBaroCompensationChoices(parameters.ProjectID, parameters.AltitudeUseToc, parameters.UseDiverHubBaroComp);
         }
 
         /// <summary>
@@ -594,36 +603,35 @@ namespace DiverOffice.BL
             location.IsReference = Convert.ToBoolean(row["is_reference"]);
             location.ReferenceMonitoringPointId = ToInt(row["reference_location_id"]);
             location.LoggerSettings = new LocationLoggerSettings();
-            Location kept;
-            if (m_diverFieldSettings.TryGetValue(location.ID, out kept))
-            {
-                CopyDiverFieldSettings(kept, location);
-            }
             return location;
         }
 
-        private static Location GetDiverFieldSettings(int locationID)
+        /// <summary>
+        /// The DiverField settings from a row of IDataDB.GetLocationsDiverFieldSettings; the largest
+        /// difference between a manual measurement and the Diver is in the length unit of
+        /// field_length_unit_id.
+        /// </summary>
+        private void SetDiverFieldSettings(Location location, DataRow row)
         {
-            Location kept;
-            if (!m_diverFieldSettings.TryGetValue(locationID, out kept))
-            {
-                kept = new Location();
-                m_diverFieldSettings[locationID] = kept;
-            }
-            return kept;
+            location.DiverFieldLengthUnitID = ToInt(row["field_length_unit_id"]);
+            location.DiverFieldSequenceNumber = ToInt(row["field_sequence_number"]);
+            location.DiverFieldActionDiver = row["field_action_diver"] as string ?? string.Empty;
+            location.DiverFieldSampleMethod = row["field_sample_method"] as string;
+            location.DiverFieldSampleRate = row["field_sample_rate"] as string;
+            location.DiverFieldInstructions = row["field_instructions"] as string ?? string.Empty;
+            location.DiverFieldMaxManualMeasurementAndDiverDifference = ToValueUnit(row["field_max_manual_measurement_diver_difference"],
+                UnitName(applicationUnitController.LengthUnits, row["field_length_unit_id"]));
+            location.DiverFieldMaxProjectTimeAndDiverTimeDifference = row["field_max_project_time_diver_time_difference"] == DBNull.Value
+                ? (double?)null : Convert.ToDouble(row["field_max_project_time_diver_time_difference"]);
         }
 
-        private static Location CopyDiverFieldSettings(Location from, Location to)
+        private void SaveDiverFieldSettings(Location location)
         {
-            to.DiverFieldLengthUnitID = from.DiverFieldLengthUnitID;
-            to.DiverFieldSequenceNumber = from.DiverFieldSequenceNumber;
-            to.DiverFieldActionDiver = from.DiverFieldActionDiver;
-            to.DiverFieldSampleMethod = from.DiverFieldSampleMethod;
-            to.DiverFieldSampleRate = from.DiverFieldSampleRate;
-            to.DiverFieldInstructions = from.DiverFieldInstructions;
-            to.DiverFieldMaxManualMeasurementAndDiverDifference = from.DiverFieldMaxManualMeasurementAndDiverDifference;
-            to.DiverFieldMaxProjectTimeAndDiverTimeDifference = from.DiverFieldMaxProjectTimeAndDiverTimeDifference;
-            return to;
+            ValueUnit difference = location.DiverFieldMaxManualMeasurementAndDiverDifference;
+            db.UpdateLocationDiverFieldSettings(location.ID, location.DiverFieldSequenceNumber, location.DiverFieldActionDiver,
+                location.DiverFieldInstructions, location.DiverFieldSampleMethod, location.DiverFieldSampleRate,
+                difference == null ? location.DiverFieldLengthUnitID : applicationUnitController.LengthUnits.GetApplicationUnit(difference.ExportUnit).UnitID,
+                ToDecimal(difference), location.DiverFieldMaxProjectTimeAndDiverTimeDifference);
         }
 
         private static bool IsEmptyOrNumber(string text, out double value)
@@ -651,14 +659,10 @@ namespace DiverOffice.BL
             parameters.DensityValue = BaroCompensationParameters.CaculateDensityWithTDS(parameters.TDSValue);
         }
 
-        private static void SetChoices(BaroCompensationParameters parameters, Dictionary<int, bool[]> choices, int id)
+        private static void SetChoices(BaroCompensationParameters parameters, DataRow row)
         {
-            bool[] kept;
-            if (choices.TryGetValue(id, out kept))
-            {
-                parameters.AltitudeUseToc = kept[0];
-                parameters.UseDiverHubBaroComp = kept[1];
-            }
+            parameters.AltitudeUseToc = Convert.ToBoolean(row["altitude_use_toc"]);
+            parameters.UseDiverHubBaroComp = Convert.ToBoolean(row["use_diverhub_baro_comp"]);
         }
 
         /// <summary>

@@ -954,5 +954,109 @@ namespace DiverOffice.DB
             // failed insert.
             return true;
         }
+
+        /// <summary>
+        /// Fills the table with location_id and the DiverField settings of every location of the
+        /// project.
+        /// </summary>
+        public bool GetLocationsDiverFieldSettings(int projectID, DataTable diverFieldSettings)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT location_id, field_sequence_number, field_action_diver, field_instructions, field_sample_method, field_sample_rate, " +
+                    "field_length_unit_id, field_max_manual_measurement_diver_difference, field_max_project_time_diver_time_difference FROM Locations WHERE project_id=@project_id";
+                m_cmd.Parameters.Add(new SqlParameter("@project_id", projectID));
+                SqlDataAdapter dataAdapter = new SqlDataAdapter(m_cmd);
+                diverFieldSettings.Clear();
+                dataAdapter.Fill(diverFieldSettings);
+                m_cmd.Parameters.Clear();
+                return true;
+            }
+            catch (SqlException e)
+            {
+                ShowErrors(e);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Writes the DiverField settings of the location; null values are stored as NULL.
+        /// </summary>
+        public bool UpdateLocationDiverFieldSettings(int locationID, int? sequenceNumber, string actionDiver, string instructions, string sampleMethod,
+            string sampleRate, int? lengthUnitID, decimal? maxManualMeasurementDiverDifference, double? maxProjectTimeDiverTimeDifference)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "UPDATE Locations SET field_sequence_number=@field_sequence_number, field_action_diver=@field_action_diver, " +
+                    "field_instructions=@field_instructions, field_sample_method=@field_sample_method, field_sample_rate=@field_sample_rate, " +
+                    "field_length_unit_id=@field_length_unit_id, field_max_manual_measurement_diver_difference=@field_max_manual_measurement_diver_difference, " +
+                    "field_max_project_time_diver_time_difference=@field_max_project_time_diver_time_difference WHERE location_id=@location_id";
+                m_cmd.Parameters.Add(new SqlParameter("@field_sequence_number", (object)sequenceNumber ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlParameter("@field_action_diver", (object)actionDiver ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlParameter("@field_instructions", (object)instructions ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlParameter("@field_sample_method", (object)sampleMethod ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlParameter("@field_sample_rate", (object)sampleRate ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlParameter("@field_length_unit_id", (object)lengthUnitID ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlParameter("@field_max_manual_measurement_diver_difference", (object)maxManualMeasurementDiverDifference ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlParameter("@field_max_project_time_diver_time_difference", (object)maxProjectTimeDiverTimeDifference ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlParameter("@location_id", locationID));
+                m_cmd.ExecuteNonQuery();
+                m_cmd.Parameters.Clear();
+                return true;
+            }
+            catch (SqlException e)
+            {
+                ShowErrors(e);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Fills the table with dat_filename and dat of the series when a DAT file is stored with it.
+        /// </summary>
+        public bool GetDatFiles(int dataSeriesID, DataTable datFiles)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT dat_filename, dat FROM DataSeries WHERE data_series_id=@data_series_id AND dat IS NOT NULL";
+                m_cmd.Parameters.Add(new SqlParameter("@data_series_id", dataSeriesID));
+                SqlDataAdapter dataAdapter = new SqlDataAdapter(m_cmd);
+                datFiles.Clear();
+                dataAdapter.Fill(datFiles);
+                m_cmd.Parameters.Clear();
+                return true;
+            }
+            catch (SqlException ex)
+            {
+                ShowErrors(ex);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Stores the name and bytes of the DAT file the series was read from.
+        /// </summary>
+        public bool UpdateDataSeriesDatFile(int dataSeriesID, string datFileName, byte[] dat)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "UPDATE DataSeries SET dat_filename=@dat_filename, dat=@dat WHERE data_series_id=@data_series_id";
+                m_cmd.Parameters.Add(new SqlParameter("@dat_filename", datFileName));
+                m_cmd.Parameters.Add(new SqlParameter("@dat", dat));
+                m_cmd.Parameters.Add(new SqlParameter("@data_series_id", dataSeriesID));
+                m_cmd.ExecuteNonQuery();
+                m_cmd.Parameters.Clear();
+                return true;
+            }
+            catch (SqlException ex)
+            {
+                ShowErrors(ex);
+            }
+            return false;
+        }
     }
 }

@@ -151,6 +151,11 @@ namespace DiverOffice.DB
         bool GetLocation(Int32 locationID, DataTable locationInDataTable);
         bool SetBaroLocationIdForLocation(int locationId, Int32 barolocation_id);
         bool UpdateReferenceLocationWithCurrentSelectedLocationId(int currentLocationId);
+        /// <summary>
+        /// The DiverField settings of the project's locations: location_id and the field_ columns.
+        /// </summary>
+        bool GetLocationsDiverFieldSettings(Int32 projectID, DataTable diverFieldSettings);
+        bool UpdateLocationDiverFieldSettings(Int32 locationID, Nullable<int> sequenceNumber, String actionDiver, String instructions, String sampleMethod, String sampleRate, Nullable<int> lengthUnitID, Nullable<decimal> maxManualMeasurementDiverDifference, Nullable<double> maxProjectTimeDiverTimeDifference);
 
         /*
          * Series
@@ -214,6 +219,11 @@ namespace DiverOffice.DB
         /// returns true.
         /// </summary>
         bool GetBlobInSeries(Int32 nDataSeriesID, out byte[] loggerData);
+        /// <summary>
+        /// The DAT file the series was read from: dat_filename and dat, no row when it has none.
+        /// </summary>
+        bool GetDatFiles(Int32 dataSeriesID, DataTable datFiles);
+        bool UpdateDataSeriesDatFile(Int32 dataSeriesID, String datFileName, byte[] dat);
 
         /// <summary>
         /// compensationStatus is a string here, while the write methods take an Int32 status ID.
@@ -434,6 +444,14 @@ namespace DiverOffice.DB
         bool SaveDefaultBaroCompensationOptions(int projectId, int barolocation_id, Int32 gravityType, int gravity_unit_id, Double gravity_value, int latitude_unit_id, Double latitude_value, Int32 altitude_unit_id, Double altitude_value, Int32 densityType, Int32 tds_unit_id, Double tds_value);
         bool UpdateDefaultBaroCompensationOptions(Int32 projectId, Int32 barolocation_id, Int32 gravityType, int gravity_unit_id, Double gravity_value, int latitude_unit_id, Double latitude_value, Int32 altitude_unit_id, Double altitude_value, Int32 densityType, Int32 tds_unit_id, Double tds_value);
         bool DeleteDefaultBaroCompensationOptions(int nProjectID);        
+        /// <summary>
+        /// altitude_use_toc and use_diverhub_baro_comp of the stored options; the update changes
+        /// an options row that Save stored.
+        /// </summary>
+        bool GetBaroCompensationChoices(int locationID, DataTable dataTable);
+        bool UpdateBaroCompensationChoices(Int32 locationId, bool altitudeUseToc, bool useDiverHubBaroComp);
+        bool GetDefaultBaroCompensationChoices(int projectID, DataTable dataTable);
+        bool UpdateDefaultBaroCompensationChoices(Int32 projectId, bool altitudeUseToc, bool useDiverHubBaroComp);
 
         /*
         * Quick program settings

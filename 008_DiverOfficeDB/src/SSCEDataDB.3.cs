@@ -682,5 +682,63 @@ namespace DiverOffice.DB
             }
             return retVal;
         }
+
+        /// <summary>
+        /// Fills the table with location_id and the DiverField settings of every location of the
+        /// project.
+        /// </summary>
+        public bool GetLocationsDiverFieldSettings(int projectID, DataTable diverFieldSettings)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT location_id, field_sequence_number, field_action_diver, field_instructions, field_sample_method, field_sample_rate, " +
+                    "field_length_unit_id, field_max_manual_measurement_diver_difference, field_max_project_time_diver_time_difference FROM Locations WHERE project_id=@project_id";
+                m_cmd.Parameters.Add(new SqlCeParameter("@project_id", projectID));
+                SqlCeDataAdapter dataAdapter = new SqlCeDataAdapter(m_cmd);
+                diverFieldSettings.Clear();
+                dataAdapter.Fill(diverFieldSettings);
+                m_cmd.Parameters.Clear();
+                return true;
+            }
+            catch (SqlCeException e)
+            {
+                ShowErrors(e);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Writes the DiverField settings of the location; null values are stored as NULL.
+        /// </summary>
+        public bool UpdateLocationDiverFieldSettings(int locationID, int? sequenceNumber, string actionDiver, string instructions, string sampleMethod,
+            string sampleRate, int? lengthUnitID, decimal? maxManualMeasurementDiverDifference, double? maxProjectTimeDiverTimeDifference)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "UPDATE Locations SET field_sequence_number=@field_sequence_number, field_action_diver=@field_action_diver, " +
+                    "field_instructions=@field_instructions, field_sample_method=@field_sample_method, field_sample_rate=@field_sample_rate, " +
+                    "field_length_unit_id=@field_length_unit_id, field_max_manual_measurement_diver_difference=@field_max_manual_measurement_diver_difference, " +
+                    "field_max_project_time_diver_time_difference=@field_max_project_time_diver_time_difference WHERE location_id=@location_id";
+                m_cmd.Parameters.Add(new SqlCeParameter("@field_sequence_number", (object)sequenceNumber ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlCeParameter("@field_action_diver", (object)actionDiver ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlCeParameter("@field_instructions", (object)instructions ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlCeParameter("@field_sample_method", (object)sampleMethod ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlCeParameter("@field_sample_rate", (object)sampleRate ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlCeParameter("@field_length_unit_id", (object)lengthUnitID ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlCeParameter("@field_max_manual_measurement_diver_difference", (object)maxManualMeasurementDiverDifference ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlCeParameter("@field_max_project_time_diver_time_difference", (object)maxProjectTimeDiverTimeDifference ?? DBNull.Value));
+                m_cmd.Parameters.Add(new SqlCeParameter("@location_id", locationID));
+                m_cmd.ExecuteNonQuery();
+                m_cmd.Parameters.Clear();
+                return true;
+            }
+            catch (SqlCeException e)
+            {
+                ShowErrors(e);
+            }
+            return false;
+        }
     }
 }

@@ -494,6 +494,52 @@ namespace DiverOffice.DB
         }
 
         /// <summary>
+        /// Fills the table with dat_filename and dat of the series when a DAT file is stored with it.
+        /// </summary>
+        public bool GetDatFiles(int dataSeriesID, DataTable datFiles)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT dat_filename, dat FROM DataSeries WHERE data_series_id=@data_series_id AND dat IS NOT NULL";
+                m_cmd.Parameters.Add(new SqlCeParameter("@data_series_id", dataSeriesID));
+                SqlCeDataAdapter dataAdapter = new SqlCeDataAdapter(m_cmd);
+                datFiles.Clear();
+                dataAdapter.Fill(datFiles);
+                m_cmd.Parameters.Clear();
+                return true;
+            }
+            catch (SqlCeException ex)
+            {
+                ShowErrors(ex);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Stores the name and bytes of the DAT file the series was read from.
+        /// </summary>
+        public bool UpdateDataSeriesDatFile(int dataSeriesID, string datFileName, byte[] dat)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "UPDATE DataSeries SET dat_filename=@dat_filename, dat=@dat WHERE data_series_id=@data_series_id";
+                m_cmd.Parameters.Add(new SqlCeParameter("@dat_filename", datFileName));
+                m_cmd.Parameters.Add(new SqlCeParameter("@dat", dat));
+                m_cmd.Parameters.Add(new SqlCeParameter("@data_series_id", dataSeriesID));
+                m_cmd.ExecuteNonQuery();
+                m_cmd.Parameters.Clear();
+                return true;
+            }
+            catch (SqlCeException ex)
+            {
+                ShowErrors(ex);
+            }
+            return false;
+        }
+
+        /// <summary>
         /// Series are matched only when they lie wholly inside the range: start_time at or after
         /// startDateTime and end_time at or before endDateTime. Rows come back sorted by location
         /// name, then start and end time.

@@ -570,6 +570,72 @@ namespace DiverOffice.DB
             return bSuccess;
         }
 
+        /// <summary>
+        /// Fills the table with altitude_use_toc and use_diverhub_baro_comp of the location's
+        /// options, or of the project's defaults.
+        /// </summary>
+        public bool GetBaroCompensationChoices(int locationID, DataTable dataTable)
+        {
+            return GetBaroCompensationChoices("SELECT altitude_use_toc, use_diverhub_baro_comp FROM BaroCompensationOption WHERE location_id=@id", locationID, dataTable);
+        }
+
+        public bool GetDefaultBaroCompensationChoices(int projectID, DataTable dataTable)
+        {
+            return GetBaroCompensationChoices("SELECT altitude_use_toc, use_diverhub_baro_comp FROM DefaultBaroCompensationOption WHERE project_id=@id", projectID, dataTable);
+        }
+
+        public bool UpdateBaroCompensationChoices(int locationId, bool altitudeUseToc, bool useDiverHubBaroComp)
+        {
+            return UpdateBaroCompensationChoices("UPDATE BaroCompensationOption SET altitude_use_toc=@altitude_use_toc, use_diverhub_baro_comp=@use_diverhub_baro_comp WHERE location_id=@id",
+                locationId, altitudeUseToc, useDiverHubBaroComp);
+        }
+
+        public bool UpdateDefaultBaroCompensationChoices(int projectId, bool altitudeUseToc, bool useDiverHubBaroComp)
+        {
+            return UpdateBaroCompensationChoices("UPDATE DefaultBaroCompensationOption SET altitude_use_toc=@altitude_use_toc, use_diverhub_baro_comp=@use_diverhub_baro_comp WHERE project_id=@id",
+                projectId, altitudeUseToc, useDiverHubBaroComp);
+        }
+
+        private bool GetBaroCompensationChoices(string sql, int id, DataTable dataTable)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = sql;
+                m_cmd.Parameters.Add(new SqlCeParameter("@id", id));
+                SqlCeDataAdapter objAdapter = new SqlCeDataAdapter(m_cmd);
+                dataTable.Clear();
+                objAdapter.Fill(dataTable);
+                m_cmd.Parameters.Clear();
+                return true;
+            }
+            catch (SqlCeException objError)
+            {
+                ShowErrors(objError);
+            }
+            return false;
+        }
+
+        private bool UpdateBaroCompensationChoices(string sql, int id, bool altitudeUseToc, bool useDiverHubBaroComp)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = sql;
+                m_cmd.Parameters.Add(new SqlCeParameter("@altitude_use_toc", altitudeUseToc));
+                m_cmd.Parameters.Add(new SqlCeParameter("@use_diverhub_baro_comp", useDiverHubBaroComp));
+                m_cmd.Parameters.Add(new SqlCeParameter("@id", id));
+                m_cmd.ExecuteNonQuery();
+                m_cmd.Parameters.Clear();
+                return true;
+            }
+            catch (SqlCeException objError)
+            {
+                ShowErrors(objError);
+            }
+            return false;
+        }
+
         #endregion
     }
 }

@@ -44,6 +44,10 @@ namespace DiverOffice.Tests.Part007Gui
             Assert.Equal("logger.DAT", row["dat_filename"]);
             Assert.Equal(DatFile(), (byte[])row["dat"]);
             Assert.False(data.IsDataSerieSuitableForUpload(monSeries));
+
+            System.Data.DataTable stored = new System.Data.DataTable();
+            DiverOffice.DB.DataDBController.GetInstance().IDataDB.GetDatFiles(datSeries, stored);
+            Assert.Equal("logger.DAT", stored.Rows.Cast<System.Data.DataRow>().Single()["dat_filename"]);
         }
 
         [Fact]

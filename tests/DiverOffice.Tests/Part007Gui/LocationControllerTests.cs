@@ -115,26 +115,39 @@ namespace DiverOffice.Tests.Part007Gui
         }
 
         [Fact]
-        public void DiverFieldSettings_SequenceNumbersActionAndInstructionsOutliveAReload()
+        public void DiverFieldSettingsAndBaroChoices_AreStoredInTheDatabase()
         {
             Location first = Add("well m");
             Location second = Add("well n");
+            int projectID = ProjectController.Instance.GetCurrentProjectID();
             DataTable sequence = new DataTable();
-            locations.GetListOfLocationSequenceNumbers(ProjectController.Instance.GetCurrentProjectID(), sequence);
+            locations.GetListOfLocationSequenceNumbers(projectID, sequence);
             sequence.Select("location_id = " + first.ID)[0]["field_sequence_number"] = 2;
             sequence.Select("location_id = " + second.ID)[0]["field_sequence_number"] = 1;
             locations.UpdateDiverFieldSequenceNumber(sequence);
             locations.ModifyDiverFieldAction("READ", first.ID);
             locations.ModifyDiverFieldInstructions("key in box", first.ID);
-
+            BaroCompensationParameters choices = locations.GetBaroCompensationParameters(first.ID);
+            choices.UseDiverHubBaroComp = true;
+            locations.SaveBaroCompensationOptions(choices);
+            BaroCompensationParameters defaults = locations.GetDefaultBaroCompensationOptions(projectID);
+            defaults.AltitudeUseToc = true;
+            locations.SaveDefaultBaroCompensationOptions(defaults);
             locations.ModifyLocation(locations.GetLocation(first.ID));
-            LocationController.DisposeInstanceIfExists();
-            Location reread = LocationController.GetInstance().GetLocation(first.ID);
 
-            Assert.Equal(2, reread.DiverFieldSequenceNumber);
-            Assert.Equal(1, LocationController.GetInstance().GetLocation(second.ID).DiverFieldSequenceNumber);
-            Assert.Equal("READ", reread.DiverFieldActionDiver);
-            Assert.Equal("key in box", reread.DiverFieldInstructions);
+            DiverOffice.DB.IDataDB db = DiverOffice.DB.DataDBController.GetInstance().IDataDB;
+            DataTable stored = new DataTable();
+            db.GetLocationsDiverFieldSettings(projectID, stored);
+            DataRow row = stored.Select("location_id = " + first.ID)[0];
+            Assert.Equal(2, Convert.ToInt32(row["field_sequence_number"]));
+            Assert.Equal(1, Convert.ToInt32(stored.Select("location_id = " + second.ID)[0]["field_sequence_number"]));
+            Assert.Equal("READ", row["field_action_diver"]);
+            Assert.Equal("key in box", row["field_instructions"]);
+            DataTable stored2 = new DataTable(), stored3 = new DataTable();
+            db.GetBaroCompensationChoices(first.ID, stored2);
+            Assert.True(Convert.ToBoolean(stored2.Rows[0]["use_diverhub_baro_comp"]));
+            db.GetDefaultBaroCompensationChoices(projectID, stored3);
+            Assert.True(Convert.ToBoolean(stored3.Rows[0]["altitude_use_toc"]));
         }
 
         [Fact]
