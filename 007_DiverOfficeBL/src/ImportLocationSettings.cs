@@ -268,6 +268,7 @@ namespace DiverOffice.BL
                         {
                             SetSettings(location, row, unitList, columnMap, applicationLengthUnit);
                             locationController.ModifyLocation(location);
+                            locationController.ModifyDiverFieldSettingsLocation(location);
                             saved = true;
                         }
                     }

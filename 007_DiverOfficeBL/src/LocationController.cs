@@ -215,11 +215,11 @@ namespace DiverOffice.BL
         }
 
         /// <summary>
-        /// Writes every property of the location back to its row.
+        /// Writes every property of the location back to its row, but for the DiverField settings
+        /// (ModifyDiverFieldSettingsLocation).
         /// </summary>
         public void ModifyLocation(Location location)
         {
-            SaveDiverFieldSettings(location);
             bool isBaro = location.IsBaro;
             db.UpdateLocationProperty(location.ID, isBaro, isBaro ? null : location.BaroLocationID, location.LengthUnitID,
                 ToDecimal(location.TopOfCasing), ToDecimal(location.CableLength), ToDecimal(location.CalculatedCableLength),

@@ -62,6 +62,7 @@ namespace DiverOffice.Tests.Part007Gui
             Location pb01 = locations.GetExistingLocation("PB01");
             Assert.Equal(2.5, pb01.CableLength.Value, 6);
             Assert.Equal(3.5, pb01.TopOfCasing.Value, 6);
+            Assert.Equal("Read", locations.GetLocation(pb01.ID).DiverFieldActionDiver);
             Assert.True(locations.DoesLocationNameExist("PB02"));
             Assert.False(locations.DoesLocationNameExist("PB03"));
 
