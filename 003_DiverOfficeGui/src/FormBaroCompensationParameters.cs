@@ -102,9 +102,7 @@ namespace DiverOffice.Gui
 			m_baroCompensationParameters.LatitudeValue = double.TryParse(UserControlGravityAndWaterDensity.TextBoxLatitudeValue.Text, out valueTemp) ? valueTemp : 45.5069;
 			m_baroCompensationParameters.LatitudeUnit = ApplicationUnitController.GetInstance().CurrentApplicationUnits.LatitudeUnit;
 			m_baroCompensationParameters.AltitudeValue = double.TryParse(UserControlGravityAndWaterDensity.TextBoxAltitudeValue.Text, out valueTemp) ? valueTemp : 0;
-			// Altitude is saved with the length unit, while the constructor's feet check reads the
-			// altitude unit.
-			m_baroCompensationParameters.AltitudeUnit = ApplicationUnitController.GetInstance().CurrentApplicationUnits.LengthUnit;
+			m_baroCompensationParameters.AltitudeUnit = ApplicationUnitController.GetInstance().CurrentApplicationUnits.AltitudeUnit;
 			m_baroCompensationParameters.AltitudeUseToc = UserControlGravityAndWaterDensity.CheckBoxUseToc.Checked;
 			m_baroCompensationParameters.DensityType = (DensityType)UserControlGravityAndWaterDensity.ComboBoxDensity.SelectedValue;
 			m_baroCompensationParameters.DensityValue = double.TryParse(UserControlGravityAndWaterDensity.TextBoxDensityValue.Text, out valueTemp) ? valueTemp : 1000;

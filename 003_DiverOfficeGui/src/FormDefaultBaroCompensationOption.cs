@@ -158,7 +158,7 @@ namespace DiverOffice.Gui
                 LatitudeValue       = double.TryParse(UserControlGravityAndWaterDensity.TextBoxLatitudeValue.Text, out var latitudeValueTemp) ? latitudeValueTemp : 45.5069,
                 LatitudeUnit        = BL.ApplicationUnitController.GetInstance().CurrentApplicationUnits.LatitudeUnit,
                 AltitudeValue       = double.TryParse(UserControlGravityAndWaterDensity.TextBoxAltitudeValue.Text, out var altitudeValueTemp) ? altitudeValueTemp : 0,
-                AltitudeUnit        = BL.ApplicationUnitController.GetInstance().CurrentApplicationUnits.LengthUnit,
+                AltitudeUnit        = BL.ApplicationUnitController.GetInstance().CurrentApplicationUnits.AltitudeUnit,
                 AltitudeUseToc      = UserControlGravityAndWaterDensity.CheckBoxUseToc.Checked,
                 DensityType         = (BL.DensityType)UserControlGravityAndWaterDensity.ComboBoxDensity.SelectedValue,
                 DensityValue        = double.TryParse(UserControlGravityAndWaterDensity.TextBoxDensityValue.Text, out var densityValueTemp) ? densityValueTemp : 1000,

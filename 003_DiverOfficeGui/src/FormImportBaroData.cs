@@ -37,7 +37,7 @@ namespace DiverOffice.Gui
 
             ApplicationUnitController units = ApplicationUnitController.GetInstance();
             m_textBoxLocation = new TextBox { Width = 250, MaxLength = 20, Text = Path.GetFileNameWithoutExtension(file) };
-            m_comboBoxPressureUnit = UnitComboBox(units.BarometricPressureUnits, units.CurrentApplicationUnits.DiverPressureUnit.UnitID);
+            m_comboBoxPressureUnit = UnitComboBox(units.BarometricPressureUnits, units.BarometricPressureUnits.GetApplicationUnit(units.CurrentApplicationUnits.DiverPressureUnit.ExportName).UnitID);
             m_comboBoxTemperatureUnit = UnitComboBox(units.TemperatureUnits, units.CurrentApplicationUnits.TemperatureUnit.UnitID);
             m_comboBoxTemperatureUnit.Enabled = m_numberOfChannels > 1;
 
@@ -94,16 +94,16 @@ namespace DiverOffice.Gui
             {
                 char separator = new[] { ';', '\t', ',' }.FirstOrDefault(c => line.IndexOf(c) >= 0);
                 string[] fields = separator == '\0' ? new[] { line } : line.Split(separator).Select(f => f.Trim().Trim('"')).ToArray();
-                int next = 1;
+                int next = 2;
                 DateTime timestamp;
-                if (!TryParseDate(fields[0], out timestamp))
+                // The date and the time may stand in two columns.
+                if (fields.Length < 3 || !TryParseDate(fields[0] + " " + fields[1], out timestamp))
                 {
-                    // The date and the time may stand in two columns.
-                    if (fields.Length < 3 || !TryParseDate(fields[0] + " " + fields[1], out timestamp))
+                    if (!TryParseDate(fields[0], out timestamp))
                     {
                         continue;
                     }
-                    next = 2;
+                    next = 1;
                 }
                 double pressure, temperature;
                 if (fields.Length <= next || !TryParseNumber(fields[next], separator, out pressure))

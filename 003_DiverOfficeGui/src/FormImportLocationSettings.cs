@@ -831,7 +831,7 @@ namespace DiverOffice.Gui
             // Only acts when the selected item's text does not start with "<". The combo is first
             // reset to the application's current length unit, then to the longest unit name found
             // inside the selected text.
-            if (cbox.SelectedItem.ToString().Substring(0, 1) != "<")
+            if (cbox.Text.Substring(0, 1) != "<")
             {
                 cbox.Text = applicationUnitController.CurrentApplicationUnits.LengthUnit.GuiName.ToString();
                 var gnames = new List<string>();
@@ -844,7 +844,7 @@ namespace DiverOffice.Gui
                 var orderedGnames = gnames.OrderByDescending(s => s.Length);
                 foreach (var name in orderedGnames)
                 {
-                    if (cbox.SelectedItem.ToString().Contains(name))
+                    if (cbox.Text.Contains(name))
                     {
                         cbox.Text = name;
                         return;

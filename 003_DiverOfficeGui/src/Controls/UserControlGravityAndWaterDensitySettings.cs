@@ -155,7 +155,7 @@ namespace DiverOffice.Gui.Controls
         private decimal AltitudeUnitConversion(double altitude)
         {
             return (decimal) UnitConvertWrapper.ConvertLength(altitude, UnitConvertWrapper.Meter,
-                ApplicationUnitController.GetInstance().CurrentApplicationUnits.LengthUnit.ExportName);
+                ApplicationUnitController.GetInstance().CurrentApplicationUnits.AltitudeUnit.ExportName);
         }
 
         private void CaculateGravity()
@@ -174,7 +174,7 @@ namespace DiverOffice.Gui.Controls
             {
                 //Convert altitude to meter
                 altitude = UnitConvertWrapper.ConvertLength(altitude,
-                    ApplicationUnitController.GetInstance().CurrentApplicationUnits.LengthUnit.ExportName,
+                    ApplicationUnitController.GetInstance().CurrentApplicationUnits.AltitudeUnit.ExportName,
                     UnitConvertWrapper.Meter);
                 var gravity = Formulas.GetGravity(latitude, altitude);
                 TextBoxGravityValue.Text = gravity.ToString("F5");

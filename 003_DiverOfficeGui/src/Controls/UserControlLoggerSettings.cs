@@ -914,8 +914,9 @@ namespace DiverOffice.Gui.Controls
             }
 
             // If the short name is not in the list, nothing is selected and
-            // ShowExtendedSampleMethodParameters leaves both extra panels hidden.
-            comboBoxSampleMethod.SelectedValue = sampleMethod;
+            // ShowExtendedSampleMethodParameters leaves both extra panels hidden. The list holds
+            // the short names padded to four characters ("T   "), so the method is padded too.
+            comboBoxSampleMethod.SelectedValue = sampleMethod.PadRight(4);
             ShowExtendedSampleMethodParameters();
         }
 

@@ -73,6 +73,7 @@ namespace DiverOffice.Tests.Part003Jobs
         public void BaroCompensationParameters_ApplyStoresThePointsLatitudeAndDensity()
         {
             ImportMon("well g", "..00-A1234  214", 1030);
+            PointSettingsAndImportTests.FirstStartUnits();
             Location well = LocationController.GetInstance().GetExistingLocation("well g");
             using (var form = new FormBaroCompensationParameters(well.ID, well.TopOfCasing))
             {
@@ -80,6 +81,7 @@ namespace DiverOffice.Tests.Part003Jobs
                 var settings = form.Controls.OfType<UserControlGravityAndWaterDensitySettings>().Single();
                 settings.ComboBoxGravity.SelectedValue = GravityType.Local;
                 settings.TextBoxLatitudeValue.Text = "52";
+                settings.TextBoxAltitudeValue.Text = "100";
                 settings.ComboBoxDensity.SelectedValue = DensityType.Salt;
                 settings.TextBoxDensityValue.Text = "1025";
                 form.Controls.Find("buttonApply", true).OfType<Button>().Single().PerformClick();
@@ -88,6 +90,9 @@ namespace DiverOffice.Tests.Part003Jobs
             BaroCompensationParameters stored = LocationController.GetInstance().GetBaroCompensationParameters(well.ID);
             Assert.Equal(GravityType.Local, stored.GravityType);
             Assert.Equal(52, stored.LatitudeValue, 4);
+            // The altitude box is in the altitude unit (m).
+            Assert.Equal(100, stored.AltitudeValue, 4);
+            Assert.Equal(Formulas.GetGravity(52, 100), stored.GravityValue, 5);
             Assert.Equal(DensityType.Salt, stored.DensityType);
             Assert.Equal(1025, stored.DensityValue, 3);
         }
@@ -97,6 +102,7 @@ namespace DiverOffice.Tests.Part003Jobs
         {
             ImportMon("baro", "BB00-B0001  214", 1000);
             ImportMon("well h", "..00-A1234  214", 1030);
+            PointSettingsAndImportTests.FirstStartUnits();
             int baroID = LocationController.GetInstance().GetExistingLocation("baro").ID;
             // The main window's location panel listens to the change.
             EventHandler panel = (sender, e) => { };
@@ -108,6 +114,7 @@ namespace DiverOffice.Tests.Part003Jobs
                     form.Show();
                     form.Controls.Find("cboboxBarometerLocation", true).OfType<ComboBox>().Single().SelectedValue = baroID;
                     form.Controls.Find("checkBoxApplyToExistingLocations", true).OfType<CheckBox>().Single().Checked = true;
+                    form.Controls.Find("UserControlGravityAndWaterDensity", true).OfType<UserControlGravityAndWaterDensitySettings>().Single().TextBoxAltitudeValue.Text = "100";
                     form.Controls.Find("buttonApply", true).OfType<Button>().Single().PerformClick();
                 }
             }
@@ -117,6 +124,7 @@ namespace DiverOffice.Tests.Part003Jobs
             }
 
             Assert.Equal(baroID, LocationController.GetInstance().GetExistingLocation("well h").BaroLocationID);
+            Assert.Equal(100, LocationController.GetInstance().GetBaroCompensationParameters(LocationController.GetInstance().GetExistingLocation("well h").ID).AltitudeValue, 4);
             Assert.Equal(baroID, LocationController.GetInstance().GetDefaultBaroCompensationOptions(ProjectController.Instance.TempProject.ProjectID).BaroLocationID);
         }
     }

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DiverOffice.BL;
+using DiverOffice.Gui;
+using DiverOffice.Gui.Controls;
+using DiverOffice.Tests.Part007;
+using Xunit;
+
+namespace DiverOffice.Tests.Part003Jobs
+{
+    /// <summary>
+    /// A point's Diver settings panel, and the barometric data and location settings imports with
+    /// the program's units (cm, cm H2O).
+    /// </summary>
+    [Collection("Database")]
+    public class PointSettingsAndImportTests : BLDatabase
+    {
+        /// <summary>
+        /// The units the Units dialog saves at the first start: cm, cm H2O, °C, mS/cm, m.
+        /// </summary>
+        internal static void FirstStartUnits()
+        {
+            ApplicationUnitController.GetInstance().SaveApplicationUnits(2, 2, 1, 1, 1);
+        }
+
+        [Fact]
+        public void DiverSettingsPanel_ShowsTheSampleMethodOfThePointsDiver()
+        {
+            ImportMon("well s", "..00-A1234  214", 1030, 1031);
+            using (var form = new Form())
+            {
+                var panel = new UserControlLoggerSettings();
+                form.Controls.Add(panel);
+                form.Show();
+                panel.Initialize();
+                panel.PopulateDataWithLoggerSettings(LocationController.GetInstance().GetExistingLocation("well s").ID);
+                Assert.Equal("T", ((string)panel.Controls.Find("comboBoxSampleMethod", true).OfType<ComboBox>().Single().SelectedValue)?.Trim());
+            }
+        }
+
+        [Fact]
+        public void BaroDataImport_ReadsDateAndTimeColumnsInTheProgramsPressureUnit()
+        {
+            FirstStartUnits();
+            string file = WriteFile("baro two.txt", "2024-04-02\t00:30:00\t1025.0\n2024-04-02\t01:30:00\t1026.0\n");
+            using (var form = new FormImportBaroData(file))
+            {
+                form.Show();
+                ((Button)form.AcceptButton).PerformClick();
+                DataSeries series = DataController.GetInstance().GetDataSeries(form.m_dataSeriesId);
+                LoggerParameter pressure = series.ParameterList.GetFirstParameter();
+                Assert.Equal(2, pressure.Records.Count);
+                Assert.Equal(1025, pressure.Records[0].CurrentValue, 3);
+                Assert.Equal("cm", pressure.OriginalRange.ExportUnit);
+            }
+        }
+
+        [Fact]
+        public void LocationSettingsImport_UnitBoxesStartOnTheProgramsLengthUnit()
+        {
+            FirstStartUnits();
+            string file = WriteFile("points.csv", "Monitoring point,Sequence,Cable length,Top of casing,Action,Sample interval,Instructions,Max difference,Max time difference\nwell A,1,150,200,None,60,none,5,10\n");
+            using (var form = new FormImportLocationSettings(file))
+            {
+                form.Show();
+                ComboBox cableLengthSource = form.Controls.Find("comboBoxCableLengthSource", true).OfType<ComboBox>().Single();
+                for (DateTime end = DateTime.Now.AddSeconds(20); cableLengthSource.Items.Count == 0 && DateTime.Now < end;)
+                {
+                    Application.DoEvents();
+                }
+                Assert.NotEmpty(cableLengthSource.Items);
+                foreach (string unit in new[] { "comboBoxCableLengthUnitSource", "comboBoxTopOfCasingUnitSource", "comboBoxDifferenceManualDiverUnitSource" })
+                {
+                    Assert.Equal("cm", form.Controls.Find(unit, true).OfType<ComboBox>().Single().Text);
+                }
+            }
+        }
+    }
+}
