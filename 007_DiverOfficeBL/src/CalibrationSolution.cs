@@ -1,7 +1,8 @@
 namespace DiverOffice.BL
 {
     /// <summary>
-    /// The four calibration solutions, named by their nominal values.
+    /// The four calibration solutions, named by their nominal values; each value is the
+    /// solution's conductivity in µS/cm, which the calibration form shows in mS/cm.
     /// </summary>
     public enum CalibrationSolution
     {
@@ -9,9 +10,9 @@ namespace DiverOffice.BL
         Cal5000 = Solution5Point000,
         Cal12880 = Solution12Point88,
         Cal80000 = Solution80Point00,
-        Solution1Point413 = 0,
-        Solution5Point000 = 1,
-        Solution12Point88 = 2,
-        Solution80Point00 = 3
+        Solution1Point413 = 1413,
+        Solution5Point000 = 5000,
+        Solution12Point88 = 12880,
+        Solution80Point00 = 80000
     }
 }

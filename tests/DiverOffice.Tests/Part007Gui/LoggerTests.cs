@@ -117,5 +117,17 @@ namespace DiverOffice.Tests.Part007Gui
             Assert.True(CalibrationController.GetInstance((int)TypeID.Type17_CTD).IsCeramicCtdDiver().conductivity);
             Assert.False(CalibrationController.GetInstance((int)TypeID.Type24_CTD).IsCeramicCtdDiver().conductivity);
         }
+
+        [Fact]
+        public void CalibrationFormOffersTheSolutionsInMilliSiemensPerCentimetre()
+        {
+            using (var form = new DiverOffice.Gui.FormCalibration((int)TypeID.Type17_CTD))
+            {
+                form.Show();
+                Assert.Equal(new[] { "1.413 mS/cm", "5.000 mS/cm", "12.88 mS/cm", "80.00 mS/cm" },
+                    new[] { "checkBoxSolution1Point413", "checkBoxSolution5Point000", "checkBoxSolution12Point88", "checkBoxSolution80Point00" }
+                        .Select(name => form.Controls.Find(name, true).Single().Text));
+            }
+        }
     }
 }
