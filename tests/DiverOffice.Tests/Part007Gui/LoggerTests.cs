@@ -88,15 +88,27 @@ namespace DiverOffice.Tests.Part007Gui
         }
 
         [Fact]
-        public void DxtInclusionListRefusesToUpdateAnAddressItDoesNotHold()
+        public void DxtInclusionListIsStoredAndRefusesToUpdateAnAddressItDoesNotHold()
         {
-            DxtNetworkController controller = DxtNetworkController.GetInstance();
-            controller.CreateDxtFilter("0013A20040A1B2C3");
-            controller.UpdateDxtFilter("0013A20040A1B2C3", "0013A20040A1B2C4");
+            DxtNetworkController.GetInstance().CreateDxtFilter("0013A20040A1B2C3");
+            DxtNetworkController.GetInstance().UpdateDxtFilter("0013A20040A1B2C3", "0013A20040A1B2C4");
 
+            // A new start: the controller is built again.
+            DxtNetworkController.DisposeInstanceIfExists();
+            DxtNetworkController controller = DxtNetworkController.GetInstance();
             Assert.Equal(new[] { "0013A20040A1B2C4" }, controller.GetDxtFilterList());
             Assert.False(controller.DxtFilterExists("0013A20040A1B2C3"));
             Assert.Throws<DataBLException>(() => controller.UpdateDxtFilter("0013A20040A1B2C3", "0013A20040A1B2C5"));
+        }
+
+        [Fact]
+        public void DownloadBaudRateStartsAt19200AndIsStoredInTheDatabase()
+        {
+            Assert.Equal(Baudrate.baud19k2, DataController.GetInstance().GetMaxBaudRateForDataDownload());
+            DataController.GetInstance().SetMaxBaudRateForDataDownload(9600);
+
+            Part008.TempDatabase.Open(folder);
+            Assert.Equal(Baudrate.baud9k6, DataController.GetInstance().GetMaxBaudRateForDataDownload());
         }
 
         [Fact]
@@ -104,6 +116,18 @@ namespace DiverOffice.Tests.Part007Gui
         {
             Assert.True(CalibrationController.GetInstance((int)TypeID.Type17_CTD).IsCeramicCtdDiver().conductivity);
             Assert.False(CalibrationController.GetInstance((int)TypeID.Type24_CTD).IsCeramicCtdDiver().conductivity);
+        }
+
+        [Fact]
+        public void CalibrationFormOffersTheSolutionsInMilliSiemensPerCentimetre()
+        {
+            using (var form = new DiverOffice.Gui.FormCalibration((int)TypeID.Type17_CTD))
+            {
+                form.Show();
+                Assert.Equal(new[] { "1.413 mS/cm", "5.000 mS/cm", "12.88 mS/cm", "80.00 mS/cm" },
+                    new[] { "checkBoxSolution1Point413", "checkBoxSolution5Point000", "checkBoxSolution12Point88", "checkBoxSolution80Point00" }
+                        .Select(name => form.Controls.Find(name, true).Single().Text));
+            }
         }
     }
 }
