@@ -17,6 +17,8 @@ namespace DiverOffice.Tests.Part003Jobs
         [Fact]
         public void EditThenSave_ChangesTheMethodBeingEdited()
         {
+            // The method list is a singleton that Utility.DisposeAll leaves: drop the one an earlier test's database made.
+            SamplingMethodController.DisposeInstanceIfExists();
             using (var form = new FormPumpingTest())
             {
                 form.Show();

@@ -14,6 +14,7 @@ namespace DiverOffice.Tests.Part003Jobs
     /// <summary>
     /// The pages the start (and Help) may show: the welcome page and the update question.
     /// </summary>
+    [Collection("Database")]
     public class StartDialogsTests
     {
         [Fact]
