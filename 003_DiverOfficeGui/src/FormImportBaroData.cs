@@ -50,6 +50,7 @@ namespace DiverOffice.Gui
             table.Controls.Add(m_comboBoxTemperatureUnit);
 
             var grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, DataSource = m_data, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+            grid.ColumnAdded += (sender, e) => e.Column.HeaderText = m_data.Columns[e.Column.DataPropertyName].Caption;
             var buttonOk = new Button { Text = "OK", Enabled = m_data.Rows.Count > 0 };
             buttonOk.Click += ButtonOk_Click;
             var buttonCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
@@ -80,14 +81,14 @@ namespace DiverOffice.Gui
 
         /// <summary>
         /// Reads the rows into a table with the columns SaveBaroData reads: timestamp, pressure
-        /// and, when every row has one, temperature.
+        /// and, when every row has one, temperature; their captions head the preview grid.
         /// </summary>
         private static DataTable ReadFile(string file, out int numberOfChannels)
         {
             var table = new DataTable();
-            table.Columns.Add("timestamp", typeof(DateTime));
-            table.Columns.Add("pressure", typeof(double));
-            table.Columns.Add("temperature", typeof(double));
+            table.Columns.Add("timestamp", typeof(DateTime)).Caption = AppStrings.appDateTime;
+            table.Columns.Add("pressure", typeof(double)).Caption = AppStrings.appParameterPressureName;
+            table.Columns.Add("temperature", typeof(double)).Caption = AppStrings.appParameterTemperatureName;
             bool allTemperatures = true;
 
             foreach (string line in File.ReadAllLines(file))

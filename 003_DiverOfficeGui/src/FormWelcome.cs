@@ -24,7 +24,11 @@ namespace DiverOffice.Gui
             StartPosition = FormStartPosition.CenterParent;
             ClientSize = new Size(640, 480);
 
-            var link = new LinkLabel { Text = url, Dock = DockStyle.Top, Padding = new Padding(6), AutoSize = false, Height = 28 };
+            // Mono clips a LinkLabel's text once more by its padding, and a pixel short of an
+            // underscore: the padding is the panel's, and the link's one pixel at the top lowers its clip.
+            var panelLink = new Panel { Dock = DockStyle.Top, Padding = new Padding(6), Height = 28 };
+            var link = new LinkLabel { Text = url, Dock = DockStyle.Fill, AutoSize = false, Padding = new Padding(0, 1, 0, 0) };
+            panelLink.Controls.Add(link);
             link.LinkClicked += (sender, e) => Process.Start(m_url);
             var textBox = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Text = ReadPageText(url) };
             var checkBoxShowAtStartup = new CheckBox { Text = "Show this page at start-up", Checked = Settings.Default.showWelcomeToForm, AutoSize = true, Margin = new Padding(6, 10, 6, 6) };
@@ -39,7 +43,7 @@ namespace DiverOffice.Gui
             panelBottom.Controls.Add(buttonClose);
             panelBottom.Controls.Add(checkBoxShowAtStartup);
             Controls.Add(textBox);
-            Controls.Add(link);
+            Controls.Add(panelLink);
             Controls.Add(panelBottom);
             ActiveControl = buttonClose;
             CancelButton = buttonClose;

@@ -58,6 +58,20 @@ namespace DiverOffice.Tests.Part003Jobs
         }
 
         [Fact]
+        public void BaroDataImport_PreviewGridHasPlainHeaders()
+        {
+            FirstStartUnits();
+            string file = WriteFile("baro head.txt", "2024-04-02 00:30:00;1025.0;10.5\n");
+            using (var form = new FormImportBaroData(file))
+            {
+                form.Show();
+                DataGridView grid = form.Controls.OfType<DataGridView>().Single();
+                Assert.Equal(new[] { AppStrings.appDateTime, AppStrings.appParameterPressureName, AppStrings.appParameterTemperatureName },
+                    grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+            }
+        }
+
+        [Fact]
         public void LocationSettingsImport_UnitBoxesStartOnTheProgramsLengthUnit()
         {
             FirstStartUnits();
