@@ -469,7 +469,7 @@ namespace DiverOffice.Gui
         {
             m_projectController.GetProjectList();
 
-            ProjectName = comboBoxProjects.GetItemText(comboBoxProjects.SelectedItem);
+            ProjectName = comboBoxProjects.SelectedItem == null ? string.Empty : comboBoxProjects.GetItemText(comboBoxProjects.SelectedItem);
 
             if (string.IsNullOrEmpty(ProjectName))
             {

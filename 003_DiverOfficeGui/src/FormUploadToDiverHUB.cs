@@ -539,7 +539,7 @@ namespace DiverOffice.Gui
 
             Progress<TaskProgressReport> progress = new Progress<TaskProgressReport>(ReportProgress);
 
-            ProjectName = comboBoxProjects.GetItemText(comboBoxProjects.SelectedItem);
+            ProjectName = comboBoxProjects.SelectedItem == null ? string.Empty : comboBoxProjects.GetItemText(comboBoxProjects.SelectedItem);
             if (string.IsNullOrEmpty(ProjectName))
             {
                 MessageBox.Show(

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 namespace DiverOffice.BL
 {
     /// <summary>
-    /// One project as stored in the Projects table: its name, folder, export choices, time type and
-    /// merge option. The DiverHUB project is not stored by the database layer and lives only while
-    /// the program runs.
+    /// One project as stored in the Projects table: its name, folder, export choices, time type,
+    /// merge option and DiverHUB project.
     /// </summary>
     public class Project
     {

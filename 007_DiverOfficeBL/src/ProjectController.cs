@@ -26,11 +26,6 @@ namespace DiverOffice.BL
         private static ProjectController m_projectController;
         private readonly IDataDB db;
         private Project m_tempProject;
-        // The projects loaded in this run by ID, so the settings the database doesn't store stay
-        // with their project when another one is loaded in between.
-        private readonly Dictionary<int, Project> m_loadedProjects = new Dictionary<int, Project>();
-        private string m_diverHubUsername = string.Empty;
-        private string m_diverHubPassword = string.Empty;
 
         private ProjectController()
         {
@@ -166,12 +161,7 @@ namespace DiverOffice.BL
                 return false;
             }
             DataRow row = dataTable.Rows[0];
-            Project project;
-            if (!m_loadedProjects.TryGetValue(projectID, out project))
-            {
-                project = new Project();
-                m_loadedProjects[projectID] = project;
-            }
+            Project project = new Project();
             project.ProjectID = projectID;
             project.ProjectName = row["project_name"].ToString();
             project.ProjectFolder = row["project_folder"].ToString();
@@ -191,6 +181,13 @@ namespace DiverOffice.BL
             project.ExportXLSX = Convert.ToBoolean(row["export_XLSX"]);
             project.ExportColumnsXLSX = row["export_XLSX_columns"].ToString().Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(column => (XlsxExportColumn)Convert.ToInt32(column)).ToList();
             project.MergeTimeSeriesOption = (MergeTimeSeries)Convert.ToInt32(row["merge_time_series"]);
+            DataTable diverHub = new DataTable();
+            db.GetProjectDiverHub(projectID, diverHub);
+            row = diverHub.Rows[0];
+            project.DiverHubProject = row["diver_hub_project"].ToString();
+            project.DiverHubUid = row["diver_hub_uid"].ToString();
+            project.DiverHubFtpUsername = row["diver_hub_ftp_username"].ToString();
+            project.DiverHubFtpPassword = row["diver_hub_ftp_password"].ToString();
             m_tempProject = project;
 
             db.UpdateLastProjectID(projectID);
@@ -273,7 +270,6 @@ namespace DiverOffice.BL
             db.DeleteDefaultBaroCompensationOptions(projectID);
             db.DeleteQuickProgramSettings(projectID);
             db.DeleteProject(projectID);
-            m_loadedProjects.Remove(projectID);
             if (projectID == m_tempProject.ProjectID)
             {
                 m_tempProject = NewProject(string.Empty);
@@ -366,36 +362,50 @@ namespace DiverOffice.BL
         public void SaveDiverHubProjectName(string diverHubProjectName)
         {
             m_tempProject.DiverHubProject = diverHubProjectName;
+            SaveDiverHub();
         }
 
         public void SaveDiverHubProjectUid(string diverHubUid)
         {
             m_tempProject.DiverHubUid = diverHubUid;
+            SaveDiverHub();
         }
 
         public void SaveDiverHubFtpCredentials(string ftpUsername, string ftpPassword)
         {
             m_tempProject.DiverHubFtpUsername = ftpUsername;
             m_tempProject.DiverHubFtpPassword = ftpPassword;
+            SaveDiverHub();
         }
 
         /// <summary>
-        /// The DiverHUB sign-in remembered in this run; empty strings when none.
+        /// Stores the loaded project's DiverHUB project, UID and FTP account.
+        /// </summary>
+        private void SaveDiverHub()
+        {
+            Project project = m_tempProject;
+            if (!db.SaveProjectDiverHub(project.ProjectID, project.DiverHubProject, project.DiverHubUid, project.DiverHubFtpUsername, project.DiverHubFtpPassword))
+            {
+                throw new DataBLException("ProjectController.SaveDiverHub() ", project.ProjectName);
+            }
+        }
+
+        /// <summary>
+        /// The remembered DiverHUB sign-in; empty strings when none.
         /// </summary>
         public string GetDiverHubUsername()
         {
-            return m_diverHubUsername;
+            return db.GetDiverHubUsername();
         }
 
         public string GetDiverHubPassword()
         {
-            return m_diverHubPassword;
+            return db.GetDiverHubPassword();
         }
 
         public void SaveDiverHubUsernamePassword(string username, string password)
         {
-            m_diverHubUsername = username;
-            m_diverHubPassword = password;
+            db.SetDiverHubUsernamePassword(username, password);
         }
 
         /// <summary>

@@ -574,6 +574,47 @@ namespace DiverOffice.DB
 			return true;
 		}
 
+		public bool GetProjectDiverHub(int projectID, DataTable dtProject)
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "SELECT diver_hub_project, diver_hub_uid, diver_hub_ftp_username, diver_hub_ftp_password FROM Projects WHERE project_id=@project_id";
+				m_cmd.Parameters.Add(new SqlParameter("@project_id", SqlDbType.Int)).Value = projectID;
+				dtProject.Clear();
+				new SqlDataAdapter(m_cmd).Fill(dtProject);
+				m_cmd.Parameters.Clear();
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+				return false;
+			}
+			return true;
+		}
+
+		public bool SaveProjectDiverHub(int projectID, string diverHubProject, string diverHubUid, string ftpUsername, string ftpPassword)
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "UPDATE Projects SET diver_hub_project=@diver_hub_project, diver_hub_uid=@diver_hub_uid, diver_hub_ftp_username=@diver_hub_ftp_username, diver_hub_ftp_password=@diver_hub_ftp_password WHERE project_id=@project_id";
+				m_cmd.Parameters.Add(new SqlParameter("@diver_hub_project", SqlDbType.NVarChar, 100)).Value = diverHubProject;
+				m_cmd.Parameters.Add(new SqlParameter("@diver_hub_uid", SqlDbType.NVarChar, 100)).Value = diverHubUid;
+				m_cmd.Parameters.Add(new SqlParameter("@diver_hub_ftp_username", SqlDbType.NVarChar, 100)).Value = ftpUsername;
+				m_cmd.Parameters.Add(new SqlParameter("@diver_hub_ftp_password", SqlDbType.NVarChar, 250)).Value = ftpPassword;
+				m_cmd.Parameters.Add(new SqlParameter("@project_id", SqlDbType.Int)).Value = projectID;
+				m_cmd.ExecuteNonQuery();
+				m_cmd.Parameters.Clear();
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+				return false;
+			}
+			return true;
+		}
+
 		/// <summary>
 		/// Returns the ID of the project last selected by the user
 		/// </summary>
@@ -749,6 +790,52 @@ namespace DiverOffice.DB
 				m_cmd.Parameters.Clear();
 				m_cmd.CommandText = "UPDATE Application SET max_baud_rate_data_download=@baud_rate WHERE application_id=1";
 				m_cmd.Parameters.AddWithValue("@baud_rate", baudRate);
+				m_cmd.ExecuteNonQuery();
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+			}
+		}
+
+		public string GetDiverHubUsername()
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "SELECT diver_hub_username FROM Application WHERE application_id=1";
+				return Convert.ToString(m_cmd.ExecuteScalar());
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+			}
+			return string.Empty;
+		}
+
+		public string GetDiverHubPassword()
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "SELECT diver_hub_password FROM Application WHERE application_id=1";
+				return Convert.ToString(m_cmd.ExecuteScalar());
+			}
+			catch (SqlException ex)
+			{
+				ShowErrors(ex);
+			}
+			return string.Empty;
+		}
+
+		public void SetDiverHubUsernamePassword(string username, string password)
+		{
+			try
+			{
+				m_cmd.Parameters.Clear();
+				m_cmd.CommandText = "UPDATE Application SET diver_hub_username=@username, diver_hub_password=@password WHERE application_id=1";
+				m_cmd.Parameters.AddWithValue("@username", username);
+				m_cmd.Parameters.AddWithValue("@password", password);
 				m_cmd.ExecuteNonQuery();
 			}
 			catch (SqlException ex)

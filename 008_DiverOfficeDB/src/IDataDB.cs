@@ -329,6 +329,11 @@ namespace DiverOffice.DB
         /// </summary>
         bool GetProjectXlsxAndMerge(Int32 projectID, DataTable dtProject);
         bool SaveProjectXlsxAndMerge(Int32 projectID, bool exportXLSX, String xlsxColumns, Int32 mergeTimeSeries);
+        /// <summary>
+        /// diver_hub_project, diver_hub_uid, diver_hub_ftp_username and diver_hub_ftp_password (as DiverHUB sends it).
+        /// </summary>
+        bool GetProjectDiverHub(Int32 projectID, DataTable dtProject);
+        bool SaveProjectDiverHub(Int32 projectID, String diverHubProject, String diverHubUid, String ftpUsername, String ftpPassword);
         Int32 GetLastProjectID();
         void UpdateLastProjectID(Int32 nLastProjectID);
         /// <summary>
@@ -493,6 +498,12 @@ namespace DiverOffice.DB
         void SetDgsCommunicationSession(int getDgsCommunicationSession);
         Int32 GetMaxBaudRateForDataDownload();
         void SetMaxBaudRateForDataDownload(Int32 baudRate);
+        /// <summary>
+        /// The remembered DiverHUB sign-in; empty strings when none.
+        /// </summary>
+        String GetDiverHubUsername();
+        String GetDiverHubPassword();
+        void SetDiverHubUsernamePassword(String username, String password);
         /// <summary>
         /// The DXT inclusion list: mac_address of each, by address.
         /// </summary>

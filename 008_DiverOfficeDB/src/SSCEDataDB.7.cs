@@ -503,6 +503,52 @@ namespace DiverOffice.DB
             }
         }
 
+        public string GetDiverHubUsername()
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT diver_hub_username FROM Application WHERE application_id=1";
+                return Convert.ToString(m_cmd.ExecuteScalar());
+            }
+            catch (SqlCeException e)
+            {
+                ShowErrors(e);
+            }
+            return string.Empty;
+        }
+
+        public string GetDiverHubPassword()
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT diver_hub_password FROM Application WHERE application_id=1";
+                return Convert.ToString(m_cmd.ExecuteScalar());
+            }
+            catch (SqlCeException e)
+            {
+                ShowErrors(e);
+            }
+            return string.Empty;
+        }
+
+        public void SetDiverHubUsernamePassword(string username, string password)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "UPDATE Application SET diver_hub_username = @Username, diver_hub_password = @Password WHERE application_id=1";
+                m_cmd.Parameters.Add(new SqlCeParameter("@Username", username));
+                m_cmd.Parameters.Add(new SqlCeParameter("@Password", password));
+                m_cmd.ExecuteNonQuery();
+            }
+            catch (SqlCeException e)
+            {
+                ShowErrors(e);
+            }
+        }
+
         public void GetDxtFilterList(DataTable dxtFilterList)
         {
             try

@@ -421,6 +421,47 @@ namespace DiverOffice.DB
             return true;
         }
 
+        public bool GetProjectDiverHub(int projectID, DataTable dtProject)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "SELECT diver_hub_project, diver_hub_uid, diver_hub_ftp_username, diver_hub_ftp_password FROM Projects WHERE project_id=@project_id";
+                m_cmd.Parameters.Add("@project_id", SqlDbType.Int).Value = projectID;
+                dtProject.Clear();
+                new SqlCeDataAdapter(m_cmd).Fill(dtProject);
+                m_cmd.Parameters.Clear();
+            }
+            catch (SqlCeException err)
+            {
+                ShowErrors(err);
+                return false;
+            }
+            return true;
+        }
+
+        public bool SaveProjectDiverHub(int projectID, string diverHubProject, string diverHubUid, string ftpUsername, string ftpPassword)
+        {
+            try
+            {
+                m_cmd.Parameters.Clear();
+                m_cmd.CommandText = "UPDATE Projects SET diver_hub_project=@diver_hub_project, diver_hub_uid=@diver_hub_uid, diver_hub_ftp_username=@diver_hub_ftp_username, diver_hub_ftp_password=@diver_hub_ftp_password WHERE project_id=@project_id";
+                m_cmd.Parameters.Add("@diver_hub_project", SqlDbType.NVarChar, 100).Value = diverHubProject;
+                m_cmd.Parameters.Add("@diver_hub_uid", SqlDbType.NVarChar, 100).Value = diverHubUid;
+                m_cmd.Parameters.Add("@diver_hub_ftp_username", SqlDbType.NVarChar, 100).Value = ftpUsername;
+                m_cmd.Parameters.Add("@diver_hub_ftp_password", SqlDbType.NVarChar, 250).Value = ftpPassword;
+                m_cmd.Parameters.Add("@project_id", SqlDbType.Int).Value = projectID;
+                m_cmd.ExecuteNonQuery();
+                m_cmd.Parameters.Clear();
+            }
+            catch (SqlCeException err)
+            {
+                ShowErrors(err);
+                return false;
+            }
+            return true;
+        }
+
         /// <summary>
         /// Returns the last opened project ID, or -1 when it is NULL, missing, or the read failed.
         /// </summary>

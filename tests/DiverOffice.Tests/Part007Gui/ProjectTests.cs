@@ -91,7 +91,7 @@ namespace DiverOffice.Tests.Part007Gui
         }
 
         [Fact]
-        public void DiverHubProject_StaysWithItsProjectAndTheFtpPasswordIsDecrypted()
+        public void DiverHubProjectAndSignIn_AreStoredAndTheFtpPasswordIsDecrypted()
         {
             // As the DiverHUB download stores what it imported on the loaded project.
             ProjectController pc = ProjectController.Instance;
@@ -103,6 +103,9 @@ namespace DiverOffice.Tests.Part007Gui
             pc.CreateProject("project2");
             Assert.Equal(string.Empty, pc.GetDiverHubUid());
             pc.LoadProject("project1");
+            // A new start: the controller is built again.
+            ProjectController.DisposeInstanceIfExists();
+            pc = ProjectController.Instance;
             Assert.Equal("UID-1", pc.GetDiverHubUid());
             Assert.Equal("Hub project", pc.GetDiverHubProjectName());
             Assert.Equal("sécret", pc.Decrypt(pc.CurrentProject.DiverHubFtpPassword));
