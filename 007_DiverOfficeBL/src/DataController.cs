@@ -894,11 +894,15 @@ namespace DiverOffice.BL
         /// <summary>
         /// Moves the series into the location by merging it with the location's own series; the
         /// merged series is saved as a new one and the location's old ones are deleted. The moved
-        /// series itself stays for the caller to delete. Returns the ID of the merged series.
+        /// series itself stays for the caller to delete. The merged series keeps the settings and
+        /// Diver of the location's first series, the merge's base. Returns the ID of the merged series.
         /// </summary>
         public int MergeDataSeriesIntoOtherDataSeries(int locationId, int dataSeriesId, bool removeOtherIfExists)
         {
             DataSeries dataSeries = this.dataSeriesCollection.GetDataSeriesForExport(dataSeriesId);
+            DataSeries target = this.GetDataSeriesWithoutDataPoints(int.Parse(this.dataSeriesCollection.GetDataSeriesOnLocation(locationId)[0, 0]));
+            dataSeries.Settings = target.Settings;
+            dataSeries.LoggerBasic = target.LoggerBasic;
             dataSeries.LocationInformation = LocationController.GetInstance().GetLocation(locationId);
             dataSeries.DataSeriesID = -1;
             List<int> dataSeriesToRemove = this.dataSeriesCollection.MergeAndRemoveDuplicatedDataSeriesByLocation(locationId, dataSeries);

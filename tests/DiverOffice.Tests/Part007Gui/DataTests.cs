@@ -94,6 +94,24 @@ namespace DiverOffice.Tests.Part007Gui
         }
 
         [Fact]
+        public void DragAnUncompensatedSeriesOntoACompensatedOne_KeepsTheTargetsMethodAndDiver()
+        {
+            int own = Import("well e", start.AddHours(5), 1040, 1041);
+            System.Text.StringBuilder log;
+            Assert.True(new BarometerCompensationController().DoCompensation(new[] { own }, 1010,
+                BarometricCompensationMethod.WaterColumnAboveDiver, BarometerSource.ConstantValue, out log));
+            int moved = ImportMon("well f", "..00-B5678  214", 1030, 1031);
+            DataController data = DataController.GetInstance();
+            Location target = LocationController.GetInstance().GetExistingLocation("well e");
+
+            int merged = data.MergeDataSeriesIntoOtherDataSeries(target.ID, moved, false);
+
+            Assert.Equal(BarometricCompensationMethod.WaterColumnAboveDiver, data.GetBarometricCompensationMethod(merged));
+            Assert.Equal("A1234", data.GetDataSeriesWithoutDataPoints(merged).LoggerBasic.SerialNumber);
+            Assert.Equal("A1234", LocationController.GetInstance().GetLocation(target.ID).LoggerSettings.SerialNumber);
+        }
+
+        [Fact]
         public void MergeTheSeriesOfALocation_LeavesOneSeriesAndReportsTheSeriesDone()
         {
             Import("well c", start, 1030, 1031);
