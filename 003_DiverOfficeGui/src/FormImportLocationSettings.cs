@@ -502,7 +502,7 @@ namespace DiverOffice.Gui
                 toolStripProgressBar1.Visible = true;
 
                 // Unit codes go into the same slots as their columns in m_columnMap: 2 cable
-                // length, 3 top of casing, 7 manual-versus-diver difference, 8
+                // length, 3 top of casing, 5 sample interval, 7 manual-versus-diver difference, 8
                 // project-versus-diver time. The other slots are never set here.
                 var unitTable = applicationUnitController.LengthUnits.AllUnits;
                 // Each unit combo's text must match one gui_name exactly. The third column of the
@@ -514,6 +514,7 @@ namespace DiverOffice.Gui
                 // The time unit is the LoggerSampleRateUnit member at the combo's SelectedIndex,
                 // so the designer item order must follow the enum's declaration order.
                 m_unitList[8] = ((LoggerSampleRateUnit)comboBoxDifferenceProjectAndDiverTimeUnitSource.SelectedIndex).ToString();
+                m_unitList[5] = ((LoggerSampleRateUnit)comboBoxSampleIntervalUnitSource.SelectedIndex).ToString();
 
                 try
                 {

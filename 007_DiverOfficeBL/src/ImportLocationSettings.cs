@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Text;
 using Microsoft.VisualBasic.FileIO;
 
@@ -192,7 +193,16 @@ namespace DiverOffice.BL
                         errors.Add(AppStrings.appMsgErrValue + ": " + text);
                     }
                 }
-                row[DestinationMap.field_action_diver.ToString()] = GetText(importRow, columnMap, DestinationMap.field_action_diver);
+                // The action is stored by its short name; the file may give the short or the shown name.
+                string action = GetText(importRow, columnMap, DestinationMap.field_action_diver);
+                DataRow actionItem = action == null ? null : new Location().DiverFieldActionItems.Select()
+                    .FirstOrDefault(item => action.Equals((string)item["short_name"], StringComparison.OrdinalIgnoreCase)
+                        || action.Equals((string)item["gui_name"], StringComparison.OrdinalIgnoreCase));
+                if (action != null && actionItem == null)
+                {
+                    errors.Add(AppStrings.appMsgErrValue + ": " + action);
+                }
+                row[DestinationMap.field_action_diver.ToString()] = actionItem?["short_name"] ?? action;
                 row[DestinationMap.field_instructions.ToString()] = GetText(importRow, columnMap, DestinationMap.field_instructions);
 
                 if (errors.Count > 0)
@@ -241,8 +251,8 @@ namespace DiverOffice.BL
         /// <summary>
         /// Saves the rows whose message is empty or a warning: adds the unknown monitoring points
         /// when allowed and writes the mapped settings to them. unitList holds the units of the
-        /// length columns (their export names) and of the time difference (a LoggerSampleRateUnit
-        /// name) at the indexes of columnMap. Returns the import log.
+        /// length columns (their export names) and of the interval and the time difference
+        /// (LoggerSampleRateUnit names) at the indexes of columnMap. Returns the import log.
         /// </summary>
         public StringBuilder SaveLocationSettings(BackgroundWorker bw, DataTable dataTableLocationSettings, string[] unitList, bool addLocationIfNotExists, string[] columnMap)
         {
@@ -326,7 +336,11 @@ namespace DiverOffice.BL
             }
             if (mapped(DestinationMap.field_sample_rate))
             {
-                location.DiverFieldSampleRate = row[DestinationMap.field_sample_rate.ToString()].ToString();
+                // The interval is stored as a sample-rate command string in the unit of its unit box.
+                object interval = row[DestinationMap.field_sample_rate.ToString()];
+                Enum.TryParse(unitList[(int)DestinationMap.field_sample_rate], out LoggerSampleRateUnit intervalUnit);
+                location.DiverFieldSampleRate = interval == DBNull.Value ? string.Empty
+                    : SamplingMethod.GenerateSampleRateCommandString(interval.ToString(), intervalUnit);
             }
             if (mapped(DestinationMap.field_instructions))
             {

@@ -11,7 +11,7 @@ namespace DiverOffice.Gui.Controls
     {
         public static event EventHandler<DiverFieldSequenceNumberChangedEventArgs> SequenceNumberChanged;
 
-        private LocationController m_locationController = LocationController.GetInstance();
+        private LocationController m_locationController => LocationController.GetInstance();
         private SamplingMethodController m_samplingMethodController;
 
         int m_locationId;

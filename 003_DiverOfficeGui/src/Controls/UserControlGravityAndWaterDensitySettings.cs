@@ -286,7 +286,9 @@ namespace DiverOffice.Gui.Controls
             {
                 // A missing top of casing gives altitude 0. Unchecking keeps whatever altitude is
                 // shown.
-                TextBoxAltitudeValue.NumericValue = TopOfCasingValue?.Value ?? 0;
+                TextBoxAltitudeValue.NumericValue = TopOfCasingValue == null ? 0
+                    : UnitConvertWrapper.ConvertLength(TopOfCasingValue.Value, TopOfCasingValue.ExportUnit,
+                        ApplicationUnitController.GetInstance().CurrentApplicationUnits.AltitudeUnit.ExportName);
             }
         }
 

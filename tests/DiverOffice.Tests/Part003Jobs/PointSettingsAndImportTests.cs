@@ -41,6 +41,25 @@ namespace DiverOffice.Tests.Part003Jobs
         }
 
         [Fact]
+        public void FieldSettingsPanel_AfterRefreshSetsTheSequenceNumberInTheCurrentController()
+        {
+            ImportMon("well f", "..00-A1234  214", 1030);
+            using (var form = new Form())
+            {
+                var panel = new UserControlDiverFieldSettings();
+                form.Controls.Add(panel);
+                form.Show();
+                // Toolbar Refresh, then the tree's point is shown in the panel.
+                LocationController.DisposeInstanceIfExists();
+                int id = LocationController.GetInstance().GetExistingLocation("well f").ID;
+                panel.PopulateDataWithDiverFieldSettings(id);
+                panel.Controls.Find("numericTextBoxSequenceNo", true).OfType<NumericTextBox>().Single().NumericValue = 4;
+                panel.Controls.Find("buttonApplySequenceNumber", true).OfType<Button>().Single().PerformClick();
+                Assert.Equal(4, LocationController.GetInstance().AllLocationsInCurrentProject.Single(l => l.ID == id).DiverFieldSequenceNumber);
+            }
+        }
+
+        [Fact]
         public void BaroDataImport_ReadsDateAndTimeColumnsInTheProgramsPressureUnit()
         {
             FirstStartUnits();

@@ -106,6 +106,20 @@ namespace DiverOffice.Tests.Part003Jobs
         }
 
         [Fact]
+        public void BaroCompensationParameters_UseTopOfCasingTakesItInTheAltitudeUnit()
+        {
+            ImportMon("well t", "..00-A1234  214", 1030);
+            PointSettingsAndImportTests.FirstStartUnits();
+            using (var form = new FormBaroCompensationParameters(LocationController.GetInstance().GetExistingLocation("well t").ID, new ValueUnit(260, "cm")))
+            {
+                form.Show();
+                var settings = form.Controls.OfType<UserControlGravityAndWaterDensitySettings>().Single();
+                settings.CheckBoxUseToc.Checked = true;
+                Assert.Equal(2.6m, (decimal)settings.TextBoxAltitudeValue.NumericValue);
+            }
+        }
+
+        [Fact]
         public void BaroCompensationParameters_ApplyStoresThePointsLatitudeAndDensity()
         {
             ImportMon("well g", "..00-A1234  214", 1030);

@@ -26,7 +26,7 @@ namespace DiverOffice.Tests.Part007Gui
             string file = WriteFile("points.csv",
                 "Point;Sequence;Cable;Casing;Action;MaxDiff;MaxTime\n" +
                 "PB01;1;250;3.5;Read;0.05;1\n" +
-                "PB02;2;120;2;Program;0.1;0.5\n" +
+                "PB02;2;120;2;STOP;0.1;0.5\n" +
                 "PB03;x;100;1;Read;0.1;1\n" +
                 "PB04\n");
             var import = new ImportLocationSettings();
@@ -62,7 +62,7 @@ namespace DiverOffice.Tests.Part007Gui
             Location pb01 = locations.GetExistingLocation("PB01");
             Assert.Equal(2.5, pb01.CableLength.Value, 6);
             Assert.Equal(3.5, pb01.TopOfCasing.Value, 6);
-            Assert.Equal("Read", locations.GetLocation(pb01.ID).DiverFieldActionDiver);
+            Assert.Equal("READ", locations.GetLocation(pb01.ID).DiverFieldActionDiver);
             Assert.True(locations.DoesLocationNameExist("PB02"));
             Assert.False(locations.DoesLocationNameExist("PB03"));
 
@@ -72,6 +72,25 @@ namespace DiverOffice.Tests.Part007Gui
             Assert.Contains(AppStrings.appImportManualMeasurementLogImported + "2" + AppStrings.appBuildLogMonitoringPoints, text);
             Assert.Contains(AppStrings.appImportManualMeasurementLogNotImported + "2" + AppStrings.appBuildLogMonitoringPoints, text);
             Assert.Contains("  PB03", text);
+        }
+
+        [Fact]
+        public void ImportedIntervalAndAction_AreStoredAsTheFieldSettingsPanelReadsThem()
+        {
+            string file = WriteFile("field.csv", "Point;Interval;Action\nPB05;15;Read out\nPB06;30;STOP\nPB07;30;Program\n");
+            var import = new ImportLocationSettings();
+            DataTable parsed = import.ReadAndParseFile(worker, file, true, 1, new[] { ";" }, false, 3);
+            string no = AppStrings.appDoNotImport;
+            string[] map = { "Point", no, no, no, "Action", "Interval", no, no, no };
+            DataTable mapped = import.MapImportDataToLocationSettings(worker, parsed, map, true);
+            Assert.Equal(AppStrings.appMsgErrValue + ": Program", mapped.Rows[2]["message"]);
+
+            import.SaveLocationSettings(worker, mapped, new[] { null, null, null, null, null, "Minute", null, null, null }, true, map);
+            LocationController locations = LocationController.GetInstance();
+            Location pb05 = locations.GetLocation(locations.GetExistingLocation("PB05").ID);
+            Location pb06 = locations.GetLocation(locations.GetExistingLocation("PB06").ID);
+            Assert.Equal(new[] { "M15", "READ", "M30", "STOP" },
+                new[] { pb05.DiverFieldSampleRate, pb05.DiverFieldActionDiver, pb06.DiverFieldSampleRate, pb06.DiverFieldActionDiver });
         }
 
         [Fact]
