@@ -277,8 +277,9 @@ namespace DiverOffice.BL
                         if (location != null)
                         {
                             SetSettings(location, row, unitList, columnMap, applicationLengthUnit);
-                            locationController.ModifyLocation(location);
+                            // ModifyLocation reads the list again, so the DiverField settings are written first.
                             locationController.ModifyDiverFieldSettingsLocation(location);
+                            locationController.ModifyLocation(location);
                             saved = true;
                         }
                     }

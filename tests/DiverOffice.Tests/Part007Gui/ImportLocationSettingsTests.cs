@@ -86,9 +86,8 @@ namespace DiverOffice.Tests.Part007Gui
             Assert.Equal(AppStrings.appMsgErrValue + ": Program", mapped.Rows[2]["message"]);
 
             import.SaveLocationSettings(worker, mapped, new[] { null, null, null, null, null, "Minute", null, null, null }, true, map);
-            LocationController locations = LocationController.GetInstance();
-            Location pb05 = locations.GetLocation(locations.GetExistingLocation("PB05").ID);
-            Location pb06 = locations.GetLocation(locations.GetExistingLocation("PB06").ID);
+            Location pb05 = LocationController.GetInstance().GetExistingLocation("PB05");
+            Location pb06 = LocationController.GetInstance().GetExistingLocation("PB06");
             Assert.Equal(new[] { "M15", "READ", "M30", "STOP" },
                 new[] { pb05.DiverFieldSampleRate, pb05.DiverFieldActionDiver, pb06.DiverFieldSampleRate, pb06.DiverFieldActionDiver });
         }
