@@ -525,13 +525,12 @@ namespace DiverOffice.Gui
 
         private void CloseSplash()
         {
+            // The splash runs ShowDialog on its own thread, so this Join blocks until the
+            // splash has closed itself. Disposing before the join would tear down a form that
+            // thread still owns; testing the field before it would miss a splash not yet made.
+            splashThread.Join();
             if (splash != null)
             {
-                // The splash runs ShowDialog on its own thread, so this Join blocks until the
-                // splash has closed itself. Disposing before the join would tear down a form that
-                // thread still owns.
-                splashThread.Join();
-
                 splash.Dispose();
                 splash = null;
             }
