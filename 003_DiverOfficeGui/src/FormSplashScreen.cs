@@ -26,7 +26,9 @@ namespace DiverOffice.Gui
             Controls.Add(new PictureBox { Dock = DockStyle.Fill, Image = picture, SizeMode = PictureBoxSizeMode.StretchImage });
 
             m_timer = new Timer { Interval = SHOW_MILLISECONDS };
-            m_timer.Tick += (sender, e) => { m_timer.Stop(); Close(); };
+            // Ending the dialog through DialogResult also works while a modal form of the main thread
+            // has disabled this one; Mono drops Close() then.
+            m_timer.Tick += (sender, e) => { m_timer.Stop(); DialogResult = DialogResult.OK; };
         }
 
         protected override void OnShown(EventArgs e)

@@ -548,6 +548,7 @@ namespace DiverOffice.Gui
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Information,
                         MessageBoxDefaultButton.Button1);
+                buttonUpload.Enabled = true;
                 return false;
             }
 

@@ -179,8 +179,10 @@ namespace DiverOffice.BL
                         continue;
                     }
                     // Whole numbers for the sequence number and interval, decimals for the others;
-                    // both in the current culture, like the manual measurement import.
-                    if (table.Columns[number.ToString()].DataType == typeof(int) && int.TryParse(text, out int whole))
+                    // both in the current culture, like the manual measurement import. The interval
+                    // takes 1 to 99, as the Field settings panel does.
+                    if (table.Columns[number.ToString()].DataType == typeof(int) && int.TryParse(text, out int whole)
+                        && (number != DestinationMap.field_sample_rate || (whole >= 1 && whole <= 99)))
                     {
                         row[number.ToString()] = whole;
                     }

@@ -15,7 +15,7 @@ namespace DiverOffice.BL
     {
         private static LocationController m_locationController;
         private readonly IDataDB db;
-        private readonly ApplicationUnitController applicationUnitController = ApplicationUnitController.GetInstance();
+        private ApplicationUnitController applicationUnitController => ApplicationUnitController.GetInstance();
         private List<Location> m_locations = new List<Location>();
         private int m_projectID = -1;
 

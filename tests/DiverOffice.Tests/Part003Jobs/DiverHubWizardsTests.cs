@@ -63,7 +63,6 @@ namespace DiverOffice.Tests.Part003Jobs
             finally
             {
                 timer.Stop();
-                wizard.Dispose();
             }
             return messages;
         }
@@ -71,14 +70,21 @@ namespace DiverOffice.Tests.Part003Jobs
         [Fact]
         public void DownloadWizard_NextWithAnUnknownProject_AsksToFillOutAllFields()
         {
-            Assert.Equal(new[] { AppStrings.appDiverHubUploadFillOutAllFields }, TypeUnknownProjectAndClick(new FormDownLoadDiverHubProject(), "buttonNext"));
+            using (var wizard = new FormDownLoadDiverHubProject())
+            {
+                Assert.Equal(new[] { AppStrings.appDiverHubUploadFillOutAllFields }, TypeUnknownProjectAndClick(wizard, "buttonNext"));
+            }
         }
 
         [Fact]
-        public void UploadWizard_UploadWithAnUnknownProject_AsksToFillOutAllFields()
+        public void UploadWizard_UploadWithAnUnknownProject_AsksToFillOutAllFieldsAndCanBeTriedAgain()
         {
             var none = new List<Tuple<int, string>>();
-            Assert.Equal(new[] { AppStrings.appDiverHubUploadFillOutAllFields }, TypeUnknownProjectAndClick(new FormUploadToDiverHUB(none, none), "buttonUpload"));
+            using (var wizard = new FormUploadToDiverHUB(none, none))
+            {
+                Assert.Equal(new[] { AppStrings.appDiverHubUploadFillOutAllFields }, TypeUnknownProjectAndClick(wizard, "buttonUpload"));
+                Assert.True(wizard.Controls.Find("buttonUpload", true)[0].Enabled);
+            }
         }
     }
 }

@@ -33,5 +33,19 @@ namespace DiverOffice.Tests.Part007
             Assert.Contains("1.555", lines[2].Replace(',', '.'));
             Assert.StartsWith("well e", lines[1]);
         }
+
+        [Fact]
+        public void AfterTheManualMeasurementsPanel_APointIsStillLoadedAndSaved()
+        {
+            LocationController locations = LocationController.GetInstance();
+            Location well = locations.AddNewLocation(new Location("well m", false) { TopOfCasing = new ValueUnit(1.5, "m") });
+            // What the panel does when it has loaded a point's measurements.
+            ManualMeasurementController manualMeasurementController = ManualMeasurementController.GetInstance();
+            manualMeasurementController.ConvertValuesToApplicationUnits(manualMeasurementController.GetManualMeasurement(well.ID));
+            manualMeasurementController.Dispose();
+
+            locations.ModifyLocationFromRegularToBaro(locations.GetLocation(well.ID));
+            Assert.True(locations.GetLocation(well.ID).IsBaro);
+        }
     }
 }

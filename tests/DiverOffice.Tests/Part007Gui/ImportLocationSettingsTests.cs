@@ -77,19 +77,21 @@ namespace DiverOffice.Tests.Part007Gui
         [Fact]
         public void ImportedIntervalAndAction_AreStoredAsTheFieldSettingsPanelReadsThem()
         {
-            string file = WriteFile("field.csv", "Point;Interval;Action\nPB05;15;Read out\nPB06;30;STOP\nPB07;30;Program\n");
+            string file = WriteFile("field.csv", "Point;Interval;Action\nPB05;15;Read out\nPB06;30;STOP\nPB07;30;Program\nPB08;120;STOP\n");
             var import = new ImportLocationSettings();
             DataTable parsed = import.ReadAndParseFile(worker, file, true, 1, new[] { ";" }, false, 3);
             string no = AppStrings.appDoNotImport;
             string[] map = { "Point", no, no, no, "Action", "Interval", no, no, no };
             DataTable mapped = import.MapImportDataToLocationSettings(worker, parsed, map, true);
             Assert.Equal(AppStrings.appMsgErrValue + ": Program", mapped.Rows[2]["message"]);
+            Assert.Equal(AppStrings.appMsgErrValue + ": 120", mapped.Rows[3]["message"]);
 
             import.SaveLocationSettings(worker, mapped, new[] { null, null, null, null, null, "Minute", null, null, null }, true, map);
             Location pb05 = LocationController.GetInstance().GetExistingLocation("PB05");
             Location pb06 = LocationController.GetInstance().GetExistingLocation("PB06");
             Assert.Equal(new[] { "M15", "READ", "M30", "STOP" },
                 new[] { pb05.DiverFieldSampleRate, pb05.DiverFieldActionDiver, pb06.DiverFieldSampleRate, pb06.DiverFieldActionDiver });
+            Assert.False(LocationController.GetInstance().DoesLocationNameExist("PB08"));
         }
 
         [Fact]
