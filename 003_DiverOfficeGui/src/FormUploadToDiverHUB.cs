@@ -548,7 +548,7 @@ namespace DiverOffice.Gui
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Information,
                         MessageBoxDefaultButton.Button1);
-                buttonUpload.Enabled = true;
+                UpdateForm();
                 return false;
             }
 

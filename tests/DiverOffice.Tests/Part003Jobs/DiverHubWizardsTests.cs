@@ -84,6 +84,7 @@ namespace DiverOffice.Tests.Part003Jobs
             {
                 Assert.Equal(new[] { AppStrings.appDiverHubUploadFillOutAllFields }, TypeUnknownProjectAndClick(wizard, "buttonUpload"));
                 Assert.True(wizard.Controls.Find("buttonUpload", true)[0].Enabled);
+                Assert.True(wizard.Controls.Find("buttonBack", true)[0].Enabled);
             }
         }
     }
