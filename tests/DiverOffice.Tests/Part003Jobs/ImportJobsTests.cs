@@ -26,13 +26,14 @@ namespace DiverOffice.Tests.Part003Jobs
         /// <summary>
         /// Shows a dialog as the program does while a timer answers the modal windows it opens:
         /// answer gets each one and returns true once it has dealt with it, else it is closed.
+        /// Modal windows of other threads, such as the splash, are left to close themselves.
         /// </summary>
         private static void WithModalAnswers(Func<Form, bool> answer, Action run)
         {
             var timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !f.InvokeRequired).ToList())
                 {
                     if (!answer(form))
                     {
@@ -66,7 +67,7 @@ namespace DiverOffice.Tests.Part003Jobs
             Settings.Default.firstTimeLaunchingFreeDO = false;
 
             int questions = 0;
-            bool dropped = false, done = false;
+            bool shown = false, dropped = false, done = false;
             WithModalAnswers(form =>
             {
                 if (form is FormAskForUser)
@@ -81,11 +82,15 @@ namespace DiverOffice.Tests.Part003Jobs
                 return false;
             }, () =>
             {
+                // The window runs as SingleInstanceController starts it, without its one-instance check.
+                var main = new FormMainWindow();
+                main.Shown += (sender, e) => shown = true;
                 var timer = new Timer { Interval = 300 };
                 timer.Tick += (sender, e) =>
                 {
-                    FormMainWindow main = Application.OpenForms.OfType<FormMainWindow>().FirstOrDefault();
-                    if (main == null || !main.Visible || Application.OpenForms.Cast<Form>().Any(f => f.Modal))
+                    // The file is dropped once the window's start, with the dialogs it shows, has ended, so the
+                    // window is not closed from a nested loop of that start.
+                    if (!shown || Application.OpenForms.Cast<Form>().Any(f => f.Modal))
                     {
                         return;
                     }
@@ -101,8 +106,7 @@ namespace DiverOffice.Tests.Part003Jobs
                     }
                 };
                 timer.Start();
-                // The window runs as SingleInstanceController starts it, without its one-instance check.
-                Application.Run(new FormMainWindow());
+                Application.Run(main);
                 timer.Stop();
             });
 
