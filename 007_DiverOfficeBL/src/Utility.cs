@@ -227,8 +227,9 @@ namespace DiverOffice.BL
             DateTime utcDateTime = DateTime.UtcNow;
             // The offset is measured between the project clock and UTC at the moment of the call,
             // and is then applied unchanged to any timestamp. For example, a project clock two
-            // hours ahead adds two hours.
-            double timeZoneTimeSpan = (ProjectController.Instance.GetProjectTime() - utcDateTime).TotalHours;
+            // hours ahead adds two hours. It is rounded to whole minutes, as the two clocks are
+            // read one after the other.
+            double timeZoneTimeSpan = Math.Round((ProjectController.Instance.GetProjectTime() - utcDateTime).TotalMinutes) / 60;
 
             return utcTimestamp.AddHours(timeZoneTimeSpan);
         }
