@@ -82,14 +82,15 @@ namespace DiverOffice.Tests.Part003Jobs
                 return false;
             }, () =>
             {
-                // The window runs as SingleInstanceController starts it, without its one-instance check.
+                // The window is shown as SingleInstanceController starts it, without its one-instance check.
+                // Its messages are pumped here until it is closed: under Mono, a close that falls in a nested
+                // message loop can leave Application.Run waiting.
                 var main = new FormMainWindow();
                 main.Shown += (sender, e) => shown = true;
                 var timer = new Timer { Interval = 300 };
                 timer.Tick += (sender, e) =>
                 {
-                    // The file is dropped once the window's start, with the dialogs it shows, has ended, so the
-                    // window is not closed from a nested loop of that start.
+                    // The file is dropped once the window's start, with the dialogs it shows, has ended.
                     if (!shown || Application.OpenForms.Cast<Form>().Any(f => f.Modal))
                     {
                         return;
@@ -106,7 +107,12 @@ namespace DiverOffice.Tests.Part003Jobs
                     }
                 };
                 timer.Start();
-                Application.Run(main);
+                main.Show();
+                while (!main.IsDisposed)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
                 timer.Stop();
             });
 
