@@ -12,6 +12,8 @@ namespace ALTALIX.Diver.GateSConfigurator.Converters
     {
       // The explicit convention branch below only runs if this is set to true.
       bool useExplicitConvention = false;
+      if (value == null)
+        return null;
 
       string viewClrTypeName;
 
