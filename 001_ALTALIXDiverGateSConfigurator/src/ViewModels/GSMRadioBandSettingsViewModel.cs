@@ -223,6 +223,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
             string totalText = string.Empty;
             string characterBuffer = string.Empty;
             bool isCommConfirmedConnected = false;
+            object characterBufferLock = new object();
 
             try
             {
@@ -262,15 +263,14 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
 
                     if (read != bytesToRead)
                     {
-                        throw new Exception("Invalid length readed");
+                        Array.Resize(ref buffer, read);
                     }
 
                     data = Encoding.ASCII.GetString(buffer, 0, buffer.Length);
 
-                    totalText += data;
-
-                    lock (characterBuffer)
+                    lock (characterBufferLock)
                     {
+                        totalText += data;
                         characterBuffer += data;
 
                         while (true)
