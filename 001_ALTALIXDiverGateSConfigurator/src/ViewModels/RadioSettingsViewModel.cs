@@ -161,7 +161,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
       // the read fails.
       this.Change = false;
       this.CommSlot = 30;
-      this.commSession = 30;
+      this.CommSession = 30;
       this.WakeupSession = 29;
 
       var cmd = new GetSRParameters();
