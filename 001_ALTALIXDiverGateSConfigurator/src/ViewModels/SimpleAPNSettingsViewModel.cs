@@ -440,7 +440,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                         break;
                     case "SelectedProvider":
                         if (selectedProvider != null && SelectedProvider.gsm != null
-                            && SelectedProvider.gsm.apn.Length > 0)
+                            && SelectedProvider.gsm.apn != null && SelectedProvider.gsm.apn.Length > 0)
                         {
                             SelectedApn = SelectedProvider.gsm.apn[0];
                         }
