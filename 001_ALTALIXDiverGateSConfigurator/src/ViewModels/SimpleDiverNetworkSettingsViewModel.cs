@@ -57,8 +57,8 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels {
 
             // Defaults shown until the device is read; a failed read leaves them in place.
             this.networkId = "1234";
-            // Channel passed on commit; the configured RadioChannel is only range-checked, never
-            // stored here.
+            // Channel passed on commit; replaced below by the configured RadioChannel once it is
+            // range-checked.
             this.channel = 11;
 
             // Valid only when the text parses as a 16-bit hex value, e.g. "1A2B" gives 6699; null,
@@ -92,6 +92,7 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels {
             {
                 throw new ArgumentException("RadioChannels valid range is 11 - 26");
             }
+            this.channel = compareChannel;
         }
 
         /// <summary>
