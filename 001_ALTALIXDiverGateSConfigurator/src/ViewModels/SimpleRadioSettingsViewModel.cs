@@ -79,9 +79,11 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                 throw new ArgumentException("CollectionMode cannot be read from the config or is not off type byte");
             this.dataCollectionMode = tempDCM;
 
-            // A missing or invalid DNS entry leaves the field null without an error.
-            IPAddress.TryParse(ConfigurationManager.AppSettings["ApnDns1"], out this.Dns1);
-            IPAddress.TryParse(ConfigurationManager.AppSettings["ApnDns2"], out this.Dns2);
+            // A missing or invalid DNS entry falls back to 0.0.0.0, as for the universal SIM card.
+            if (!IPAddress.TryParse(ConfigurationManager.AppSettings["ApnDns1"], out this.Dns1))
+                this.Dns1 = IPAddress.Any;
+            if (!IPAddress.TryParse(ConfigurationManager.AppSettings["ApnDns2"], out this.Dns2))
+                this.Dns2 = IPAddress.Any;
         }
 
         protected override async Task ActivateAsync()
@@ -99,9 +101,9 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
 
                 var currentCommSessionDuration = getSRRequest.CommSessionDuration;
                 // Integer division reverses the product written on commit, e.g. a session of 90
-                // with a slot of 30 reads back as 3 loggers. A slot of zero from the config would
-                // throw here and only be logged.
-                NumberOfDXTs = (byte)(currentCommSessionDuration / commSlot);
+                // with a configured session value of 30 reads back as 3 loggers. A session value of
+                // zero from the config would throw here and only be logged.
+                NumberOfDXTs = (byte)(currentCommSessionDuration / commSession);
 
             }
             catch (Exception ex)
@@ -130,9 +132,9 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                     throw new Exception("Unable to write GSM parameters");
 
                 // The session length is the logger count times the configured session value, cast
-                // to byte, so 17 loggers times 30 gives 510, which wraps to 254. Activation
-                // divides by the slot duration, not by this value.
-                var setRadioRequest = new SetSRParameters(wakeupSession, (byte)(NumberOfDXTs * commSession), commSlot);
+                // to byte; a product that does not fit in a byte throws and nothing more is written.
+                // Activation divides by this same value.
+                var setRadioRequest = new SetSRParameters(wakeupSession, checked((byte)(NumberOfDXTs * commSession)), commSlot);
                 await setRadioRequest.ExecuteAsync(MainViewModel.GateS);
 
                 if (setRadioRequest.ResponseStatus != ResponseStatus.Succes)
@@ -164,14 +166,13 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
 
             propertyOverview.Add("WakeupSession", wakeupSession.ToString());
             propertyOverview.Add("CommSlot", commSlot.ToString());
-            // Shows the same product that commit sends, but as an int here, so it can differ from
-            // the wrapped byte actually written.
+            // Shows the same product that commit sends, as an int; commit refuses a product that
+            // does not fit in a byte.
             propertyOverview.Add("CommSession", (this.NumberOfDXTs * commSession).ToString());
             propertyOverview.Add("NumberOfDxt", numberOfDXTs.ToString());
             propertyOverview.Add("Address", ApnAddress);
             propertyOverview.Add("Username", ApnUsername);
             propertyOverview.Add("Password", ApnPassword);
-            // Throws when either DNS entry was not parsed, since the field is then null.
             propertyOverview.Add("Dns1", Dns1.ToString());
             propertyOverview.Add("Dns2", Dns2.ToString());
             propertyOverview.Add("DataCollectionMode", dataCollectionMode.ToString());
