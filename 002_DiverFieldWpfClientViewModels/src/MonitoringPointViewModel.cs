@@ -844,6 +844,10 @@ namespace DiverField.WpfClient.ViewModels
                 else
                 {
                     await LoadDataFromLogger();
+                    if (_locationViewModel == null)
+                    {
+                        return;
+                    }
                     Capacity = _logger.Capacity;
                     // Samples taken is capacity minus free memory. For example, 4000 capacity with
                     // 1500 left shows "2500 / 4000".
@@ -892,10 +896,13 @@ namespace DiverField.WpfClient.ViewModels
                     DatFileName = downloadResult.DatFileName;
                     DataSeries = downloadResult.DataSeries;
                     // The first sample time is read from the first point of the first parameter,
-                    // so the download must have returned at least one point.
-                    DataSeries.TimeFirstSampleLastDownload = downloadResult.DataSeries.Parameters[0].DataPoints[0].ParameterTime.Value;
-                    downloadResult.Graph = await ReduceNumberOfDataPoints(downloadResult.Graph);
-                    DataGraphViewModel = new DataGraphViewModel(downloadResult.Graph, _applicationContext);
+                    // so it and the graph are set only when the download returned such a point.
+                    if (DataSeries?.Parameters?.FirstOrDefault()?.DataPoints?.FirstOrDefault() != null)
+                    {
+                        DataSeries.TimeFirstSampleLastDownload = downloadResult.DataSeries.Parameters[0].DataPoints[0].ParameterTime.Value;
+                        downloadResult.Graph = await ReduceNumberOfDataPoints(downloadResult.Graph);
+                        DataGraphViewModel = new DataGraphViewModel(downloadResult.Graph, _applicationContext);
+                    }
                     IsLocationDataChanged = true;
                     locationLoggerSettings.DateTimeLastDataDownload = _projectTimeProvider.GetCurrentProjectTime() ?? DateTime.Now;
                 }
@@ -947,8 +954,10 @@ namespace DiverField.WpfClient.ViewModels
         public async Task SaveData()
         {
             // && binds tighter than ||. This means ReplaceDiver always skips programming, while
-            // InstallDiver skips it only when not read-only. All other actions program the logger.
-            var programDiver = (!IsReadOnly && _locationViewModel?.ActionDiver == ActionsEnum.InstallDiver) || _locationViewModel?.ActionDiver == ActionsEnum.ReplaceDiver ? false : true;
+            // InstallDiver skips it only when not read-only. RestartDiver and ReprogramDiver skip it
+            // when read-only. All other actions program the logger.
+            var programDiver = (!IsReadOnly && _locationViewModel?.ActionDiver == ActionsEnum.InstallDiver) || _locationViewModel?.ActionDiver == ActionsEnum.ReplaceDiver
+                || (IsReadOnly && (_locationViewModel?.ActionDiver == ActionsEnum.RestartDiver || _locationViewModel?.ActionDiver == ActionsEnum.ReprogramDiver)) ? false : true;
 
             await SaveData(programDiver);
         }
