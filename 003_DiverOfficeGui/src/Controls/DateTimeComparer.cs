@@ -6,12 +6,16 @@ namespace DiverOffice.Gui.Controls {
         public DateTimeComparer() { }
 
         /// <summary>
-        /// A value that is null or not a parseable date compares equal to everything, so rows
-        /// holding such values keep no fixed order. Parsing uses the current culture.
+        /// A value that is null or not a parseable date sorts before every valid date and
+        /// compares equal to other such values. Parsing uses the current culture.
         /// </summary>
         public int Compare(Object x, Object y) {
             try {
-                return DateTime.Compare(DateTime.Parse((String)x), DateTime.Parse((String)y));
+                DateTime dx, dy;
+                bool okX = DateTime.TryParse(x as String, out dx);
+                bool okY = DateTime.TryParse(y as String, out dy);
+                if (!okX || !okY) return okX.CompareTo(okY);
+                return DateTime.Compare(dx, dy);
             } catch {
                 return 0;
             }
