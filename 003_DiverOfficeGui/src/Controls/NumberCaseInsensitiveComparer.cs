@@ -21,7 +21,7 @@ namespace DiverOffice.Gui.Controls {
             // Any character outside 0-9, including a sign or a decimal point, makes the value
             // count as text.
             Regex objNotWholePattern = new Regex("[^0-9]");
-            return !objNotWholePattern.IsMatch(strNumber);
+            return strNumber.Length > 0 && !objNotWholePattern.IsMatch(strNumber);
         }
     }
 }
