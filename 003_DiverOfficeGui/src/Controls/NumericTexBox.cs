@@ -297,7 +297,8 @@ namespace DiverOffice.Gui.Controls
                     if (SLength == 0)
                     {
                         k = tbNumeric.SelectionStart;
-                        tbNumeric.Text = Convert.ToString(Convert.ToDouble(tbNumeric.Text) * -1);
+                        double d;
+                        tbNumeric.Text = Double.TryParse(tbNumeric.Text, out d) ? Convert.ToString(d * -1) : tbNumeric.Text.Replace("-", String.Empty);
                         tbNumeric.SelectionStart = k - 1;
                         e.Handled = true;
                     }
@@ -527,9 +528,11 @@ namespace DiverOffice.Gui.Controls
                             // When the selected digits equal the absolute value, for example "12"
                             // selected in "-12", the box is cleared rather than leaving a lone
                             // "-".
+                            double selVal;
                             if ((tbNumeric.SelectionLength > 0) &&
                                 (tbNumeric.SelectedText != "-") &&
-                                (Convert.ToDouble(tbNumeric.SelectedText) == Math.Abs(Convert.ToDouble(tbNumeric.Text))))
+                                Double.TryParse(tbNumeric.SelectedText, out selVal) &&
+                                (selVal == Math.Abs(Convert.ToDouble(tbNumeric.Text))))
                             {
                                 tbNumeric.Text = String.Empty;
                                 tbNumeric.SelectionStart = 00;
@@ -550,8 +553,8 @@ namespace DiverOffice.Gui.Controls
             Boolean IsInFractPart = false;
 
             // An empty box, a lone decimal separator or a lone "-" (when negatives are allowed) is
-            // left as typed, so a number can be started with a sign or a separator. Only the empty
-            // case clears NumericValue.
+            // left as typed, so a number can be started with a sign or a separator. Each case
+            // clears NumericValue; only the empty case also goes through the NumericValue setter.
             if (tbNumeric.Text.Equals(String.Empty) ||
                 tbNumeric.Text.Trim().Equals(DecimalSeperator) ||
                 (m_allowNegative && tbNumeric.Text.Trim().Equals("-")))
@@ -565,6 +568,11 @@ namespace DiverOffice.Gui.Controls
                 if (tbNumeric.Text.Equals(String.Empty))
                 {
                     this.NumericValue = null;
+                }
+                else if (m_currentNumericValue != null)
+                {
+                    m_currentNumericValue = null;
+                    OnNumericValueChanged(new EventArgs());
                 }
 
                 return;
@@ -755,7 +763,7 @@ namespace DiverOffice.Gui.Controls
             }
             else
             {
-                tbNumeric.SelectionStart = selpos;
+                tbNumeric.SelectionStart = Math.Max(selpos, 0);
             }
 
             m_isNoChangeEvent = false;
