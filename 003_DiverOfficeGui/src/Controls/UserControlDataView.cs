@@ -610,6 +610,9 @@ namespace DiverOffice.Gui.Controls
         /// <param name="dateTimeLookUpValue">The Specified Time for the search.</param>
         private void SearchDataOnGrid(DateTime dateTimeLookUpValue)
         {
+            if (dataGridViewTimeSeries.Rows.Count == 0)
+                return;
+
             int indexWhereTimeMatch = 0;            
             bool isSortedColumnOnDateTimeColumn = false;
 
@@ -1225,8 +1228,9 @@ namespace DiverOffice.Gui.Controls
             double timeSpan = (msChartTimeSeries.ChartAreas[CHARTAREA_TEMP_AND_COND].AxisX.ScaleView.ViewMaximum - msChartTimeSeries.ChartAreas[CHARTAREA_TEMP_AND_COND].AxisX.ScaleView.ViewMinimum);
             // The width of the current x view in days, taken from the temperature area, picks the
             // label format.
-            using (System.Windows.Forms.DataVisualization.Charting.LabelStyle x = new System.Windows.Forms.DataVisualization.Charting.LabelStyle() { Enabled = true, Format = GetDateTimeFormatChart(timeSpan) })
-            using (System.Windows.Forms.DataVisualization.Charting.LabelStyle y = new System.Windows.Forms.DataVisualization.Charting.LabelStyle() { Enabled = false, Format = GetDateTimeFormatChart(timeSpan) }) {
+            System.Windows.Forms.DataVisualization.Charting.LabelStyle x = new System.Windows.Forms.DataVisualization.Charting.LabelStyle() { Enabled = true, Format = GetDateTimeFormatChart(timeSpan) };
+            System.Windows.Forms.DataVisualization.Charting.LabelStyle y = new System.Windows.Forms.DataVisualization.Charting.LabelStyle() { Enabled = false, Format = GetDateTimeFormatChart(timeSpan) };
+            {
                 // With both areas visible, the pressure area is aligned to the lower area so their
                 // time axes line up. Only the lower area shows time labels and the scrollbar.
                 if (msChartTimeSeries.ChartAreas[CHARTAREA_TEMP_AND_COND].Visible) {
