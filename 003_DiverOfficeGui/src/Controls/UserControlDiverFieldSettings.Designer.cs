@@ -245,14 +245,8 @@ namespace DiverOffice.Gui.Controls
                     {
                         l.DiverFieldMaxProjectTimeAndDiverTimeDifference = null;
                     }
-                    if (this.numericTextBoxSequenceNo.NumericValue != null)
-                    {
-                        l.DiverFieldSequenceNumber = Convert.ToInt32(this.numericTextBoxSequenceNo.NumericValue);
-                    }
-                    else
-                    {
-                        l.DiverFieldSequenceNumber = null;
-                    }
+                    // l keeps its stored sequence number: a new one is stored only through Apply,
+                    // which also shifts the numbers of the other locations.
 
                     this.m_locationController.ModifyDiverFieldSettingsLocation(l);
                 }
