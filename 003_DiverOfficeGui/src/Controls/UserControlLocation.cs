@@ -235,7 +235,7 @@ namespace DiverOffice.Gui.Controls
             try
             {
                 // Reloads the stored settings into the controls.
-                PopulateLocationSettings(m_locationController.GetLocation(m_locationID));
+                PopulateLocationSettings(GetLocation(m_locationID));
             }
             catch (CommunicationException ce)
             {
@@ -707,6 +707,10 @@ namespace DiverOffice.Gui.Controls
             {
                 ResourceManagerWrapper.ShowCommonError(ex.Message, ex);
             }
+            finally
+            {
+                m_radioButtonBaroClick = false;
+            }
         }
 
         private void radioButtonDiverTypeRegular_MouseClick(object sender, MouseEventArgs e)
@@ -759,6 +763,10 @@ namespace DiverOffice.Gui.Controls
             catch (Exception ex)
             {
                 ResourceManagerWrapper.ShowCommonError(ex.Message, ex);
+            }
+            finally
+            {
+                m_radioButtonRegularClick = false;
             }
         }
 
@@ -865,7 +873,15 @@ namespace DiverOffice.Gui.Controls
             var location = GetLocation(m_locationID);
             if(location != null)
             {
-                cboboxBarometerLocation.SelectedIndex = GetBaroLocationListIndex(location.BaroLocationID);
+                cboboxBarometerLocation.SelectedIndexChanged -= CboboxBarometerLocation_SelectedIndexChanged;
+                try
+                {
+                    cboboxBarometerLocation.SelectedIndex = GetBaroLocationListIndex(location.BaroLocationID);
+                }
+                finally
+                {
+                    cboboxBarometerLocation.SelectedIndexChanged += CboboxBarometerLocation_SelectedIndexChanged;
+                }
             }
         }
     }
