@@ -743,9 +743,10 @@ namespace DiverOffice.Gui.Controls
         // Checks for battery and memory values and makes sure they's not above the max values
         private void SetBatteryAndMemory(LocationLoggerSettings loggerSettings)
         {
-            // For an unknown status both bars keep their reset state. Battery is shown on a 0-100
-            // scale, so 85 gives an 85% bar labelled "85%".
-            if (loggerSettings.Status != LoggerStatus.Unknown)
+            // For an unknown status both bars keep their reset state, and for an unknown (negative)
+            // capacity the samples bar does. Battery is shown on a 0-100 scale, so 85 gives an 85%
+            // bar labelled "85%".
+            if (loggerSettings.Status != LoggerStatus.Unknown && loggerSettings.Capacity > -1)
             {
                 UpdateProgressBar(textProgressBarSamplesTaken, loggerSettings.SamplesTaken, loggerSettings.Capacity,
                     loggerSettings.SamplesTaken + " / " + loggerSettings.Capacity);
