@@ -371,7 +371,16 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS
                     Parity = Parity.None,
                     Handshake = Handshake.None
                 };
-                port.Open();
+                try
+                {
+                    port.Open();
+                }
+                catch (Exception ex) when (ex is UnauthorizedAccessException || ex is IOException)
+                {
+                    port.Dispose();
+                    MessageBox.Show(ex.Message, ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+                    return false;
+                }
 
                 // DataReceived is raised on a secondary thread, not the UI thread.
                 port.DataReceived += OnDiagnosticSerialPortDataReceived;
@@ -404,16 +413,27 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS
                 {
                     dxtController.GetDxtDataDiverGate();
 
-                    this.BeginInvoke((MethodInvoker)(() =>
+                    try
                     {
-                        // Order: finish the session, then close the port so no more lines arrive,
-                        // then write the log from the session's lines.
-                        _currentSession.Finish();
+                        this.BeginInvoke((MethodInvoker)(() =>
+                        {
+                            // Order: finish the session, then close the port so no more lines arrive,
+                            // then write the log from the session's lines.
+                            _currentSession.Finish();
 
-                        StopGettingDiagnosticData();
+                            StopGettingDiagnosticData();
 
-                        SaveCollectedData();
-                    }));
+                            SaveCollectedData();
+                        }));
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                        // The window has already been closed.
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // The window handle no longer exists.
+                    }
                 });
             }
         }
@@ -527,8 +547,6 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS
 
             // When no wake-up parameters were read, the label still holds its reset "-".
             AddScanResultToDataTableScanResults(hasWakeupError, labelWakeUpInterval.Text, labelWakeUpIntervalValue.Text, "-");
-            AddScanResultToDataTableScanResults(hasNextSessionError, labelNextSession.Text, wuStartTime, AppStrings.msgDGDiagnosticNextSessionErrorMsg);
-
             DateTime? dateTime = dxtController.GetDateTimeDiverGate();
             string actualDatetime = "";
             bool hasDateTimeError = false;
@@ -545,6 +563,7 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS
                 }
             }
 
+            AddScanResultToDataTableScanResults(hasNextSessionError, labelNextSession.Text, wuStartTime, AppStrings.msgDGDiagnosticNextSessionErrorMsg);
             AddScanResultToDataTableScanResults(hasDateTimeError, labelDateTime.Text, actualDatetime, AppStrings.msgDGDiagnosticActualDatetimeErrorMsg);
 
             return true;
@@ -610,7 +629,13 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS
                 return;
             }
 
-            int count = _diagnosticSerialConnection.BytesToRead;
+            SerialPort port = sender as SerialPort;
+            if (port == null || !port.IsOpen)
+            {
+                return;
+            }
+
+            int count = port.BytesToRead;
 
             // Gets reset on error
             if (count == -1)
@@ -622,14 +647,12 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS
 
             byte[] buffer = new byte[count];
 
-            if (_diagnosticSerialConnection.Read(buffer, 0, buffer.Length) != count)
-            {
-                throw new Exception("Invalid data length reading serial port");
-            }
+            // A read can return fewer bytes than were reported; only those are interpreted.
+            int read = port.Read(buffer, 0, buffer.Length);
 
             // Chunks arrive at arbitrary boundaries, so Interpret receives fragments rather than
             // whole lines. ASCII decoding turns bytes above 127 into '?'.
-            _currentSession.Interpret(Encoding.ASCII.GetString(buffer, 0, buffer.Length));
+            _currentSession.Interpret(Encoding.ASCII.GetString(buffer, 0, read));
         }
 
         private void OnDiverGateComInterpreterSessionPropertyChanged(object sender, PropertyChangedEventArgs e)
