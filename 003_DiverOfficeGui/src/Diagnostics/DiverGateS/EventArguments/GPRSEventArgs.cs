@@ -4,8 +4,7 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS.EventArguments
 {
     /// <summary>
     /// Event for a modem line. Message holds the SIM number, the connection name (possibly empty),
-    /// the signal value or the provider text, and is null for the other types, including
-    /// DiverGateAddressDetermined.
+    /// the gateway address, the signal value or the provider text, and is null for the other types.
     /// </summary>
     public class GPRSEventArgs : LineInterpretEventArgs
     {

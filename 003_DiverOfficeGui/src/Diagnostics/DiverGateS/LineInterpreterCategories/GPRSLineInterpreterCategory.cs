@@ -40,8 +40,8 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS.LineInterpreterCategories
                 line => { OnLineInterpreted(new GPRSEventArgs(line, GPRSEventArgs.EventType.NoPPPAvailable)); });
             AddLineInterpreter(line => line.StartsWith("GW address is", StringComparison.OrdinalIgnoreCase), line =>
             {
-                string address = line.Remove("GW address is".Length).Trim();
-                OnLineInterpreted(new GPRSEventArgs(line, GPRSEventArgs.EventType.DiverGateAddressDetermined));
+                string address = line.Remove(0, "GW address is".Length).Trim();
+                OnLineInterpreted(new GPRSEventArgs(line, GPRSEventArgs.EventType.DiverGateAddressDetermined, address));
             });
             AddLineInterpreter(line => line.StartsWith("Protocol-Reject for", StringComparison.OrdinalIgnoreCase), line =>
             {
