@@ -92,6 +92,10 @@ namespace DiverOffice.Gui
         {
             bool proceed;
             proceed = true;
+            if (dataGridViewDiverTypeRange.CurrentRow == null)
+            {
+                return;
+            }
             // Choosing the first row needs an explicit Yes. The question defaults to No, and
             // answering No keeps the form open. Any other row is accepted without asking.
             if ((dataGridViewDiverTypeRange.CurrentRow.Index != 0 ? false : MessageBox.Show(AppStrings.appDiverInformationSelection, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No))
@@ -208,9 +212,9 @@ namespace DiverOffice.Gui
             string conductivityRange;
             string conductivityUnit;
             double conductivity;
-            // The grid row index is used directly as a BingTable row index, so grid rows must stay
-            // in BingTable order.
-            index = dataGridViewDiverTypeRange.CurrentRow.Index;
+            // The data row bound to the current grid row is looked up in BingTable, so the grid's
+            // display order does not matter.
+            index = BingTable.Rows.IndexOf(((DataRowView)dataGridViewDiverTypeRange.CurrentRow.DataBoundItem).Row);
             if (index >= 0)
             {
                 this.IncompleteDataController.DiverTypePartNo_Id = Convert.ToInt32(this.BingTable.Rows[index]["DiverTypePartNoId"].ToString());
