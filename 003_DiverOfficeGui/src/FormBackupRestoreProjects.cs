@@ -95,6 +95,7 @@ namespace DiverOffice.Gui
                         if (saveFileDialogBackupFile.ShowDialog() == DialogResult.OK)
                         {
                             textBoxDatabaseFilename.Text = saveFileDialogBackupFile.FileName;
+                            m_databaseFilename = saveFileDialogBackupFile.FileName;
                             // Persisted at once so the next backup dialog starts from this path.
                             Gui.Properties.Settings.Default.backupDatabaseFilename = textBoxDatabaseFilename.Text;
                             Gui.Properties.Settings.Default.Save();
@@ -118,7 +119,10 @@ namespace DiverOffice.Gui
                             }
                             // Reads the path from settings, not from the dialog, so it must run
                             // after the setting is saved above.
-                            ConnectAndOpenDatabaseToRestore();
+                            if (ConnectAndOpenDatabaseToRestore())
+                            {
+                                m_databaseFilename = Gui.Properties.Settings.Default.restoreDatabaseFilename;
+                            }
                         }
                     }
                     break;
