@@ -21,7 +21,7 @@ namespace DiverOffice.Gui
         private readonly IList<int> m_dataSeriesIds;
         private BarometerCompensationController m_barometerCompensationController;
         private CancellationTokenSource m_cancellationTokenSource;
-        private int m_indexOfLastProcessedDataSeries;
+        private int m_indexOfLastProcessedDataSeries = -1;
 
         private IContainer components;
         private RadioButton radioButtonNone;
