@@ -128,8 +128,16 @@ namespace DiverOffice.Gui
                     if (ok)
                     {
                         ok = m_calibrationController.WriteResult();
-						MessageBox.Show(AppStrings.appMsgCalibrationSuccess, ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-                        Close();
+                        if (ok)
+                        {
+							MessageBox.Show(AppStrings.appMsgCalibrationSuccess, ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                            Close();
+                        }
+                        else if (!CalibrationController.CalibrationFailedMessageShown)
+                        {
+                            MessageBox.Show(AppStrings.appMsgCalibrationFailed, ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                            CalibrationController.CalibrationFailedMessageShown = true;
+                        }
                     }
                 }
                 catch (CommunicationException ex)
