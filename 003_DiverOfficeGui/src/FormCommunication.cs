@@ -96,9 +96,10 @@ namespace DiverOffice.Gui
                     // open. The port is saved before the baud rate, so a failing baud-rate save
                     // leaves the new port already stored.
                     SaveSelectedPort(comboBoxPORT.SelectedItem.ToString());
-                    // Convert.ToInt32 turns a null SelectedItem into 0, so 0 is saved when no baud
-                    // rate is selected. This also runs while panelMaxSpeed is hidden.
-                    SaveBaudRateToDatabase(Convert.ToInt32(comboBoxBaudRate.SelectedItem));
+                    // The baud rate is saved only when one is selected, so the stored value is
+                    // kept otherwise. This also runs while panelMaxSpeed is hidden.
+                    if (comboBoxBaudRate.SelectedItem != null)
+                        SaveBaudRateToDatabase(Convert.ToInt32(comboBoxBaudRate.SelectedItem));
                     Close();
                 }
                 catch (DataBLException dataBLException)
