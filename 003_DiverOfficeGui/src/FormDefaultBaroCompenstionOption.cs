@@ -117,9 +117,10 @@ namespace DiverOffice.Gui
                 textBoxTDSValue.Enabled = false;
             }
 
-            // The handlers are attached again here, so each index tried below raises
-            // SelectedIndexChanged. A standard gravity type rewrites the gravity text, and sea
-            // water rewrites the TDS text, overwriting what was filled in above.
+            // The handlers are attached again here, so each gravity index tried below raises
+            // SelectedIndexChanged; density selects only its final index. A standard gravity type
+            // rewrites the gravity text, and sea water rewrites the TDS text, overwriting what was
+            // filled in above.
             GetGravitySelectedIndex(m_baroCompensationOption.GravityType);
             GetDensitySelectedIndex(m_baroCompensationOption.DensityType);
             #endregion
@@ -214,9 +215,10 @@ namespace DiverOffice.Gui
         {     
             for (int i = 0; i < comboBoxDensity.Items.Count; i++)
             {
-                comboBoxDensity.SelectedIndex = i;
-                if ((DensityType)comboBoxDensity.SelectedValue == densityType)
+                if (((KeyValuePair<DensityType, string>)comboBoxDensity.Items[i]).Key == densityType ||
+                    i == comboBoxDensity.Items.Count - 1)
                 {
+                    comboBoxDensity.SelectedIndex = i;
                     break;
                 }
             }
