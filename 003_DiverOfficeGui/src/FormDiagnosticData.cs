@@ -178,12 +178,19 @@ namespace DiverOffice.Gui
         /// </summary>
         private void AutoExportDiagnosticData()
         {
-            string exportFolder = GetDiagnosticDataExportFolder();
-            string csvFileName = this.GetCsvFilename();
+            try
+            {
+                string exportFolder = GetDiagnosticDataExportFolder();
+                string csvFileName = this.GetCsvFilename();
 
-            DiagnosticDataController.WriteDiagnosticDataToCsv(this.m_allTimeSeries, Path.Combine(exportFolder, csvFileName));
+                DiagnosticDataController.WriteDiagnosticDataToCsv(this.m_allTimeSeries, Path.Combine(exportFolder, csvFileName));
 
-            this.ShowStatusWithExportedFilename(Path.Combine(exportFolder, csvFileName));
+                this.ShowStatusWithExportedFilename(Path.Combine(exportFolder, csvFileName));
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
         }
 
         private void ButtonExport_Click(object sender, EventArgs e)
