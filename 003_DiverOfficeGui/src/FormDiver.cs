@@ -1285,6 +1285,8 @@ namespace DiverOffice.Gui
             {
                 MessageBox.Show(AppStrings.appMsgNotEnoughSpace, ResourceManagerWrapper.MessageBoxTitle,
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                m_loggerController.Downloading -= LoggerController_EventProcessBar;
+                dataController.Processing -= DataController_EventProcessBar;
                 return DataDownloadedFromDiver;
             }
 
@@ -1360,6 +1362,8 @@ namespace DiverOffice.Gui
                 {
                     statusStripDiver.Visible = false;
                     buttonCancel.Visible = false;
+                    m_loggerController.Downloading -= LoggerController_EventProcessBar;
+                    dataController.Processing -= DataController_EventProcessBar;
                     throw;
                 }
                 catch (CommunicationException)
@@ -1370,6 +1374,8 @@ namespace DiverOffice.Gui
                     {
                         statusStripDiver.Visible = false;
                         buttonCancel.Visible = false;
+                        m_loggerController.Downloading -= LoggerController_EventProcessBar;
+                        dataController.Processing -= DataController_EventProcessBar;
                         throw;
                     }
                     //try again the downloading with a lower speed
@@ -2543,6 +2549,8 @@ namespace DiverOffice.Gui
             {
                 MessageBox.Show(AppStrings.appMsgNotEnoughSpace, ResourceManagerWrapper.MessageBoxTitle,
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                m_loggerController.Downloading -= LoggerController_EventProcessBar;
+                dataController.Processing -= DataController_EventProcessBar;
                 return false;
             }
 
@@ -2561,6 +2569,8 @@ namespace DiverOffice.Gui
                 status = AppStrings.appMsgDifferentDiver;
                 MessageBox.Show(status, ResourceManagerWrapper.MessageBoxTitle,
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                m_loggerController.Downloading -= LoggerController_EventProcessBar;
+                dataController.Processing -= DataController_EventProcessBar;
                 return false;
             }
 
@@ -2717,6 +2727,7 @@ namespace DiverOffice.Gui
                 try
                 {
                     retVal = m_loggerController.DownloadFactoryCalibrationData(out errorNoData, out bCancel);
+                    break;
                 }
                 catch (CommunicationException)
                 {
@@ -2724,9 +2735,12 @@ namespace DiverOffice.Gui
                     {
                         statusStripDiver.Visible = false;
                         buttonCancel.Visible = false;
+                        m_loggerController.Downloading -= LoggerController_EventProcessBar;
+                        dataController.Processing -= DataController_EventProcessBar;
                         throw;
                     }
                     //try again the downloading
+                    retryDownload++;
                     continue;
                 }
                 catch
