@@ -175,14 +175,14 @@ namespace DiverOffice.Gui
         //--------------------------
         private void TimerKeepDxtAlive_Tick(object sender, EventArgs e)
         {
-            bool ok = false;
+            bool ok = m_dxtAddresses.Count > 0;
             foreach (byte[] b in m_dxtAddresses)
             {
                 DxtController.DxtSettings dxtSettings = new DxtController.DxtSettings();
-                ok = m_dxtController.GetDxtSettings(b, ref dxtSettings);
+                ok = m_dxtController.GetDxtSettings(b, ref dxtSettings) && ok;
             }
-            // Only the reply of the last unit in the list decides ok, because each pass of the
-            // loop overwrites it. With no addresses ok stays false, so the dialog aborts on the
+            // ok is true only if every unit in the list replies; every unit is still polled.
+            // With no addresses ok stays false, so the dialog aborts on the
             // first tick. The counter is only incremented when ok is true, because of
             // short-circuit evaluation.
             if (ok == false || ++m_NumberOfKeepAliveActions >= m_NumberOfSuccessiveKeepAliveActionsAllowed) // No response from DXT OR timeout
