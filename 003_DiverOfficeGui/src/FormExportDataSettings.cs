@@ -119,9 +119,10 @@ namespace DiverOffice.Gui
             {
                 // Reached when all three name parts are at INDEX_NONE, and nothing is saved.
                 MessageBox.Show(AppStrings.msgSelectionIncorrect, ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return;
             }
 
-            // Runs after both branches. SaveProject shows its own errors, so the dialog closes
+            // Runs only after the save branch. SaveProject shows its own errors, so the dialog closes
             // whether or not the save succeeded.
             Close();
         }
