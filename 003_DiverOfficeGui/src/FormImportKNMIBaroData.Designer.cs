@@ -154,6 +154,7 @@ namespace DiverOffice.Gui
             this.voorschoten.Name = "voorschoten";
             this.voorschoten.TabStop = true;
             this.voorschoten.UseVisualStyleBackColor = false;
+            this.voorschoten.CheckedChanged += new System.EventHandler(this.OnStationSelectedChanged);
             // 
             // wilhelminadorp
             // 
