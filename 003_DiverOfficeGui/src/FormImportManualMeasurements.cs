@@ -375,6 +375,8 @@ namespace DiverOffice.Gui
                 catch (Exception ex)
                 {
                     nLogger.Error(ex);
+                    MessageBox.Show(ex.Message, ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK,
+                        MessageBoxIcon.Error);
                 }
             }
 
@@ -386,12 +388,12 @@ namespace DiverOffice.Gui
         private void ButtonNext_Click(object sender, EventArgs e)
         {
             this.m_Step++;
+            this.UpdateForm();
             // The mapping worker must exist before ProcessMappingData starts it. m_Step is raised
             // first so that UpdateForm shows step 2.
             this.BackgroundWorkerMapDataSetup();
             this.SetAppState(AppStates.MappingData);
             this.ProcessMappingData();
-            this.UpdateForm();
         }
 
         private void CheckBoxAddMonitoringPoint_CheckedChanged(object sender, EventArgs e)
@@ -700,7 +702,7 @@ namespace DiverOffice.Gui
             {
                 // Every attempt is counted. RunWorkerAsync throws InvalidOperationException while
                 // the previous parse is still running, so the call waits 2 s and tries again. The
-                // sixth failed attempt rethrows, so the wait is at most 5 × 2 s = 10 s.
+                // sixth failed attempt gives up and reports the error, so the wait is at most 5 × 2 s = 10 s.
                 trycount++;
                 this.SetAppState(AppStates.ReadAndParseData);
                 this.GetImportSettings();
@@ -712,7 +714,10 @@ namespace DiverOffice.Gui
             {
                 if (trycount > 5)
                 {
-                    throw e;
+                    trycount = 0;
+                    nLogger.Error(e);
+                    MessageBox.Show(e.Message, ResourceManagerWrapper.MessageBoxTitle);
+                    return;
                 }
                 Thread.Sleep(2000);
                 ProcessReadAndParseData();
