@@ -223,7 +223,7 @@ namespace DiverOffice.Gui
             // 
             // buttonCancel
             // 
-            buttonCancel.DialogResult = DialogResult.Cancel;
+            buttonCancel.DialogResult = DialogResult.None;
             resources.ApplyResources(buttonCancel, "buttonCancel");
             buttonCancel.Name = "buttonCancel";
             buttonCancel.UseVisualStyleBackColor = true;
