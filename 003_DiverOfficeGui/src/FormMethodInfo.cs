@@ -104,9 +104,8 @@ namespace DiverOffice.Gui
             // text.
             comboBoxSampleRateUnit.SelectedIndex = (int)rateUnit;
             textBoxSampleRateValue.Text = rateValue;
-            PropagateSampleRateToMethodEditor();
-            // This runs after the rate was pushed to the step editor, so it overrides any count
-            // the editor event wrote meanwhile. A new method starts with the full maximum left.
+            // This runs before the rate is pushed to the step editor, so any count the editor
+            // event writes then replaces it. A new method starts with the full maximum left.
             if (samplingMethodController.TempMethod.IsNew())
             {
                 labelSamplesLeftValue.Text = samplingMethodController.MaximumNumberOfSamplesForUserDefinedSamplingMethod.ToString();
@@ -115,6 +114,7 @@ namespace DiverOffice.Gui
             {
                 labelSamplesLeftValue.Text = "0";
             }
+            PropagateSampleRateToMethodEditor();
         }
 
         private int UpdateComboboxSampleMethodList()
@@ -382,6 +382,7 @@ namespace DiverOffice.Gui
                     }
                     catch (Exception es)
                     {
+                        e.Cancel = true;
                         ResourceManagerWrapper.ShowCommonError(es.ToString(), es);
                     }
                 }

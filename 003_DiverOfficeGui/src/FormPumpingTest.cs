@@ -355,11 +355,8 @@ namespace DiverOffice.Gui
             comboBoxSampleRateUnit.SelectedIndex = (int)rateUnit;
 
             textBoxSampleRateValue.Text = displayedRateValue;
-            // Called explicitly because the unit and text handlers fire only when a value actually
-            // changes; reloading an unchanged method would otherwise leave the step editor stale.
-            PropagateSampleRateToMethodEditor();
-            // Set after the step editor is loaded so it replaces any count the editor reported
-            // while loading. A new method shows the full maximum and an existing one shows "0".
+            // Set before the step editor is loaded, so the count the editor reports while loading
+            // replaces it. A new method starts with the full maximum left.
             if (m_samplingMethodController.TempMethod.IsNew())
             {
                 labelSamplesLeftValue.Text = m_samplingMethodController.MaximumNumberOfSamplesForUserDefinedSamplingMethod.ToString();
@@ -368,6 +365,9 @@ namespace DiverOffice.Gui
             {
                 labelSamplesLeftValue.Text = "0";
             }
+            // Called explicitly because the unit and text handlers fire only when a value actually
+            // changes; reloading an unchanged method would otherwise leave the step editor stale.
+            PropagateSampleRateToMethodEditor();
         }
 
         private void NewSampleMethod()
