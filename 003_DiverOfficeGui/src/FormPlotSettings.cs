@@ -378,7 +378,7 @@ namespace DiverOffice.Gui
 
         private void dataGridViewParameters_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.ColumnIndex == COLUMN_COLOR_INDEX)
+            if (e.ColumnIndex == COLUMN_COLOR_INDEX && e.RowIndex >= 0)
             {
                 colorDialog.Color = dataGridViewParameters.CurrentCell.Style.BackColor;
                 if (colorDialog.ShowDialog() == DialogResult.OK)
