@@ -68,6 +68,7 @@ namespace DiverOffice.Gui
                     catch (Exception ex)
                     {
                         ResourceManagerWrapper.ShowCommonError(ex.ToString(), ex);
+                        e.Cancel = true;
                     }
                 }
                 // Cancel keeps the dialog open. No closes it and discards the unsaved changes.

@@ -136,9 +136,10 @@ namespace DiverOffice.Gui
                                                        MessageBoxDefaultButton.Button1 );
                 if (result == DialogResult.Yes)
                 {
-                    // If the save fails, its error is shown but the close is not cancelled, so the
-                    // dialog still closes.
+                    // Only a successful save sets DialogResult to Yes. If the save fails, its
+                    // error is shown and the dialog stays open.
                     ButtonSave_Click( sender, e );
+                    e.Cancel = DialogResult != DialogResult.Yes;
                 }
                 if (result == DialogResult.Cancel)
                 {
