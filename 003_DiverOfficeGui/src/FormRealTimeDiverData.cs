@@ -327,7 +327,11 @@ namespace DiverOffice.Gui
             double compDairPress = (double) (decimal) decimalTextBoxDiverPressure.DecimalValue;
             double manualMeasurement = (double) (decimal) decimalTextBoxManualMeasurement.DecimalValue;
             double compBarorTogradC
-                = UnitConvertWrapper.ConvertValueUnitToApplicationUnit((double) (decimal) decimalTextBoxBarometricPressure.DecimalValue, comboBoxBarometricPressureUnit.Text, ParameterType.Pressure).Value;
+                = UnitConvertWrapper.ConvertValueUnitToApplicationUnit((double) (decimal) decimalTextBoxBarometricPressure.DecimalValue,
+                                                                       applicationUnitController.BarometricPressureUnits
+                                                                           .AllUnits.Select("gui_name = '" + comboBoxBarometricPressureUnit.Text.Replace("'", "''") + "'")[0]
+                                                                           .ItemArray[2]
+                                                                           .ToString(), ParameterType.Pressure).Value;
 
             // Setting this box fires its change handler, which also saves the location. Enabling
             // the calculated option does not select it.
@@ -867,7 +871,10 @@ namespace DiverOffice.Gui
         {
             // The first reading is plotted as soon as the form appears.
             RefreshRealTimePressureFromDiver();
-            UpdateRealTimeGraph();
+            if (m_diverRealTimeData.Rows.Count > 0)
+            {
+                UpdateRealTimeGraph();
+            }
             // Handlers are attached only after the first read, so the values it writes into the
             // barometric boxes fire no change handler.
             EnableEventHandlers();
@@ -1278,6 +1285,7 @@ namespace DiverOffice.Gui
 
                 // The workbook is left to the user, visible and unsaved.
                 xlApp.Visible = true;
+                m_dataSaved = true;
             }
             catch (ArgumentNullException anex)
             {
@@ -1290,7 +1298,6 @@ namespace DiverOffice.Gui
             finally
             {
                 Cursor.Current = Cursors.Default;
-                m_dataSaved = true;
                 // The status strip keeps the timeout warning if the link was lost; otherwise it is
                 // hidden.
                 if (m_disconnected)
@@ -1345,7 +1352,7 @@ namespace DiverOffice.Gui
             if ((decimalTextBoxDiverPressure.DecimalValue != null) && (decimalTextBoxBarometricPressure.DecimalValue != null) && (decimalTextBoxManualMeasurement.DecimalValue != null) && (comboBoxBarometricPressureUnit.SelectedIndex != 0) && ((decimalTextBoxCableLength.DecimalValue != null) || (decimalTextBoxCalculatedCableLength.DecimalValue != null)))
             {
                 double verification = CalculateDifferenceDiverVsManualMeasurement();
-                string numberOfDigits = Utility.GetNumberOfDigitsForPressure(m_applicationUnitSelections.DiverPressureUnit.GuiName, verification);
+                string numberOfDigits = Utility.GetNumberOfDigitsForPressure(m_applicationUnitSelections.DiverPressureUnit.ExportName, verification);
                 textBoxVerification.Text = verification.ToString(numberOfDigits);
             }
             else
