@@ -121,6 +121,14 @@ namespace DiverOffice.Gui
             // The arguments go in the same order as in SaveApplicationUnits: length, pressure,
             // temperature, conductivity, altitude. Each cast assumes its combo has a bound
             // selected value.
+            if (comboBoxLength.SelectedValue == null ||
+                comboBoxPressure.SelectedValue == null ||
+                comboBoxTemperature.SelectedValue == null ||
+                comboBoxConductivity.SelectedValue == null ||
+                comboBoxAltitude.SelectedValue == null)
+            {
+                return;
+            }
             bool isUnitChanged = m_applicationUnitController.AreApplicationUnitsChanged
                                     ( (int)comboBoxLength.SelectedValue,
                                       (int)comboBoxPressure.SelectedValue,
