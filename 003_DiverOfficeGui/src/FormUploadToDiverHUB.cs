@@ -654,6 +654,7 @@ namespace DiverOffice.Gui
                         }
 
                         Cursor.Current = Cursors.Default;
+                        this.toolStripProgressBar.Maximum = (int)(uploadSumSize / 1024);
                         
                         // The method returns right after this. Completion is handled in
                         // RunWorkerCompleted, which shows the report and closes the form.
@@ -971,7 +972,6 @@ namespace DiverOffice.Gui
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.Load += new EventHandler(this.FormUploadToDiverHUB_Load);
-            this.Click += new EventHandler(this.ButtonUpload_Click);
             this.panelStep2.ResumeLayout(false);
             this.panelStep2.PerformLayout();
             this.panelStep1.ResumeLayout(false);
