@@ -24,6 +24,7 @@ namespace ALTALIX.Diver.Communication.DataLoggerCommands
             RegisterDataLoggerCommand(new SetDateTimeCommand());
             // SetDateTimeCommand and GetDateTimeCommand share the DiverCommand "D11". They can
             // coexist in the table only because the request type is part of the key.
+            RegisterDataLoggerCommand(new GetDateTimeCommand());
             RegisterDataLoggerCommand(new SetLocationCodeCommand());
             RegisterDataLoggerCommand(new SetSampleRateCommand());
             RegisterDataLoggerCommand(new StartCommand());
