@@ -1188,15 +1188,15 @@ namespace ALTALIX.Diver.Communication.DataLoggerCommands
             }
             else if (newSampleInterval.TotalSeconds >= 1 && newSampleInterval.TotalSeconds <= 99)
             {
-                formattedTimeSpan = string.Format("S{0}", newSampleInterval.TotalSeconds.ToString().PadLeft(2, '0'));
+                formattedTimeSpan = string.Format("S{0}", ((int)newSampleInterval.TotalSeconds).ToString(CultureInfo.InvariantCulture).PadLeft(2, '0'));
             }
             else if (newSampleInterval.TotalMinutes >= 1 && newSampleInterval.TotalMinutes <= 99)
             {
-                formattedTimeSpan = string.Format("M{0}", newSampleInterval.TotalMinutes.ToString().PadLeft(2, '0'));
+                formattedTimeSpan = string.Format("M{0}", ((int)newSampleInterval.TotalMinutes).ToString(CultureInfo.InvariantCulture).PadLeft(2, '0'));
             }
             else if (newSampleInterval.TotalHours >= 1 && newSampleInterval.TotalHours <= 99)
             {
-                formattedTimeSpan = string.Format("H{0}", newSampleInterval.TotalHours.ToString().PadLeft(2, '0'));
+                formattedTimeSpan = string.Format("H{0}", ((int)newSampleInterval.TotalHours).ToString(CultureInfo.InvariantCulture).PadLeft(2, '0'));
             }
             else
             {
