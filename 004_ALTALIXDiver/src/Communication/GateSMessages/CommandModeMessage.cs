@@ -827,6 +827,11 @@ namespace ALTALIX.Diver.Communication.GateSMessages
                 // Each wait is the wake-up session duration plus 20 seconds, or 40 seconds when
                 // that duration has not been read through GetSRParameters.
                 response = gateWay.ReadCommandModeResponse(gateWay.WakeupSessionDuration == null ? 40 : gateWay.WakeupSessionDuration + 20);
+                if (response == null)
+                {
+                    // Timeout
+                    return;
+                }
                 Deserialize(response);
             } while (ResponseStatus == ResponseStatus.Succes);
 
