@@ -184,7 +184,7 @@ namespace ALTALIX.Diver.Devices
                     }
                     else
                     {
-                        log.Info($"[{Connection.EndPoint}] : Unkown response:{ response[0].ToString("X2") },{ response[1].ToString("X2") },{ response[2].ToString("X2") },{ response[3].ToString("X2") }");
+                        log.Info($"[{Connection.EndPoint}] : Unkown response:{ String.Join(",", response.Take(4).Select(b => b.ToString("X2"))) }");
                     }
                 }
                 else
