@@ -145,13 +145,16 @@ namespace ALTALIX.Diver.IO
             serialPort.ReadTimeout = timeOutInSeconds == -1 ? -1 : timeOutInSeconds * 1000;
             serialPort.WriteTimeout = timeOutInSeconds == -1 ? -1 : timeOutInSeconds * 1000;
 
-            int result = Read(buffer, offset, count);
-
-            // The defaults are restored so later reads and writes wait 10 seconds again.
-            serialPort.ReadTimeout = DefaultTimeoutInSeconds == -1 ? -1 : DefaultTimeoutInSeconds * 1000;
-            serialPort.WriteTimeout = DefaultTimeoutInSeconds == -1 ? -1 : DefaultTimeoutInSeconds * 1000;
-
-            return result;
+            try
+            {
+                return Read(buffer, offset, count);
+            }
+            finally
+            {
+                // The defaults are restored so later reads and writes wait 10 seconds again.
+                serialPort.ReadTimeout = DefaultTimeoutInSeconds == -1 ? -1 : DefaultTimeoutInSeconds * 1000;
+                serialPort.WriteTimeout = DefaultTimeoutInSeconds == -1 ? -1 : DefaultTimeoutInSeconds * 1000;
+            }
         }
 
         /// <summary>

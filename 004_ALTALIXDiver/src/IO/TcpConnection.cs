@@ -84,17 +84,17 @@ namespace ALTALIX.Diver.IO {
 		/// <param name="timeOutInSeconds">timeout in seconds</param>
 		/// <returns>Count of read bytes</returns>
 		public int Read(byte[] buffer, int offset, int count, int timeOutInSeconds) {
-			// The timeout applies only to this call; the defaults are set back afterwards. If the
-			// read throws, the temporary timeout stays in place.
+			// The timeout applies only to this call; the defaults are set back afterwards, also
+			// when the read throws.
 			this.socket.ReceiveTimeout = timeOutInSeconds == -1 ? -1 : timeOutInSeconds * 1000;
 			this.socket.SendTimeout = timeOutInSeconds == -1 ? -1 : timeOutInSeconds * 1000;
 
-			int readCount = this.Read(buffer, offset, count);
-
-			this.socket.ReceiveTimeout = this.DefaultTimeoutInSeconds == -1 ? -1 : this.DefaultTimeoutInSeconds * 1000;
-			this.socket.SendTimeout = this.DefaultTimeoutInSeconds == -1 ? -1 : this.DefaultTimeoutInSeconds * 1000;
-
-			return readCount;
+			try {
+				return this.Read(buffer, offset, count);
+			} finally {
+				this.socket.ReceiveTimeout = this.DefaultTimeoutInSeconds == -1 ? -1 : this.DefaultTimeoutInSeconds * 1000;
+				this.socket.SendTimeout = this.DefaultTimeoutInSeconds == -1 ? -1 : this.DefaultTimeoutInSeconds * 1000;
+			}
 		}
 
 		/// <summary>
