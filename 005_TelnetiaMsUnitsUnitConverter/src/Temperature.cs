@@ -135,7 +135,8 @@ namespace Telnetia.Ms.Units.UnitConverter
                 return Units.UnitMatrix.Temperature.UnitName.Celcius;
             }
             else if (string.Compare(sUnitName, "°F", true) == 0 || string.Compare(sUnitName, "ºF", true) == 0
-                 || string.Compare(sUnitName, "^oF", true) == 0 || string.Compare(sUnitName, "Â°F", true) == 0)
+                 || string.Compare(sUnitName, "^oF", true) == 0 || string.Compare(sUnitName, "F", true) == 0
+                 || string.Compare(sUnitName, "Â°F", true) == 0)
             {
                 return Units.UnitMatrix.Temperature.UnitName.Fahrenheit;
             }
