@@ -692,6 +692,7 @@ namespace DiverOffice.BL
         {
           throw ex;
         }
+        throw new CustomBLException(string.Format(AppStrings.ErrMsgCanNotAccessFolder, strFolderName), ex);
       }
       finally
       {

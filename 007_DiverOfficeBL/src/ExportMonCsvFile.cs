@@ -816,13 +816,14 @@ namespace DiverOffice.BL
             }
             catch (Exception error)
             {
-                // Only folder creation errors are rethrown; other failures are swallowed and the
-                // path is still returned.
+                // Folder creation errors are rethrown as they are; other failures are rethrown
+                // with the folder named.
                 string strDebug = error.Message;
                 if (error is CustomBLException)
                 {
                     throw error;
                 }
+                throw new CustomBLException(String.Format(AppStrings.appNoWriteAccessToFolder, strFolderName), error);
             }
             finally
             {
