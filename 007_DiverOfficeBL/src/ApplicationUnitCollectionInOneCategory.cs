@@ -71,7 +71,7 @@ namespace DiverOffice.BL
             {
                 if (nUnitID == (int)dr[UNITID])
                 {
-                    return new ApplicationUnit((int)dr[UNITID], (String)dr[RESOURCENAME], (String)dr[EXPORTNAME], (String)dr[DISPLAYNAME]);
+                    return new ApplicationUnit((int)dr[UNITID], (String)dr[RESOURCENAME], (String)dr[EXPORTNAME], dr[DISPLAYNAME] as String);
                 }
             }
             return null;
@@ -85,7 +85,7 @@ namespace DiverOffice.BL
                 // wins; no match returns null.
                 if (unitName == (String)dr[EXPORTNAME])
                 {
-                    return new ApplicationUnit((int)dr[UNITID], (String)dr[RESOURCENAME], (String)dr[EXPORTNAME], (String)dr[DISPLAYNAME]);
+                    return new ApplicationUnit((int)dr[UNITID], (String)dr[RESOURCENAME], (String)dr[EXPORTNAME], dr[DISPLAYNAME] as String);
                 }
             }
             return null;

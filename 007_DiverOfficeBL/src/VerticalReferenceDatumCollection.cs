@@ -77,7 +77,7 @@ namespace DiverOffice.BL
                 {
                     if (id == ((int) row["vertical_reference_datum_id"]))
                     {
-                        return new VerticalReferenceDatum((int) row["vertical_reference_datum_id"], (string) row["resource_name"], (string) row["gui_name"]);
+                        return new VerticalReferenceDatum((int) row["vertical_reference_datum_id"], (string) row["resource_name"], row["gui_name"] as string);
                     }
                 }
                 return null;
