@@ -533,7 +533,7 @@ namespace DiverOffice.BL
         private void WriteLoggerRecordCollectionBaroData(DataTable inDataTable, int inNumberOfchannels, string inSerialNumber, LoggerParameter[] loggerParameters)
         {
             // Any failure, such as a missing column or a value that does not convert, is
-            // swallowed; rows read before it stay added and the series is still saved.
+            // passed on to the caller, so the series is not saved.
             try
             {
                 foreach (DataRow dataRow in inDataTable.Rows)
@@ -554,6 +554,7 @@ namespace DiverOffice.BL
             }
             catch
             {
+                throw;
             }
         }
 
