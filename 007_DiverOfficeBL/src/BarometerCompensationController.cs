@@ -1071,13 +1071,12 @@ namespace DiverOffice.BL
 
                     double topOfCasing = 0;
                     //if cable lenth exists; in cm
-                    double cableLength = 0; double dummy;
+                    double cableLength = 0;
 
                     if (dataSerie.LocationInformation.TheCableLength != null)
                     {
                         ValueUnit cableLenthValueUnit = dataSerie.LocationInformation.TheCableLength;
                         cableLength = UnitConvertWrapper.ConvertLengthToCM(cableLenthValueUnit.Value, cableLenthValueUnit.ExportUnit);
-                        return this.DoCompensationUsingBaroMonPoint(dataSeriesIds, compensationMethod, baroSource, out logReport);
                     }
 
                     if (dataSerie.LocationInformation.TopOfCasing != null)
@@ -1136,9 +1135,9 @@ namespace DiverOffice.BL
                                     compensatedValue = this.CompensateToCCableLength(gravity, dataSeriesPressure, baroPressureInCmH2O, cableLength);
                                     break;
                                 case BarometricCompensationMethod.WaterLevelWithRespectToTopOfCasingBasedOnManualMeasurement:
-                                    compensatedValue = this.CompensateToCManualMeasurement(gravity, dataSeriesPressure, baroPressureInCmH2O, topOfCasing, dataSeriesPressureAtTimeTm, dummy = double.NaN, manualMeasurementInCMH2O);
+                                    compensatedValue = this.CompensateToCManualMeasurement(gravity, dataSeriesPressure, baroPressureInCmH2O, topOfCasing, dataSeriesPressureAtTimeTm, baroPressureInCmH2O, manualMeasurementInCMH2O);
                                     calculatedCableLenth = CalculateCableLength(gravity,
-                                        dummy = double.NaN, dataSeriesPressureAtTimeTm, manualMeasurementInCMH2O);
+                                        baroPressureInCmH2O, dataSeriesPressureAtTimeTm, manualMeasurementInCMH2O);
                                     break;
                                 case BarometricCompensationMethod.WaterLevelWithRespectToVerticalReferenceDatumBasedOnCableLength:
                                     //DTW = gravity * (p3 - p4) + TOC - cable
@@ -1146,9 +1145,9 @@ namespace DiverOffice.BL
                                     break;
                                 //here in this case Baro Pressure is Vented Diver Pressure while Diver Pressure is the immersed Diver
                                 case BarometricCompensationMethod.WaterLevelWithRespectToVerticalReferenceDatumBasedOnManualMeasurement:
-                                    compensatedValue = this.CompensateVRDManualMeasurement(gravity, dataSeriesPressure, baroPressureInCmH2O, topOfCasing, dataSeriesPressureAtTimeTm, dummy = double.NaN, manualMeasurementInCMH2O);
+                                    compensatedValue = this.CompensateVRDManualMeasurement(gravity, dataSeriesPressure, baroPressureInCmH2O, topOfCasing, dataSeriesPressureAtTimeTm, baroPressureInCmH2O, manualMeasurementInCMH2O);
                                     calculatedCableLenth = CalculateCableLength(gravity,
-                                        dummy = double.NaN, dataSeriesPressureAtTimeTm, manualMeasurementInCMH2O);
+                                        baroPressureInCmH2O, dataSeriesPressureAtTimeTm, manualMeasurementInCMH2O);
                                     break;
                                 default:
                                     compensatedValue = this.CompensateWaterLevel(gravity, dataSeriesPressure, baroPressureInCmH2O);
