@@ -43,6 +43,7 @@ namespace DiverOffice.BL
             // allocates 3612 bytes and leaves the pointer at 12.
             nSize = nSize + 4 + 4 + 4;       // add 4 bytes for QAQC flag, 4 bytes for blob length, 4 bytes for commments length
             buffer = new byte[nSize];
+            bufferOfComments = new byte[0];
             pointer = 0;
             for (int i = 0; i < lenOfFlag; i++)
             {
@@ -197,8 +198,8 @@ namespace DiverOffice.BL
                 buffer = tempBuffer;
             }
 
-            // Needs bufferOfComments to be set, which only the second constructor and a flagged
-            // byte source do.
+            // Needs bufferOfComments to be set, which the size constructors and a flagged byte
+            // source do.
             if (pointerOfComments < bufferOfComments.Length)
             {
                 byte[] tempBufferOfComments = new byte[pointerOfComments];
@@ -413,8 +414,11 @@ namespace DiverOffice.BL
                 // The parameter ID and ticks are repeated here so the comment block can be matched
                 // to its record.
                 tempBuffer = (byte*)&temp;
-                // Nothing here grows bufferOfComments before writing. It must already be large
-                // enough for 524 bytes per commented record.
+                // bufferOfComments grows by the fixed step when it cannot hold another 524-byte block.
+                if (pointerOfComments + numberOfBytesPerComments > bufferOfComments.Length)
+                {
+                    IncreaseBlobSizeForComments();
+                }
                 for (int i = 0; i < 4; i++)
                 { bufferOfComments[pointerOfComments++] = tempBuffer[i]; }
                 tempBuffer = (byte*)&temp3;
