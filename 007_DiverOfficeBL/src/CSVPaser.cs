@@ -164,7 +164,7 @@ namespace DiverOffice.BL
                         }
                         else
                         {
-                            dcol.DataType = prop.PropertyType;
+                            dcol.DataType = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
                         }
                         dc.Columns.Add(dcol);
                     }
