@@ -13,7 +13,7 @@ namespace DiverOffice.BL
             switch (calibrationSolution)
             {
                 case CalibrationSolution.Solution1Point413:
-                    strStartString = "1.423     2+T   ";
+                    strStartString = "1.413     2+T   ";
                     break;
                 case CalibrationSolution.Solution5Point000:
                     strStartString = "5.000     3+T   ";
