@@ -43,12 +43,17 @@ namespace DiverOffice.BL
             {
                 string strFullDateTimeFormat =
                     DateTimeFormatInfo.CurrentInfo.FullDateTimePattern;
-                // For a 12-hour pattern the ".f" tenths specifier goes before the AM/PM
-                // designator. For example "dddd, MMMM dd, yyyy h:mm:ss tt" becomes "dddd, MMMM dd,
+                // For a 12-hour pattern the ".f" tenths specifier goes after the seconds, before a
+                // trailing AM/PM designator. For example "dddd, MMMM dd, yyyy h:mm:ss tt" becomes "dddd, MMMM dd,
                 // yyyy h:mm:ss.f tt".
                 int pos = strFullDateTimeFormat.IndexOf("tt");
+                int secPos = strFullDateTimeFormat.LastIndexOf("ss");
 
-                if (pos >= 0)
+                if (pos >= 0 && secPos > pos)
+                {
+                    strFullDateTimeFormat = strFullDateTimeFormat.Insert(secPos + 2, ".f");
+                }
+                else if (pos >= 0)
                 {
                     strFullDateTimeFormat =
                         strFullDateTimeFormat.Substring(0, pos).Trim() + ".f tt";
