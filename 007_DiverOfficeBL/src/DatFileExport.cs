@@ -95,6 +95,7 @@ namespace DiverOffice.BL
                 string error = ex.Message;
                 if( ex is CustomBLException )
                     throw ex;
+                throw;
                 
             }
             finally
