@@ -24,13 +24,18 @@ namespace DiverOffice.BL
             // The log goes to a folder named after the entry assembly under the common application
             // data folder; the file is opened for append, so every message adds a line.
             string SRAppCurrentFullName = Assembly.GetEntryAssembly().GetName().Name;
-            // The constructor throws if the folder does not exist or the file cannot be opened,
-            // and in that case the exception itself is never created.
-            StreamWriter objSW = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)
-                                                  + @"\" + SRAppCurrentFullName + @"\LogFile.txt", true);
-            objSW.WriteLine("Error on DataDBConnectionException: " + strMessage);
-            objSW.Close();
-            objSW.Dispose();
+            // If the folder does not exist or the file cannot be opened, the line is not written
+            // and the exception is still created.
+            try
+            {
+                StreamWriter objSW = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)
+                                                      + @"\" + SRAppCurrentFullName + @"\LogFile.txt", true);
+                objSW.WriteLine("Error on DataDBConnectionException: " + strMessage);
+                objSW.Close();
+                objSW.Dispose();
+            }
+            catch (IOException) { }
+            catch (UnauthorizedAccessException) { }
         }
 
         /// <summary>
@@ -47,11 +52,16 @@ namespace DiverOffice.BL
             // This writes the same log line as the single-argument constructor; the inner
             // exception is kept on the exception but is not written to the file.
             string SRAppCurrentFullName = Assembly.GetEntryAssembly().GetName().Name;
-            StreamWriter objSW = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)
-                                                  + @"\" + SRAppCurrentFullName + @"\LogFile.txt", true);
-            objSW.WriteLine("Error on DataDBConnectionException: " + strMessage);
-            objSW.Close();
-            objSW.Dispose();
+            try
+            {
+                StreamWriter objSW = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)
+                                                      + @"\" + SRAppCurrentFullName + @"\LogFile.txt", true);
+                objSW.WriteLine("Error on DataDBConnectionException: " + strMessage);
+                objSW.Close();
+                objSW.Dispose();
+            }
+            catch (IOException) { }
+            catch (UnauthorizedAccessException) { }
         }
     }
 }
