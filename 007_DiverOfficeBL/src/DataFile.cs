@@ -334,6 +334,18 @@ namespace DiverOffice.BL
 				this.m_partOfError = e.PartOfError;
 				this.m_normalFormat = false;
 			}
+			catch(FormatException fE)
+			{
+				this.m_fileContentError = true;
+				this.m_partOfError = fE.Message;
+				this.m_normalFormat = false;
+			}
+			catch(ArgumentOutOfRangeException aE)
+			{
+				this.m_fileContentError = true;
+				this.m_partOfError = aE.Message;
+				this.m_normalFormat = false;
+			}
 			this.m_isMatchRule = MatchRule();
 		}
 
@@ -675,8 +687,8 @@ namespace DiverOffice.BL
 				{
 					LoggerDataFile loggerDataFile = new LoggerDataFile(m_fileName);
 					string message = string.Empty;
-					// The result of IsHeaderCorrupted is returned as the match result, and its
-					// message also fills m_corruptedMessage.
+					// The result of IsHeaderCorrupted (true when the header passed) is returned as
+					// the match result, and its message also fills m_corruptedMessage.
 					return loggerDataFile.IsHeaderCorrupted(out m_corruptedMessage);
 				}
 
