@@ -77,7 +77,7 @@ namespace DiverOffice.BL
             //temp_lt -2 to 35
             //cond_lt 0 to 65 
 
-            if (!(temp >= -2 && temp <= 35 && cond <= 65))
+            if (!(temp >= -2 && temp <= 35 && cond >= 0 && cond <= 65))
             {
                 return rlt; // OUT OF RANGE
             }
@@ -206,8 +206,9 @@ namespace DiverOffice.BL
 
             }
 
-            // Inputs above 65 get the same 9.9E+100 sentinel used by the water level calculation.
-            if (Conductivity_Salinity_LookupTable[cntr + 1, 0] == Conductivity_Salinity_LookupTable[cntr, 0] || specConductivity > 65)
+            // Inputs below 0 or above 65 get the same 9.9E+100 sentinel used by the water level
+            // calculation.
+            if (Conductivity_Salinity_LookupTable[cntr + 1, 0] == Conductivity_Salinity_LookupTable[cntr, 0] || specConductivity < 0 || specConductivity > 65)
             {
                 retVal = 9.9E+100;
             }
