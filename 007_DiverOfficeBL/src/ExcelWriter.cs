@@ -41,8 +41,17 @@ namespace DiverOffice.BL
         {
             // Adds the sheet and writes the table with a header row in one step; Save must still
             // be called.
-            var ws = AddWorksheet(newWorksheetName);
-            SetValues(ws, dtData);
+            try
+            {
+                var ws = AddWorksheet(newWorksheetName);
+                SetValues(ws, dtData);
+            }
+            catch
+            {
+                _pck.Dispose();
+                _pck = null;
+                throw;
+            }
         }
 
         #endregion
