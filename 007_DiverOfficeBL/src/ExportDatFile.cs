@@ -63,10 +63,11 @@ namespace DiverOffice.BL
             }
             catch (Exception e)
             {
-                // Only a folder-creation failure is rethrown, with the folder path added; other
-                // errors are swallowed and the file name is still returned.
+                // A folder-creation failure is rethrown with the folder path added; other
+                // errors are rethrown with the file name added.
                 if (e is CustomBLException)
                     throw new CustomBLException(fileFolder + "\n" + e.Message, e);
+                throw new CustomBLException(fileName + "\n" + e.Message, e);
             }
             finally
             {
