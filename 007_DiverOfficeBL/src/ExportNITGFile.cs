@@ -333,9 +333,9 @@ namespace DiverOffice.BL
 				pValue = (double)loggerRecord.CurrentValue;
 			}
 
-			// This overwrites the value chosen above, so the correction factor never reaches the
-			// file; the result is cut to an integer in centimetres.
-			pValue = UnitConvertWrapper.ConvertValueUnitFromApplicationUnit(loggerRecord.CurrentValue, "CM", ParameterType.DiverPressure);
+			// This converts the value chosen above to centimetres; the result is cut to an
+			// integer.
+			pValue = UnitConvertWrapper.ConvertValueUnitFromApplicationUnit(pValue, "CM", ParameterType.DiverPressure);
 
 			// Four trailing separators leave the REM, QLT, REL and NOTE columns empty.
 			dataLine += objectID + attributeSeparator + subObjectID + attributeSeparator
@@ -359,7 +359,7 @@ namespace DiverOffice.BL
 			// With the value also empty, this line ends in five separators after the time.
 			dataLine += objectID + attributeSeparator + subObjectID + attributeSeparator
 						+ pDate + attributeSeparator + pTime + attributeSeparator
-						+ attributeSeparator + attributeSeparator + attributeSeparator + attributeSeparator + attributeSeparator + Environment.NewLine;
+						+ attributeSeparator + attributeSeparator + attributeSeparator + attributeSeparator + Environment.NewLine;
 
 			return dataLine;
 		}
