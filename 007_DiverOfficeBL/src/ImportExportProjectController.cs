@@ -177,9 +177,14 @@ namespace DiverOffice.BL
             }
             catch (System.Exception exc)
             {
+                foreach (ProjectListItem item in this.m_listOfProjects)
+                {
+                    item.Processed = false;
+                }
                 CloseConnectionToSqlCeDatabase();
                 db.CloseCeConnection();
                 db.ConnectToSqlCeDatabase(mainDBfileName);
+                pc = ProjectController.RefreshInstance();
             }
             finally
             {
@@ -196,6 +201,8 @@ namespace DiverOffice.BL
         public void RestoreProjects(int currentProjectId)
         {
             m_logReport = new StringBuilder();
+            DataTable projectsBefore = new DataTable();
+            DataDBController.GetInstance().IDataDB.GetProjectList(projectsBefore);
 
             try
             {
@@ -217,10 +224,20 @@ namespace DiverOffice.BL
                 // The controller is rebuilt and the caller's current project loaded again, because
                 // each import loaded other projects.
                 ProjectController projCont = ProjectController.RefreshInstance();
-                projCont.LoadProject(currentProjectId);
+                projCont.LoadProject(GetRestoredProjectId(projectsBefore, currentProjectId));
 
 
             }
+        }
+
+        private int GetRestoredProjectId(DataTable projectsBefore, int currentProjectId)
+        {
+            DataRow[] before = projectsBefore.Select("project_id = " + currentProjectId.ToString());
+            if (before.Length == 0) return currentProjectId;
+            DataTable projectsAfter = new DataTable();
+            DataDBController.GetInstance().IDataDB.GetProjectList(projectsAfter);
+            DataRow[] after = projectsAfter.Select(string.Format("project_name = '{0}'", before[0]["project_name"].ToString().Replace("'", "''")));
+            return after.Length != 0 ? (int)after[0]["project_id"] : currentProjectId;
         }
 
         private void ImportProject(ProjectListItem projectItem)
