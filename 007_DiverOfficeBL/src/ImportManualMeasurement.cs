@@ -115,6 +115,10 @@ namespace DiverOffice.BL
                             fields[1] = ex.Message;
                         }
 
+                        if (dataTableImportData.Columns.Count == 0)
+                        {
+                            dataTableImportData = CreateHeader(new string[0], false);
+                        }
                         dataTableImportData = ParseTextLine(dataTableImportData, fields, inMinimumColumns);
                         // This counts the error again on top of any increment inside
                         // ParseTextLine, so one malformed line can add two.
