@@ -106,6 +106,9 @@ namespace DiverOffice.BL
                             location.UpperControlLimit, location.LowerControlLimit, location.ControlLimitReferenceType,
                             location.StepDetectionThreshold, location.DiverManualmeasurementDifference, location.BaroStepTreshold,
                             location.IsReference, location.ReferenceMonitoringPointId);
+            m_baroCompensationOptionType = location.m_baroCompensationOptionType;
+            m_QAQCOptionType = location.m_QAQCOptionType;
+            m_barometerQAQCOptionType = location.m_barometerQAQCOptionType;
         }
 
         public Location(string locationName, bool IsBaro)
