@@ -921,15 +921,14 @@ namespace DiverOffice.BL
 
 				totalBytesRead += memoryBlockSize;
 
-				// This loop always runs at least once. When the header fits in a single block it
-				// still reads the second block into an array of exactly one block, which throws.
-				do
+				// When the header fits in a single block this loop does not run, and no second
+				// block is read.
+				while (totalBytesRead < lenghtOfArray)
 				{
 					m_logger.GetLoggerData(memoryBlockSize, out bytesData2, totalBytesRead, out int bytesReadData, out bool eofData);
 					Array.Copy(bytesData2, 0, bytesData, totalBytesRead, bytesReadData);
 					totalBytesRead += memoryBlockSize;
 				}
-				while (totalBytesRead < lenghtOfArray);
 
 				m_firstDataByteFD = false;
 				// The first byte after the header is checked only when the rounded-up buffer
