@@ -177,10 +177,9 @@ namespace DiverOffice.BL
                     // reclassification.
                     if(LocatioName.Length>=4)
                     {
-                        // A 5-character substring can never equal the single-character string "[",
-                        // so this part of the test is never true. Only the "DXT-" location prefix
-                        // selects the XT ids.
-                        if (LocatioName.Substring(0,4) == "DXT-" || dcp.Substring(12,5) == "[")
+                        // Either the "DXT-" location prefix or a "[" at position 12 of the DCP
+                        // field selects the XT ids.
+                        if (LocatioName.Substring(0,4) == "DXT-" || dcp.Substring(12,1) == "[")
                         {
                             if (dcp.Substring(12,5)=="-----")
                             {
@@ -298,9 +297,9 @@ namespace DiverOffice.BL
 
             int headerSize = GetBufferSizeForDataHeader();
 
-            // The data body is taken from the end of the header up to the file size, not up to the
-            // end marker. The bytes after the end marker are therefore scanned as readings too.
-            byte[] DataArray = new byte[m_fileSize - headerSize];
+            // The data body is taken from the end of the header up to the end marker, so the bytes
+            // after the end marker are not scanned as readings.
+            byte[] DataArray = new byte[GetDataEndPoint() - headerSize];
             Array.Copy(m_buffer, headerSize, DataArray, 0, DataArray.Length);
  
             int nValue=0;
@@ -683,9 +682,9 @@ namespace DiverOffice.BL
             {
                 for (int i = 0; i < 10; i++)
                 {
-                    // Channel index 2 is the third channel block. Ten characters are read at 95 +
-                    // 168 = 263, or "-1" is returned if the buffer ends first.
-                    location = location + ((char)(m_buffer[95 + 84 * nthLoggerParameter + i])).ToString();
+                    // Channel index 2 is the third channel block. Ten characters are read at 79 +
+                    // 168 = 247, or "-1" is returned if the buffer ends first.
+                    location = location + ((char)(m_buffer[79 + 84 * nthLoggerParameter + i])).ToString();
                 }
             }
             catch
@@ -973,7 +972,7 @@ namespace DiverOffice.BL
           {
               // Progress is the byte position as a percentage of the file size. The event fires
               // only when the whole-number percentage changes.
-              int per = nPoint * 100 / (int)m_fileSize;
+              int per = m_fileSize > 0 ? nPoint * 100 / (int)m_fileSize : 0;
               if (per != pEventArgs.Percent)
               {
                   pEventArgs.Percent = per;
