@@ -686,7 +686,7 @@ namespace DiverOffice.BL
 				// The logger clock is appended as 17 ASCII bytes after the data. That is why the
 				// buffer was sized totalMemoryBlockSize + 17.
 				DateTime time = Utility.GetDateTimeFromString(m_logger.GetClock());
-				papabere = System.Text.Encoding.ASCII.GetBytes( time.ToString("ss:mm:HH dd/MM/yy"));
+				papabere = System.Text.Encoding.ASCII.GetBytes( time.ToString("ss:mm:HH dd/MM/yy", System.Globalization.CultureInfo.InvariantCulture));
 				Array.Copy(papabere, 0, byteDiagnosticData, totalBytesUsed , papabere.Length);
 				edf.ExportDatWriteData(papabere, papabere.Length);
 

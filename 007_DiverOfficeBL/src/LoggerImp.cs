@@ -397,7 +397,7 @@ namespace DiverOffice.BL {
         protected virtual bool WriteNewDataStartTimeAsBytes(DateTime newDateStartTime, int pointerNewDataStartTime) {
             byte[] bytes = new byte[32];
             for (int n = 0; n < bytes.Length; n++) bytes[n] = 0xFF;
-            byte[] dateTimeBytes = System.Text.Encoding.UTF8.GetBytes(newDateStartTime.ToString("ss:mm:HH dd/MM/yy"));
+            byte[] dateTimeBytes = System.Text.Encoding.UTF8.GetBytes(newDateStartTime.ToString("ss:mm:HH dd/MM/yy", CultureInfo.InvariantCulture));
             // The format gives exactly 17 characters, e.g. "05:30:14 01/02/03", which are copied
             // over the leading 0xFF bytes; the seconds come first, in reverse order to the usual
             // clock format.
@@ -410,7 +410,7 @@ namespace DiverOffice.BL {
         protected virtual bool WriteNewDataStartTimeAsString(DateTime NewDataStartTime, int NewStartPositionData, int pointerNextSample) {
             // Same reversed seconds-first layout as the byte version; NewStartPositionData and
             // pointerNextSample do not go into the command.
-            string strNewDataStartTime = NewDataStartTime.ToString("ss:mm:HH dd/MM/yy");
+            string strNewDataStartTime = NewDataStartTime.ToString("ss:mm:HH dd/MM/yy", CultureInfo.InvariantCulture);
             cmd.Construct("b11", strNewDataStartTime);
             string returnBuffer;
             conn.SendAndReceive(cmd.ConstructedCommand, cmd.ExpectedDataLength, out returnBuffer);
@@ -469,7 +469,7 @@ namespace DiverOffice.BL {
             string returnBuffer;
             // Future start and clock sync send the date year first ("yy/MM/dd HH:mm:ss"), not in
             // the "hh:mm:ss dd/mm/yy" read-back layout.
-            string strDateTimeTemp = dtFutureDateTime.ToString("yy/MM/dd HH:mm:ss");
+            string strDateTimeTemp = dtFutureDateTime.ToString("yy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
             cmd.Construct("B11", strDateTimeTemp);
             conn.SendAndReceive(cmd.ConstructedCommand, cmd.ExpectedDataLength, out returnBuffer);
             return "FUTURE START";
@@ -494,7 +494,7 @@ namespace DiverOffice.BL {
         /// HH:mm:ss dd/mm/yy</returns>
         public string SyncClock(DateTime dateTime) {
             cmd.Construct("D11", 
-                dateTime.ToString("yy/MM/dd HH:mm:ss"));
+                dateTime.ToString("yy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture));
             string returnBuffer;
             conn.SendAndReceive(cmd.ConstructedCommand, cmd.ExpectedDataLength, out returnBuffer);
             return returnBuffer.Substring(cmd.PureDataOffset, cmd.PureDataLength);
@@ -521,7 +521,7 @@ namespace DiverOffice.BL {
             conn.SendAndReceive(cmd.ConstructedCommand, 
                 cmd.ExpectedDataLength, out returnBuffer);
             PureData = returnBuffer.Substring(cmd.PureDataOffset,
-                cmd.PureDataLength);
+                Math.Min(cmd.PureDataLength, returnBuffer.Length - cmd.PureDataOffset - 2)).PadRight(cmd.PureDataLength);
             // The next 10 bytes are reserved for user's UTC time zone offset
             // in the format "UTC{0}:mm". The template is as follows:
             // Real time diver head:
@@ -530,8 +530,8 @@ namespace DiverOffice.BL {
             // Mini diver head is slightly shorter!
             // xxxxxxxxxxxxxxxxxxxx #14D11 09068496584 UTC+5:45 00 03 0E00981630
             int offsetUTC = 26;
-            // The field starts at character 26 of the pure data; a pure-data string shorter than
-            // 36 characters makes Remove throw.
+            // The field starts at character 26 of the pure data; a shorter reply was padded with
+            // spaces to the 36 characters of the command above.
             PureData = PureData.Remove(offsetUTC, strUTC_Offset.Length)
                 .Insert(offsetUTC, strUTC_Offset);
             int pureDataLength = cmd.PureDataLength;
@@ -552,7 +552,8 @@ namespace DiverOffice.BL {
             string returnBuffer;
             cmd.Construct("N24");
             conn.SendAndReceive(cmd.ConstructedCommand, cmd.ExpectedDataLength, out returnBuffer);
-            string pureData = returnBuffer.Substring(cmd.PureDataOffset, cmd.PureDataLength);
+            string pureData = returnBuffer.Substring(cmd.PureDataOffset,
+                Math.Min(cmd.PureDataLength, returnBuffer.Length - cmd.PureDataOffset - 2)).PadRight(cmd.PureDataLength);
             pureData = pureData.Remove(16, 10).Insert(16, (uid ?? string.Empty).PadRight(10).Substring(0, 10));
             int pureDataLength = cmd.PureDataLength;
             cmd.Construct("N24", pureData);
