@@ -180,7 +180,7 @@ namespace DiverOffice.BL
             conn.SendAndReceive(cmd.ConstructedCommand, cmd.ExpectedDataLength, out loggerData);
             strDisplayName = "";
 
-            int len = cmd.PureDataLength - cmd.PureDataOffset;
+            int len = cmd.PureDataLength;
             byte[] byteName = new byte[len];
             Array.Copy(loggerData, cmd.PureDataOffset, byteName, 0, len);
             strDisplayName = System.Text.Encoding.UTF8.GetString(byteName);
