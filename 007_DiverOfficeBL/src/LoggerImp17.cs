@@ -265,9 +265,9 @@ namespace DiverOffice.BL
 
             strDisplayName = "";
 
-            // The length is PureDataLength minus PureDataOffset, which differs from the cluster
+            // The length is PureDataLength, the same as in the cluster
             // read above.
-            int nLength = this.cmd.PureDataLength - this.cmd.PureDataOffset;
+            int nLength = this.cmd.PureDataLength;
             byte[] bNewPumpProfile = new byte[nLength];
             Array.Copy(uresult, this.cmd.PureDataOffset, bNewPumpProfile, 0, nLength);
             strDisplayName = Encoding.UTF8.GetString(bNewPumpProfile);
