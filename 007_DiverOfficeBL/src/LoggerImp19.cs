@@ -1,6 +1,7 @@
 namespace DiverOffice.BL
 {
 	using System;
+	using System.Globalization;
 	using System.Text;
 
 
@@ -123,9 +124,9 @@ namespace DiverOffice.BL
             this.conn.SendAndReceive(this.cmd.ConstructedCommand, this.cmd.ExpectedDataLength, out uresult);
             strDisplayName = "";
 
-            // The buffer length is PureDataLength minus PureDataOffset. The zero padding is
+            // The buffer length is PureDataLength. The zero padding is
             // removed after decoding.
-            int nLength = this.cmd.PureDataLength - this.cmd.PureDataOffset;
+            int nLength = this.cmd.PureDataLength;
             byte[] bNewPumpProfile = new byte[nLength];
             Array.Copy(uresult, this.cmd.PureDataOffset, bNewPumpProfile, 0, nLength);
             strDisplayName = Encoding.UTF8.GetString(bNewPumpProfile);
@@ -221,7 +222,7 @@ namespace DiverOffice.BL
             string result;
             // The time is written seconds first, as "ss:mm:HH dd/MM/yy", which gives 17
             // characters. For example, 09:05:30 on 3 Feb 2024 becomes "30:05:09 03/02/24".
-            string strTime = newDataStartTime.ToString("ss:mm:HH dd/MM/yy");
+            string strTime = newDataStartTime.ToString("ss:mm:HH dd/MM/yy", CultureInfo.InvariantCulture);
             this.cmd.Construct("d11", strTime);
             this.conn.SendAndReceive(this.cmd.ConstructedCommand, this.cmd.ExpectedDataLength, out result);
             return true;
