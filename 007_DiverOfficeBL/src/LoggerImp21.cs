@@ -125,7 +125,7 @@ namespace DiverOffice.BL
       strDisplayName = "";
 
       // Only display name is returned
-      int count = cmd.PureDataLength - cmd.PureDataOffset;
+      int count = cmd.PureDataLength;
 
       byte[] dataPart = new byte[count];
       // Go to log data start
@@ -222,7 +222,7 @@ namespace DiverOffice.BL
       string strReturnedValue;
       // The logger expects the timestamp in reversed order, seconds first and year last, e.g.
       // 05:30:14 02/03/21.
-      string newStartTime = newDataStartTime.ToString("ss:mm:HH dd/MM/yy");
+      string newStartTime = newDataStartTime.ToString("ss:mm:HH dd/MM/yy", System.Globalization.CultureInfo.InvariantCulture);
       cmd.Construct("d11", newStartTime); //ss:mm:HH dd/MM/yy
       conn.SendAndReceive(cmd.ConstructedCommand, cmd.ExpectedDataLength, out strReturnedValue);
       return true;
