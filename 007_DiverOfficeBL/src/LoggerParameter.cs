@@ -149,6 +149,7 @@ namespace DiverOffice.BL
                                 loggerParameter.m_chartMaxValue != null ? loggerParameter.m_chartMaxValue.Value : double.MaxValue,
                                 loggerParameter.m_chartMinValue != null ? loggerParameter.m_chartMinValue.Value : double.MinValue,
                                 loggerParameter.m_axisInverted, loggerParameter.m_axisAutoscale, loggerParameter.m_chart_series_color, BarometricCompensationMethod.Unknown);
+            m_parameterNameForMONfiles = loggerParameter.m_parameterNameForMONfiles;
             foreach (LoggerRecord loggerRecord in loggerParameter.Records)
             {
                 m_records.Add(new LoggerRecord(loggerRecord));
