@@ -342,12 +342,12 @@ namespace DiverOffice.BL
                     }
                 case LoggerSampleRateUnit.Minute:
                     {
-                        result = SECONDSFOR1MINUTE * Int32.Parse(sampleRateValue) * memoryCapacity;
+                        result = (int)Math.Min((long)SECONDSFOR1MINUTE * Int32.Parse(sampleRateValue) * memoryCapacity, Int32.MaxValue);
                         break;
                     }
                 case LoggerSampleRateUnit.Hour:
                     {
-                        result = SECONDSFOR1HOUR * Int32.Parse(sampleRateValue) * memoryCapacity;
+                        result = (int)Math.Min((long)SECONDSFOR1HOUR * Int32.Parse(sampleRateValue) * memoryCapacity, Int32.MaxValue);
                         break;
                     }
                 default:
