@@ -302,10 +302,9 @@ namespace DiverOffice.BL
                                     tagValue = value;
                                 }
                             }
-                            // Dates are stored as "hh:mm:ss dd/mm/yy" (dashes allowed) and become
-                            // "20yy/mm/dd ss:mm:hh"; the time is reversed by ReverseString the
-                            // same way, so "13:45:58" becomes "58:45:13". A value with no space
-                            // throws.
+                            // Dates are stored seconds first, as "ss:mm:hh dd/mm/yy" (dashes
+                            // allowed), and ReverseString turns both parts round into
+                            // "20yy/mm/dd hh:mm:ss". A value with no space throws.
                             if ((string.Compare(field.Name.Replace(" ", ""), "Startdate/time", true) == 0) ||
                                 (string.Compare(field.Name.Replace(" ", ""), "Enddate/time", true) == 0))
                             {
@@ -367,11 +366,19 @@ namespace DiverOffice.BL
                             strLeftData = data.Substring(pos + 1, data.Length - pos - 1).Trim();
                             if (!field.Equals(string.Empty))
                             {
-                                fields[index++] = field;
+                                if (index < fields.Length)
+                                {
+                                    fields[index] = field;
+                                }
+                                index++;
                                 data = strLeftData;
                             }
                         }
-                        fields[index++] = data;
+                        if (index < fields.Length)
+                        {
+                            fields[index] = data;
+                        }
+                        index++;
                         // A row with one item short is taken to be missing its first parameter; an
                         // empty value is put after date and time, so every stored row keeps
                         // numberOfParameters + 2 entries.
