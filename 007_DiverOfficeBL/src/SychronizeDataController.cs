@@ -115,11 +115,16 @@ namespace DiverOffice.BL
             }
         }
         /// <summary>
-        /// Dispose only drops references. The RAPI event handlers stay attached, and the static
+        /// Dispose drops references and detaches the RAPI event handlers, and the static
         /// instance is cleared so that the next GetInstance builds a fresh one.
         /// </summary>
         public void Dispose()
         {
+            if (m_openRAPI != null)
+            {
+                m_openRAPI.ActiveSync.Active -= new ActiveHandler(ActiveSync_Active);
+                m_openRAPI.ActiveSync.Disconnect -= new DisconnectHandler(ActiveSync_Disconnect);
+            }
             m_fieldDevices = null;
             m_fieldFiles = null;
             m_sychronizeDataController = null;
