@@ -169,17 +169,17 @@ namespace DiverOffice.BL
         /// </summary>
         public static string Feet { get { return UnitConverter.Length.Feet; } }
         /// <summary>
-        /// 國際單位標準 m 字串
+        /// 國際單位標準 mm 字串
         /// </summary>
-        public static string MiliMeter { get { return UnitConverter.Length.Feet; } }
+        public static string MiliMeter { get { return UnitConverter.Length.MiliMeter; } }
         /// <summary>
         /// 國際單位標準 dm 字串
         /// </summary>
-        public static string DeciMeter { get { return UnitConverter.Length.CentiMeter; } }
+        public static string DeciMeter { get { return UnitConverter.Length.DeciMeter; } }
         /// <summary>
         /// 國際單位標準 inch 字串
         /// </summary>
-        public static string Inch { get { return UnitConverter.Length.Feet; } }
+        public static string Inch { get { return UnitConverter.Length.Inch; } }
         #region ConvertValue method
 
         /// <summary>
