@@ -258,7 +258,7 @@ namespace DiverOffice.BL
 				sum += (nValues[i] - nAverage) * (nValues[i] - nAverage);
 
 			// return Standard Deviation
-			return (sum / (nValues.GetLength(0) - 1));
+			return Math.Sqrt(sum / (nValues.GetLength(0) - 1));
 		}
 
 		/// <summary>
