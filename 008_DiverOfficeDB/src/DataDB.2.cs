@@ -229,10 +229,11 @@ namespace DiverOffice.DB
             catch (SqlException se)
             {
                 ShowErrors(se);
+                loggerID = -1;
+                return false;
             }
 
-            // The identity is read even when the insert failed and ShowErrors handled the error,
-            // so loggerID reflects whatever GetNewIdentity returns at that point.
+            // The identity is read only after the insert succeeded.
             loggerID = GetNewIdentity();
             return true;
         }
@@ -931,9 +932,11 @@ namespace DiverOffice.DB
             catch (SqlException se)
             {
                 ShowErrors(se);
+                locationID = -1;
+                return false;
             }
-            // Read after the insert whether or not it succeeded; the method returns true in both
-            // cases unless the size check threw.
+            // Read only after the insert succeeded; a failed insert that ShowErrors does not rethrow
+            // (a lost connection) returns false with -1.
             locationID = GetNewIdentity();
             return true;
         }
