@@ -861,7 +861,7 @@ namespace DiverOffice.DB
         //     title id of bottom-axis variable
         //
         // Returns:
-        //     Always true.
+        //     True if the insert succeeded; false after a lost connection.
         public bool AddDataSeriesSettings( out int dataSeriesID, int loggerID, int locationID, int compensationStatusID ,int compensation_type,
             DateTime downloadTime, DateTime startTime, DateTime endTime, string sampleMode, string sampleRate, int sampleRateValue, string sampleRateUnit, string serialInformation, 
             string instrumentNumber, double masterLevel, string masterUnit, int altitudeValue, string altitudeUnit, bool show3D, bool showLegend,
@@ -945,13 +945,14 @@ namespace DiverOffice.DB
             catch (System.Data.SqlClient.SqlException ex)
             {
                 ShowErrors(ex);
+                dataSeriesID = -1;
+                return false;
             }
-            // This runs after the catch, so it is reached even when the insert raised a
-            // SqlException that ShowErrors handled. A DataBaseFullDBException is not caught here
-            // and leaves the method before this line.
+            // This is reached only when the insert raised no SqlException. A
+            // DataBaseFullDBException is not caught here and leaves the method before this line.
             dataSeriesID = GetNewIdentity();
-            // The result is true on every path that returns, so callers cannot use it to detect a
-            // failed insert.
+            // The result is true only after a successful insert; ShowErrors throws on other
+            // errors and returns only on a lost connection, which gives false.
             return true;
         }
 

@@ -747,10 +747,11 @@ namespace DiverOffice.DB
             catch (SqlException ex)
             {
                 ShowErrors(ex);
+                loggerParameterID = -1;
+                return false;
             }
 
-            // The new id is read after the insert through GetNewIdentity. The method returns true
-            // on every path that does not throw.
+            // The new id is read through GetNewIdentity only after the insert succeeded.
             loggerParameterID = GetNewIdentity();
             return true;
         }
