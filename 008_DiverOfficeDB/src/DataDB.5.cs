@@ -10,8 +10,8 @@ namespace DiverOffice.DB
 
         /// <summary>
         /// Inserts one logger configuration row for a location and returns the identity value that
-        /// GetNewIdentity reports afterwards. That value is fetched even when the insert fails with
-        /// a SqlException, because the error is only passed to ShowErrors and not rethrown.
+        /// GetNewIdentity reports afterwards. When the insert fails with a SqlException, the error
+        /// is passed to ShowErrors, which throws; when it returns (a lost connection), -1 is returned.
         /// </summary>
         public int CreateLocationLoggerSettings(int locationId, int loggerId, DateTime startTime, 
             String sampleMode, String sampleRate, int altitudeValue, String altitudeUnit, 
@@ -107,10 +107,10 @@ namespace DiverOffice.DB
             catch (SqlException ex)
             {
                 ShowErrors(ex);
+                return -1;
             }
 
-            // This sits outside the try block, so a failed insert still returns whatever identity
-            // GetNewIdentity yields.
+            // A failed insert has already returned -1 from the catch block.
             return GetNewIdentity();
         }
 
@@ -377,8 +377,8 @@ namespace DiverOffice.DB
 		/// <summary>
 		/// Refuses to create a project when the database reports more than 95 percent used.
 		/// DataBaseFullDBException is not a SqlException, so it passes out of this method to the
-		/// caller. Insert errors are only shown, yet the method still returns true and sets
-		/// projectID from GetNewIdentity.
+		/// caller. Insert errors go to ShowErrors; when it returns (a lost connection), the method
+		/// returns false with projectID set to -1.
 		/// </summary>
 		public bool SaveNewProject(out int projectID, string projectName, string projectFolder,
 						int fileNameFormatID1, int fileNameFormatID2, int fileNameFormatID3,
@@ -439,6 +439,8 @@ namespace DiverOffice.DB
 			catch (SqlException ex)
 			{
 				ShowErrors(ex);
+				projectID = -1;
+				return false;
 			}
 			projectID = GetNewIdentity();
 			return true;
@@ -994,6 +996,10 @@ namespace DiverOffice.DB
 			catch (SqlException ex)
 			{
 				ShowErrors(ex);
+			}
+			finally
+			{
+				if (rd != null) rd.Close();
 			}
 			return ret;
 		}
