@@ -22,11 +22,20 @@ namespace DiverOffice.DB
             string strAppName = Assembly.GetEntryAssembly().GetName().Name;
             string logFileName = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + strAppName + "\\LogFile.txt";
             // Opens in append mode, so messages build up across runs. If the folder is missing or
-            // unwritable, this constructor throws instead of building the exception.
-            StreamWriter sw = new StreamWriter(logFileName, true);            
-            sw.WriteLine("Error on DataDBConnectionException: " + strMessage);
-            sw.Close();
-            sw.Dispose();
+            // unwritable, the log entry is skipped and the exception is still built.
+            try
+            {
+                StreamWriter sw = new StreamWriter(logFileName, true);            
+                sw.WriteLine("Error on DataDBConnectionException: " + strMessage);
+                sw.Close();
+                sw.Dispose();
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
         }
         /// <summary>
         /// Same logging as the message-only form. Only the message is written, not the inner
@@ -37,10 +46,19 @@ namespace DiverOffice.DB
         {
             string strAppName = Assembly.GetEntryAssembly().GetName().Name;
             string logFileName = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + strAppName + "\\LogFile.txt";
-            StreamWriter sw = new StreamWriter(logFileName, true);
-            sw.WriteLine("Error on DataDBConnectionException: " + strMessage);
-            sw.Close();
-            sw.Dispose();
+            try
+            {
+                StreamWriter sw = new StreamWriter(logFileName, true);
+                sw.WriteLine("Error on DataDBConnectionException: " + strMessage);
+                sw.Close();
+                sw.Dispose();
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
         }        
     }
 }
