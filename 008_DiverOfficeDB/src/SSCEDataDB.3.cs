@@ -205,9 +205,8 @@ namespace DiverOffice.DB
                 ShowErrors(e);
             }
 
-            // Runs after the try/catch, so the identity is read even when the insert failed and
-            // ShowErrors handled it; the method then still returns true, and locationID holds
-            // whatever GetNewIdentity reports.
+            // ShowErrors always throws, so this runs only when the insert succeeded; the method
+            // then returns true, and locationID holds whatever GetNewIdentity reports.
             locationID = GetNewIdentity();
             return true;
         }
@@ -566,10 +565,10 @@ namespace DiverOffice.DB
             {
                 m_cmd.Parameters.Clear();
                 m_cmd.CommandText = @"SELECT count(*) From Casing where Location_id = "+locationId;
-                // ExecuteNonQuery returns an affected-row count, not the SELECT result, so i is
-                // not the number of Casing rows read by count(*); any exception here is swallowed
-                // and leaves the result true, so the delete goes ahead.
-                int i = m_cmd.ExecuteNonQuery();
+                // ExecuteScalar returns the count(*) result, so i is the number of Casing rows;
+                // any exception here is swallowed and leaves the result true, so the delete goes
+                // ahead.
+                int i = Convert.ToInt32(m_cmd.ExecuteScalar());
                 if (i > 0) retVal = false;
             }
             catch (Exception )
