@@ -279,11 +279,12 @@ namespace DiverOffice.DB
                 ShowErrors(ex);
             }
 
-            // The new id is read here, after the catch, so it is fetched whether or not the insert
-            // above succeeded.
+            // The new id is read here, after the catch; ShowErrors always throws, so it is fetched
+            // only when the insert above succeeded.
             dataSeriesID = GetNewIdentity();
 
-            // Every path returns true, so a failed insert is reported only through ShowErrors.
+            // A failed insert ends in the DataDBException from ShowErrors, so every path that
+            // returns gives true.
             return true;
         }
 
