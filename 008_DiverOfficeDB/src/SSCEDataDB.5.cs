@@ -428,8 +428,8 @@ namespace DiverOffice.DB
                 ShowErrors(e);
             }
 
-            // Runs even when the insert failed and the exception was swallowed, so the returned ID
-            // can belong to an earlier insert; the method always returns true.
+            // ShowErrors always throws, so this is reached only when the insert succeeded and the
+            // returned ID belongs to the new row.
             loggerParameterID = GetNewIdentity();
 
             return true;
@@ -624,8 +624,7 @@ namespace DiverOffice.DB
             {
                 ShowErrors(e);
             }
-            // Called after the catch, so a failed insert still returns whatever identity
-            // GetNewIdentity reports for the connection, not a sign of failure.
+            // ShowErrors always throws, so this is reached only when the insert succeeded.
             return GetNewIdentity(); 
         }
 
