@@ -950,14 +950,12 @@ namespace DiverOffice.DB
                 // remain.
                 dtParameterPlotSettings.Clear();
                 da.Fill(dtParameterPlotSettings);
-
+                return true;
             }
             catch (SqlException ex)
             {
                 ShowErrors(ex);
             }
-            // The result is always false, so callers have to check the filled table rather than
-            // the return value.
             return false;
         }
 

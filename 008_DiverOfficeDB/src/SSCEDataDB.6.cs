@@ -727,6 +727,7 @@ namespace DiverOffice.DB
                 // settings table.
                 dtParameterPlotSettings.Clear();
                 dataAdapter.Fill(dtParameterPlotSettings);
+                return true;
             }
             catch (SqlCeException err)
             {
