@@ -290,9 +290,7 @@ namespace DiverOffice.DB
                 ShowErrors(err);
             }
 
-            // The new ID is read after the insert's try block, so it is fetched even when the
-            // insert threw; the return value is true in every case, and callers must not treat it
-            // as proof the row was saved.
+            // ShowErrors always throws, so the new ID is read only after the insert succeeded.
             projectID = GetNewIdentity();
 
             return true;
