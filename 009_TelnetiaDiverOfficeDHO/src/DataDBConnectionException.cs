@@ -25,12 +25,21 @@ namespace Telnetia.DiverOffice.DHO
             string strFilePath = Environment.GetFolderPath(
                              Environment.SpecialFolder.CommonApplicationData) + "\\" +
                              strProgramName + "\\LogFile.txt";
-            // Appends rather than overwrites; the folder under CommonApplicationData must already
-            // exist or the constructor throws an IO exception.
-            StreamWriter sw = new StreamWriter(strFilePath, true);
-            sw.WriteLine("Error on DataDBConnectionException: " + strMessage);
-            sw.Close();
-            sw.Dispose();
+            // Appends rather than overwrites; if the folder under CommonApplicationData is missing
+            // or the file cannot be written, the log entry is skipped.
+            try
+            {
+                StreamWriter sw = new StreamWriter(strFilePath, true);
+                sw.WriteLine("Error on DataDBConnectionException: " + strMessage);
+                sw.Close();
+                sw.Dispose();
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
         }
 
         public DataDBConnectionException(string strMessage, Exception inner)
@@ -42,10 +51,19 @@ namespace Telnetia.DiverOffice.DHO
             string strFilePath = Environment.GetFolderPath(
                              Environment.SpecialFolder.CommonApplicationData) + "\\" +
                              strProgramName + "\\LogFile.txt";
-            StreamWriter sw = new StreamWriter(strFilePath, true);
-            sw.WriteLine("Error on DataDBConnectionException: " + strMessage);
-            sw.Close();
-            sw.Dispose();
+            try
+            {
+                StreamWriter sw = new StreamWriter(strFilePath, true);
+                sw.WriteLine("Error on DataDBConnectionException: " + strMessage);
+                sw.Close();
+                sw.Dispose();
+            }
+            catch (IOException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
         }
 
     }
