@@ -1716,6 +1716,25 @@ namespace Telnetia.DiverOffice.DHO
             }
         }
         /// <summary>
+        /// to get the highest location id across all projects in DHO, or 0 if there is none
+        /// </summary>
+        private int GetMaxDHOLocationId()
+        {
+            int maxId = 0;
+            try
+            {
+                m_DHOCmd.Parameters.Clear();
+                m_DHOCmd.CommandText = "select max(location_id) from locations";
+                object o = m_DHOCmd.ExecuteScalar();
+                if (o != null && o != System.DBNull.Value) maxId = System.Convert.ToInt32(o);
+            }
+            catch (System.Data.SqlClient.SqlException ex)
+            {
+                ShowErrors(ex);
+            }
+            return maxId;
+        }
+        /// <summary>
         /// to get a table stored the infomation of logger
         /// this table use to pick up which logger id was aready existed
         /// </summary>
@@ -1862,10 +1881,11 @@ namespace Telnetia.DiverOffice.DHO
             DataTable currentLocationTable = new DataTable();
             GetCurrentDHOLocationTable(projectId, currentLocationTable);
             int countOfDHOLocation = currentLocationTable.Rows.Count;
+            int maxLocationIdOfDHO = GetMaxDHOLocationId();
 
 
-            // If the central database has no locations for the project, the ids are renumbered
-            // 1..n in source order. For example, source ids 7, 9, 12 become 1, 2, 3.
+            // If the central database has no locations for the project, the ids are numbered on
+            // from the highest location id in the whole database, in source order.
             if (countOfDHOLocation == 0)
             {
                 for (int i = 0; i < row; i++)
@@ -1873,15 +1893,14 @@ namespace Telnetia.DiverOffice.DHO
                     //column 0: old location id, column 1: new location id,
                     //column 2: 1 for a new location, 0 for a location already in current database
                     locationIdsOldNew[i, 0] = System.Convert.ToInt32(locationTable.Rows[i]["location_id"].ToString());
-                    locationIdsOldNew[i, 1] = i + 1;
+                    locationIdsOldNew[i, 1] = maxLocationIdOfDHO + i + 1;
                     locationIdsOldNew[i, 2] = 1;
                 }
             }
             else
             {
                 //since all location in current database, the max id should be final
-                int newLocationId = System.Convert.ToInt32(
-                    currentLocationTable.Rows[countOfDHOLocation - 1]["location_id"].ToString())+1;
+                int newLocationId = maxLocationIdOfDHO + 1;
 
                 for (int i = 0; i < row; i++)
                 {
