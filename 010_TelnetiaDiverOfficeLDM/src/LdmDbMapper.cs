@@ -657,7 +657,7 @@ namespace Telnetia.DiverOffice.LDM
                 {
                     variation = 1;
                 }
-                string chain = sampleMethod + variation.ToString().PadLeft(3, '0');
+                sampleMethod = sampleMethod + variation.ToString().PadLeft(3, '0');
             }
             return sampleMethod;
         }
