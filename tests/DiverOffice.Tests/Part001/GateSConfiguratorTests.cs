@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
@@ -7,10 +8,12 @@ using ALTALIX.Diver.Devices;
 using ALTALIX.Diver.GateSConfigurator;
 using ALTALIX.Diver.GateSConfigurator.ViewModels;
 using DiverOffice.Tests.Part004;
+using DiverOffice.Tests.Part008;
 using Xunit;
 
 namespace DiverOffice.Tests.Part001
 {
+    [Collection("Database")] // shares the writable app settings
     public class GateSConfiguratorTests
     {
         private static async Task Until(Func<bool> condition)
@@ -142,6 +145,77 @@ namespace DiverOffice.Tests.Part001
             fake.ReplyStatus = 2;
             Assert.False(await wakeup.CommitAsync());
             Assert.Empty(Sent(fake, 0x26));
+        }
+
+        // Simple mode takes the gateway settings from the app settings.
+        private static void SimpleConfig(string dns)
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TempDatabase).TypeHandle);
+            var settings = ConfigurationManager.AppSettings;
+            settings["RadioChannel"] = "20";
+            settings["CommSlotDuration"] = "15";
+            settings["CommSessionDuration"] = "30";
+            settings["WakeupSessionDuration"] = "29";
+            settings["CollectionMode"] = "AllData";
+            settings["ApnAddress"] = settings["ApnUsername"] = settings["ApnPassword"] = "";
+            settings["ApnDns1"] = settings["ApnDns2"] = dns;
+        }
+
+        [Fact]
+        public async Task SimpleNetworkStepWritesTheConfiguredChannel()
+        {
+            SimpleConfig("0.0.0.0");
+            var (mvm, fake) = Advanced();
+            Assert.True(await new SimpleDiverNetworkSettingsViewModel(mvm).CommitAsync());
+            Assert.Equal(20, Sent(fake, 0x04).Single()[6]);
+        }
+
+        [Fact]
+        public async Task SimpleRadioStepReadsBackTheLoggerCountItWritesAndRefusesASessionBeyondAByte()
+        {
+            SimpleConfig(""); // no valid DNS configured
+            var (mvm, fake) = Advanced();
+            var radio = new SimpleRadioSettingsViewModel(mvm);
+
+            mvm.CurrentStep = radio; // the gate holds a session of 120 s: 4 loggers of 30 s
+            await Until(() => radio.NumberOfDXTs == 4 && !radio.IsBusy);
+            Assert.True(await radio.CommitAsync());
+            Assert.Equal(120, Sent(fake, 0x04).Single()[42]);
+            Assert.Equal(new byte[8], Sent(fake, 0x07).Single().Skip(96).Take(8));
+            Assert.Equal("0.0.0.0", radio.GetPropertiesOverview()["Dns2"]);
+
+            radio.NumberOfDXTs = 9; // 270 s
+            Assert.False(await radio.CommitAsync());
+            Assert.Single(Sent(fake, 0x04));
+        }
+
+        [Fact]
+        public void ChoosingAProviderWithoutApnsClearsTheApnFields()
+        {
+            var (mvm, _) = Advanced();
+            var apn = new SimpleAPNSettingsViewModel(mvm);
+            apn.SelectedProvider = new provider { gsm = new gsm() };
+            Assert.Null(apn.SelectedApn);
+            Assert.Equal("", apn.Address);
+        }
+
+        [Fact]
+        public async Task RadioStepShowsItsDefaultsAgainWhenTheReadFailsOnReturn()
+        {
+            var (mvm, fake) = Advanced();
+            var radio = mvm.Steps.OfType<RadioSettingsViewModel>().Single();
+            mvm.CurrentStep = radio;
+            await Until(() => radio.CommSession == 120 && !radio.IsBusy);
+            radio.CommSession = 40;
+            mvm.CurrentStep = mvm.Steps[0];
+
+            fake.Silent = true;
+            var changed = new List<string>();
+            radio.PropertyChanged += (sender, args) => changed.Add(args.PropertyName);
+            mvm.CurrentStep = radio;
+            await Until(() => !radio.IsBusy);
+            Assert.Equal(30, radio.CommSession);
+            Assert.Contains("CommSession", changed);
         }
     }
 }
