@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DiverOffice.BL;
 using DiverOffice.Gui;
@@ -56,6 +57,105 @@ namespace DiverOffice.Tests.Part003Jobs
                 panel.Controls.Find("numericTextBoxSequenceNo", true).OfType<NumericTextBox>().Single().NumericValue = 4;
                 panel.Controls.Find("buttonApplySequenceNumber", true).OfType<Button>().Single().PerformClick();
                 Assert.Equal(4, LocationController.GetInstance().AllLocationsInCurrentProject.Single(l => l.ID == id).DiverFieldSequenceNumber);
+            }
+        }
+
+        [Fact]
+        public void FieldSettingsPanel_AnotherSettingDoesNotStoreAnUnappliedSequenceNumber()
+        {
+            ImportMon("well n", "..00-A1234  214", 1030);
+            using (var form = new Form())
+            {
+                var panel = new UserControlDiverFieldSettings();
+                form.Controls.Add(panel);
+                form.Show();
+                int id = LocationController.GetInstance().GetExistingLocation("well n").ID;
+                panel.PopulateDataWithDiverFieldSettings(id);
+                panel.Controls.Find("numericTextBoxSequenceNo", true).OfType<NumericTextBox>().Single().NumericValue = 4;
+                panel.Controls.Find("decimalTextBoxDifferenceDiverProjectTime", true).OfType<DecimalTextBox>().Single().DecimalValue = 5m;
+
+                Location stored = LocationController.GetInstance().GetLocation(id);
+                Assert.Equal(5.0, stored.DiverFieldMaxProjectTimeAndDiverTimeDifference);
+                Assert.Null(stored.DiverFieldSequenceNumber);
+                // Applied, so that leaving the panel asks nothing.
+                panel.Controls.Find("buttonApplySequenceNumber", true).OfType<Button>().Single().PerformClick();
+            }
+        }
+
+        [Fact]
+        public void LocationPanel_CancelShowsAndKeepsTheLengthsInTheProgramsUnit()
+        {
+            ImportMon("well l", "..00-A1234  214", 1030);
+            FirstStartUnits();
+            LocationController locations = LocationController.GetInstance();
+            Location well = locations.GetExistingLocation("well l");
+            well.CableLength = new ValueUnit(1.5, "m");
+            locations.ModifyLocation(well);
+            using (var form = new Form())
+            {
+                var panel = new UserControlLocation();
+                form.Controls.Add(panel);
+                form.Show();
+                try
+                {
+                    panel.StartUserControlLocation(well.ID);
+                    typeof(UserControlLocation).GetMethod("ButtonLSCancel_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, new object[] { null, EventArgs.Empty });
+
+                    Assert.Equal(150m, Convert.ToDecimal(panel.Controls.Find("decimalTextBoxtCableLength", true).OfType<DecimalTextBox>().Single().DecimalValue));
+                    ValueUnit stored = LocationController.GetInstance().GetLocation(well.ID).CableLength;
+                    Assert.Equal(150, UnitConvertWrapper.ConvertValueUnitToApplicationUnit(stored, ParameterType.LengthDimension).Value, 6);
+                }
+                finally
+                {
+                    // The panel listens to a static event of the default compensation dialog.
+                    typeof(UserControlLocation).GetMethod("DisableEvents", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(panel, null);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A number box that takes negatives, as the calculated cable length: minus replaces the
+        /// number with a lone sign, and plus then drops the sign.
+        /// </summary>
+        [Fact]
+        public void NumberBox_MinusClearsTheValueAndPlusThenClearsTheBox()
+        {
+            using (var form = new Form())
+            {
+                var box = new NumericTextBox { AllowNegative = true };
+                form.Controls.Add(box);
+                form.Show();
+                box.NumericValue = 12m;
+                TextBox inner = box.Controls.OfType<TextBox>().Single();
+                MethodInfo keyPress = typeof(NumericTextBox).GetMethod("tbNumeric_KeyPress", BindingFlags.Instance | BindingFlags.NonPublic);
+
+                keyPress.Invoke(box, new object[] { inner, new KeyPressEventArgs('-') });
+                Assert.Equal("-", inner.Text);
+                Assert.Null(box.NumericValue);
+
+                keyPress.Invoke(box, new object[] { inner, new KeyPressEventArgs('+') });
+                Assert.Equal("", inner.Text);
+            }
+        }
+
+        /// <summary>
+        /// A whole-number box, as the sample interval: deleting the first digit of 100 leaves "00".
+        /// </summary>
+        [Fact]
+        public void NumberBox_WithoutDecimalsTakesTheDeletionOfTheFirstDigit()
+        {
+            using (var form = new Form())
+            {
+                var box = new NumericTextBox { NumericScaleOnFocus = 0 };
+                form.Controls.Add(box);
+                form.Show();
+                TextBox inner = box.Controls.OfType<TextBox>().Single();
+                inner.Text = "100";
+                inner.Text = "00";
+
+                Assert.Equal(0m, box.NumericValue);
+                inner.Text = "7";
+                Assert.Equal(7m, box.NumericValue);
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DiverOffice.BL;
@@ -41,6 +42,44 @@ namespace DiverOffice.Tests.Part003Jobs
                 Assert.Equal(3, grid.Rows.Count);
                 Assert.Equal(CultureManager.FullDateTimePatternWithF, grid.Columns["date_time"].DefaultCellStyle.Format);
                 Assert.Equal(Utility.NumberOfDigitsForTemperature, grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText.StartsWith("Temperature")).DefaultCellStyle.Format);
+            }
+        }
+
+        [Fact]
+        public void DataView_SearchBeforeTheTableIsFilledSelectsNothing()
+        {
+            using (var form = new Form())
+            {
+                var view = new UserControlDataView();
+                form.Controls.Add(view);
+                form.Show();
+
+                typeof(UserControlDataView).GetMethod("ButtonSearch_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { null, EventArgs.Empty });
+
+                Assert.Null(view.Controls.Find("dataGridViewTimeSeries", true).OfType<DataGridView>().Single().CurrentCell);
+            }
+        }
+
+        /// <summary>
+        /// The data filter's list sorted on a date column, as download time, where a series has none.
+        /// </summary>
+        [Fact]
+        public void DataFilterList_SortsADateColumnWithAnEmptyCell()
+        {
+            string early = new DateTime(2024, 3, 1, 10, 0, 0).ToString(), late = new DateTime(2024, 3, 2, 10, 0, 0).ToString();
+            using (var form = new Form())
+            {
+                var list = new ListView { View = View.Details };
+                form.Controls.Add(list);
+                form.Show();
+                foreach (string downloaded in new[] { late, "", early })
+                {
+                    list.Items.Add(new ListViewItem(new[] { "", "well", early, late, downloaded, "1" }));
+                }
+                list.ListViewItemSorter = new ListViewColumnSorter { SortColumn = 4 };
+                list.Sort();
+
+                Assert.Equal(new[] { "", early, late }, list.Items.Cast<ListViewItem>().Select(item => item.SubItems[4].Text));
             }
         }
 
