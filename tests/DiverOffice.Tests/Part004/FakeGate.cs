@@ -19,6 +19,7 @@ namespace DiverOffice.Tests.Part004
         public ushort ReplyStatus = 1;
         public readonly Dictionary<ushort, byte[]> Replies = new Dictionary<ushort, byte[]>(); // response fields per opcode
         public bool Silent; // a gate that answers nothing
+        public byte[] EscapeReply = { 0xAB, 0x2B, 0x2B, 0x02, 0xCD }; // the answer to the escape sequence
         private readonly Queue<byte> output = new Queue<byte>();
         private bool commandMode, open = true;
 
@@ -42,7 +43,7 @@ namespace DiverOffice.Tests.Part004
             var d = data.Skip(offset).Take(count).ToArray();
             Written.Add(d);
             if (Silent) return;
-            if (d.SequenceEqual(new byte[] { 0xAB, 0x2B, 0x2B, 0x2B, 0xCD })) { commandMode = true; Send(0xAB, 0x2B, 0x2B, 0x02, 0xCD); }
+            if (d.SequenceEqual(new byte[] { 0xAB, 0x2B, 0x2B, 0x2B, 0xCD })) { commandMode = true; Send(EscapeReply); }
             else if (d.SequenceEqual(new byte[] { 0x2B, 0x2B, 0x2B })) commandMode = true;
             else if (commandMode) Command(Unstuff(d));
             else DataMode(d);

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Text;
 using ALTALIX.Diver.Communication;
+using ALTALIX.Diver.Communication.DataLoggerCommands;
 using ALTALIX.Diver.Communication.GateSMessages;
 using ALTALIX.Diver.Devices;
 using Xunit;
@@ -59,6 +61,22 @@ namespace DiverOffice.Tests.Part004
             Assert.Equal("D11", new DiverFrame(frame).DiverCommand);
             frame[frame.Length - 1]++;
             Assert.Throws<Exception>(() => new DiverFrame(frame));
+        }
+
+        [Fact]
+        public void GatewayWithAShortEscapeReplyStaysUnidentified()
+        {
+            var gate = new DiverGate(new FakeGate { EscapeReply = new byte[] { 0xAB, 0x2B } });
+
+            Assert.False(gate.Identified);
+        }
+
+        [Fact]
+        public void SampleIntervalOfAFractionalUnitIsSentAsWholeUnits()
+        {
+            var frame = new SetSampleRateCommand().CreateRequest(TimeSpan.FromMinutes(2.5));
+
+            Assert.Equal("M02", Encoding.ASCII.GetString(frame.DataField));
         }
     }
 }

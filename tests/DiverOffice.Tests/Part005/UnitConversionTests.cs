@@ -25,6 +25,12 @@ namespace DiverOffice.Tests.Part005
         }
 
         [Fact]
+        public void BareLetterFIsFahrenheit()
+        {
+            Near(100, Temperature.Convert(212, "F", "C"));
+        }
+
+        [Fact]
         public void UnitConvertReachesEveryFamily()
         {
             Near(0.001, Unit.Convert(1, "m", "km"));

@@ -94,6 +94,15 @@ namespace DiverOffice.Tests.Part010
         }
 
         [Fact]
+        public void LdmEventBasedSeries_KeepsItsVariationInTheSampleMode()
+        {
+            DataRow row = SeriesRow("AB123", 3);
+            row["BemonsterMethode"] = "L"; row["VariatiePerc"] = 0.5;
+
+            Assert.Equal("L005", mapper.ParseLdmDataSeriesInformation(row, Measurements()).Settings.SampleMode);
+        }
+
+        [Fact]
         public void LdmManualMeasurement_GoesToTheImportedLocation_InTheApplicationLengthUnit()
         {
             DataSeries series = mapper.ParseLdmDataSeriesInformation(SeriesRow("AB123", 1), Measurements());
