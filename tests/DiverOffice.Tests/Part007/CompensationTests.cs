@@ -44,5 +44,28 @@ namespace DiverOffice.Tests.Part007
 
             Assert.Equal(new[] { 20.0, 31.0 }, Compensated(waterSeries));
         }
+
+        [Fact]
+        public void CompensateWithConstant_FromTheManualMeasurementOfAWellWithACableLength()
+        {
+            int waterSeries = ImportMon("well f", "..00-A1234  214", 1030, 1041);
+            LocationController locations = LocationController.GetInstance();
+            Location well = locations.GetExistingLocation("well f");
+            well.CableLength = new ValueUnit(5, "m");
+            locations.ModifyLocation(well);
+            // 2 m below the top of casing at the first record.
+            DateTime measured = new DateTime(2024, 3, 1, 10, 0, 0);
+            ManualMeasurementController manualMeasurements = ManualMeasurementController.GetInstance();
+            Assert.True(manualMeasurements.SaveAndEditManualMeasurement(new ManualMeasurement { LocationID = well.ID, Value = 2, Date = measured, Time = measured, LengthUnitID = 1 }));
+            manualMeasurements.SetDefaultManualMeasurement((int)manualMeasurements.GetManualMeasurement(well.ID).Rows[0]["measurement_id"], well.ID);
+
+            StringBuilder log;
+            Assert.True(new BarometerCompensationController().DoCompensation(new[] { waterSeries }, 1010,
+                BarometricCompensationMethod.WaterLevelWithRespectToTopOfCasingBasedOnManualMeasurement, BarometerSource.ConstantValue, out log));
+
+            // The column rose 11 cm after the measurement; the cable is 2 m plus the 20 cm column then.
+            Assert.Equal(new[] { 200.0, 189.0 }, Compensated(waterSeries));
+            Assert.Equal(2.2, locations.GetLocation(well.ID).CalculatedCableLength.Value, 6);
+        }
     }
 }
