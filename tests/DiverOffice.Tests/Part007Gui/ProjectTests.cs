@@ -124,5 +124,28 @@ namespace DiverOffice.Tests.Part007Gui
             Assert.False(RepositoryController.Instance.IsKNMIBaro(baro));
             Assert.False(RepositoryController.Instance.IsKNMIBaro(well));
         }
+
+        [Fact]
+        public void RestoreTheOpenProjectAndAnother_LeavesTheOpenOneLoaded()
+        {
+            // As the backup and restore dialog runs them, with project1 open.
+            ProjectController pc = ProjectController.Instance;
+            pc.CreateProject("project2");
+            int id2 = pc.GetCurrentProjectID();
+            pc.LoadProject("project1");
+            int id1 = pc.GetCurrentProjectID();
+            ImportExportProjectController backup = ImportExportProjectController.GetInstance();
+            backup.SqlCeDatabaseFilename = Path.Combine(folder, "backup.sdf");
+            backup.ListOfProjects.Clear();
+            backup.ListOfProjects.Add(new ImportExportProjectController.ProjectListItem("project1", id1, true));
+            backup.ListOfProjects.Add(new ImportExportProjectController.ProjectListItem("project2", id2, true));
+            backup.BackupProjects();
+            backup.ListOfProjects.ForEach(item => item.Processed = false);
+
+            backup.RestoreProjects(id1);
+
+            Assert.True(backup.ListOfProjects.TrueForAll(item => item.Processed));
+            Assert.Equal("project1", ProjectController.Instance.GetCurrentProjectName());
+        }
     }
 }
