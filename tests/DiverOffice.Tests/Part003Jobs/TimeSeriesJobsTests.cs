@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DiverOffice.BL;
@@ -80,6 +82,23 @@ namespace DiverOffice.Tests.Part003Jobs
                 list.Sort();
 
                 Assert.Equal(new[] { "", early, late }, list.Items.Cast<ListViewItem>().Select(item => item.SubItems[4].Text));
+            }
+        }
+
+        [Fact]
+        public void DataView_TimeFormatOfACultureWithAmPmBeforeTheTime_KeepsTheTime()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo amPmFirst = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+                amPmFirst.DateTimeFormat.FullDateTimePattern = "yyyy-MM-dd dddd tt h:mm:ss";
+                Thread.CurrentThread.CurrentCulture = amPmFirst;
+                Assert.Equal("yyyy-MM-dd dddd tt h:mm:ss.f", CultureManager.FullDateTimePatternWithF);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 
