@@ -35,6 +35,16 @@ namespace DiverOffice.Tests.Part007
         }
 
         [Fact]
+        public void ReadAndParseFile_AMalformedFirstRowBecomesAnErrorRow()
+        {
+            string file = WriteFile("malformed.csv", "\"well e\"x;01/02/2024 10:00:00;150\nwell e;02/02/2024 10:00:00;155.5\n");
+            ImportManualMeasurement import = new ImportManualMeasurement();
+            BackgroundWorker worker = new BackgroundWorker { WorkerReportsProgress = true };
+            DataTable read = import.ReadAndParseFile(worker, file, false, 1, new[] { ";" }, true, 3);
+            Assert.Equal("Error", read.Rows[0][0]);
+        }
+
+        [Fact]
         public void AfterTheManualMeasurementsPanel_APointIsStillLoadedAndSaved()
         {
             LocationController locations = LocationController.GetInstance();
