@@ -37,6 +37,20 @@ namespace DiverOffice.Tests.Part007
         }
 
         [Fact]
+        public void ImportMonFile_DropsADataRowWithAnExtraValue()
+        {
+            string text = MonFile.Text("well b", "..00-A1234  214", start, 1030, 1031.5, 1032);
+            string file = WriteFile("well.MON", text.Replace("1031.500  10.000", "1031.500  10.000  5.000"));
+            ImportingController importing = ImportingController.Instance;
+            importing.ValidateDataFiles(new[] { file });
+            importing.RemoveWrongDataFiles();
+            importing.SaveDataFiles();
+
+            DataSeries series = DataController.GetInstance().GetDataSeries(importing.LastDataSerieSaved);
+            Assert.Equal(new[] { 1030, 1032.0 }, Values(series.ParameterList.GetParameterByType(ParameterType.DiverPressure)));
+        }
+
+        [Fact]
         public void ImportExampleData_StoresTheWellAndTheBaro()
         {
             string examples = Path.Combine(Path.GetDirectoryName(typeof(ImportTests).Assembly.Location), "../../../../../003_DiverOfficeGui/Examples");
