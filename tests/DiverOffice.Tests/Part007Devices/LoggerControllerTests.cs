@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using DiverOffice.BL;
 using DiverOffice.Tests.Part007;
 using Xunit;
@@ -86,6 +88,44 @@ namespace DiverOffice.Tests.Part007Devices
             Assert.Equal(88, batteryAvailable);
             Assert.False(lowBattery);
             Assert.Equal(new DateTime(2024, 3, 1, 12, 0, 0), startDiverTime);
+        }
+
+        [Fact]
+        public void ASamplingMethodNameThatFillsItsFieldIsReadBackWhole()
+        {
+            FakeDiver diver = new FakeDiver();
+            diver.Connect();
+            string name = "PUMPING TEST 0123456789ABCDEFGH";
+            diver.Memory = new byte[LoggerImp.POINTER_PUMPTEST_NAME_TD_19_21 + 32];
+            foreach (int pointer in new[] { LoggerImp.POINTER_PUMPTEST_NAME_TD, LoggerImp.POINTER_PUMPTEST_NAME_CTD, LoggerImp.POINTER_PUMPTEST_NAME_TD_19_21 })
+                Encoding.ASCII.GetBytes(name).CopyTo(diver.Memory, pointer);
+
+            LoggerImp[] imps = { new LoggerImp15(diver), new LoggerImp16(diver), new LoggerImp17(diver), new LoggerImp19(diver), new LoggerImp21(diver) };
+            Assert.Equal(Enumerable.Repeat(name, imps.Length), imps.Select(imp => { string read; imp.ReadNewSamplingMethodDisplayName(out read); return read; }));
+        }
+
+        [Fact]
+        public void TimesAreSentToTheLoggerWithSlashesWhateverTheCulture()
+        {
+            FakeDiver diver = MiniDiver();
+            diver.Connect();
+            diver.Values["B11"] = "".PadRight(17);
+            diver.Values["d11"] = "".PadRight(17);
+            DateTime time = new DateTime(2024, 3, 5, 10, 20, 30);
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("nl-NL");
+            try
+            {
+                new LoggerImpDefault(diver).SyncClock(time);
+                new LoggerImpDefault(diver).StartInFuture(time);
+                new LoggerImp19(diver).UpdatePartialDownloadSettings(time);
+                new LoggerImp21(diver).UpdatePartialDownloadSettings(time);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(new[] { "D11 24/03/05 10:20:30", "B11 24/03/05 10:20:30", "d11 30:20:10 05/03/24", "d11 30:20:10 05/03/24" }, diver.Sent);
         }
 
         [Fact]
