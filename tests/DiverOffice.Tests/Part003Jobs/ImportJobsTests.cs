@@ -131,6 +131,16 @@ namespace DiverOffice.Tests.Part003Jobs
             Assert.True(shown);
         }
 
+        [Fact]
+        public void KnmiImportDialog_PickingVoorschoten_ShowsItAsTheSelectedStation()
+        {
+            using (var form = new FormImportKNMIBaroData())
+            {
+                Field<RadioButton>(form, "voorschoten").Checked = true;
+                Assert.Equal("Voorschoten", Field<TextBox>(form, "selectedStation").Text);
+            }
+        }
+
         /// <summary>
         /// The manual measurements panel of a point, reloaded after a measurement is made the default
         /// (the code behind the licence-gated Default button).
