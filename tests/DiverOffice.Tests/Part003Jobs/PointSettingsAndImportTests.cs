@@ -210,5 +210,30 @@ namespace DiverOffice.Tests.Part003Jobs
                 }
             }
         }
+
+        /// <summary>
+        /// Real-time data > Recalculate cable length, with the barometric pressure entered in m H2O:
+        /// the manual measurement plus the Diver pressure less the barometric pressure, in cm.
+        /// </summary>
+        [Fact]
+        public void RealTimeData_RecalculateCableLengthTakesTheBarometricPressureInItsUnit()
+        {
+            FirstStartUnits();
+            ImportMon("well c", "..00-A1234  214", 1030);
+            LocationController locations = LocationController.GetInstance();
+            LocationLoggerSettings settings = locations.GetLocationLoggerSettings(locations.GetExistingLocation("well c").ID);
+            using (var form = new FormRealTimeDiverData("well c", settings, Part007Devices.LoggerControllerTests.ControllerOn(new Part007Devices.FakeDiver())))
+            {
+                form.Controls.Find("comboBoxBarometricPressureUnit", true).OfType<ComboBox>().Single().SelectedValue = 2;   // m H2O
+                form.Controls.Find("decimalTextBoxBarometricPressure", true).OfType<DecimalTextBox>().Single().DecimalValue = 10m;
+                form.Controls.Find("decimalTextBoxDiverPressure", true).OfType<DecimalTextBox>().Single().DecimalValue = 1100m;
+                form.Controls.Find("decimalTextBoxManualMeasurement", true).OfType<DecimalTextBox>().Single().DecimalValue = 50m;
+
+                typeof(FormRealTimeDiverData).GetMethod("ButtonRecalculateCableLength_Click", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { null, EventArgs.Empty });
+
+                Assert.Equal(150m, (decimal)form.Controls.Find("decimalTextBoxCalculatedCableLength", true).OfType<DecimalTextBox>().Single().DecimalValue);
+            }
+        }
     }
 }
