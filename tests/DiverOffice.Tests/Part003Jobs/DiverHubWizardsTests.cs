@@ -76,6 +76,68 @@ namespace DiverOffice.Tests.Part003Jobs
             }
         }
 
+        /// <summary>
+        /// A series with a DAT file of 200 kB is uploaded to the project's DAT folder on the FTP
+        /// stand-in, and the progress bar shows the 200 kilobytes sent.
+        /// </summary>
+        [Fact]
+        public void UploadWizard_UploadsADatFileOfMoreThan100Kilobytes()
+        {
+            int series = ImportMon("well u", "..00-A1234  214", 1030);
+            byte[] dat = new byte[200 * 1024];
+            DiverOffice.DB.DataDBController.GetInstance().IDataDB.UpdateDataSeriesDatFile(series, "well u.DAT", dat);
+            int[] ports = new int[2];
+            for (int i = 0; i < ports.Length; i++)
+            {
+                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+                free.Start();
+                ports[i] = ((IPEndPoint)free.LocalEndpoint).Port;
+                free.Stop();
+            }
+            string hub = Directory.CreateDirectory(Path.Combine(folder, "hub")).FullName;
+            File.WriteAllText(Path.Combine(hub, "a.json"), "{\"project_id\":1,\"project_name\":\"HubA\",\"Data\":{\"ftp_username\":\"ftp\",\"ftp_password\":\""
+                + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("ftp secret")) + "\"}}");
+            new DiverHubServer(ports[0], hub, "user", "secret").Start();
+            ConfigurationManager.AppSettings["DiverHubUri"] = "http://127.0.0.1:" + ports[0] + "/";
+            string ftp = Directory.CreateDirectory(Path.Combine(folder, "ftp", "HubA")).Parent.FullName;
+            new FtpServer(ports[1], ftp, "ftp", "ftp secret").Start();
+            ConfigurationManager.AppSettings["DiverHubFtpUri"] = "ftp://127.0.0.1:" + ports[1] + "/";
+
+            // As in the program, the upload worker reports its progress on the window's thread.
+            var context = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var wizard = new FormUploadToDiverHUB(new List<Tuple<int, string>> { Tuple.Create(series, "well u") }, new List<Tuple<int, string>>());
+            var bar = (ToolStripProgressBar)typeof(FormUploadToDiverHUB).GetField("toolStripProgressBar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard);
+            int kilobytesShown = -1;
+            var timer = new Timer { Interval = 200 };
+            // The bar is read when the upload report shows; the report closes as the user does, and
+            // the wizard closes after it.
+            timer.Tick += (sender, e) => Application.OpenForms.OfType<FormShowLog>().ToList().ForEach(f => { kilobytesShown = bar.Value; f.Close(); });
+            timer.Start();
+            try
+            {
+                wizard.Show();
+                wizard.Controls.Find("textBoxUsername", true)[0].Text = "user";
+                wizard.Controls.Find("textBoxPassword", true)[0].Text = "secret";
+                ((Button)wizard.Controls.Find("buttonNext", true)[0]).PerformClick();
+                ((ComboBox)wizard.Controls.Find("comboBoxProjects", true)[0]).SelectedIndex = 0;
+                ((Button)wizard.Controls.Find("buttonUpload", true)[0]).PerformClick();
+                for (DateTime end = DateTime.Now.AddSeconds(30); !wizard.IsDisposed && DateTime.Now < end;)
+                {
+                    Application.DoEvents();
+                }
+            }
+            finally
+            {
+                timer.Stop();
+                wizard.Dispose();
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            }
+
+            Assert.Equal(dat, File.ReadAllBytes(Path.Combine(ftp, "HubA", "DAT", "well u.DAT")));
+            Assert.Equal(200, kilobytesShown);
+        }
+
         [Fact]
         public void UploadWizard_UploadWithAnUnknownProject_AsksToFillOutAllFieldsAndCanBeTriedAgain()
         {
