@@ -608,11 +608,11 @@ namespace DiverOffice.BL
 				int percent;
 				int shouldBe = 0;
 
-				byte[] papabere = new byte[17];
+				byte[] timestampBytes = new byte[17];
 
-				byte[] papabereF = { 0xFF };
+				byte[] fillByte = { 0xFF };
 				int totalMemoryBlockSize = 4096 * 12;
-				byteDiagnosticData = new byte[totalMemoryBlockSize + papabere.Length]; 
+				byteDiagnosticData = new byte[totalMemoryBlockSize + timestampBytes.Length]; 
 				byte[] byteDiagnosticChunkData;
 
 				int totalBytesUsed = 0;
@@ -648,8 +648,8 @@ namespace DiverOffice.BL
 					{
 						for(;totalBytesUsed < block * bytesPerDiagnosticDataParameter; totalBytesUsed++)
 						{
-							Array.Copy(papabereF, 0, byteDiagnosticData, totalBytesUsed , 1);
-							edf.ExportDatWriteData(papabereF, 1);
+							Array.Copy(fillByte, 0, byteDiagnosticData, totalBytesUsed , 1);
+							edf.ExportDatWriteData(fillByte, 1);
 						}
 
 					}
@@ -686,9 +686,9 @@ namespace DiverOffice.BL
 				// The logger clock is appended as 17 ASCII bytes after the data. That is why the
 				// buffer was sized totalMemoryBlockSize + 17.
 				DateTime time = Utility.GetDateTimeFromString(m_logger.GetClock());
-				papabere = System.Text.Encoding.ASCII.GetBytes( time.ToString("ss:mm:HH dd/MM/yy", System.Globalization.CultureInfo.InvariantCulture));
-				Array.Copy(papabere, 0, byteDiagnosticData, totalBytesUsed , papabere.Length);
-				edf.ExportDatWriteData(papabere, papabere.Length);
+				timestampBytes = System.Text.Encoding.ASCII.GetBytes( time.ToString("ss:mm:HH dd/MM/yy", System.Globalization.CultureInfo.InvariantCulture));
+				Array.Copy(timestampBytes, 0, byteDiagnosticData, totalBytesUsed , timestampBytes.Length);
+				edf.ExportDatWriteData(timestampBytes, timestampBytes.Length);
 
 				edf.ExportFileEnd();
 			}
