@@ -604,7 +604,7 @@ namespace DiverOffice.BL
             #region Save Compensation Options
             /////////////////////////////////////////////////////////////////
             //Get Default Settings from db
-            int atomicID;
+            int axisID;
             int indexMeasuredBy;
             int indexChartType = -1;
             double maxValue;
@@ -612,7 +612,7 @@ namespace DiverOffice.BL
             int colorSeries;
             bool autoScale;
             bool axisInveted;
-            db.GetChartDefatultSettingsByParameterType((int)ParameterType.CompensatedPressure, out atomicID, out indexMeasuredBy, out indexChartType, out maxValue, out minValue, out colorSeries, out autoScale, out axisInveted);
+            db.GetChartDefatultSettingsByParameterType((int)ParameterType.CompensatedPressure, out axisID, out indexMeasuredBy, out indexChartType, out maxValue, out minValue, out colorSeries, out autoScale, out axisInveted);
             #endregion
 
             bool isCompensatedParameterPresent = false;
@@ -937,7 +937,7 @@ namespace DiverOffice.BL
             #region Save Compensation Options
             /////////////////////////////////////////////////////////////////
             //Get Default Settings from db
-            int atomicID;
+            int axisID;
             int indexMeasuredBy;
             int indexChartType = -1;
             double maxValue;
@@ -945,7 +945,7 @@ namespace DiverOffice.BL
             int colorSeries;
             bool autoScale;
             bool axisInveted;
-            db.GetChartDefatultSettingsByParameterType((int)ParameterType.CompensatedPressure, out atomicID, out indexMeasuredBy, out indexChartType, out maxValue, out minValue, out colorSeries, out autoScale, out axisInveted);
+            db.GetChartDefatultSettingsByParameterType((int)ParameterType.CompensatedPressure, out axisID, out indexMeasuredBy, out indexChartType, out maxValue, out minValue, out colorSeries, out autoScale, out axisInveted);
             #endregion
 
             bool isCompensatedParameterPresent = false;
