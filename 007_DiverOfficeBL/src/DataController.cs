@@ -1437,7 +1437,7 @@ namespace DiverOffice.BL
             /// </summary>
             public bool RemoveCompensatedParameterFromDataSeries(int dataSeriesID)
             {
-                bool rembool = false;
+                bool removed = false;
                 try
                 {
                     LoggerParameterCollection myLoggerParameterCollection = this.GetDataSeries(dataSeriesID).ParameterList;
@@ -1452,12 +1452,12 @@ namespace DiverOffice.BL
                     int newStatus = (int)CompensationStatus.Uncompensated;
                     int newType = 0;
                     this.UpdateDataSeriesBlob(dataSeriesID, blob.BlobBuffer, blob.Length, newStatus, newType);
-                    rembool = true;
-                    return rembool;
+                    removed = true;
+                    return removed;
                 }
                 catch
                 {
-                    return rembool;
+                    return removed;
                 }
             }
 
