@@ -22,8 +22,8 @@ namespace DiverOffice.BL
             doc.XmlResolver = null;
             // The file is expected to exist at this path. Load throws if it is missing or is not
             // well-formed XML.
-            string flnm = Utility.GetCommonProductDataFilePath("DODataObjectList.xml");
-            doc.Load(flnm);
+            string fileName = Utility.GetCommonProductDataFilePath("DODataObjectList.xml");
+            doc.Load(fileName);
             // Index 0 throws if the file has no Pressure element. The unit is written by position,
             // as the second attribute, so the attribute order in the file must stay fixed.
             XmlAttributeCollection xmlAtts = doc.GetElementsByTagName("Pressure")[0].Attributes;
@@ -92,7 +92,7 @@ namespace DiverOffice.BL
 
             // Saving replaces the whole file. Readers of this file see the new units only after
             // this call.
-            doc.Save(flnm);
+            doc.Save(fileName);
         }
     }
 }
