@@ -732,11 +732,11 @@ namespace DiverOffice.BL
 					{
 						// For ALTALIX, the second word decides e-Sense. For example "ALTALIX e-SENSE x"
 						// gives "e-SENSE". Without a third word, subSw stays empty.
-						string bal = rawCreatedBy.Substring(index, rawCreatedBy.Length - index).Trim();
-						int i1 = bal.IndexOf(" ");
-						if(i1 > 0)
+						string rest = rawCreatedBy.Substring(index, rawCreatedBy.Length - index).Trim();
+						int spaceIndex = rest.IndexOf(" ");
+						if(spaceIndex > 0)
 						{
-							subSw = bal.Substring(0, i1);
+							subSw = rest.Substring(0, spaceIndex);
 						}
 						if(string.Compare(subSw, "e-SENSE", true) == 0)
 						{
