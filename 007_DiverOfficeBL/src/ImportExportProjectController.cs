@@ -1358,7 +1358,7 @@ namespace DiverOffice.BL
         public string DirectoryInspector(string fullAppPath) 
         {
                         // Test if directory is a samba share and get original path
-                        string toreturn = fullAppPath;
+                        string result = fullAppPath;
                         // Builds a device name like "Z:" for QueryDosDevice.
                         string root = Path.GetPathRoot(fullAppPath).Replace("\\", "");
                         StringBuilder path = new StringBuilder(250);
@@ -1369,10 +1369,10 @@ namespace DiverOffice.BL
                         // is removed and the rest of the path is appended to it.
                         if (path.ToString().Contains("\\??\\"))
                         {
-                            toreturn = System.IO.Path.Combine(path.ToString().Remove(0, 4), fullAppPath.Replace(System.IO.Path.GetPathRoot(fullAppPath), ""));
+                            result = System.IO.Path.Combine(path.ToString().Remove(0, 4), fullAppPath.Replace(System.IO.Path.GetPathRoot(fullAppPath), ""));
                         }
 
-                        return toreturn;
+                        return result;
          }
         
         private bool TableContainsColumn(DataTable dt, string columnName)
