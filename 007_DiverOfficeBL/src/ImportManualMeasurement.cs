@@ -193,7 +193,7 @@ namespace DiverOffice.BL
                     DataRow dataRow = dataTableImportData.NewRow();
                     dataRow[0] = "OK";
                     dataRow[1] = okSymbol;
-                    for (int i = 0; i < (Int32)dataTableImportData.Columns.Count - 2; i++)
+                    for (int i = 0; i < dataTableImportData.Columns.Count - 2; i++)
                     {
                         // Short rows leave the trailing cells as DBNull.
                         if (i < fields.Length)

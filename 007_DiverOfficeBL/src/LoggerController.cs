@@ -1452,7 +1452,7 @@ namespace DiverOffice.BL
 			
 						foreach(string f in flse)
 						{
-							sampleRateValue += (int)int.Parse(f) * (double)convert[i++];
+							sampleRateValue += int.Parse(f) * convert[i++];
 						}
 						partialDataDownload = sampleRateValue > 4;
 					}
@@ -1554,8 +1554,8 @@ namespace DiverOffice.BL
 			// SampleRateDataSeries is read at fixed positions, "DD HH MM SS T". Example: "00 00 15
 			// 00 0" gives 900 seconds.
 			numberOfSecondsBetweenSamples = (long)SECONDSFOR1DAY * Convert.ToInt16(m_logger.SampleRateDataSeries.Substring(0, 2)) +
-				(long)SECONDSFOR1HOUR * Convert.ToInt16(m_logger.SampleRateDataSeries.Substring(3, 2)) +
-				(long)SECONDSFOR1MINUTE * Convert.ToInt16(m_logger.SampleRateDataSeries.Substring(6, 2)) +
+				SECONDSFOR1HOUR * Convert.ToInt16(m_logger.SampleRateDataSeries.Substring(3, 2)) +
+				SECONDSFOR1MINUTE * Convert.ToInt16(m_logger.SampleRateDataSeries.Substring(6, 2)) +
 				1 * Convert.ToInt16(m_logger.SampleRateDataSeries.Substring(9, 2)) +
 				0.1 * Convert.ToInt16(m_logger.SampleRateDataSeries.Substring(12, 1));
 			// New data starts one interval after the last stored sample.

@@ -134,7 +134,7 @@ namespace DiverOffice.BL
     public double CurrentValue
     {
       set { m_currentValue = value; }
-      get { return (double)m_currentValue; }
+      get { return m_currentValue; }
     }
     public DateTime DateTime
     {

@@ -728,7 +728,7 @@ namespace DiverOffice.BL
                 }
                 else
                 {
-                    bytesRead = port.Read(m_ReadBuffer, m_BytesInReadBuffer, (int)(m_ReadBufferSIZE-m_BytesInReadBuffer));
+                    bytesRead = port.Read(m_ReadBuffer, m_BytesInReadBuffer, m_ReadBufferSIZE-m_BytesInReadBuffer);
                     m_BytesInReadBuffer = m_BytesInReadBuffer + bytesRead;
                 }
 

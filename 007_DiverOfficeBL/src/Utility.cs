@@ -709,7 +709,7 @@ namespace DiverOffice.BL
             // Spaces are removed first, and each pair of hex digits becomes one byte. An odd
             // number of digits throws on the last Substring.
             for (int i = 0; i < s.Length; i += 2)
-                buffer[i / 2] = (byte)Convert.ToByte(s.Substring(i, 2), 16);
+                buffer[i / 2] = Convert.ToByte(s.Substring(i, 2), 16);
             return buffer;
         }
 
