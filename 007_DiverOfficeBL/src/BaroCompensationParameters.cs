@@ -67,8 +67,7 @@ namespace DiverOffice.BL
         {
             get
             { 
-                double dMax = MAXTDS;
-                return dMax; 
+                return MAXTDS; 
             }
         }
 
@@ -86,8 +85,7 @@ namespace DiverOffice.BL
         {
             get
             {
-                double dMin = MINTDS;
-                return dMin;
+                return MINTDS;
             } 
         }
 

@@ -203,9 +203,7 @@ namespace DiverOffice.BL
 				}
 			}
 
-			string s = data.ToString();
-
-			return s;
+			return data.ToString();
 		}
 
 

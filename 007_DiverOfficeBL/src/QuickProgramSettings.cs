@@ -115,8 +115,7 @@ namespace DiverOffice.BL
             get 
             { 
                 ApplicationUnit unit = ApplicationUnitController.GetInstance().CurrentApplicationUnits.DiverPressureUnit;
-                ValueUnit valunit = new ValueUnit(this.BarometricPressureValue, unit.ExportName);
-                return valunit;
+                return new ValueUnit(this.BarometricPressureValue, unit.ExportName);
             }
         }
 

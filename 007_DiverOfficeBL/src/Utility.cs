@@ -78,8 +78,7 @@ namespace DiverOffice.BL
         {
             // Each byte becomes the char with the same code, with no encoding applied. An empty
             // array gives an empty string.
-            string result = byteString.Aggregate("", (current, t) => current + ((char)t));
-            return result;
+            return byteString.Aggregate("", (current, t) => current + ((char)t));
         }	
 
         #region Calculation
@@ -593,9 +592,7 @@ namespace DiverOffice.BL
             TimeSpan ts = averaging
                 ? new TimeSpan((long)(TICKSFOR1_SECOND * ((nSampleRate * (capacity - 1)) + nSampleRate / 2)))
                 : new TimeSpan((long)(TICKSFOR1_SECOND * nSampleRate * (capacity - 1)));
-            DateTime stopTime = startTime.Add(ts);
-
-            return stopTime;
+            return startTime.Add(ts);
         }
 
         #endregion
