@@ -1444,7 +1444,7 @@ namespace DiverOffice.BL
                     int id4remove = myLoggerParameterCollection.GetParameterIdByType(ParameterType.CompensatedPressure);
                     myLoggerParameterCollection.Remove(id4remove);
 
-                    int[] param = new int[] { 5 };
+                    int[] param = new int[] { (int)ParameterType.CompensatedPressure };
                     int[] dataSeriesIDarray = new int[] { dataSeriesID };
                     this.db.DeleteParameters(dataSeriesIDarray, param);
 

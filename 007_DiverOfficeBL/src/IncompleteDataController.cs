@@ -458,15 +458,16 @@ namespace DiverOffice.BL
                 double value = Convert.ToDouble(dataTable.Rows[i][name].ToString());
                 string unit = dataTable.Rows[i]["parameter_unit"].ToString();
 
-                // For a parameter type other than 1, 5 or 3, the converted value stays -1 and can
-                // only match a stored value that rounds to within 5 of -1.
+                // For a parameter type other than DiverPressure, CompensatedPressure or
+                // Conductivity, the converted value stays -1 and can only match a stored value
+                // that rounds to within 5 of -1.
                 double convertedValue = -1;
-                if (parameterType == 1 || parameterType == 5)
+                if (parameterType == (int)ParameterType.DiverPressure || parameterType == (int)ParameterType.CompensatedPressure)
                 {
                     convertedValue = UnitConvertWrapper.ConvertPressure(valueUnit.Value, valueUnit.ExportUnit, unit);
                 }
                 //Conductivity
-                if (parameterType == 3)
+                if (parameterType == (int)ParameterType.Conductivity)
                 {
                     convertedValue = UnitConvertWrapper.ConvertConductivity(valueUnit.Value, valueUnit.ExportUnit, unit);
                 }
