@@ -338,7 +338,6 @@ namespace DiverOffice.BL
         }
         else
         {
-          // DIO-165 -DHO_210_dio007
           if (this.FileType() == ExportFileType.CSV)
           {
             int tempValue = 0;
@@ -507,7 +506,6 @@ namespace DiverOffice.BL
           }
         }
 
-        // DIO-218
         if (parameterType == ParameterType.DiverPressure && exportUncompensatedPressure == false )
         {
           parameterType = ParameterType.CompensatedPressure;

@@ -349,7 +349,6 @@ namespace DiverOffice.BL
                 {
                     if (this.FileType() == ExportFileType.CSV)
                     {
-                        // 17/09/2013 Issue421-01
                         int sampleInterval = 0;
                         // The last character of SampleRate is parsed; when it is 0 the CSV date
                         // uses a fixed slash and colon format.
@@ -783,7 +782,7 @@ namespace DiverOffice.BL
             string strDestinationFolder = strFolderName + strExportExtension + "\\";
 
             // file path
-            string strPath = strDestinationFolder + strFileName + "." + strExportExtension; // fix Issue388, append dot
+            string strPath = strDestinationFolder + strFileName + "." + strExportExtension;
 
             try
             {
@@ -805,9 +804,9 @@ namespace DiverOffice.BL
 
                 // A numbered suffix is added until the name is free, so Name.MON becomes
                 // Name_1.MON, then Name_2.MON.
-                while (File.Exists(strPath)) // fix Issue388, append dot
+                while (File.Exists(strPath))
                 {
-                    strPath = strDestinationFolder + strFileName + "_" + num + "." + strExportExtension; // fix Issue388, append dot
+                    strPath = strDestinationFolder + strFileName + "_" + num + "." + strExportExtension;
                     num++;
                 }
 
