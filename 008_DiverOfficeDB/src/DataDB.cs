@@ -754,37 +754,37 @@ namespace DiverOffice.DB
 		private void ExecuteSQLInStrings(string sqlStrings)
 		{
 			m_cmd.CommandText = "";
-			string sStringyam;
-			string s2Stringyam;
-			int k;
+			string line;
+			string paddedLine;
+			int lineEnd;
 
 
-			string ch = "\r\n";
-			int chl = ch.Length;
+			string lineBreak = "\r\n";
+			int lineBreakLength = lineBreak.Length;
 
 			try
 			{
 				while (sqlStrings.Length > 0)
 				{
-					k = sqlStrings.IndexOf(ch);
+					lineEnd = sqlStrings.IndexOf(lineBreak);
 					// Every line, the last one included, must end in "\r\n". If it is missing,
 					// IndexOf returns -1, Substring throws, and the catch below rethrows it as a
 					// DataDBException.
-					sStringyam = sqlStrings.Substring(0, k);
+					line = sqlStrings.Substring(0, lineEnd);
 					// Padding to 15 characters lets the prefix tests below take up to 15
 					// characters without throwing on short lines such as "GO".
-					s2Stringyam = sStringyam.PadRight(15, ' ');
+					paddedLine = line.PadRight(15, ' ');
 
-					if (sStringyam.Length != 0)
+					if (line.Length != 0)
 					{
-						if ((s2Stringyam.Substring(0, 2) != "/*") && (s2Stringyam.Substring(0, 3).ToUpper() != "USE") &&
-							(s2Stringyam.Substring(0, 2).ToUpper() != "GO") && (s2Stringyam.Substring(0, 3).ToUpper() != "SET") &&
-							(s2Stringyam.Substring(0, 15).ToUpper() != "CREATE DATABASE"))
+						if ((paddedLine.Substring(0, 2) != "/*") && (paddedLine.Substring(0, 3).ToUpper() != "USE") &&
+							(paddedLine.Substring(0, 2).ToUpper() != "GO") && (paddedLine.Substring(0, 3).ToUpper() != "SET") &&
+							(paddedLine.Substring(0, 15).ToUpper() != "CREATE DATABASE"))
 						{
 							// Lines are appended with no separator between them. A statement
 							// spread over several lines needs leading or trailing whitespace on
 							// each part so tokens do not run together.
-							m_cmd.CommandText += sStringyam;
+							m_cmd.CommandText += line;
 						}
 					}
 
@@ -792,7 +792,7 @@ namespace DiverOffice.DB
 					// A batch only runs when a line equal to "GO" is reached. Text after the last
 					// GO is collected but never executed, so every script must end each batch with
 					// GO.
-					if (sStringyam.ToUpper() == "GO")
+					if (line.ToUpper() == "GO")
 					{
 						if (m_cmd.CommandText.Length != 0)
 						{
@@ -802,7 +802,7 @@ namespace DiverOffice.DB
 					}
 					// Skip past the consumed line and its "\r\n". When the script is used up the
 					// loop ends.
-					sqlStrings = sqlStrings.Substring(k + chl);
+					sqlStrings = sqlStrings.Substring(lineEnd + lineBreakLength);
 				}
 			}
 			catch (SqlException ex)
