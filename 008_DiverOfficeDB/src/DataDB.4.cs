@@ -467,7 +467,7 @@ namespace DiverOffice.DB
         /// </summary>
         public bool GetParameterMaxMin(int parameterType, DataTable dt)
         {
-            bool rvl = false;
+            bool result = false;
             try
             {
                 m_cmd.Parameters.Clear();
@@ -476,19 +476,19 @@ namespace DiverOffice.DB
                 SqlDataAdapter dataAdapterParameter = new SqlDataAdapter(m_cmd);
                 dt.Clear();
                 dataAdapterParameter.Fill(dt);
-                rvl = true;
+                result = true;
             }
             catch (SqlException ex)
             {
                 ShowErrors(ex);
             }
 
-            return rvl;
+            return result;
         }
 
         public bool UpdateParametersMaxMinForExisted(DataTable dt)
         {
-            bool rvl = false;
+            bool result = false;
             try
             {
                 string SQLStr = string.Empty;
@@ -518,14 +518,14 @@ namespace DiverOffice.DB
                     m_cmd.Parameters.Clear();
                 }
 
-                rvl = true;
+                result = true;
             }
             catch (SqlException ex)
             {
                 ShowErrors(ex);
             }
 
-            return rvl;
+            return result;
         }
 
         /// <summary>

@@ -624,7 +624,7 @@ namespace DiverOffice.DB
 		public int GetLastProjectID()
 		{
 			SqlDataReader rd = null;
-			int lpi = -1;
+			int lastProjectId = -1;
 			try
 			{
 				m_cmd.Parameters.Clear();
@@ -634,7 +634,7 @@ namespace DiverOffice.DB
 				while (rd.Read())
 				{
 					if (rd.IsDBNull(0) == false)
-						lpi = rd.GetInt32(0);
+						lastProjectId = rd.GetInt32(0);
 				}
 				rd.Close();
 			}
@@ -643,7 +643,7 @@ namespace DiverOffice.DB
 				ShowErrors(ex);
 			}
 
-			return lpi;
+			return lastProjectId;
 		}
 
 		/// <summary>
