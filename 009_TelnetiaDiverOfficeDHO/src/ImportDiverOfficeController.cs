@@ -1317,7 +1317,7 @@ namespace Telnetia.DiverOffice.DHO
             }
             return result;
         }
-        public bool CloseConnectTODO1()
+        public bool CloseConnectionToDO1()
         {
             bool result = false;
 

@@ -46,7 +46,7 @@ namespace DiverOffice.Tests.Part009
 
         public void Dispose()
         {
-            importer.CloseConnectTODO1();
+            importer.CloseConnectionToDO1();
             ImportDiverOfficeController.DisposeInstanceIfExists();
             File.Delete(file);
         }
@@ -60,7 +60,7 @@ namespace DiverOffice.Tests.Part009
             DataTable projects = importer.GetDO1Projects(file);
 
             Assert.Equal(new[] { "Dunes", "Polder" }, new[] { projects.Rows[0]["project_name"], projects.Rows[1]["project_name"] });
-            Assert.True(importer.CloseConnectTODO1());
+            Assert.True(importer.CloseConnectionToDO1());
         }
 
         [Fact]
