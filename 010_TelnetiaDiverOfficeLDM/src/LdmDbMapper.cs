@@ -402,10 +402,10 @@ namespace Telnetia.DiverOffice.LDM
         {
             ParameterType parameterType = ParameterType.Temperature;
             string lowerBoundary = "-20";
-            string upperUnit = "100";
-            string uni = "ºC";
+            string upperBoundary = "100";
+            string unit = "ºC";
 
-            LoggerParameter lLoggerParameter = new LoggerParameter(parameterName, parameterType, lowerBoundary, upperUnit, uni);
+            LoggerParameter lLoggerParameter = new LoggerParameter(parameterName, parameterType, lowerBoundary, upperBoundary, unit);
 
             for (int i = 0; i < dtRecords.Rows.Count; i++)
             {
