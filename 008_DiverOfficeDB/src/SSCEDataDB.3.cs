@@ -512,7 +512,7 @@ namespace DiverOffice.DB
                 // first id read is reported; the finally block still closes the reader.
                 while (myDataReader.Read())
                 {
-                    locationID = (int)myDataReader.GetInt32(0);
+                    locationID = myDataReader.GetInt32(0);
                     return true;
                 }
 
