@@ -701,8 +701,7 @@ namespace DiverOffice.DB
                  xmlDoc.Load(xmlConfigFile);
                  XmlElement xnl = (XmlElement)xmlDoc.DocumentElement.SelectSingleNode("DiverOfficeServerConfig");
                 
-                 string stringAux = xnl.GetAttribute(attribute);
-                 return stringAux;
+                 return xnl.GetAttribute(attribute);
              }
              catch
              {
