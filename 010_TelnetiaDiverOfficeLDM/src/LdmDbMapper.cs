@@ -218,8 +218,7 @@ namespace Telnetia.DiverOffice.LDM
         }
         private LoggerUnchangeableInformation ParseLogger(string serialInformation)
         {
-            LoggerUnchangeableInformation lLogger = new LoggerUnchangeableInformation(serialInformation);
-            return lLogger;
+            return new LoggerUnchangeableInformation(serialInformation);
         }
         private DataSeries ParseDataSerie(Location location, LoggerUnchangeableInformation logger, DataRow drDataSerie, DataTable dtMeasurements, string serialInformation)
         {
@@ -607,9 +606,7 @@ namespace Telnetia.DiverOffice.LDM
                     }
                 }
 
-                LoggerParameterCollection lLoggerParameterCollection = new LoggerParameterCollection(lLoggerParameters);
-
-                return lLoggerParameterCollection;
+                return new LoggerParameterCollection(lLoggerParameters);
             }
             catch (Exception ex)
             {
