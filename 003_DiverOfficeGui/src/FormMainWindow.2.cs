@@ -440,7 +440,7 @@ namespace DiverOffice.Gui
             ChangeGuiControls(true);
             UserControlProjectEditor.LoadProject();
             SetUserControl(UserControlProjectEditor);
-            PopulateTreeViewNew();
+            PopulateTreeView();
         }
 
         /// <summary>
@@ -466,13 +466,13 @@ namespace DiverOffice.Gui
                     // Rebuilding the tree replaces all nodes. Later lines look up the matching new
                     // nodes by their text, because the old node references no longer belong to the
                     // tree.
-                    this.PopulateTreeViewNew();
+                    this.PopulateTreeView();
                     treeViewBrowser.SelectedNode = selectedNode;
                     treeViewBrowser.SelectedNode.Expand();
                     break;
                 case 1:
                     dataSeriesNode = treeViewBrowser.SelectedNode;
-                    this.PopulateTreeViewNew();
+                    this.PopulateTreeView();
                     LoadTimeSeriesForLocation(dataSeriesID, dataSeriesNode, dataSeriesNode);
                     foreach (TreeNode treeNode in treeViewBrowser.Nodes)
                     {
@@ -483,7 +483,7 @@ namespace DiverOffice.Gui
                 case 2:
                     selectedNode = treeViewBrowser.SelectedNode;
                     dataSeriesNode = treeViewBrowser.SelectedNode.Parent;
-                    this.PopulateTreeViewNew();
+                    this.PopulateTreeView();
                     foreach (TreeNode treeNode in treeViewBrowser.Nodes)
                     {
                         // First finds the location by its text, then the folder under it. The loop
@@ -508,7 +508,7 @@ namespace DiverOffice.Gui
                     // rebuild drops the current selection.
                     selectedNode = treeViewBrowser.SelectedNode.Parent;
                     locationNode = selectedNode.Parent;
-                    PopulateTreeViewNew();
+                    PopulateTreeView();
                     foreach (TreeNode treeNode in treeViewBrowser.Nodes)
                     {
                         locationNode = FindNodeInTree(treeNode, locationNode.Text);
@@ -531,7 +531,7 @@ namespace DiverOffice.Gui
         private TreeNode FindNodeInTree(TreeNode treeNode, string Text)
         {
             // Removes the "[n]  " sequence-number prefix (a number in brackets and two spaces),
-            // which PopulateTreeViewNew puts before location names. Node texts then match with or
+            // which PopulateTreeView puts before location names. Node texts then match with or
             // without the number, and case is ignored as well. For example, "[12]  Well A" matches
             // "well a".
             Regex diverFieldRegex = new Regex(@"\[([0-9]+)\]\s{2}");
@@ -544,7 +544,7 @@ namespace DiverOffice.Gui
         /// <summary>
         /// Update treeview.
         /// </summary>
-        private void PopulateTreeViewNew()
+        private void PopulateTreeView()
         {
             TreeNode treeNode;
 
@@ -935,7 +935,7 @@ namespace DiverOffice.Gui
                 // added, or otherwise the location with the reader's name is selected again.
                 if (FormDiver.DataDownloadedFromDiver)
                 {
-                    this.PopulateTreeViewNew();
+                    this.PopulateTreeView();
                     this.m_eventsTreeViewBrowserDisabled = true;
                     // Uses the data series ID the logger controller last worked with, so the new
                     // series is selected in the tree.
@@ -947,7 +947,7 @@ namespace DiverOffice.Gui
                 }
                 else if (FormDiver.NewLocationAdded)
                 {
-                    this.PopulateTreeViewNew();
+                    this.PopulateTreeView();
                     this.m_eventsTreeViewBrowserDisabled = true;
                     TreeNode treeNode = this.FindNodeInTree(treeViewBrowser.Nodes[0], FormDiver.LocationName);
                     treeViewBrowser.SelectedNode = treeNode;
@@ -970,7 +970,7 @@ namespace DiverOffice.Gui
                     foreach (TreeNode treeNode in treeViewBrowser.Nodes[0].Nodes)
                     {
                         // Removes the "[n]  " prefix. idIndex + 3 skips the "]" and the two spaces
-                        // that PopulateTreeViewNew puts after it.
+                        // that PopulateTreeView puts after it.
                         var idIndex = treeNode.Text.IndexOf("]");
                         string nameInTree = treeNode.Text;
                         if (idIndex > 0)
@@ -1084,7 +1084,7 @@ namespace DiverOffice.Gui
                 // series is selected.
                 if (FormImportDatFile.DialogResult == DialogResult.Yes)
                 {
-                    this.PopulateTreeViewNew();
+                    this.PopulateTreeView();
                     this.m_eventsTreeViewBrowserDisabled = true;
 
                     // A null selected node is passed, so the result is null when the last imported

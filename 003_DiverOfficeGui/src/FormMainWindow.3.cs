@@ -48,7 +48,7 @@ namespace DiverOffice.Gui
 				}
 				// The tree is rebuilt from scratch, so every node reference taken before this line
 				// is stale and nodes must be found again by full path.
-				PopulateTreeViewNew();
+				PopulateTreeView();
 				TreeNode treeNode = FindTreeNodeByFullPath(treeViewBrowser.Nodes, text);
 				// Stops the before-expand handler from reloading series while selection and
 				// expansion are restored programmatically; it is cleared again only on the success
@@ -478,7 +478,7 @@ namespace DiverOffice.Gui
 				// The tree is rebuilt only when the device import dialog returns OK.
 				if (formFieldDevice.DialogResult == DialogResult.OK)
 				{
-					PopulateTreeViewNew();
+					PopulateTreeView();
 				}
 			}
 			catch (CustomBLException ex)
@@ -691,7 +691,7 @@ namespace DiverOffice.Gui
 							else
 							{
 								instance.AddNewLocation(new Location(text, IsBaro: false));
-								PopulateTreeViewNew();
+								PopulateTreeView();
 								// Selects and expands the new location by searching every root
 								// node; the selection ends up on the result for the last root.
 								foreach (TreeNode node in treeViewBrowser.Nodes)

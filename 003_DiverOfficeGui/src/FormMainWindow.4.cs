@@ -157,7 +157,7 @@ namespace DiverOffice.Gui
                 // The controller is reset so the tree is rebuilt from freshly loaded locations
                 // rather than cached ones.
                 LocationController.DisposeInstanceIfExists();
-                PopulateTreeViewNew();
+                PopulateTreeView();
             }
             catch (Exception ex)
             {
@@ -219,7 +219,7 @@ namespace DiverOffice.Gui
             f.ShowDialog();
 
             // The merge may change series anywhere in the project, so the whole tree is rebuilt.
-            this.PopulateTreeViewNew();
+            this.PopulateTreeView();
             treeViewBrowser.Focus();
         }
 
@@ -248,7 +248,7 @@ namespace DiverOffice.Gui
             {
                 // If the location node can no longer be found or reloaded, the whole tree is
                 // rebuilt instead.
-                PopulateTreeViewNew();
+                PopulateTreeView();
             }
 
             treeViewBrowser.Focus();
@@ -416,7 +416,7 @@ namespace DiverOffice.Gui
                             f.Dispose();
                             // The tree is rebuilt even if the import dialog throws, because the
                             // import may create new monitoring points.
-                            this.PopulateTreeViewNew();
+                            this.PopulateTreeView();
                         }
                     }
                 }
@@ -458,7 +458,7 @@ namespace DiverOffice.Gui
                         // barometric series was created.
                         int dataSeriesID = f.m_dataSeriesId;
                         f.Dispose();
-                        PopulateTreeViewNew();
+                        PopulateTreeView();
 
                         if (dataSeriesID != -999)
                         {
@@ -508,7 +508,7 @@ namespace DiverOffice.Gui
                         finally
                         {
                             f.Dispose();
-                            PopulateTreeViewNew();
+                            PopulateTreeView();
                         }
                     }
                 }
@@ -568,7 +568,7 @@ namespace DiverOffice.Gui
                 if (f.ShowDialog() == DialogResult.OK)
                 {
                     var dataSeriesID = f.DataSeriesId;
-                    PopulateTreeViewNew();
+                    PopulateTreeView();
 
                     // A value of -1 means the import produced no data series to select.
                     if (dataSeriesID != -1)
@@ -655,7 +655,7 @@ namespace DiverOffice.Gui
         {
             // The tree is rebuilt first. Each location's series are then loaded one by one,
             // because series nodes are loaded on demand and ExpandAll alone would show nothing.
-            this.PopulateTreeViewNew();
+            this.PopulateTreeView();
 
             foreach (TreeNode treeNode in treeViewBrowser.Nodes[0].Nodes)
             {

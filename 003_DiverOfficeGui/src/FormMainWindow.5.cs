@@ -471,7 +471,7 @@ namespace DiverOffice.Gui
 
             // The tree is rebuilt in the new sort order, and then SearchTreeviewNode runs on the
             // rebuilt tree.
-            PopulateTreeViewNew();
+            PopulateTreeView();
             SearchTreeviewNode();
         }
 
@@ -479,7 +479,7 @@ namespace DiverOffice.Gui
         {
             m_treeViewSortOrder = TreeViewSortOrder.NameDesc;
 
-            PopulateTreeViewNew();
+            PopulateTreeView();
             SearchTreeviewNode();
         }
 
@@ -487,7 +487,7 @@ namespace DiverOffice.Gui
         {
             m_treeViewSortOrder = TreeViewSortOrder.SequenceNo;
 
-            PopulateTreeViewNew();
+            PopulateTreeView();
             SearchTreeviewNode();
         }
 
@@ -644,7 +644,7 @@ namespace DiverOffice.Gui
                 // opened. Any other result changes nothing.
                 if (form.DialogResult == DialogResult.Yes)
                 {
-                    PopulateTreeViewNew();
+                    PopulateTreeView();
                     UserControlProjectEditor.SetVisibilityAndNameDiverHubProject();
                 }
                 else

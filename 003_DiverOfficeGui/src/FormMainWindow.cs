@@ -359,7 +359,7 @@ namespace DiverOffice.Gui
         /// <param name="e"></param>
         void UserControlProject_AutoMergeTimeSeriesOptionSelected(object sender, EventArgs e)
         {
-            PopulateTreeViewNew();
+            PopulateTreeView();
             treeViewBrowser.Focus();
         }
         void UserControlDiverFieldSettings_SequenceNumberChanged(object sender, DiverFieldSequenceNumberChangedEventArgs e)
