@@ -33,7 +33,7 @@ namespace DiverOffice.Gui
         private Label labelLocation;
         private Label labelLocationValue;
 
-        public DataTable BingTable
+        public DataTable BindTable
         {
             get;
             set;
@@ -161,7 +161,7 @@ namespace DiverOffice.Gui
                 // Tables are recreated on each load so that no rows survive from an earlier
                 // showing.
                 DataTable = new DataTable();
-                BingTable = new DataTable();
+                BindTable = new DataTable();
                 PressureRangeTable = new DataTable();
                 ConductivityRangeTable = new DataTable();
                 IncompleteDataController = IncompleteDataController.GetInstance();
@@ -212,15 +212,15 @@ namespace DiverOffice.Gui
             string conductivityRange;
             string conductivityUnit;
             double conductivity;
-            // The data row bound to the current grid row is looked up in BingTable, so the grid's
+            // The data row bound to the current grid row is looked up in BindTable, so the grid's
             // display order does not matter.
-            index = BingTable.Rows.IndexOf(((DataRowView)dataGridViewDiverTypeRange.CurrentRow.DataBoundItem).Row);
+            index = BindTable.Rows.IndexOf(((DataRowView)dataGridViewDiverTypeRange.CurrentRow.DataBoundItem).Row);
             if (index >= 0)
             {
-                this.IncompleteDataController.DiverTypePartNo_Id = Convert.ToInt32(this.BingTable.Rows[index]["DiverTypePartNoId"].ToString());
-                this.IncompleteDataController.CurrentRequestData.TypeId = Convert.ToInt32(this.BingTable.Rows[index]["DiverTypeId"].ToString());
-                pressureRange = this.BingTable.Rows[index]["PressureRange"].ToString();
-                pressureUnit = this.BingTable.Rows[index]["PressureRangeUnit"].ToString();
+                this.IncompleteDataController.DiverTypePartNo_Id = Convert.ToInt32(this.BindTable.Rows[index]["DiverTypePartNoId"].ToString());
+                this.IncompleteDataController.CurrentRequestData.TypeId = Convert.ToInt32(this.BindTable.Rows[index]["DiverTypeId"].ToString());
+                pressureRange = this.BindTable.Rows[index]["PressureRange"].ToString();
+                pressureUnit = this.BindTable.Rows[index]["PressureRangeUnit"].ToString();
                 // A DBNull cell becomes an empty string here. A part number without a pressure
                 // range therefore keeps the earlier pressure and unit.
                 if (!pressureRange.Trim().Equals(string.Empty))
@@ -229,8 +229,8 @@ namespace DiverOffice.Gui
                     this.IncompleteDataController.CurrentRequestData.Pressure = pressure;
                     this.IncompleteDataController.CurrentRequestData.PressureUnit = pressureUnit;
                 }
-                conductivityRange = this.BingTable.Rows[index]["ConductivityRange"].ToString();
-                conductivityUnit = this.BingTable.Rows[index]["ConductivityRangeUnit"].ToString();
+                conductivityRange = this.BindTable.Rows[index]["ConductivityRange"].ToString();
+                conductivityUnit = this.BindTable.Rows[index]["ConductivityRangeUnit"].ToString();
                 // Same rule as for pressure: an empty conductivity range keeps the earlier value
                 // and unit.
                 if (!conductivityRange.Trim().Equals(string.Empty))
@@ -278,10 +278,10 @@ namespace DiverOffice.Gui
             // types.
             DataTable = (IncompleteDataController.CurrentRequestData.TypeId >= 0 ? IncompleteDataController.GetAllLoggerTypes(IncompleteDataController.CurrentRequestData.TypeId) : IncompleteDataController.GetAllLoggerTypes());
             FilterTypeIdTable(DataTable);
-            BingTable.Clear();
-            BingTable = ReConstuctTable(DataTable);
+            BindTable.Clear();
+            BindTable = ReConstuctTable(DataTable);
             dataGridViewDiverTypeRange.DataSource = null;
-            dataGridViewDiverTypeRange.DataSource = BingTable;
+            dataGridViewDiverTypeRange.DataSource = BindTable;
             dataGridViewDiverTypeRange.Refresh();
             // Columns 6 and 7 are DiverTypeId and DiverTypePartNoId, by position in
             // ReConstuctTable's column list. They stay in the table for GetUserSelection but are
@@ -290,7 +290,7 @@ namespace DiverOffice.Gui
             dataGridViewDiverTypeRange.Columns[7].Visible = false;
             for (int i = 0; i < dataGridViewDiverTypeRange.Columns.Count; i++)
             {
-                dataGridViewDiverTypeRange.Columns[i].HeaderText = BingTable.Columns[i].Caption;
+                dataGridViewDiverTypeRange.Columns[i].HeaderText = BindTable.Columns[i].Caption;
             }
         }
 
