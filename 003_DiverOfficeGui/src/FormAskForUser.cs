@@ -362,12 +362,12 @@ namespace DiverOffice.Gui
                         parameterTypeId = Convert.ToInt32(matchingRows[l]["parameter_type_id"].ToString());
                         // parameter_type_id 1 marks a pressure range and 3 a conductivity range.
                         // Other ids only contribute part number, name and type id.
-                        if (parameterTypeId == 1)
+                        if (parameterTypeId == (int)ParameterType.DiverPressure)
                         {
                             row["PressureRange"] = Convert.ToDouble(matchingRows[l]["range"].ToString());
                             row["PressureRangeUnit"] = matchingRows[l]["parameter_unit"].ToString();
                         }
-                        if (parameterTypeId == 3)
+                        if (parameterTypeId == (int)ParameterType.Conductivity)
                         {
                             conductivityCount++;
                             // Only the first conductivity range goes into the main row. Later ones
