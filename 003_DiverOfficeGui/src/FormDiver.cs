@@ -1329,7 +1329,7 @@ namespace DiverOffice.Gui
                                                 || loggerTypeId == 19
                                                 || loggerTypeId == 21
                                                 || loggerTypeId == 24 )
-                                           && downloadDataMethod == DataDownloadMethod.Method0;
+                                           && downloadDataMethod == DataDownloadMethod.All;
 
             // An attempt uses up one of the two tries only when iProgress ends where the previous
             // attempt left it. A download that keeps advancing can therefore run more than two
@@ -2347,7 +2347,7 @@ namespace DiverOffice.Gui
 
         /// <summary>
         /// The saved method is read from the user settings. A method not available on this logger
-        /// falls back to Method0 in memory only; the saved setting is left as it was.
+        /// falls back to All in memory only; the saved setting is left as it was.
         /// </summary>
         private void InitDataButton()
         {
@@ -2373,9 +2373,9 @@ namespace DiverOffice.Gui
                 backupDataToolStripMenuItem.Visible = false;
                 backupDataToolStripMenuItem.Checked = false;
 
-                if (m_DataDownloadMethod == DataDownloadMethod.Method2)
+                if (m_DataDownloadMethod == DataDownloadMethod.Backup)
                 {
-                    m_DataDownloadMethod = DataDownloadMethod.Method0;
+                    m_DataDownloadMethod = DataDownloadMethod.All;
                 }
             }
             // "New data" is hidden when the logger does not allow partial download.
@@ -2383,18 +2383,18 @@ namespace DiverOffice.Gui
             {
                 lastDataToolStripMenuItem.Visible = false;
                 lastDataToolStripMenuItem.Checked = false;
-                if (m_DataDownloadMethod == DataDownloadMethod.Method1)
+                if (m_DataDownloadMethod == DataDownloadMethod.New)
                 {
-                    m_DataDownloadMethod = DataDownloadMethod.Method0;
+                    m_DataDownloadMethod = DataDownloadMethod.All;
                 }
             }
             switch (m_DataDownloadMethod)
             {
-                case DataDownloadMethod.Method1:
+                case DataDownloadMethod.New:
                     toolStripButtonData.Text = AppStrings.appDiverDataDownloadMethodNew;
                     lastDataToolStripMenuItem.Checked = true;
                     break;
-                case DataDownloadMethod.Method2:
+                case DataDownloadMethod.Backup:
                     toolStripButtonData.Text = AppStrings.appDiverDataDownloadMethodBackup;
                     backupDataToolStripMenuItem.Checked = true;
                     break;
@@ -2416,10 +2416,10 @@ namespace DiverOffice.Gui
         {
             switch (m_DataDownloadMethod)
             {
-                case DataDownloadMethod.Method1:
+                case DataDownloadMethod.New:
                     toolStripButtonData.Image = Resources.Diver_NewData_32;
                     break;
-                case DataDownloadMethod.Method2:
+                case DataDownloadMethod.Backup:
                     toolStripButtonData.Image = Resources.Diver_BackupData_32;
                     break;
                 case DataDownloadMethod.Method3:
@@ -2433,19 +2433,19 @@ namespace DiverOffice.Gui
 
         private void AllDataToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            m_DataDownloadMethod = DataDownloadMethod.Method0;
+            m_DataDownloadMethod = DataDownloadMethod.All;
             UncheckOtherToolStripMenuItems(sender);
         }
 
         private void LastDataToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            m_DataDownloadMethod = DataDownloadMethod.Method1;
+            m_DataDownloadMethod = DataDownloadMethod.New;
             UncheckOtherToolStripMenuItems(sender);
         }
 
         private void BackupDataToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            m_DataDownloadMethod = DataDownloadMethod.Method2;
+            m_DataDownloadMethod = DataDownloadMethod.Backup;
             UncheckOtherToolStripMenuItems(sender);
         }
 
@@ -2814,9 +2814,9 @@ namespace DiverOffice.Gui
                         bool downloadResult = false;
                         try
                         {
-                            // Method0 is used whatever method is selected, so all stored data is
+                            // All is used whatever method is selected, so all stored data is
                             // fetched before the update.
-                            downloadResult = DownloadData(DataDownloadMethod.Method0, m_loggerController.ConnectedDevice, m_loggerController.TypeID, m_locationLoggerSettings.DatFileHeader);
+                            downloadResult = DownloadData(DataDownloadMethod.All, m_loggerController.ConnectedDevice, m_loggerController.TypeID, m_locationLoggerSettings.DatFileHeader);
                         }
                         catch (CommunicationException)
                         {
