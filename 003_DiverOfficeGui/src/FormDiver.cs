@@ -944,7 +944,7 @@ namespace DiverOffice.Gui
                 // Set pmp unit and pmp value
                 m_samplingMethodController.SetTempMethodByShortName((string)comboBoxSampleMethod.SelectedValue);
                 string baseTimeValue = "";
-                LoggerSampleRateUnit sampleRateUnit = LoggerSampleRateUnit.EnumSecond;
+                LoggerSampleRateUnit sampleRateUnit = LoggerSampleRateUnit.Second;
                 SamplingMethod.GetUnitAndValueFromSampleRate(m_samplingMethodController.TempMethod.BaseSampleRate,
                     ref sampleRateUnit, ref baseTimeValue);
                 comboBoxSampleRateUnit.SelectedIndex = (int)sampleRateUnit;

@@ -96,7 +96,7 @@ namespace DiverOffice.Gui
             textBoxDescription.Text = samplingMethodController.TempMethod.Description;
             //Stampling rate
             string rateValue = "";
-            LoggerSampleRateUnit rateUnit = LoggerSampleRateUnit.Hours;
+            LoggerSampleRateUnit rateUnit = LoggerSampleRateUnit.Hour;
 
             SamplingMethod.GetUnitAndValueFromSampleRate(samplingMethodController.TempMethod.BaseSampleRate, ref rateUnit, ref rateValue);
             // The enum value is used directly as the list index, so the unit items must keep the

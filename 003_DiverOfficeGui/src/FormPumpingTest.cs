@@ -349,7 +349,7 @@ namespace DiverOffice.Gui
 
             // maybe an invalid sampling rate is in the method; it is the best for the description and BaseSampleRate to be in sync
             var displayedRateValue = "";
-            var rateUnit = LoggerSampleRateUnit.Seconds;
+            var rateUnit = LoggerSampleRateUnit.Second;
             SamplingMethod.GetUnitAndValueFromSampleRate(m_samplingMethodController.TempMethod.BaseSampleRate, ref rateUnit, ref displayedRateValue);
             // The unit is set before the value text because the unit handler may hide and clear
             // the value box, or fill in "1".

@@ -873,7 +873,7 @@ namespace DiverOffice.Gui.Controls
         private void SetSampleMethod(LocationLoggerSettings loggerSettings)
         {
             string sampleValue = "";
-            LoggerSampleRateUnit sampleUnit = LoggerSampleRateUnit.Seconds;
+            LoggerSampleRateUnit sampleUnit = LoggerSampleRateUnit.Second;
             SamplingMethod.GetUnitAndValueFromSampleRate(loggerSettings.SampleRate, ref sampleUnit, ref sampleValue);
             // An empty sample value becomes null so that the numeric box shows nothing.
             textBoxSampleRateValue.NumericValue = (sampleValue == "") ? null : sampleValue;
@@ -891,7 +891,7 @@ namespace DiverOffice.Gui.Controls
                 string fastSampleRate = sampleMethod.Substring(1,
                     (sampleMethod.Length - "A".Length));
                 string fastSampleValue = "";
-                LoggerSampleRateUnit fastSampleUnit = LoggerSampleRateUnit.Seconds;
+                LoggerSampleRateUnit fastSampleUnit = LoggerSampleRateUnit.Second;
                 SamplingMethod.GetUnitAndValueFromSampleRate(fastSampleRate, ref fastSampleUnit, ref fastSampleValue);
                 comboBoxFastSampleRateUnit.SelectedIndex = (int)fastSampleUnit;
                 if (fastSampleValue == "")
