@@ -194,14 +194,14 @@ namespace DiverOffice.Gui
                 ChartType chartType;
                 foreach (DataRow row in m_parametersForPlotSettings.Rows)
                 {
-                    chartAxis = ChartAxis.PrimaryY;
-                    chartType = ChartType.LINEAR;
+                    chartAxis = ChartAxis.Left;
+                    chartType = ChartType.Line;
                     for (int i = 0; i < comboBoxStyle.Items.Count; i++)
                     {
                         if (row["style_name"].ToString() == comboBoxStyle.Items[i].ToString())
                         {
                             // The item index becomes the ChartType value, so ChartType numbering
-                            // must follow comboBoxStyle's item order. If no item matches, LINEAR
+                            // must follow comboBoxStyle's item order. If no item matches, Line
                             // stays.
                             chartType = (ChartType)i;
                             break;
