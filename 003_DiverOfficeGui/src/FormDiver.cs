@@ -1369,7 +1369,7 @@ namespace DiverOffice.Gui
                 catch (CommunicationException)
                 {
                     // On a communication error, only the last allowed attempt rethrows, after
-                    // hiding the status strip. Earlier attempts retry at Bd9600.
+                    // hiding the status strip. Earlier attempts retry at baud9k6.
                     if (retryDownload >= numberOfAttempts - 1)
                     {
                         statusStripDiver.Visible = false;
@@ -1379,7 +1379,7 @@ namespace DiverOffice.Gui
                         throw;
                     }
                     //try again the downloading with a lower speed
-                    diverBaudrate = Baudrate.Bd9600;
+                    diverBaudrate = Baudrate.baud9k6;
                     continue;
                 }
                 catch
