@@ -100,29 +100,29 @@ namespace DiverOffice.Gui
 						// F3 gives three decimals in the user's culture, so 1413 / 1000 shows as
 						// "1.413" or "1,413". The F3/F2 choices match the checkbox texts set in
 						// FormCalibration_Load.
-						MessageBox.Show(string.Format(AppStrings.appMsgCalibrationImmerseSolution, ((double)CalibrationSolution.Cal1413 / 1000).ToString("F3", CultureInfo.CurrentCulture) ?? ""), ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-                        ok = m_calibrationController.Calibrate(CalibrationSolution.Cal1413);
+						MessageBox.Show(string.Format(AppStrings.appMsgCalibrationImmerseSolution, ((double)CalibrationSolution.Solution1Point413 / 1000).ToString("F3", CultureInfo.CurrentCulture) ?? ""), ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                        ok = m_calibrationController.Calibrate(CalibrationSolution.Solution1Point413);
                     }
 
                     if (checkBoxSolution5Point000.Checked && ok)
                     {
                         nLogger.Info("Calibrating 5.000 mS/cm solution.");
-						MessageBox.Show(string.Format(AppStrings.appMsgCalibrationImmerseSolution, ((double)CalibrationSolution.Cal5000 / 1000).ToString("F3", CultureInfo.CurrentCulture) ?? ""), ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-                        ok = m_calibrationController.Calibrate(CalibrationSolution.Cal5000);
+						MessageBox.Show(string.Format(AppStrings.appMsgCalibrationImmerseSolution, ((double)CalibrationSolution.Solution5Point000 / 1000).ToString("F3", CultureInfo.CurrentCulture) ?? ""), ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                        ok = m_calibrationController.Calibrate(CalibrationSolution.Solution5Point000);
                     }
 
                     if (checkBoxSolution12Point88.Checked && ok)
                     {
                         nLogger.Info("Calibrating 12.88 mS/cm solution.");
-						MessageBox.Show(string.Format(AppStrings.appMsgCalibrationImmerseSolution, ((double)CalibrationSolution.Cal12880 / 1000).ToString("F2", CultureInfo.CurrentCulture) ?? ""), ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-                        ok = m_calibrationController.Calibrate(CalibrationSolution.Cal12880);
+						MessageBox.Show(string.Format(AppStrings.appMsgCalibrationImmerseSolution, ((double)CalibrationSolution.Solution12Point88 / 1000).ToString("F2", CultureInfo.CurrentCulture) ?? ""), ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                        ok = m_calibrationController.Calibrate(CalibrationSolution.Solution12Point88);
                     }
 
                     if (checkBoxSolution80Point00.Checked && ok)
                     {
                         nLogger.Info("Calibrating 80.00 mS/cm solution.");
-						MessageBox.Show(string.Format(AppStrings.appMsgCalibrationImmerseSolution, ((double)CalibrationSolution.Cal80000 / 1000).ToString("F2", CultureInfo.CurrentCulture) ?? ""), ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
-                        ok = m_calibrationController.Calibrate(CalibrationSolution.Cal80000);
+						MessageBox.Show(string.Format(AppStrings.appMsgCalibrationImmerseSolution, ((double)CalibrationSolution.Solution80Point00 / 1000).ToString("F2", CultureInfo.CurrentCulture) ?? ""), ResourceManagerWrapper.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                        ok = m_calibrationController.Calibrate(CalibrationSolution.Solution80Point00);
                     }
 
                     if (ok)
@@ -326,10 +326,10 @@ namespace DiverOffice.Gui
 
         private void FormCalibration_Load(object sender, EventArgs e)
         {
-            checkBoxSolution1Point413.Text = ((double)CalibrationSolution.Cal1413 / 1000).ToString("F3", CultureInfo.CurrentCulture) + " mS/cm";
-            checkBoxSolution5Point000.Text = ((double)CalibrationSolution.Cal5000 / 1000).ToString("F3", CultureInfo.CurrentCulture) + " mS/cm";
-            checkBoxSolution12Point88.Text = ((double)CalibrationSolution.Cal12880 / 1000).ToString("F2", CultureInfo.CurrentCulture) + " mS/cm";
-            checkBoxSolution80Point00.Text = ((double)CalibrationSolution.Cal80000 / 1000).ToString("F2", CultureInfo.CurrentCulture) + " mS/cm";
+            checkBoxSolution1Point413.Text = ((double)CalibrationSolution.Solution1Point413 / 1000).ToString("F3", CultureInfo.CurrentCulture) + " mS/cm";
+            checkBoxSolution5Point000.Text = ((double)CalibrationSolution.Solution5Point000 / 1000).ToString("F3", CultureInfo.CurrentCulture) + " mS/cm";
+            checkBoxSolution12Point88.Text = ((double)CalibrationSolution.Solution12Point88 / 1000).ToString("F2", CultureInfo.CurrentCulture) + " mS/cm";
+            checkBoxSolution80Point00.Text = ((double)CalibrationSolution.Solution80Point00 / 1000).ToString("F2", CultureInfo.CurrentCulture) + " mS/cm";
             radioButtonUserCalibration.Checked = Properties.Settings.Default.ctdCalUser;
             radioButtonFactorySettings.Checked = !Properties.Settings.Default.ctdCalUser;
             // label1 mirrors the factory option, matching SetRadioButtonsStatus.
