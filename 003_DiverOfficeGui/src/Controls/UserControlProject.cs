@@ -81,15 +81,15 @@ namespace DiverOffice.Gui.Controls
 			this.comboBoxVerticalReferenceDatum.SelectedValue = m_projectController.TempProject.VerticalReferenceDatum.ID;
 
 			//Load Daylight saving time
-			if (m_projectController.TempProject.ProjectTimeType == ProjectTimeType.SYS)
+			if (m_projectController.TempProject.ProjectTimeType == ProjectTimeType.SystemTime)
 			{
 				radioButtonSystemTime.Checked = true;
 			}
-			else if (m_projectController.TempProject.ProjectTimeType == ProjectTimeType.WT)
+			else if (m_projectController.TempProject.ProjectTimeType == ProjectTimeType.WinterTime)
 			{
 				radioButtonWinterTime.Checked = true;
 			}
-			else if (m_projectController.TempProject.ProjectTimeType == ProjectTimeType.ST)
+			else if (m_projectController.TempProject.ProjectTimeType == ProjectTimeType.SummerTime)
 			{
 				radioButtonSummerTime.Checked = true;
 			}
@@ -336,7 +336,7 @@ namespace DiverOffice.Gui.Controls
 
 			if (radioButtonWinterTime.Checked)
 			{
-				m_projectController.TempProject.ProjectTimeType = ProjectTimeType.WT;
+				m_projectController.TempProject.ProjectTimeType = ProjectTimeType.WinterTime;
 			}
 			else if (radioButtonUTC.Checked)
 			{
@@ -344,11 +344,11 @@ namespace DiverOffice.Gui.Controls
 			}
 			else if (radioButtonSummerTime.Checked)
 			{
-				m_projectController.TempProject.ProjectTimeType = ProjectTimeType.ST;
+				m_projectController.TempProject.ProjectTimeType = ProjectTimeType.SummerTime;
 			}
 			else if (radioButtonSystemTime.Checked)
 			{
-				m_projectController.TempProject.ProjectTimeType = ProjectTimeType.SYS;
+				m_projectController.TempProject.ProjectTimeType = ProjectTimeType.SystemTime;
 			}
 			this.SaveProject();
 		}
