@@ -422,7 +422,7 @@ namespace DiverOffice.Gui
             labelPressureRange.Visible = false;
             labelPressureRangeUnit.Visible = false;
             labelPressureRangeValue.Visible = false;
-            if (IncompleteDataController.IsRequestTypeGiven(RequestType.Pressure))
+            if (IncompleteDataController.IsRequestTypeGiven(RequestType.PressureRange))
             {
                 // A pressure of zero or less leaves the value label's text as it was, while the
                 // caption and unit are still shown.
@@ -435,7 +435,7 @@ namespace DiverOffice.Gui
                 labelPressureRangeUnit.Visible = true;
                 labelPressureRangeValue.Visible = true;
             }
-            if (IncompleteDataController.IsRequestTypeGiven(RequestType.Conductivity))
+            if (IncompleteDataController.IsRequestTypeGiven(RequestType.ConductivityRange))
             {
                 if (IncompleteDataController.CurrentRequestData.Conductivity > 0)
                 {
