@@ -773,7 +773,7 @@ namespace DiverOffice.Gui
 						int targetLocationID = int.Parse(m_selectedNode.Parent.Tag.ToString());
 						// Merging happens only if the project option asks for it and the target
 						// already has series; otherwise the series is just moved.
-						if (ProjectController.Instance.GetMergeTimeSeriesOption() == MergeTimeSeries.MergeIfCloseInTime && dataSeriesFolderNode.GetNodeCount(includeSubTrees: false) != 0)
+						if (ProjectController.Instance.GetMergeTimeSeriesOption() == MergeTimeSeries.Auto && dataSeriesFolderNode.GetNodeCount(includeSubTrees: false) != 0)
 						{
 							BarometricCompensationMethod barometricCompensationMethod = instance.GetBarometricCompensationMethod(num);
 							BarometricCompensationMethod barometricCompensationMethod2 = instance.GetBarometricCompensationMethod(dataSeriesID);

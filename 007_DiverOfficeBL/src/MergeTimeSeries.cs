@@ -2,7 +2,7 @@ namespace DiverOffice.BL
 {
     /// <summary>
     /// How a project merges the time series of a monitoring point: automatically or only when the
-    /// user asks. The tree's drop reads the automatic option as MergeIfCloseInTime.
+    /// user asks. MergeIfCloseInTime is another name of Auto.
     /// </summary>
     public enum MergeTimeSeries
     {

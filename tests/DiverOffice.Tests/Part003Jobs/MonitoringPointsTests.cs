@@ -16,7 +16,7 @@ namespace DiverOffice.Tests.Part003Jobs
     public class MonitoringPointsTests : BLDatabase
     {
         /// <summary>
-        /// TreeViewBrowser_DragDrop merges when the project's option reads MergeIfCloseInTime,
+        /// TreeViewBrowser_DragDrop merges when the project's option reads Auto,
         /// otherwise moves the series, and then lets DataController go.
         /// </summary>
         [Fact]
@@ -25,9 +25,9 @@ namespace DiverOffice.Tests.Part003Jobs
             int moved = ImportMon("well b", "..00-A1234  214", 1030, 1031);
             Location target = LocationController.GetInstance().AddNewLocation(new Location("well a", false));
             ProjectController projects = ProjectController.Instance;
-            Assert.NotEqual(MergeTimeSeries.MergeIfCloseInTime, projects.GetMergeTimeSeriesOption());
+            Assert.NotEqual(MergeTimeSeries.Auto, projects.GetMergeTimeSeriesOption());
             projects.TempProject.MergeTimeSeriesOption = MergeTimeSeries.Auto;
-            Assert.Equal(MergeTimeSeries.MergeIfCloseInTime, projects.GetMergeTimeSeriesOption());
+            Assert.Equal(MergeTimeSeries.Auto, projects.GetMergeTimeSeriesOption());
 
             Assert.True(DataController.GetInstance().ChangeDataSeriesLocation(target.ID, moved));
             DataController.DisposeInstanceIfExists();
