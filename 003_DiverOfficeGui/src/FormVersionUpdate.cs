@@ -81,13 +81,13 @@ namespace DiverOffice.Gui
             }
             if (radioButtonRemind.Checked)
             {
-                Settings.Default.versionNotification = latestVersion.ToString() + "," + VersionUpdate.REMIND.ToString() + "," + DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+                Settings.Default.versionNotification = latestVersion.ToString() + "," + VersionUpdate.NotificationOn.ToString() + "," + DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                 Settings.Default.Save();
                 return;
             }
             if (radioButtonIgnore.Checked)
             {
-                Settings.Default.versionNotification = latestVersion.ToString() + "," + VersionUpdate.IGNORE.ToString() + "," + DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+                Settings.Default.versionNotification = latestVersion.ToString() + "," + VersionUpdate.NotificationOff.ToString() + "," + DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                 Settings.Default.Save();
                 return;
             }
