@@ -10,7 +10,8 @@ using Xunit;
 namespace DiverOffice.Tests.Part003Jobs
 {
     /// <summary>
-    /// Jobs 8, 9 and 12 through the calls FormMainWindow makes for them.
+    /// Monitoring points through the calls FormMainWindow makes: dragging a series to another point,
+    /// the export of Diver settings per point, and the "Set as baro for all" item that needs a licence.
     /// </summary>
     [Collection("Database")]
     public class MonitoringPointsTests : BLDatabase
