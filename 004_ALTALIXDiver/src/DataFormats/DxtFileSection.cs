@@ -103,8 +103,8 @@ namespace ALTALIX.Diver.DataFormats {
 
 		/// <summary>
 		/// Bytes are scanned up to the first 0xFD. Reaching 0xFB, 0xFC or 0xFE, or 0xFF outside the
-		/// first three bytes of block 0, ends the scan with the block treated as not corrupt. A
-		/// block that reaches 0xFD or its end without such a byte counts as corrupt.
+		/// first three bytes of block 0, ends the scan with the block counted as corrupt. A
+		/// block that reaches 0xFD or its end without such a byte is not corrupt.
 		/// </summary>
 		public bool IsCorrupt {
 			get {
