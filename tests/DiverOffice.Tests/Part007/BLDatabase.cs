@@ -17,6 +17,9 @@ namespace DiverOffice.Tests.Part007
 
         protected BLDatabase()
         {
+            // The DXT network controller is not among Utility.DisposeAll's singletons and keeps the
+            // database it was built on.
+            DxtNetworkController.DisposeInstanceIfExists();
             Utility.DisposeAll();
             TempDatabase.Open(folder);
             ConfigurationManager.AppSettings["ProjectFolder"] = Path.Combine(folder, "projects");
