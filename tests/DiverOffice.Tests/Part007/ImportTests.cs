@@ -53,7 +53,7 @@ namespace DiverOffice.Tests.Part007
         [Fact]
         public void ImportExampleData_StoresTheWellAndTheBaro()
         {
-            string examples = Path.Combine(Path.GetDirectoryName(typeof(ImportTests).Assembly.Location), "../../../../../003_DiverOfficeGui/Examples");
+            string examples = Path.Combine(Path.GetDirectoryName(typeof(ImportTests).Assembly.Location), "../../../../../DiverOffice.Gui/Examples");
             ImportingController importing = ImportingController.Instance;
             importing.ValidateDataFiles(Directory.GetFiles(examples, "*.MON"));
             importing.RemoveWrongDataFiles();
