@@ -1,5 +1,5 @@
 // Stand-in for the WPF part of Caliburn.Micro (Caliburn.Micro.Platform), which no registry here
-// serves (only Caliburn.Micro.Core is): the window manager contract that 002's view models are
+// serves (only Caliburn.Micro.Core is): the window manager contract that DiverField.WpfClient.ViewModels's view models are
 // handed by the shell that hosts them.
 using System.Collections.Generic;
 

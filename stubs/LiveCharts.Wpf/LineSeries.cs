@@ -1,5 +1,5 @@
 // Stand-in for LiveCharts.Wpf 0.9, which no registry here serves: the line series and point
-// geometry that 002's DataGraphViewModel sets. It holds what a view needs to draw the line.
+// geometry that DiverField.WpfClient.ViewModels's DataGraphViewModel sets. It holds what a view needs to draw the line.
 using System.Windows;
 using System.Windows.Media;
 

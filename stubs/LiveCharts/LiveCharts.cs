@@ -1,5 +1,5 @@
 // Stand-in for LiveCharts 0.9 (the core assembly), which no registry here serves: the chart values,
-// series collection and X/Y mapper that 002's DataGraphViewModel builds. It holds the data and the
+// series collection and X/Y mapper that DiverField.WpfClient.ViewModels's DataGraphViewModel builds. It holds the data and the
 // mapping for a view to draw; it draws nothing itself.
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@
 //   DiverOffice/GetProjectNames  {Username, Password}             the projects, their Data without the
 //                                                                 monitoring points and hardware
 //   DiverOffice/GetProjectData   {Username, Password, ProjectId}  the whole project; 204 if there is none
-// (007's Credentials and ProjectDataRequest). A wrong user or password gives 401, any other path 404.
+// (DiverOffice.BL's Credentials and ProjectDataRequest). A wrong user or password gives 401, any other path 404.
 using System;
 using System.Collections.Generic;
 using System.IO;

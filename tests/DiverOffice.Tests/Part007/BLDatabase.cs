@@ -8,7 +8,7 @@ using Xunit;
 namespace DiverOffice.Tests.Part007
 {
     /// <summary>
-    /// Test base: a new database (through 008 on the SQL CE replacement) and project folder in a
+    /// Test base: a new database (through DiverOffice.DB on the SQL CE replacement) and project folder in a
     /// temp folder, the business logic's singletons started afresh, and one project loaded.
     /// </summary>
     public abstract class BLDatabase : IDisposable

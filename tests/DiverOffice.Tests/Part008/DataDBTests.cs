@@ -8,7 +8,7 @@ using Xunit;
 namespace DiverOffice.Tests.Part008
 {
     /// <summary>
-    /// 008 on the SQL CE replacement, reached through DataDBController as the program joins it, on a
+    /// DiverOffice.DB on the SQL CE replacement, reached through DataDBController as the program joins it, on a
     /// database in a fresh temp folder.
     /// </summary>
     [Collection("Database")]

@@ -9,8 +9,8 @@ using Xunit;
 namespace DiverOffice.Tests.Part009
 {
     /// <summary>
-    /// 009's DO1 path: an older Diver-Office database file (made here through the SQL CE
-    /// replacement) read through 012, which the importer loads by reflection. The DHO server it
+    /// Telnetia.DiverOffice.DHO's DO1 path: an older Diver-Office database file (made here through the SQL CE
+    /// replacement) read through Telnetia.DiverOffice.SqlCeCommands, which the importer loads by reflection. The DHO server it
     /// imports into is SQL Server, which can't be had here.
     /// </summary>
     public class ImportDO1Tests : IDisposable

@@ -10,9 +10,9 @@ using Xunit;
 namespace DiverOffice.Tests.Part010
 {
     /// <summary>
-    /// 010's LDM import without its Paradox tables (Jet OLE DB is Windows-only): rows shaped as
+    /// Telnetia.DiverOffice.LDM's LDM import without its Paradox tables (Jet OLE DB is Windows-only): rows shaped as
     /// LdmDataDb's queries return them are mapped by LdmDbMapper and saved by PersisteLDMData
-    /// through 007 on a test database.
+    /// through DiverOffice.BL on a test database.
     /// </summary>
     [Collection("Database")]
     public class LdmImportTests : BLDatabase

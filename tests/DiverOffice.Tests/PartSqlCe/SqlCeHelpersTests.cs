@@ -9,8 +9,8 @@ using SqlCeHelper = Telnetia.DiverOffice.SqlCeCommands.SqlCeCommands;
 namespace DiverOffice.Tests.PartSqlCe
 {
     /// <summary>
-    /// 011/012, the SQL CE helpers that backup and restore (and the older-database import) use,
-    /// on a database file the test creates; and 008's own statements run as the program sends them.
+    /// Telnetia.DiverOffice.MigrateSSCE and Telnetia.DiverOffice.SqlCeCommands, the SQL CE helpers that backup and restore (and the older-database import) use,
+    /// on a database file the test creates; and DiverOffice.DB's own statements run as the program sends them.
     /// </summary>
     public class SqlCeHelpersTests : IDisposable
     {
