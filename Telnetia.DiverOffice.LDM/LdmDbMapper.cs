@@ -542,8 +542,8 @@ namespace Telnetia.DiverOffice.LDM
             return lLoggerParameter;
         }
         /// <summary>
-        /// Parameter order is pressure, then temperature, then conductivity (3-channel types only),
-        /// then compensated pressure when CompStatusNr is 2 or 3. ParameterID equals the array
+        /// Parameter order is pressure, then temperature (2- and 3-channel types), then conductivity
+        /// (3-channel types only), then compensated pressure when CompStatusNr is 2 or 3. ParameterID equals the array
         /// index. For example, type 12 with status 3 gives 4 parameters with IDs 0 to 3, and type 7
         /// with status 2 gives pressure, temperature and compensated pressure with IDs 0 to 2.
         /// </summary>
@@ -581,16 +581,13 @@ namespace Telnetia.DiverOffice.LDM
                     lLoggerParameters[paramPosition] = CreateLoggerParameterPressure(dataRow, dtRecords);
                     lLoggerParameters[paramPosition].ParameterID = paramPosition;
                 }
-                if (parametersQ > 1)
+                if (chanelsQ > 1)
                 {
                     paramPosition++;
                     lLoggerParameters[paramPosition] = CreateLoggerParameterTemperature(dataRow["IDkanaal2"].ToString(), dtRecords);
                     lLoggerParameters[paramPosition].ParameterID = paramPosition;
                 }
-                // A 1-channel logger that keeps compensated pressure has parametersQ 2, so its
-                // second slot is filled by the temperature branch and the compensated pressure is
-                // never added here.
-                if (parametersQ > 2)
+                if (parametersQ > 1)
                 {
                     if (chanelsQ == 3)
                     {

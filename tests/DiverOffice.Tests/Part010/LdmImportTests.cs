@@ -94,6 +94,18 @@ namespace DiverOffice.Tests.Part010
         }
 
         [Fact]
+        public void LdmOneChannelSeries_KeepsItsCompensatedPressure_WithoutATemperature()
+        {
+            DataRow row = SeriesRow("AB123", 3);
+            row["TypeNr"] = 13; // a Flowman, a 1-channel type
+
+            DataSeries series = mapper.ParseLdmDataSeriesInformation(row, Measurements());
+            var types = new List<ParameterType>();
+            foreach (LoggerParameter parameter in series.ParameterList) types.Add(parameter.ParameterType);
+            Assert.Equal(new List<ParameterType> { ParameterType.Flowman, ParameterType.CompensatedPressure }, types);
+        }
+
+        [Fact]
         public void LdmEventBasedSeries_KeepsItsVariationInTheSampleMode()
         {
             DataRow row = SeriesRow("AB123", 3);
