@@ -309,7 +309,11 @@ namespace ALTALIX.Diver.GateSConfigurator.ViewModels
                     return false;
 
                 // Both conditions are needed: the request must succeed and the expected line must
-                // have been seen on this port.
+                // have been seen on this port. That line comes in on the port's own thread and may
+                // follow the request's completion, so it is waited for up to 5 seconds.
+                for (int waited = 0; waited < 5000 && !System.Threading.Volatile.Read(ref isCommConfirmedConnected); waited += 10)
+                    await Task.Delay(10);
+
                 if(!isCommConfirmedConnected)
                     return false;
 
