@@ -649,9 +649,7 @@ namespace ALTALIX.Diver.Communication.GateSMessages
 
         public GSMStatus GsmStatus
         {
-            // Reads index 2, the same byte as BtStatus; only three fields are defined, so there is
-            // no separate GSM byte to read.
-            get { return (GSMStatus)(byte)ReceivedParameters[2]; }
+            get { return (GSMStatus)(byte)ReceivedParameters[3]; }
         }
 
         public GetStatus() 
@@ -659,6 +657,7 @@ namespace ALTALIX.Diver.Communication.GateSMessages
                          new List<ParameterDefinition>()
                          { 
                              new ParameterDefinition(){ Type = typeof(UInt16), Size=2 },
+                             new ParameterDefinition(){ Type = typeof(byte), Size=1 },
                              new ParameterDefinition(){ Type = typeof(byte), Size=1 },
                              new ParameterDefinition(){ Type = typeof(byte), Size=1 }
                          })

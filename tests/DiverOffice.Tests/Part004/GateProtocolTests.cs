@@ -30,6 +30,12 @@ namespace DiverOffice.Tests.Part004
             var sr = new GetSRParameters();
             sr.Execute(gate);
             Assert.Equal(FakeGate.NetworkId, sr.NetworkId);
+
+            fake.Replies[GetStatus.OPCODE] = new byte[] { 0x10, 0x00, 0x01, 0x04, 0x02 }; // command, SR, BT, GSM
+            var status = new GetStatus();
+            status.Execute(gate);
+            Assert.Equal(GetStatus.BTStatus.Paired, status.BtStatus);
+            Assert.Equal(GetStatus.GSMStatus.Registered, status.GsmStatus);
         }
 
         [Fact]
