@@ -79,10 +79,11 @@ namespace DiverOffice.Gui
 			UserControlGravityAndWaterDensity.ComboBoxGravity.SelectedValue = m_baroCompensationParameters.GravityType;
 			UserControlGravityAndWaterDensity.ComboBoxDensity.SelectedValue = m_baroCompensationParameters.DensityType;
 			// The casing value and both combo selections are set before CalcGravityDensity so the
-			// calculation sees the loaded state.
+			// calculation sees the loaded state. The DiverHUB box is set after it, once its handlers
+			// are on, so its forced choices take the altitude from the casing and recompute gravity.
 			UserControlGravityAndWaterDensity.TopOfCasingValue = m_topOfCasing;
-			UserControlGravityAndWaterDensity.CheckBoxDiverHubBaroComp.Checked = m_baroCompensationParameters.UseDiverHubBaroComp;
 			UserControlGravityAndWaterDensity.CalcGravityDensity();
+			UserControlGravityAndWaterDensity.CheckBoxDiverHubBaroComp.Checked = m_baroCompensationParameters.UseDiverHubBaroComp;
 		}
 
 		private void ButtonCancel_Click(object sender, EventArgs e)

@@ -206,6 +206,28 @@ namespace DiverOffice.Tests.Part003Jobs
         }
 
         [Fact]
+        public void BaroCompensationParameters_StoredDiverHubCompensationTakesTheAltitudeFromTheTopOfCasing()
+        {
+            ImportMon("well u", "..00-A1234  214", 1030);
+            PointSettingsAndImportTests.FirstStartUnits();
+            Location well = LocationController.GetInstance().GetExistingLocation("well u");
+            BaroCompensationParameters stored = LocationController.GetInstance().GetBaroCompensationParameters(well.ID);
+            stored.UseDiverHubBaroComp = true;
+            stored.AltitudeUseToc = false;
+            stored.AltitudeValue = 100;
+            stored.LatitudeValue = 52;
+            LocationController.GetInstance().SaveBaroCompensationOptions(stored);
+            using (var form = new FormBaroCompensationParameters(well.ID, new ValueUnit(260, "cm")))
+            {
+                form.Show();
+                var settings = form.Controls.OfType<UserControlGravityAndWaterDensitySettings>().Single();
+                Assert.True(settings.CheckBoxUseToc.Checked);
+                Assert.Equal(2.6m, (decimal)settings.TextBoxAltitudeValue.NumericValue);
+                Assert.Equal(Formulas.GetGravity(52, 2.6), double.Parse(settings.TextBoxGravityValue.Text), 5);
+            }
+        }
+
+        [Fact]
         public void DefaultBaroCompensationOptions_ApplyToExistingPointsSetsTheirBaroLocation()
         {
             ImportMon("baro", "BB00-B0001  214", 1000);
