@@ -83,8 +83,8 @@ namespace DiverOffice.BL
                 Utility.ConvertPressureFromRelativeToAbsolute(value.ParameterValueUnit.Value, value.ParameterValueUnit.ExportUnit, Convert.ToDouble(altitudeTmp.Substring(0, 10).Trim(), CultureManager.NumberFormatInfoWithDotAsDecimalDelimiter), altitudeTmp.Substring(10, 6).Trim());
             actualValues[0] = value;
 
-            // On this model the temperature is read with the lower-case command pair.
-            actualValues[1] = ReadLoggerParameterActualData("i14", "v10", ParameterType.Temperature);
+            // The temperature is read with the second channel's command pair, as on the CTD-Diver.
+            actualValues[1] = ReadLoggerParameterActualData("J14", "U10", ParameterType.Temperature);
 
             // The shared timestamp count is 2, matching the two values read above.
             DateTime dtMeasurement = ReadLastMeasurementDateTimeForOldDivers(2);

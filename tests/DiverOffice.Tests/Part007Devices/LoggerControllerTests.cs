@@ -129,6 +129,25 @@ namespace DiverOffice.Tests.Part007Devices
         }
 
         [Fact]
+        public void TdDiverActualValuesAreItsPressureAndTemperature()
+        {
+            FakeDiver diver = new FakeDiver();
+            diver.Connect();
+            diver.Values["I14"] = "PRESSURE".PadRight(20);
+            diver.Values["V10"] = "    1000.0cmH2O ";
+            diver.Values["Q10"] = "         0m     ";
+            diver.Values["J14"] = "TEMPERATURE".PadRight(20);
+            diver.Values["U10"] = "    12.340deg C ";
+            diver.Values["D11"] = "24/03/05 10:20:30";
+
+            ActualValueCollection values = new LoggerImp10(diver).DownloadActualData();
+
+            Assert.Equal("TEMPERATURE", values[1].Parameter);
+            Assert.Equal(12.34, values[1].ParameterValueUnit.Value);
+            Assert.Equal("deg C", values[1].ParameterValueUnit.ExportUnit);
+        }
+
+        [Fact]
         public void LoggerThatDoesNotAnswerEndsInACommunicationException()
         {
             FakeDiver diver = new FakeDiver();
