@@ -583,7 +583,8 @@ namespace DiverOffice.BL
         private void ImportRegularLocations(IDataDB destinationDatabase, bool projectNameExistInDestination, int ProjectIdDestinationDb, DataTable dataTableBaroLocations, DataTable dataTableRegularLocation, DataTable dataTableLocationsDestination)
         {
 
-            foreach (DataRow locationRow in dataTableRegularLocation.Rows)
+            // Reference locations go first, so that the locations that use one find its new id.
+            foreach (DataRow locationRow in dataTableRegularLocation.Select(string.Empty, "is_reference DESC"))
             {
                 int locationId = -1;
                 if (projectNameExistInDestination)
@@ -617,6 +618,13 @@ namespace DiverOffice.BL
                         string filterExpr = string.Format("location_id_source = '{0}'", locationRow["baro_location_id_source"].ToString());
                         DataRow[] foundRows = dataTableBaroLocations.Select(filterExpr);
                         locationRow["baro_location_id"] = foundRows[0]["location_id"];
+                    }
+
+                    // get new FK from reference location
+                    if (!locationRow["reference_location_id"].ToString().Equals(string.Empty))
+                    {
+                        string filterExpr = string.Format("location_id_source = '{0}'", locationRow["reference_location_id"].ToString());
+                        locationRow["reference_location_id"] = dataTableRegularLocation.Select(filterExpr)[0]["location_id"];
                     }
 
                     // insert regular location to destination database

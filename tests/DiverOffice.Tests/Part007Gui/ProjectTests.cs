@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using DiverOffice.BL;
 using DiverOffice.Tests.Part007;
@@ -146,6 +147,36 @@ namespace DiverOffice.Tests.Part007Gui
 
             Assert.True(backup.ListOfProjects.TrueForAll(item => item.Processed));
             Assert.Equal("project1", ProjectController.Instance.GetCurrentProjectName());
+        }
+
+        [Fact]
+        public void RestoreAProjectAnew_KeepsEachLocationsReferenceLocation()
+        {
+            // The well was made before the reference location it uses; the project is renamed
+            // after its backup, so the restore adds it again with new location ids.
+            LocationController locations = LocationController.GetInstance();
+            Location well = locations.AddNewLocation(new Location("Well 1", false));
+            Location reference = locations.AddNewLocation(new Location("Reference", false) { IsReference = true });
+            well.ReferenceMonitoringPointId = reference.ID;
+            locations.ModifyLocation(well);
+            ProjectController pc = ProjectController.Instance;
+            int id1 = pc.GetCurrentProjectID();
+            ImportExportProjectController backup = ImportExportProjectController.GetInstance();
+            backup.SqlCeDatabaseFilename = Path.Combine(folder, "backup.sdf");
+            backup.ListOfProjects.Clear();
+            backup.ListOfProjects.Add(new ImportExportProjectController.ProjectListItem("project1", id1, true));
+            backup.BackupProjects();
+            backup.ListOfProjects[0].Processed = false;
+            pc.RenameProject("old");
+
+            backup.RestoreProjects(id1);
+
+            Assert.True(backup.ListOfProjects[0].Processed);
+            Assert.True(ProjectController.Instance.LoadProject("project1"));
+            Location[] restored = LocationController.GetInstance().AllLocationsInCurrentProject;
+            Assert.Equal(2, restored.Length);
+            Assert.NotEqual(reference.ID, restored.Single(location => location.IsReference).ID);
+            Assert.Equal(restored.Single(location => location.IsReference).ID, restored.Single(location => !location.IsReference).ReferenceMonitoringPointId);
         }
     }
 }
