@@ -408,10 +408,17 @@ namespace DiverOffice.Gui
 
         /// <summary>
         /// The save result is a StringBuilder log shown modally. The import dialog closes only
-        /// after the log window is dismissed.
+        /// after the log window is dismissed. A failed save shows its error and leaves the dialog
+        /// open and idle.
         /// </summary>
         private void BgWorkerSaveData_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, ResourceManagerWrapper.MessageBoxTitle);
+                SetAppState(AppStates.Idle);
+                return;
+            }
             var stringBuilder = (StringBuilder)e.Result;
             var f = new FormShowLog(AppStrings.appImportLocationDataLogTitle, stringBuilder) { Owner = this };
             f.ShowDialog();

@@ -212,6 +212,40 @@ namespace DiverOffice.Tests.Part003Jobs
         }
 
         /// <summary>
+        /// Finish whose save throws in the worker: the error is shown and the dialog stays open
+        /// with its buttons back, so the user can try again or cancel.
+        /// </summary>
+        [Fact]
+        public void LocationSettingsImport_AFailedSaveShowsTheErrorAndReturnsTheDialogToIdle()
+        {
+            FirstStartUnits();
+            string file = WriteFile("points save.csv", "Monitoring point,Sequence\nwell A,1\n");
+            using (var form = new FormImportLocationSettings(file))
+            {
+                form.Show();
+                ComboBox pointSource = form.Controls.Find("comboBoxMonitoringPoint", true).OfType<ComboBox>().Single();
+                for (DateTime end = DateTime.Now.AddSeconds(20); pointSource.Items.Count == 0 && DateTime.Now < end;)
+                {
+                    Application.DoEvents();
+                }
+                Type type = typeof(FormImportLocationSettings);
+                BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                type.GetMethod("SetAppState", flags).Invoke(form, new[] { Enum.Parse(type.GetNestedType("AppStates", flags), "SaveData") });
+                string shown = null;
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && f != form).ToList().ForEach(f => { shown = (string)f.GetType().GetField("msgbox_text", flags)?.GetValue(f); f.Close(); });
+                timer.Start();
+                type.GetMethod("BgWorkerSaveData_RunWorkerCompleted", flags)
+                    .Invoke(form, new object[] { null, new System.ComponentModel.RunWorkerCompletedEventArgs(null, new IOException("The disk is full."), false) });
+                timer.Stop();
+
+                Assert.Equal("The disk is full.", shown);
+                Assert.False(form.IsDisposed);
+                Assert.True(form.Controls.Find("buttonCancel", true).Single().Enabled);
+            }
+        }
+
+        /// <summary>
         /// Real-time data > Recalculate cable length, with the barometric pressure entered in m H2O:
         /// the manual measurement plus the Diver pressure less the barometric pressure, in cm.
         /// </summary>
