@@ -611,10 +611,10 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS
 
                     break;
                 case EventArguments.GPRSEventArgs.EventType.CreateControlInterface:
-                    // This branch acts only before uploading has started. Later states, including
-                    // Done, leave both the state and the connection status unchanged, so the
-                    // forward-only setter is never asked to go back.
-                    if (this.CurrentState < State.UploadingDataAndConnectToBackend)
+                    // This branch acts up to and during uploading, which data collection may
+                    // already have reached. Done leaves both the state and the connection status
+                    // unchanged, so the forward-only setter is never asked to go back.
+                    if (this.CurrentState <= State.UploadingDataAndConnectToBackend)
                     {
                         CurrentState = State.UploadingDataAndConnectToBackend;
 
