@@ -785,9 +785,8 @@ namespace DiverOffice.Gui.Diagnostics.DiverGateS
 
                                 if (session.SimState == SimState.Registered)
                                 {
-                                    // The DXT file upload row is added only when more than one DXT
-                                    // was found.
-                                    if (session.FoundDxts.Count > 1)
+                                    // The DXT file upload row is added only when a DXT was found.
+                                    if (session.FoundDxts.Count > 0)
                                     {
                                         // Warn when fewer uploads succeeded than were attempted,
                                         // or none were attempted. Example: 2/3 warns, 0/0 warns,

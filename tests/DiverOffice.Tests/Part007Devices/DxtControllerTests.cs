@@ -1,10 +1,15 @@
+using System.Data;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using DiverOffice.BL;
+using DiverOffice.Gui.Diagnostics.DiverGateS;
 using DiverOffice.Tests.Part004;
 using Xunit;
 
 namespace DiverOffice.Tests.Part007Devices
 {
+    [Collection("Database")] // the diagnostics window
     public class DxtControllerTests
     {
         // FakeGate.Mac as the GUI holds a DXT address: the 8 bytes in wire order.
@@ -59,6 +64,44 @@ namespace DiverOffice.Tests.Part007Devices
 
             Assert.False(new DxtController(gate).SetDxtNetworkId(DxtAddress, 0x1234));
             Assert.Empty(gate.Written);
+        }
+
+        // A gate's diagnostics output for a session with one DXT whose file upload fails.
+        private const string SessionWithOneDxt =
+            "Function scanDxt\r\nupdateDxtList: DXT0001\r\nTurning off SR\r\nFunction getDxtData\r\nreceivedRaw 512\r\n" +
+            "Function gsmTurnOn\r\nSIM Ready\r\nRegistered SIM: 1234\r\n+COPS: 0,0,\"Provider\"\r\nFunction gsmFTPput\r\n" +
+            "filename /data/DXT0001.DXT\r\nError ftpput\r\nfilename /data/GATE0042.log\r\nFile GATE0042.log has been sent\r\n" +
+            "Function gsmCreateControlInterface\r\n";
+
+        [Fact]
+        public void DiagnosticsSession_GsmTurnedOffBeforeTheServerAnswersRecordsAFailedConnection()
+        {
+            var session = new DiverGateComInterpreterSession();
+            session.Interpret(SessionWithOneDxt);
+            Assert.Equal(ConnectionToBackendState.TryingToConnect, session.ConnectionToBackendState);
+            session.Interpret("Function gsmTurnOff\r\n");
+            Assert.Equal(DiverGateComInterpreterSession.State.Done, session.CurrentState);
+            Assert.Equal(ConnectionToBackendState.FailedToConnect, session.ConnectionToBackendState);
+        }
+
+        [Fact]
+        public void DiagnosticsWindow_ReportsTheFailedFileUploadOfASingleDxt()
+        {
+            using (var form = new FormDiverGateSDiagnostics())
+            {
+                form.Show();
+                var session = new DiverGateComInterpreterSession();
+                BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                typeof(FormDiverGateSDiagnostics).GetField("_currentSession", flags).SetValue(form, session);
+                MethodInfo handler = typeof(FormDiverGateSDiagnostics).GetMethod("OnDiverGateComInterpreterSessionPropertyChanged", flags);
+                session.PropertyChanged += (sender, e) => handler.Invoke(form, new[] { sender, e });
+
+                session.Interpret(SessionWithOneDxt + "Function gsmTurnOff\r\n");
+
+                var results = (DataTable)form.Controls.Find("dataGridViewScanResults", true).OfType<DataGridView>().Single().DataSource;
+                string uploads = form.Controls.Find("labelNumberOfDxtFilesUploaded", true).Single().Text + " 0/1";
+                Assert.Contains(results.Rows.Cast<DataRow>(), r => (string)r["description"] == uploads && (string)r["message"] == AppStrings.msgDGDiagnosticUnsuccessfullFileUploads);
+            }
         }
 
         [Fact]
