@@ -506,12 +506,10 @@ namespace DiverOffice.Gui.Controls
         {
             get
             {
-                // Gives the text last built in KeyPress only while a value is held, and empty
-                // otherwise.
+                // Gives the box's text only while a value is held, and empty otherwise.
                 if (m_currentDecimalValue.HasValue)
                 {
-                    // Mono's window creation refuses a null caption.
-                    return resultText ?? string.Empty;
+                    return tbDecimal.Text;
                 }
                 else
                 {
@@ -524,7 +522,7 @@ namespace DiverOffice.Gui.Controls
                 // both cases.
                 try
                 {
-                    tbDecimal.Text = resultText;
+                    tbDecimal.Text = Convert.ToString(value);
                     m_currentDecimalValue = Convert.ToDecimal(value);
                     OnDecimalValueChanged(new EventArgs());
                 }

@@ -159,6 +159,51 @@ namespace DiverOffice.Tests.Part003Jobs
             }
         }
 
+        /// <summary>
+        /// New manual measurement: the box starts at 0, and Save keeps that value without any
+        /// typing.
+        /// </summary>
+        [Fact]
+        public void ManualMeasurementDialog_SavesTheShownValueWithoutTyping()
+        {
+            ImportMon("well m", "..00-A1234  214", 1030);
+            int id = LocationController.GetInstance().GetExistingLocation("well m").ID;
+            using (var form = new FormManualMeasurements())
+            {
+                form.NewAndEditManualMeasurement(new ManualMeasurement { LocationID = id, LocationName = "well m", GuiUnit = "cm" });
+                form.Show();
+                // Checked before Save, which would stop on its message box for an empty box.
+                Assert.Equal("0", form.Controls.Find("decimalTextBoxManualMeasurement", true).OfType<DecimalTextBox>().Single().Text);
+
+                typeof(FormManualMeasurements).GetMethod("buttonLSSave_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.Equal(1, ManualMeasurementController.GetInstance().GetManualMeasurement(id).Rows.Count);
+            }
+        }
+
+        /// <summary>
+        /// A decimal box, as the manual measurement: the clipboard keys change the text shown and
+        /// the value alike.
+        /// </summary>
+        [Fact]
+        public void DecimalBox_ClipboardKeysKeepTheBoxAndTheValueAlike()
+        {
+            using (var form = new Form())
+            {
+                var box = new DecimalTextBox { AllowNegative = true };
+                form.Controls.Add(box);
+                form.Show();
+                TextBox inner = box.Controls.OfType<TextBox>().Single();
+                MethodInfo keyDown = typeof(DecimalTextBox).GetMethod("TbDecimal_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                box.DecimalValue = 125m;
+
+                inner.Select(1, 1);
+                keyDown.Invoke(box, new object[] { inner, new KeyEventArgs(Keys.Control | Keys.X) });
+                Assert.Equal("15", inner.Text);
+                Assert.Equal(15m, box.DecimalValue);
+                Assert.Equal("2", Clipboard.GetText());
+            }
+        }
+
         [Fact]
         public void BaroDataImport_ReadsDateAndTimeColumnsInTheProgramsPressureUnit()
         {
