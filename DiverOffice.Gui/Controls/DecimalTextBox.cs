@@ -362,8 +362,7 @@ namespace DiverOffice.Gui.Controls
                 // the selection is a number in range. Otherwise nothing changes.
                 if (CheckTextIsValidNumber(true))
                 {
-                    Text = Text.Remove(editSelectionStart, editSelectionLength);
-                    Text = Text.Insert(editSelectionStart, strPaste);
+                    Text = tbDecimal.Text.Remove(editSelectionStart, editSelectionLength).Insert(editSelectionStart, strPaste);
                     tbDecimal.SelectionStart = editSelectionStart + strPaste.Length;
                 }
                 // The key press is suppressed whether or not the paste was accepted, so the
@@ -384,7 +383,7 @@ namespace DiverOffice.Gui.Controls
                 int editSelectionStart = tbDecimal.SelectionStart;
 
                 Clipboard.SetText(tbDecimal.SelectedText);
-                Text = Text.Remove(editSelectionStart, tbDecimal.SelectionLength);
+                Text = tbDecimal.Text.Remove(editSelectionStart, tbDecimal.SelectionLength);
                 
                 tbDecimal.SelectionStart = editSelectionStart;
                 e.Handled = true;

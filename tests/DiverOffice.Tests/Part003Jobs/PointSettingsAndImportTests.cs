@@ -201,6 +201,24 @@ namespace DiverOffice.Tests.Part003Jobs
                 Assert.Equal("15", inner.Text);
                 Assert.Equal(15m, box.DecimalValue);
                 Assert.Equal("2", Clipboard.GetText());
+
+                // A lone minus sign holds no value yet.
+                inner.Text = "-";
+                inner.Select(1, 0);
+                Clipboard.SetText("2.5");
+                keyDown.Invoke(box, new object[] { inner, new KeyEventArgs(Keys.Control | Keys.V) });
+                Assert.Equal("-2.5", inner.Text);
+                inner.Select(1, 1);
+                Clipboard.SetText("3");
+                keyDown.Invoke(box, new object[] { inner, new KeyEventArgs(Keys.Control | Keys.V) });
+                Assert.Equal("-3.5", inner.Text);
+                Assert.Equal(-3.5m, box.DecimalValue);
+
+                inner.Text = "-";
+                inner.Select(0, 1);
+                keyDown.Invoke(box, new object[] { inner, new KeyEventArgs(Keys.Control | Keys.X) });
+                Assert.Equal("", inner.Text);
+                Assert.Null(box.DecimalValue);
             }
         }
 
