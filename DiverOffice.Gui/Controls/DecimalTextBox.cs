@@ -370,9 +370,13 @@ namespace DiverOffice.Gui.Controls
                 bAuxTimeAction = true;
             }
             
+            // The clipboard refuses empty text, so nothing is copied or cut without a selection.
             if (bIsCtrlC)
             {
-                Clipboard.SetText(tbDecimal.SelectedText);
+                if (tbDecimal.SelectionLength > 0)
+                {
+                    Clipboard.SetText(tbDecimal.SelectedText);
+                }
                 e.Handled = true;
                 return;
             }
@@ -382,7 +386,10 @@ namespace DiverOffice.Gui.Controls
             {
                 int editSelectionStart = tbDecimal.SelectionStart;
 
-                Clipboard.SetText(tbDecimal.SelectedText);
+                if (tbDecimal.SelectionLength > 0)
+                {
+                    Clipboard.SetText(tbDecimal.SelectedText);
+                }
                 Text = tbDecimal.Text.Remove(editSelectionStart, tbDecimal.SelectionLength);
                 
                 tbDecimal.SelectionStart = editSelectionStart;

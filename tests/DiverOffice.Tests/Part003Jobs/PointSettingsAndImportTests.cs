@@ -219,6 +219,14 @@ namespace DiverOffice.Tests.Part003Jobs
                 keyDown.Invoke(box, new object[] { inner, new KeyEventArgs(Keys.Control | Keys.X) });
                 Assert.Equal("", inner.Text);
                 Assert.Null(box.DecimalValue);
+
+                // With nothing selected, copy and cut leave the box and the clipboard as they are.
+                box.DecimalValue = 4m;
+                inner.Select(1, 0);
+                keyDown.Invoke(box, new object[] { inner, new KeyEventArgs(Keys.Control | Keys.C) });
+                keyDown.Invoke(box, new object[] { inner, new KeyEventArgs(Keys.Control | Keys.X) });
+                Assert.Equal("4", inner.Text);
+                Assert.Equal("-", Clipboard.GetText());
             }
         }
 
