@@ -272,8 +272,8 @@ namespace DiverOffice.Gui.Controls
             {
                 if (Decimal.TryParse(resultText, style, culture, out decValue) && e.KeyChar != 8)
                 {                    
-                    // A key is kept only if the result lies strictly between Minimum and Maximum.
-                    if (!(decValue > minimum && decValue < maximum))
+                    // A key is kept only if the result lies within Minimum and Maximum.
+                    if (!(decValue >= minimum && decValue <= maximum))
                     {
                         e.Handled = true;
                     }

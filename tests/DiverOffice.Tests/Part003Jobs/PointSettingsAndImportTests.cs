@@ -230,6 +230,31 @@ namespace DiverOffice.Tests.Part003Jobs
             }
         }
 
+        /// <summary>
+        /// A decimal box from 0 up: 0.5 is typed as "0", "." and "5".
+        /// </summary>
+        [Fact]
+        public void DecimalBox_TakesTypedKeysUpToItsBounds()
+        {
+            using (var form = new Form())
+            {
+                var box = new DecimalTextBox { Minimum = 0m };
+                form.Controls.Add(box);
+                form.Show();
+                TextBox inner = box.Controls.OfType<TextBox>().Single();
+                MethodInfo keyPress = typeof(DecimalTextBox).GetMethod("TbDecimal_KeyPress", BindingFlags.Instance | BindingFlags.NonPublic);
+
+                foreach (char key in "0.5")
+                {
+                    var press = new KeyPressEventArgs(key);
+                    keyPress.Invoke(box, new object[] { inner, press });
+                    Assert.False(press.Handled);
+                    inner.AppendText(key.ToString());
+                }
+                Assert.Equal(0.5m, box.DecimalValue);
+            }
+        }
+
         [Fact]
         public void BaroDataImport_ReadsDateAndTimeColumnsInTheProgramsPressureUnit()
         {
