@@ -478,8 +478,12 @@ namespace DiverOffice.Gui.Controls
             //  Ctrl-C, Copy
             if ((e.KeyCode == Keys.C) && ((e.Modifiers & Keys.Control) != 0))
             {
-                // The whole text is copied, regardless of the selection.
-                Clipboard.SetText(tbNumeric.Text);
+                // The whole text is copied, regardless of the selection. The clipboard refuses
+                // empty text, so an empty box copies nothing.
+                if (tbNumeric.Text.Length > 0)
+                {
+                    Clipboard.SetText(tbNumeric.Text);
+                }
                 e.Handled = true;
                 return;
             }
@@ -487,7 +491,10 @@ namespace DiverOffice.Gui.Controls
             //  Ctrl-X, Cut
             if ((e.KeyCode == Keys.X) && ((e.Modifiers & Keys.Control) != 0))
             {
-                Clipboard.SetText(tbNumeric.Text);
+                if (tbNumeric.Text.Length > 0)
+                {
+                    Clipboard.SetText(tbNumeric.Text);
+                }
                 // Clearing the text raises TextChanged, which already sets NumericValue to null
                 // and notifies listeners.
                 tbNumeric.Text = string.Empty;

@@ -115,7 +115,7 @@ namespace DiverOffice.Tests.Part003Jobs
 
         /// <summary>
         /// A number box that takes negatives, as the calculated cable length: minus replaces the
-        /// number with a lone sign, and plus then drops the sign.
+        /// number with a lone sign, and plus then drops the sign; the clipboard keys take the empty box.
         /// </summary>
         [Fact]
         public void NumberBox_MinusClearsTheValueAndPlusThenClearsTheBox()
@@ -135,6 +135,13 @@ namespace DiverOffice.Tests.Part003Jobs
 
                 keyPress.Invoke(box, new object[] { inner, new KeyPressEventArgs('+') });
                 Assert.Equal("", inner.Text);
+
+                // Copy and cut of the empty box leave the clipboard as it is.
+                Clipboard.SetText("-");
+                MethodInfo keyDown = typeof(NumericTextBox).GetMethod("tbNumeric_KeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                keyDown.Invoke(box, new object[] { inner, new KeyEventArgs(Keys.Control | Keys.C) });
+                keyDown.Invoke(box, new object[] { inner, new KeyEventArgs(Keys.Control | Keys.X) });
+                Assert.Equal("-", Clipboard.GetText());
             }
         }
 
