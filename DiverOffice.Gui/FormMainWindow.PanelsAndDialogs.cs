@@ -51,8 +51,7 @@ namespace DiverOffice.Gui
 				PopulateTreeView();
 				TreeNode treeNode = FindTreeNodeByFullPath(treeViewBrowser.Nodes, text);
 				// Stops the before-expand handler from reloading series while selection and
-				// expansion are restored programmatically; it is cleared again only on the success
-				// path.
+				// expansion are restored programmatically; it is cleared again in the finally block.
 				m_eventTreeViewBrowserBeforeExpandDisabled = true;
 				TreeNode treeNode2 = null;
 				if (num == 1)
@@ -85,7 +84,6 @@ namespace DiverOffice.Gui
 						treeViewBrowser.SelectedNode.Expand();
 					}
 				}
-				m_eventTreeViewBrowserBeforeExpandDisabled = false;
 			}
 			catch (CommunicationException e)
 			{
@@ -102,6 +100,7 @@ namespace DiverOffice.Gui
 			}
 			finally
 			{
+				m_eventTreeViewBrowserBeforeExpandDisabled = false;
 				formDataFilter.Dispose();
 			}
 		}
