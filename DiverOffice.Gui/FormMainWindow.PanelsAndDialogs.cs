@@ -792,6 +792,11 @@ namespace DiverOffice.Gui
 								LoadTimeSeriesForLocation(dataSeriesIDThatBecameBigger2, dataSeriesFolderNode.Parent, dataSeriesFolderNode, forceDataSeriesFolderNodeIsExpanded: true);
 								SetDataSeriesTreeViewNodeImage(treeNode.Parent, dataSeriesFolderNodeIsExpanded: false);
 							}
+							else
+							{
+								// Declined: nothing was merged, so the series stays where it is.
+								return;
+							}
 						}
 						else
 						{
@@ -801,8 +806,7 @@ namespace DiverOffice.Gui
 							dataSeriesFolderNode.Nodes.Add((TreeNode)treeNode.Clone());
 							dataSeriesFolderNode.Expand();
 						}
-						// Removed on every confirmed path, including when the user declines the
-						// incompatible merge.
+						// Removed on every path that merged or moved the series.
 						treeNode.Remove();
 						DataController.DisposeInstanceIfExists();
 					}

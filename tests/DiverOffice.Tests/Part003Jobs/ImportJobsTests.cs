@@ -28,7 +28,7 @@ namespace DiverOffice.Tests.Part003Jobs
         /// answer gets each one and returns true once it has dealt with it, else it is closed.
         /// Modal windows of other threads, such as the splash, are left to close themselves.
         /// </summary>
-        private static void WithModalAnswers(Func<Form, bool> answer, Action run)
+        internal static void WithModalAnswers(Func<Form, bool> answer, Action run)
         {
             var timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
