@@ -420,21 +420,26 @@ namespace DiverOffice.Gui
             {
                 this.Cursor = Cursors.WaitCursor;
                 // The GUI is disabled for the length of the delete so no other tree action can run
-                // during it.
+                // during it, and enabled again even when the delete throws.
                 EnableGui(false);
 
-                // The node is removed from the tree only when the controller reports the delete
-                // succeeded, so a failed delete leaves the tree as it was.
-                if (DataController.GetInstance().DeleteDataSeries(dataSeriesID))
+                try
                 {
-                    TreeNode dataSeriesFolderNode = treeViewBrowser.SelectedNode.Parent;
-                    treeViewBrowser.SelectedNode.Remove();
-                    // Mono selects no other node, which would leave the deleted series on view.
-                    treeViewBrowser.SelectedNode = treeViewBrowser.SelectedNode ?? dataSeriesFolderNode;
+                    // The node is removed from the tree only when the controller reports the delete
+                    // succeeded, so a failed delete leaves the tree as it was.
+                    if (DataController.GetInstance().DeleteDataSeries(dataSeriesID))
+                    {
+                        TreeNode dataSeriesFolderNode = treeViewBrowser.SelectedNode.Parent;
+                        treeViewBrowser.SelectedNode.Remove();
+                        // Mono selects no other node, which would leave the deleted series on view.
+                        treeViewBrowser.SelectedNode = treeViewBrowser.SelectedNode ?? dataSeriesFolderNode;
+                    }
                 }
-
-                EnableGui(true);
-                this.Cursor = Cursors.Default;
+                finally
+                {
+                    EnableGui(true);
+                    this.Cursor = Cursors.Default;
+                }
             }
         }
 

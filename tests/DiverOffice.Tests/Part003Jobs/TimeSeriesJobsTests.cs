@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlServerCe;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -15,8 +16,8 @@ using Xunit;
 namespace DiverOffice.Tests.Part003Jobs
 {
     /// <summary>
-    /// Time series jobs as the GUI runs them: the data view of a series, and export after a
-    /// barometric compensation.
+    /// Time series jobs as the GUI runs them: the data view of a series, its delete, and export after
+    /// a barometric compensation.
     /// </summary>
     [Collection("Database")]
     public class TimeSeriesJobsTests : BLDatabase
@@ -45,6 +46,44 @@ namespace DiverOffice.Tests.Part003Jobs
                 Assert.Equal(CultureManager.FullDateTimePatternWithF, grid.Columns["date_time"].DefaultCellStyle.Format);
                 Assert.Equal(Utility.NumberOfDigitsForTemperature, grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText.StartsWith("Temperature")).DefaultCellStyle.Format);
             }
+        }
+
+        /// <summary>
+        /// Delete on a series while another program holds the database for writing: once SQLite's
+        /// 30 s wait is over, the error is shown and the window can be used again.
+        /// </summary>
+        [Fact]
+        public void DeleteASeries_WhileTheDatabaseIsLocked_GivesTheWindowBack()
+        {
+            string database = Directory.GetFiles(folder, "*.sdf").Single();
+            int shown = 0;
+            bool enabled = false;
+            MonitoringPointsTests.InMainWindow(folder, () => ImportMon("well x", "..00-A1234  214", 1030, 1031), form =>
+            {
+                // OK to the question whether to delete; the error that follows is closed.
+                form.DialogResult = ++shown == 1 ? DialogResult.OK : DialogResult.Cancel;
+                return true;
+            }, (main, tree) =>
+            {
+                TreeNode series = MonitoringPointsTests.ExpandedPoint(tree, "well x").Nodes.Cast<TreeNode>().Single(n => n.Text == AppStrings.appTreeNodeDataSeries).Nodes[0];
+                tree.SelectedNode = series;
+                using (var other = new SqlCeConnection("Data Source=" + database))
+                {
+                    other.Open();
+                    using (SqlCeTransaction hold = other.BeginTransaction())
+                    {
+                        SqlCeCommand write = other.CreateCommand();
+                        write.CommandText = "DELETE FROM DataSeries WHERE data_series_id = -1";
+                        write.ExecuteNonQuery();
+
+                        typeof(FormMainWindow).GetMethod("ToolStripMenuItemDelete_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
+                    }
+                }
+                enabled = tree.Enabled && main.Cursor == Cursors.Default;
+            });
+
+            Assert.Equal(2, shown);
+            Assert.True(enabled);
         }
 
         [Fact]
