@@ -306,8 +306,8 @@ namespace DiverOffice.Gui
             }
 
             m_prevNode = treeViewBrowser.SelectedNode;
-            // Stores the node for the MouseClick that follows, so that handler uses the expanded
-            // node instead of hit-testing again.
+            // Stores the node for the MouseClick that follows a mouse expand, so that handler uses
+            // the expanded node instead of hit-testing again.
             m_clickedNode = e.Node;
             m_forceDiverDataToExpand = true;
 
@@ -327,6 +327,14 @@ namespace DiverOffice.Gui
             {
                 treeViewBrowser.SelectedNode = m_clickedNode;
                 treeViewBrowser.Focus();
+            }
+
+            // An expand from the keyboard or from code has no MouseClick to follow, so nothing is
+            // kept for one; else the next click would act on this node instead of the clicked one.
+            if (MouseButtons == MouseButtons.None)
+            {
+                m_clickedNode = null;
+                m_forceDiverDataToExpand = false;
             }
         }
 

@@ -18,7 +18,8 @@ namespace DiverOffice.Tests.Part003Jobs
 {
     /// <summary>
     /// Monitoring points through the calls FormMainWindow makes: dragging a series to another point,
-    /// the export of Diver settings per point, and the "Set as baro for all" item that needs a licence.
+    /// a click in the tree after a keyboard expand, the export of Diver settings per point, and the
+    /// "Set as baro for all" item that needs a licence.
     /// </summary>
     [Collection("Database")]
     public class MonitoringPointsTests : BLDatabase
@@ -181,6 +182,34 @@ namespace DiverOffice.Tests.Part003Jobs
             Assert.Same(droppedFolder, droppedNode.Parent);
             Assert.Equal("well b", DataController.GetInstance().GetLocationIdAndNameFromDataSeries(dropped).Item2);
             Assert.Equal("well a", DataController.GetInstance().GetLocationIdAndNameFromDataSeries(kept).Item2);
+        }
+
+        /// <summary>
+        /// A point expanded with the keyboard, then another point clicked with the mouse: the clicked
+        /// point is the one selected.
+        /// </summary>
+        [Fact]
+        public void ClickAfterAKeyboardExpand_SelectsTheClickedPoint()
+        {
+            TreeNode clicked = null, selected = null;
+            InMainWindow(folder, () =>
+            {
+                ImportMon("well c", "..00-A1234  214", 1030);
+                ImportMon("well d", "..00-A1235  214", 1030);
+            }, form => false, (main, tree) =>
+            {
+                TreeNode point = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Name == "well c");
+                tree.SelectedNode = point;
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { new KeyEventArgs(Keys.Right) });
+                Assert.True(point.IsExpanded);
+
+                clicked = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Name == "well d");
+                var click = new MouseEventArgs(MouseButtons.Left, 1, clicked.Bounds.X + 2, clicked.Bounds.Y + clicked.Bounds.Height / 2, 0);
+                typeof(FormMainWindow).GetMethod("TreeViewBrowser_MouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { tree, click });
+                selected = tree.SelectedNode;
+            });
+
+            Assert.Same(clicked, selected);
         }
 
         /// <summary>
