@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,7 +7,6 @@ using System.Windows.Forms;
 using DiverOffice.BL;
 using DiverOffice.Gui;
 using DiverOffice.Gui.Controls;
-using DiverOffice.Gui.Properties;
 using DiverOffice.Tests.Part007;
 using DiverOffice.Tests.Part008;
 using Xunit;
@@ -59,16 +57,8 @@ namespace DiverOffice.Tests.Part003Jobs
         public void DroppedFileOfUnknownType_AsksForTheTypeOnce()
         {
             string file = WriteFile("unknown.MON", MonFile.Text("unknown well", "..00-U0001  000", new DateTime(2024, 3, 1), 1030, 1031));
-            foreach (string key in new[] { "DatabaseFolder", "LogfileFolder", "ProjectFolder", "ProjectFoler" })
-            {
-                ConfigurationManager.AppSettings[key] = folder;
-            }
-            Utility.DisposeAll();
-            Settings.Default.firstTimeLaunchingFreeDO = false;
-
             int questions = 0;
-            bool shown = false, dropped = false, done = false;
-            WithModalAnswers(form =>
+            MonitoringPointsTests.InMainWindow(folder, () => { }, form =>
             {
                 if (form is FormAskForUser)
                 {
@@ -80,43 +70,8 @@ namespace DiverOffice.Tests.Part003Jobs
                     return true;
                 }
                 return false;
-            }, () =>
-            {
-                // The window is shown as SingleInstanceController starts it, without its one-instance check.
-                // Its messages are pumped here until it is closed: under Mono, a close that falls in a nested
-                // message loop can leave Application.Run waiting.
-                var main = new FormMainWindow();
-                main.Shown += (sender, e) => shown = true;
-                var timer = new Timer { Interval = 300 };
-                timer.Tick += (sender, e) =>
-                {
-                    // The file is dropped once the window's start, with the dialogs it shows, has ended.
-                    if (!shown || Application.OpenForms.Cast<Form>().Any(f => f.Modal))
-                    {
-                        return;
-                    }
-                    if (!dropped)
-                    {
-                        dropped = true;
-                        main.BeginInvoke(new Action(() => { main.ImportDatMonFiles(new[] { file }); done = true; }));
-                    }
-                    else if (done)
-                    {
-                        timer.Stop();
-                        main.Close();
-                    }
-                };
-                timer.Start();
-                main.Show();
-                while (!main.IsDisposed)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(10);
-                }
-                timer.Stop();
-            });
+            }, (main, tree) => main.ImportDatMonFiles(new[] { file }));
 
-            Assert.True(done);
             Assert.Equal(1, questions);
         }
 

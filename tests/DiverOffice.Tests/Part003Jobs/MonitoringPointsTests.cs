@@ -30,7 +30,9 @@ namespace DiverOffice.Tests.Part003Jobs
         /// series, the tree is refreshed as the Refresh button does, and job runs on the window and
         /// its tree. answer gets each modal window the job opens and returns true once it has dealt
         /// with it, else the window is closed. (The points are made after the start: under Mono, a
-        /// tree that scrolls while the splash thread still runs can wait forever.)
+        /// tree that scrolls while the splash thread still runs can wait forever. The window's messages
+        /// are pumped here until it is closed: under Mono, a close that falls in a nested message loop
+        /// can leave Application.Run waiting.)
         /// </summary>
         internal static void InMainWindow(string folder, Action setup, Func<Form, bool> answer, Action<FormMainWindow, TreeView> job)
         {
