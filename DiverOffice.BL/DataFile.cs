@@ -1131,7 +1131,8 @@ namespace DiverOffice.BL
 		/// <summary>
 		/// Data values are flat rows of date, time and one value per channel. Example with 2
 		/// channels: the row length is 4, so 20 values give 5 records. An incomplete last row is
-		/// dropped. Empty values are skipped, and any error silently stops filling.
+		/// dropped. Empty values are skipped, and any error, such as a date or value that does not
+		/// parse, fails the file with a data section error.
 		/// </summary>
 		private void WriteLoggerRecordCollection(LoggerParameter[] loggerParameters)
 		{
@@ -1219,7 +1220,11 @@ namespace DiverOffice.BL
 				}
 			}
 			catch
-			{}
+			{
+				FileContentErrorException fe = new FileContentErrorException();
+				fe.PartOfError = AppStrings.appMsgMONFileDataError;
+				throw fe;
+			}
 		}
 
 		private Location WriteLocation()

@@ -51,6 +51,20 @@ namespace DiverOffice.Tests.Part007
         }
 
         [Fact]
+        public void ImportMonFile_WithAMalformedValue_IsReportedAsFailedAndNotSaved()
+        {
+            string text = MonFile.Text("well c", "..00-A1234  214", start, 1030, 1031.5, 1032);
+            string file = WriteFile("well.MON", text.Replace("1031.500", "1031.5OO"));
+            ImportingController importing = ImportingController.Instance;
+            importing.ValidateDataFiles(new[] { file });
+            importing.RemoveWrongDataFiles();
+            importing.SaveDataFiles();
+
+            Assert.Null(LocationController.GetInstance().GetExistingLocation("well c"));
+            Assert.Contains(file + " (" + AppStrings.appMsgMONFileDataError + ")", importing.GiveImportReport());
+        }
+
+        [Fact]
         public void ImportExampleData_StoresTheWellAndTheBaro()
         {
             string examples = Path.Combine(Path.GetDirectoryName(typeof(ImportTests).Assembly.Location), "../../../../../DiverOffice.Gui/Examples");
