@@ -437,11 +437,12 @@ namespace DiverOffice.DB
             try
             {
                 m_cmd.Parameters.Clear();
-                // The timestamp is formatted to whole minutes, so only rows whose stored date_time
+                // The timestamp is cut to whole minutes, so only rows whose stored date_time
                 // has zero seconds can match.
                 m_cmd.CommandText = "SELECT date_time, measurement_value,length_unit_id,measurement_id, use_to_reference,approved,location_id FROM ManualMeasurements WHERE location_id=" + locationID +
-                    "AND date_time = '" + datetime.ToString("yyyy-MM-dd HH:mm")
-                     + "' order by date_time";
+                    " AND date_time = @date_time order by date_time";
+                m_cmd.Parameters.Add(new SqlParameter("@date_time", SqlDbType.DateTime));
+                m_cmd.Parameters["@date_time"].Value = datetime.AddTicks(-(datetime.Ticks % TimeSpan.TicksPerMinute));
 
                 SqlDataAdapter da = new SqlDataAdapter(m_cmd);
                 dataTableManualMeasurements.Clear();

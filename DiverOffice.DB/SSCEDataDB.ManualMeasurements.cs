@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Data.SqlServerCe;
 
 namespace DiverOffice.DB
@@ -274,7 +275,7 @@ namespace DiverOffice.DB
                 //Clear the command parameter collection
                 this.m_cmd.Parameters.Clear();
                 this.m_cmd.CommandText = "SELECT date_time, measurement_value,length_unit_id,measurement_id, use_to_reference,approved,location_id FROM ManualMeasurements WHERE location_id="
-                    + locationID + " AND date_time = '" + datetime.ToString("yyyy-MM-dd HH:mm") + "' order by date_time";
+                    + locationID + " AND date_time = '" + datetime.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture) + "' order by date_time";
                 // The SELECT above sets this command's text; the adapter runs whatever text the
                 // shared command holds.
                 SqlCeDataAdapter dataAdapter = new SqlCeDataAdapter(this.m_cmd);

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using DiverOffice.DB;
@@ -157,6 +158,18 @@ namespace DiverOffice.Tests.Part008
             Assert.All(all.Rows.Cast<DataRow>(), row => Assert.False((bool)row["approved"]));
             DataRow byTime = Fill(t => db.GetManualMeasurement(locationId, first, t)).Rows.Cast<DataRow>().Single();
             Assert.Equal(1.2345m, (decimal)byTime["measurement_value"]);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo dotTime = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            dotTime.DateTimeFormat.TimeSeparator = ".";
+            CultureInfo.CurrentCulture = dotTime;
+            try
+            {
+                Assert.Equal(1, Fill(t => db.GetManualMeasurement(locationId, first, t)).Rows.Count);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             DataRow standard = db.GetDefaultManualMeasurement(locationId).Rows.Cast<DataRow>().Single();
             Assert.Equal(2.5m, (decimal)standard["measurement_value"]);
         }
